@@ -1,0 +1,9 @@
+namespace BMCommon
+{
+    public class CustomInfoDto
+    {
+        public int _index;
+        public int[] _param1;
+        public float[] _param2;
+    }
+}

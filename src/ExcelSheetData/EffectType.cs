@@ -1,0 +1,35 @@
+namespace ExcelSheetData
+{
+	public enum EffectType
+	{
+		kNone = 0,
+		kdebuff_burn = 1,
+		kdebuff_silence = 2,
+		kdebuff_poisoning = 3,
+		kdebuff_bleeding = 4,
+		kdebuff_stun = 5,
+		kdebuff_frostbite = 6,
+		kdebuff_slow = 7,
+		kdebuff_fear = 8,
+		kdebuff_addef_down = 9,
+		kdebuff_apdef_down = 10,
+		kdebuff_adatt_down = 11,
+		kdebuff_apatt_down = 12,
+		kbuff_move_up = 13,
+		kbuff_critical_up = 14,
+		kbuff_bloodsucking = 15,
+		kbuff_heal = 16,
+		kbuff_heal_nature = 17,
+		kbuff_protective = 18,
+		kbuff_addef_up = 19,
+		kbuff_apdef_up = 20,
+		kbuff_adatt_up = 21,
+		kbuff_apatt_up = 22,
+		kbuff_grace = 23,
+		kbuff_bless = 24,
+		kbuff_invincible = 25,
+		kbuff_def_up = 26,
+		kbuff_att_up = 27,
+		kbuff_mana_recovery = 28,
+	}
+}

@@ -1,0 +1,38 @@
+namespace ExcelSheetData
+{
+    public enum ItemType
+    {
+        kNone = 0,
+        kHelmet = 1,
+        kArmor = 2,
+        kWeapon = 3,
+        kPants = 4,
+        kBelt = 5,
+        kWing = 6,
+        kPet = 7,
+        kEvolutionStone = 8,
+        kUpgradeStone = 9,
+        kCatalystStone = 10,
+        kEssence = 11,
+        kRune = 12,
+        kKingRune = 13,
+        kMaterial = 14,
+        kRuby = 15,
+        kGold = 16,
+        kEnergy = 17,
+        kInventory = 18,
+        kPreset = 19,
+        kUseItem = 20,
+        kBuffItem = 21,
+        kGacha = 22,
+        kTrophy = 23,
+        kDimensionStone = 24,
+        kMileage = 25,
+        kTopaz = 26,
+        kSpecialUse = 27,
+        kAttackOrb = 28,
+        kDefenseOrb = 29,
+        kUtilOrb = 30,
+        kPstone = 31,
+    }
+}

@@ -1,0 +1,8 @@
+namespace ExcelSheetData
+{
+    public enum ShortCut
+    {
+        kShop = 0,
+        kRaid = 1,
+    }
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+
+namespace ExcelSheetData
+{
+    public class monster_LVData
+    {
+        //ID;Level;HpMax;Attack;Spell;AttackDefense;SpellDefense;HpRegen;AttackPenetration;SpellPenetration;CriticalDamage;CriticalDefense;CriticalRate;AllResist;Adamancy;Balance;AggroResearch
+
+        public int ID;
+        public int Level;
+        public int HpMax;
+        public int Attack;
+        public int Spell;
+        public int AttackDefense;
+        public int SpellDefense;
+        public int HpRegen;
+        public float AttackPenetration;
+        public float SpellPenetration;
+        public float CriticalDamage;
+        public float CriticalDefense;
+        public float CriticalRate;
+        public float AllResist;
+        public float Adamancy;
+        public int Balance;
+        public int AggroResearch;
+
+        public static monster_LVData Load(string[] parts)
+        {
+            int index = 0;
+
+            return new monster_LVData()
+            {
+                ID = int.Parse(parts[index++]),
+                Level = int.Parse(parts[index++]),
+                HpMax = int.Parse(parts[index++]),
+                Attack = int.Parse(parts[index++]),
+                Spell = int.Parse(parts[index++]),
+                AttackDefense = int.Parse(parts[index++]),
+                SpellDefense = int.Parse(parts[index++]),
+                HpRegen = int.Parse(parts[index++]),
+                AttackPenetration = float.Parse(parts[index++]),
+                SpellPenetration = float.Parse(parts[index++]),
+                CriticalDamage = float.Parse(parts[index++]),
+                CriticalDefense = float.Parse(parts[index++]),
+                CriticalRate = float.Parse(parts[index++]),
+                AllResist = float.Parse(parts[index++]),
+                Adamancy = float.Parse(parts[index++]),
+                Balance = int.Parse(parts[index++]),
+                AggroResearch = int.Parse(parts[index++])
+            };
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using Spine;
+using DG.Tweening;
+
+using SkillStep = SkillState.EventStep;
+
+namespace TorsaLio.BehaviorTree
+{
+    public class GunnerTheCulling : SkillBaseNode
+    {
+        override public void Init(BehaviorTree tree)
+        {
+        }
+
+        override public NodeStates Tick(BehaviorTree tree)
+        {
+            return NodeStates.kSuccess;
+        }
+    }
+}

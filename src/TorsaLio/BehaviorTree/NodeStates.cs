@@ -1,0 +1,10 @@
+namespace TorsaLio.BehaviorTree
+{
+	public enum NodeStates
+	{
+		kSuccess,
+		kFailure,
+		kRunning,
+		kError,
+	}
+} // TorsaLio.BehaviorTree

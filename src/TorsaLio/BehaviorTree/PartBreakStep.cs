@@ -1,0 +1,11 @@
+namespace TorsaLio.BehaviorTree
+{
+	public enum PartBreakStep
+	{
+		kBreak,
+		kPhaseEnd,
+		kPhaseStart,
+		kEnd,
+	}
+
+} // TorsaLio.BehaviorTree

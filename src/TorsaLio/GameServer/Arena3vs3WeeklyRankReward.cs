@@ -1,0 +1,12 @@
+using System;
+
+namespace TorsaLio.GameServer
+{
+    public class Arena3vs3WeeklyRankReward
+    {
+        public Int64 ranking = 0; //순위
+        public int rank_level = 0;
+        public int score = 0;
+        public Reward reward = null; //순위에 따른 보상
+    }
+}

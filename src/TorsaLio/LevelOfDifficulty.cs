@@ -1,0 +1,17 @@
+using UnityEngine;
+
+using Rio.CSV;
+
+namespace TorsaLio
+{
+	public enum LevelOfDifficulty
+	{
+		kNormal     = 0,
+		kHard       = 1,
+		kExtreme    = 2,
+		kNightmare  = 3,
+
+		Length,
+	}
+
+} // TorsaLio

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace TorsaLio
+{
+	public class ManyItemSalePopup : MonoBehaviour
+	{
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+using DarkTonic.MasterAudio;
+
+namespace TorsaLio
+{
+	public enum ProjectileType
+	{
+		kNone,
+		kShooting,
+		kFlat,
+		kBoom,
+		kMine,
+		kTarget,
+		kItem,
+	}
+
+} // TorsaLio

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+using CsvIndexParse;
+
+using TorsaLio;
+
+#pragma warning disable 0649
+
+namespace TorsaLio
+{
+	public enum SingleEffectType
+	{
+		kNormal,
+		kItem,
+		kProjectile,
+		kCutScene,
+		kZone,
+		kTimeZone,
+		kGimmick
+	}
+}

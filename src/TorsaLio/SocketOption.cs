@@ -1,0 +1,53 @@
+using System;
+
+namespace TorsaLio
+{
+    public class NetServerVersion
+    {
+        public static System.Guid RaidServer_Version = new System.Guid("{0x3ae33249, 0xecc6, 0x4980, {0xbc, 0x5d, 0x7b, 0x0a, 0x99, 0x9c, 0x07, 0x39}}");
+		public static System.Guid ChattingServer_Version = new System.Guid("{0x3ae33249, 0xecc6, 0x4980, {0xbc, 0x5d, 0x7b, 0x0a, 0x99, 0x9c, 0x07, 0x39}}");
+		public static System.Guid ArenaServer_Version = new System.Guid("{0x3ae33249, 0xecc6, 0x4980, {0xbc, 0x5d, 0x7b, 0x0a, 0x99, 0x9c, 0x07, 0x39}}");    
+    }
+
+    class NetSocketSetting
+    {
+        public const string Dev_Server_IP      = "203.0.113.10";
+        public static string Server_IP = "203.0.113.20";
+        public static System.Guid RaidServer_Version = NetServerVersion.RaidServer_Version;
+
+        public static System.Guid ArenaServer_Version = NetServerVersion.ArenaServer_Version;
+
+        public static System.Guid ChattingServer_Version = NetServerVersion.ChattingServer_Version;
+
+
+
+        public static ushort RaidServer_Port         = 24241;
+        public static ushort RaidServer_Port_Test    = 34341;
+        public static ushort RaidServer_Port_CalraRo = 14141;
+
+        public static ushort ArenaServer_Port = 25251;
+        public static ushort ArenaServer_Port_Test = 35351;
+        public static ushort ArenaServer_Port_CalraRo = 15151;
+        
+		
+        public static ushort ChattingServer_Port = 33336;
+        public static ushort ChattingServer_Port_Test = 33736;
+        public static ushort ChattingServer_Port_CalraRo = 33636;
+
+		public static string Game_url_DEV = "http://203.0.113.30/dev";
+		public static string Game_url_G2G = "http://203.0.113.30/g2g";
+		public static string Game_url_QA = "http://203.0.113.30/qa";
+		public static string Game_url_Release = "http://203.0.113.40";
+
+        public static string game_url
+        {
+            get
+            {
+                if(string.IsNullOrEmpty(Hub.instance.SelectServer.game_server_addr))
+                    Hub.instance.SelectServer.game_server_addr = string.Format("{0}/server/game/gateway.php", Hub.instance.SelectServer.addr);
+
+                return Hub.instance.SelectServer.game_server_addr;
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace uTools
+{
+    public enum Trigger
+    {
+        OnPointerEnter,
+        OnPointerDown,
+        OnPointerClick,
+        OnPointerUp,
+        OnPointerExit
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace uTools
+{
+    public enum LoopStyle
+    {
+        Once,
+        Loop,
+        PingPong
+    }
+
+    public enum PlayDirection
+    {
+        Reverse = -1,
+        Toggle = 0,
+        Forward = 1
+    }
+
+}
