@@ -1,0 +1,192 @@
+// Stand-in for UnityEngine.Transform and RectTransform: position, rotation and scale in a parent/child tree.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum Space { World = 0, Self = 1 }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> _children = new List<Transform>();
+        Transform _parent;
+        Vector3 _local_position;
+        Quaternion _local_rotation = Quaternion.identity;
+        Vector3 _local_scale = Vector3.one;
+
+        internal virtual void CopyFrom(Transform o)
+        {
+            _parent = o._parent; _local_position = o._local_position; _local_rotation = o._local_rotation; _local_scale = o._local_scale;
+            _children.AddRange(o._children);
+            foreach (Transform c in _children) c._parent = this;
+            if (_parent != null) _parent._children[_parent._children.IndexOf(o)] = this;
+        }
+
+        public Transform parent { get => _parent; set => SetParent(value, true); }
+        public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
+        public int childCount => _children.Count;
+        public Transform GetChild(int index) => _children[index];
+        public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
+
+        public Vector3 localPosition { get => _local_position; set => _local_position = value; }
+        public Quaternion localRotation { get => _local_rotation; set => _local_rotation = value; }
+        public Vector3 localScale { get => _local_scale; set => _local_scale = value; }
+        public Vector3 localEulerAngles { get => _local_rotation.eulerAngles; set => _local_rotation = Quaternion.Euler(value); }
+
+        public Vector3 position
+        {
+            get => _parent == null ? _local_position : _parent.TransformPoint(_local_position);
+            set => _local_position = _parent == null ? value : _parent.InverseTransformPoint(value);
+        }
+        public Quaternion rotation
+        {
+            get => _parent == null ? _local_rotation : _parent.rotation * _local_rotation;
+            set => _local_rotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
+        }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 lossyScale => _parent == null ? _local_scale : Vector3.Scale(_parent.lossyScale, _local_scale);
+        public Vector3 right { get => rotation * Vector3.right; set => rotation = FromTo(Vector3.right, value); }
+        public Vector3 up { get => rotation * Vector3.up; set => rotation = FromTo(Vector3.up, value); }
+        public Vector3 forward => rotation * Vector3.forward;
+
+        static Quaternion FromTo(Vector3 from, Vector3 to)
+        {
+            Vector3 axis = Vector3.Cross(from, to);
+            float angle = Vector3.Angle(from, to);
+            if (axis.sqrMagnitude < 1e-12f) return angle > 90f ? Quaternion.AngleAxis(180f, Vector3.forward) : Quaternion.identity;
+            return Quaternion.AngleAxis(angle, axis);
+        }
+
+        public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            Vector3 s = lossyScale;
+            Vector3 l = Quaternion.Inverse(rotation) * (p - position);
+            return new Vector3(s.x != 0 ? l.x / s.x : 0, s.y != 0 ? l.y / s.y : 0, s.z != 0 ? l.z / s.z : 0);
+        }
+        public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+
+        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
+        public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : TransformDirection(translation);
+        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
+        public void Rotate(Vector3 eulers, Space relativeTo)
+        {
+            Quaternion q = Quaternion.Euler(eulers);
+            if (relativeTo == Space.Self) _local_rotation = _local_rotation * q; else rotation = q * rotation;
+        }
+        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
+        public void LookAt(Transform target) => LookAt(target.position);
+        public void LookAt(Vector3 worldPosition)
+        {
+            Vector3 d = worldPosition - position;
+            if (d.sqrMagnitude < 1e-12f) return;
+            rotation = FromTo(Vector3.forward, d.normalized);
+        }
+
+        public void SetParent(Transform p) => SetParent(p, true);
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p == this || (p != null && p.IsChildOf(this))) return;
+            Vector3 wp = position; Quaternion wr = rotation; Vector3 ws = lossyScale;
+            bool was = gameObject.activeInHierarchy;
+            DetachFromParent();
+            _parent = p;
+            if (p != null) { p._children.Add(this); GameObject.Unroot(gameObject); }
+            else GameObject.Root(gameObject);
+            if (worldPositionStays)
+            {
+                position = wp; rotation = wr;
+                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+                _local_scale = new Vector3(ps.x != 0 ? ws.x / ps.x : 0, ps.y != 0 ? ws.y / ps.y : 0, ps.z != 0 ? ws.z / ps.z : 0);
+            }
+            bool now = gameObject.activeInHierarchy;
+            if (was != now) gameObject.PropagateActive(now);
+        }
+        internal void SetParentSilently(Transform p) { _parent = p; p._children.Add(this); }
+
+        internal void DetachFromParent()
+        {
+            if (_parent != null) _parent._children.Remove(this);
+            _parent = null;
+        }
+
+        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
+        public int GetSiblingIndex() => _parent == null ? 0 : _parent._children.IndexOf(this);
+        public void SetSiblingIndex(int index)
+        {
+            if (_parent == null) return;
+            _parent._children.Remove(this);
+            _parent._children.Insert(Mathf.Clamp(index, 0, _parent._children.Count), this);
+        }
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+        public void DetachChildren() { foreach (Transform c in _children.ToArray()) c.SetParent(null); }
+
+        // A path of child names separated by '/'.
+        public Transform Find(string n)
+        {
+            Transform t = this;
+            foreach (string part in n.Split('/'))
+            {
+                if (part.Length == 0) continue;
+                Transform next = null;
+                foreach (Transform c in t._children) if (c.name == part) { next = c; break; }
+                if (next == null) return null;
+                t = next;
+            }
+            return t;
+        }
+        public Transform FindChild(string n) => Find(n);
+    }
+
+    public sealed class RectTransform : Transform
+    {
+        public enum Axis { Horizontal = 0, Vertical = 1 }
+        public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
+
+        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
+        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
+        public Vector2 offsetMin
+        {
+            get => anchoredPosition - Vector2.Scale(sizeDelta, pivot);
+            set { Vector2 d = value - offsetMin; sizeDelta -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - pivot); }
+        }
+        public Vector2 offsetMax
+        {
+            get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot);
+            set { Vector2 d = value - offsetMax; sizeDelta += d; anchoredPosition += Vector2.Scale(d, pivot); }
+        }
+        // The rect in local space; anchors are taken as met (the stand-in has no canvas layout).
+        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            Vector2 s = sizeDelta;
+            if (axis == Axis.Horizontal) s.x = size; else s.y = size;
+            sizeDelta = s;
+        }
+        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
+        {
+            bool horizontal = edge == Edge.Left || edge == Edge.Right;
+            SetSizeWithCurrentAnchors(horizontal ? Axis.Horizontal : Axis.Vertical, size);
+        }
+        public void GetWorldCorners(Vector3[] corners)
+        {
+            Rect r = rect;
+            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
+            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
+            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
+            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
+        }
+        internal override void CopyFrom(Transform o)
+        {
+            base.CopyFrom(o);
+            if (o is RectTransform r) { anchorMin = r.anchorMin; anchorMax = r.anchorMax; pivot = r.pivot; sizeDelta = r.sizeDelta; }
+        }
+    }
+}
