@@ -3,7 +3,6 @@ using ExcelSheetData;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Server_Data_Info;
 
 namespace TorsaLio
 {

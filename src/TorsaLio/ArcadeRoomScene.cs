@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using TorsaLio.Network;
 using uTools;
-using TorsaLio.GameUtil;
 using TorsaLio.GameServer;
 using BMCommon;
 using UnityEngine;

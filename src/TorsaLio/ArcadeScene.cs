@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using TorsaLio.GameUtil;
 using BMCommon;
 using UnityEngine.UI;
 using TorsaLio.GameServer;

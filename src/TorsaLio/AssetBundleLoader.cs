@@ -1,7 +1,6 @@
 using AssetBundles;
 using System;
 using System.Collections.Generic;
-using TsBundle;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using TorsaLio.GameServer;
-using TorsaLio.GameServer.Data;
 using UnityEngine;
 
 namespace TorsaLio

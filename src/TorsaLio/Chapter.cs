@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using RenvaRel.Network.Packet;
 
 namespace TorsaLio
 {

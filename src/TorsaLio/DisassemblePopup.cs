@@ -5,7 +5,6 @@ using DG.Tweening;
 using ExcelSheetData;
 using TorsaLio.UserData;
 using TorsaLio.GameServer;
-using TorsaLio.ZalmeRix;
 
 namespace TorsaLio
 {

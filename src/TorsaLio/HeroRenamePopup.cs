@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using TorsaLio.GameServer;
-using SimpleJSON;
 using TorsaLio.CalraroPlugin;
 
 // 영웅 이름 바꾸기.

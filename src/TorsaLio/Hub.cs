@@ -7,7 +7,6 @@ using TorsaLio.Network;
 using ExcelSheetData;
 using TorsaLio.CalraroPlugin;
 using SecurityData;
-using TorsaLio.Scene.Lobby.BallGame;
 using Newtonsoft.Json;
 
 namespace TorsaLio

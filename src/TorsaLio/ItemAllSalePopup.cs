@@ -1,5 +1,6 @@
 using TorsaLio.GameServer;
 using TorsaLio.UserData;
+using Hero = TorsaLio.UserData.Hero;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

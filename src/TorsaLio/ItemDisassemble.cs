@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using TorsaLio.UserData;
 using UnityEngine;
 using UnityEngine.UI;
-using rso.basic_data;
 using DG.Tweening;
 
 namespace TorsaLio

@@ -1,10 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TorsaLio.ExcelSheetData;
 using TorsaLio.GameServer;
 using TorsaLio.UserData;
-using ProudNetClient;
-using ProudNetClient.Common;
 using TorsaLio.CalraroPlugin;
 
 namespace TorsaLio

@@ -3,7 +3,7 @@ using TorsaLio.UserData;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using static ExcelSheetData;
+using ExcelSheetData;
 
 namespace TorsaLio {
     [RequireComponent(typeof(InfiniteScroll))]

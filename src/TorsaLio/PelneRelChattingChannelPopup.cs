@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TorsaLio.GameServer;
-using SimpleJSON;
 using TorsaLio.CalraroPlugin;
 
 namespace TorsaLio

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TorsaLio.GameServer;
 using TorsaLio.PelneRelChatData;
-using SimpleJSON;
 using TorsaLio.CalraroPlugin;
 
 namespace TorsaLio

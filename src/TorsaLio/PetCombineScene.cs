@@ -4,11 +4,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Collections;
-using TorsaLio.GameChar;
 using TorsaLio.GameServer;
 using TorsaLio.UserData;
 using System;
-using TorsaLio.ClientMeta;
 
 namespace TorsaLio
 {

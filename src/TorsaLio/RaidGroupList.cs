@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using TorsaLio;
 using TorsaLio.UserData;
-using UTNotLiteQueue;
 
 namespace TorsaLio
 {

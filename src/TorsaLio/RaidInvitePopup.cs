@@ -1,5 +1,4 @@
 using System;
-using ClientDataStructs;
 using UnityEngine;
 using UnityEngine.UI;
 

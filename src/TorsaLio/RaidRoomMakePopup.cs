@@ -1,8 +1,6 @@
 using System;
-using ClientDataStructs;
 using UnityEngine;
 using UnityEngine.UI;
-using RogueParameter;
 
 namespace TorsaLio
 {

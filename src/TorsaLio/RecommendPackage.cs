@@ -5,7 +5,6 @@ using DG.Tweening;
 using TorsaLio;
 using System;
 using TorsaLio.GameServer;
-using UTNotLiteQueue;
 
 namespace TorsaLio
 {

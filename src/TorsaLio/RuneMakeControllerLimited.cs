@@ -2,7 +2,7 @@ using TorsaLio;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using static ExcelSheetData;
+using ExcelSheetData;
 
 namespace TorsaLio {
     [RequireComponent(typeof(InfiniteScroll))]

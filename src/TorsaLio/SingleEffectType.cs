@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using CsvIndexParse;
 
 using TorsaLio;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine.Unity;
 using Spine;
-using DarkTonic.MasterAudio;
 using System;
 
 namespace TorsaLio

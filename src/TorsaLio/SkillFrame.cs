@@ -4,7 +4,6 @@ using TorsaLio.GameServer;
 using TorsaLio.UserData;
 using UnityEngine;
 using UnityEngine.UI;
-using JalleNia;
 
 namespace TorsaLio
 {

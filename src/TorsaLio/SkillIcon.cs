@@ -1,6 +1,5 @@
 using System;
 using TorsaLio.UserData;
-using PathologicalGames;
 using UnityEngine;
 using UnityEngine.UI;
 

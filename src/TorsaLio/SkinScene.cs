@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using GameServer;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.UI;
 using TorsaLio.GameServer;
 using TorsaLio.UserData;
+using Hero = TorsaLio.UserData.Hero;
 
 namespace TorsaLio
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Serialization;
 
-using CsvIndexParse;
 
 using TorsaLio;
 
