@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Nettention.Proud;
 using BMCommon;
+using Marshaler = BMCommon.Marshaler;
 
 namespace RaidC2S
 {

@@ -4,7 +4,6 @@ using Nettention.Proud;
 using BMCommon;
 using JsonFx.Json;
 using TorsaLio;
-using TorsaLio.ExcelSheetData;
 using TorsaLio.PelneRelChatData;
 using TorsaLio.GameServer;
 

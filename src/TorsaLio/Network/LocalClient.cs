@@ -1,10 +1,8 @@
 using System.Collections.Concurrent;
 using UnityEngine;
-using ProudNetClient;
 using Nettention.Proud;
 using TorsaLio.GameServer;
 using TorsaLio.Network;
-using Nettention.Proud.ZipUtility;
 using System.Net.Sockets;
 
 namespace TorsaLio.Network

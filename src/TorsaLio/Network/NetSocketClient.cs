@@ -4,12 +4,10 @@ using UnityEngine;
 using ExcelSheetData;
 using TorsaLio.UserData;
 using TorsaLio.GameServer;
-using TorsaLio.SDKManager;
 using TorsaLio.CalraroPlugin;
 using Nettention.Proud;
 using Newtonsoft.Json;
 using BMCommon;
-using UI;
 
 namespace TorsaLio.Network
 {

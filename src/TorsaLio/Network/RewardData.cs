@@ -1,11 +1,9 @@
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using UnityEngine;
-using ProudNetClient;
 using Nettention.Proud;
 using TorsaLio.GameServer;
 using TorsaLio.Network;
-using Nettention.Proud.ZipUtility;
 
 namespace TorsaLio.Network
 {
