@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Rio.CSV;
 
 namespace TorsaLio
 {

@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+using ExcelSheetData;
+
+namespace TorsaLio
+{
+    // 스팀 상점: store_steam 테이블의 상품. 결제 여부는 게임 서버가 정한다 (여기서는 아무것도 사지 않은 상태).
+    public class StoreSteamManager
+    {
+        private static StoreSteamManager _instance;
+        public static StoreSteamManager instance
+        {
+            get
+            {
+                if (_instance == null)
+                {
+                    _instance = new StoreSteamManager();
+                }
+                return _instance;
+            }
+        }
+
+        private List<store_steamData> _product_list = new List<store_steamData>();
+
+        // 테이블을 (다시) 읽은 뒤에 부른다: 테이블 순서대로 상품을 둔다.
+        public void Init()
+        {
+            _product_list = new List<store_steamData>(DataManager.instance.GetStoreSteamDataTable().Values);
+        }
+    }
+}
