@@ -7,5 +7,7 @@ namespace ExcelSheetData
 		kFixed = 2,
 		kControl = 3,
 		kTimeOut = 4,
+		kRapid = 5,
+		kType3 = 6,
 	}
 }

@@ -8,5 +8,6 @@ namespace ExcelSheetData
 		kInvenAccessory = 3,
 		kInvenPet = 4,
 		kInvenUseitem = 5,
+		kInvenNone = 6,
 	}
 }

@@ -13,5 +13,7 @@ namespace ExcelSheetData
         kTopaz = 7,
 		kCash = 8,
 		kPstone = 9,
+		kCashDiaABC = 10,
+		kDiaABC = 11,
 	}
 }

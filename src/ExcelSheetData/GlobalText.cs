@@ -1260,6 +1260,7 @@ namespace ExcelSheetData
 		kTitleOrb,
 		kOpenCarvingURgradeSlot,
 		kCount,
+		kChattingQuick1,
 	}
 
 }

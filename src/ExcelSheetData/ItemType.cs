@@ -34,5 +34,7 @@ namespace ExcelSheetData
         kDefenseOrb = 29,
         kUtilOrb = 30,
         kPstone = 31,
+        kCrack = 32,
+        kFaireEye = 33,
     }
 }

@@ -11,5 +11,6 @@ namespace ExcelSheetData
         kStatus = 6,
         kStruck = 7,
         kBoss = 8,
+        kNormal = 9,
     }
 }

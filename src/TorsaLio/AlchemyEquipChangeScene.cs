@@ -222,7 +222,7 @@ namespace TorsaLio
 				bool is_category = (int)select_category == 0 || item_data.Category == select_category;
 				if (!is_category) continue;
 
-				if (equipment_item.GetItemGradeType() < ExcelSheetData.ItemGradeType.Epic) continue;
+				if (equipment_item.GetItemGradeType() < ExcelSheetData.ItemGradeType.kEpic) continue;
 
 				item_max += 1;
 

@@ -43,6 +43,8 @@ namespace TorsaLio
         kDestroy1 = 19,
         kDestroy2 = 20,
         kDestroy3 = 21,
+        kHit1 = 22,
+        kHit2 = 23,
     }
 
     public enum AnnounceGetItemType

@@ -54,5 +54,8 @@ namespace TorsaLio
 		kHeroMark,
 
 		kEnd,
+		kGimmick1,
+		kMonologue,
+		kCount,
 	}
 }

@@ -83,6 +83,7 @@ namespace TorsaLio
 
 		kSmithTrans,
 
-		kCount
+		kCount,
+		kDemoSystemArcade,
 	}
 }

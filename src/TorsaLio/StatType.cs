@@ -168,5 +168,16 @@ namespace TorsaLio
 		kArenaDamageDecreasePercent,    // 아레나 대미지 감소
 
 		kEnd,
+		kFreeze,
+		kHpAdded,
+		kHpAddedBonus,
+		kHpMaxBonus,
+		kMoveSpeedBonus,
+		kMpAdded,
+		kMpAddedBonus,
+		kMpMaxBonus,
+		kStun,
+		kStunDecrease,
+		Count,
 	}
 } //namespace TorsaLio

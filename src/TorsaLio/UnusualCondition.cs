@@ -12,6 +12,7 @@ namespace TorsaLio
 		kFear,
 		kCaptive,
 		kEnd,
+		kMax = kEnd,
 	}
 
 } // TorsaLio

@@ -11,6 +11,7 @@ namespace TorsaLio
 		MASTER,
 		MEMBER,
 
+		KING,
 	} // GuildClass
 
 	public enum GuildInfoType

@@ -6,6 +6,9 @@ namespace TorsaLio.BehaviorTree
 		kCurveEnd,
 		kCastingComplete,
 		kCastingTimeOut,
-		kMonorithEvent
+		kMonorithEvent,
+		kAnimation,
+		kAnimationFinishing,
+		kSpineEvent,
 	}
 } // TorsaLio.BehaviorTree

@@ -6,6 +6,7 @@ namespace TorsaLio.GameServer
 	public enum Error
 	{
 		kSuccess = 0,
+		kWorkingMaintenance = 1,
 	}
 
 	public interface Proxy
