@@ -1,0 +1,8 @@
+namespace ExcelSheetData
+{
+    public enum EquipState
+    {
+        kMain = 0,
+        kGrade = 1,
+    }
+}
