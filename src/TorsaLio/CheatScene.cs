@@ -375,7 +375,7 @@ namespace TorsaLio
 
 				if ( item_data != null)
 				{
-					if( item_data.Class == Wizard.Class.kNone || item_data.Class == Hub.user._selected_hero._hero_data.Class)
+					if( item_data.Class == ExcelSheetData.ClassType.kNone || item_data.Class == Hub.user._selected_hero._hero_data.Class)
 					{
 						var item = new GameServer.GameServerForHttp.CheatItemInfo();
 						item.data_id = item_data.ID;
@@ -541,7 +541,7 @@ namespace TorsaLio
 
 				if (list != null)
 				{
-					if ( list.Class == Wizard.Class.kNone || list.Class == Hub.user._selected_hero._hero_data.Class)
+					if ( list.Class == ExcelSheetData.ClassType.kNone || list.Class == Hub.user._selected_hero._hero_data.Class)
 					{
 						var data_id = list.ID;
 

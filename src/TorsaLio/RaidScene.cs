@@ -211,7 +211,7 @@ namespace TorsaLio
                 }
             }
 
-            Dictionary<string, RaidClearTimeData> clear_data_dic = LocalData._hero_save_data._clear_raid_time_data;
+            Dictionary<string, RaidClearTime> clear_data_dic = LocalData._hero_save_data._clear_raid_time_data;
 
             if (clear_data_dic.ContainsKey(raid_group_data.GetRaidGroupData().StartRaidStageID.ToString()))
             {
@@ -484,7 +484,7 @@ namespace TorsaLio
 
         bool EnterRaidRoom(bool init_number_room = false)
         {
-            Hero hero = Hub.user._selected_hero;
+            UserData.Hero hero = Hub.user._selected_hero;
 
             if (hero.IsInventoryFull())
             {
@@ -523,6 +523,7 @@ namespace TorsaLio
             switch (msg.rmi_id)
             {
                 case RmiID.kEnterRaid:
+                    Hub.user._selected_hero.EnterRaidStage(msg.cmd_result.raid_stage_list, msg.cmd_result.raid_group_list);
                     RaidSetting();
                     break;
                 case RmiID.kRequestRaidGroup:

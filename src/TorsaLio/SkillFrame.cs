@@ -65,7 +65,7 @@ namespace TorsaLio
             _skill_icon_list.Clear();
 
             _skill_frame.SetActive(true);
-            Hero hero = Hub.user._selected_hero;
+            UserData.Hero hero = Hub.user._selected_hero;
 
             List<ExcelSheetData.hero_skillData> hero_skill_list = Hub.data_mgr.GetHeroSkillDataList(hero_data.Class);
 

@@ -296,13 +296,13 @@ namespace TorsaLio
         string ApplyCustomTag(string text)
         {
             string[] class_name = new string[7];
-            class_name[(int)ExcelSheetData.Sorceress.ClassIDType.kClassID_None] = Hub.GetLang(ExcelSheetData.GlobalText.kClassNameNone);
-            class_name[(int)ExcelSheetData.Sorceress.ClassIDType.kClassID_Magician] = Hub.GetLang(ExcelSheetData.GlobalText.kClassNameSorceress);
-            class_name[(int)ExcelSheetData.Sorceress.ClassIDType.kClassID_Doctor] = Hub.GetLang(ExcelSheetData.GlobalText.kClassNameFighter);
-            class_name[(int)ExcelSheetData.Sorceress.ClassIDType.kClassID_Thief] = Hub.GetLang(ExcelSheetData.GlobalText.kClassNameAssassin);
-            class_name[(int)ExcelSheetData.Sorceress.ClassIDType.kClassID_Power] = Hub.GetLang(ExcelSheetData.GlobalText.kClassNameSwordman);
-            class_name[(int)ExcelSheetData.Sorceress.ClassIDType.kClassID_Gunner] = Hub.GetLang(ExcelSheetData.GlobalText.kClassNameGunner);
-            class_name[(int)ExcelSheetData.Sorceress.ClassIDType.kClassID_Knight] = Hub.GetLang(ExcelSheetData.GlobalText.kClassNameKnight);
+            class_name[(int)ExcelSheetData.ClassType.kNone] = Hub.GetLang(ExcelSheetData.GlobalText.kClassNameNone);
+            class_name[(int)ExcelSheetData.ClassType.kSorceress] = Hub.GetLang(ExcelSheetData.GlobalText.kClassNameSorceress);
+            class_name[(int)ExcelSheetData.ClassType.kFighter] = Hub.GetLang(ExcelSheetData.GlobalText.kClassNameFighter);
+            class_name[(int)ExcelSheetData.ClassType.kAssassin] = Hub.GetLang(ExcelSheetData.GlobalText.kClassNameAssassin);
+            class_name[(int)ExcelSheetData.ClassType.kSwordman] = Hub.GetLang(ExcelSheetData.GlobalText.kClassNameSwordman);
+            class_name[(int)ExcelSheetData.ClassType.kGunner] = Hub.GetLang(ExcelSheetData.GlobalText.kClassNameGunner);
+            class_name[(int)ExcelSheetData.ClassType.kKnight] = Hub.GetLang(ExcelSheetData.GlobalText.kClassNameKnight);
 
 
             ExcelSheetData.heroData data = Hub.data_mgr.GetHeroData(Hub.user._selected_hero._data_id);

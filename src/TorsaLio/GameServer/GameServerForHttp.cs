@@ -1486,7 +1486,7 @@ public class GameServerForHttp : MonoBehaviour, Proxy
 
     public void EquipItems()
     {
-        Hero hero = Hub.user._selected_hero;
+        UserData.Hero hero = Hub.user._selected_hero;
         List<Int64> unlocked_equipments = new List<Int64>();
 
         GetCommand cmd_data = new GetCommand();

@@ -3,7 +3,6 @@ using UnityEngine;
 
 using TorsaLio.GameServer;
 using TorsaLio.UserData;
-using static Define;
 
 namespace TorsaLio.UserData {
     public class User : MonoBehaviour {
