@@ -195,7 +195,7 @@ namespace TorsaLio
             {
                 if( defender.unusual_condition[unusual_condition_index] != 1.0f )
                 {
-                    total_damage_percent += attackerStat.Get((StatType.kStun + unusual_condition_index));
+                    total_damage_percent += attackerStat.Get((StatType.kBurnAddDamage + unusual_condition_index));
                 }
             }
             return total_damage_percent;
@@ -209,7 +209,7 @@ namespace TorsaLio
             {
                 if (defender.unusual_condition[unusual_condition_index] != 1.0f)
                 {
-                    total_damage_percent += defenderStat.Get((StatType.kStunDecrease + unusual_condition_index));
+                    total_damage_percent += defenderStat.Get((StatType.kBurnDecreaseDamage + unusual_condition_index));
                 }
             }
             return total_damage_percent;

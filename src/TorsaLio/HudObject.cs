@@ -595,7 +595,7 @@ namespace TorsaLio
 
 		#region Play method
 
-		public void Play(int entity_id, int bone_index, bool is_follow, bool is_entity_lined, float timer = 0f)
+		public void Play(int entity_id, int bone_index, bool is_follow, bool is_entity_lined = true, float timer = 0f)
 		{
 			_entity_id = entity_id;
 			BaseEntity entity = Hub.game_world.FindEntity(_entity_id);

@@ -369,14 +369,14 @@ namespace TorsaLio
 
 		public void StartMopupLevelUp(int level, int auto_skill = 0) {
 			CalraroPluginManager.instance.PlayerInfo();
-			Hub.sound_mgr.PlaySound(SoundManager.SoundType.kUISound, "40003_ui_luvelup");
+			Hub.sound_mgr.PlaySound(Define.kSoundCategoryUI, "40003_ui_luvelup");
 			PlayLevelUp(level, auto_skill);
 		}
 
 		IEnumerator LevelUp(int level, int auto_skill = 0, TorsaLio.GameServer.Reward reward_item = null, TorsaLio.GameServer.Reward reward_box = null) {
 			yield return new WaitForSeconds(3.5f);
 			CalraroPluginManager.instance.PlayerInfo();
-			Hub.sound_mgr.PlaySound(SoundManager.SoundType.kUISound, "40003_ui_luvelup");
+			Hub.sound_mgr.PlaySound(Define.kSoundCategoryUI, "40003_ui_luvelup");
 			PlayLevelUp(level, auto_skill, reward_item, reward_box);
 		}
 		

@@ -6,25 +6,40 @@ namespace TorsaLio
         public string[] BundleName = new string[2];
         public int ChapterID;
         public int[] MonsterID = new int[5];
+        public float StageLV;
+        public int[] MonsterAI = new int[5];
+        public int[] MonsterLV = new int[5];
 
         public stage_story_stage_difficulty_level_data(ExcelSheetData.stage_storyData data)
         {
             Set(data.ID, data.BundleName, data.ChapterID, data.MonsterID);
+            StageLV = data.StageLV;
+            MonsterAI = data.MonsterAI;
+            MonsterLV = data.MonsterLV;
         }
 
         public stage_story_stage_difficulty_level_data(ExcelSheetData.stage_story_HDData data)
         {
             Set(data.ID, data.BundleName, data.ChapterID, data.MonsterID);
+            StageLV = data.StageLV;
+            MonsterAI = data.MonsterAI;
+            MonsterLV = data.MonsterLV;
         }
 
         public stage_story_stage_difficulty_level_data(ExcelSheetData.stage_story_EXData data)
         {
             Set(data.ID, data.BundleName, data.ChapterID, data.MonsterID);
+            StageLV = data.StageLV;
+            MonsterAI = data.MonsterAI;
+            MonsterLV = data.MonsterLV;
         }
 
         public stage_story_stage_difficulty_level_data(ExcelSheetData.stage_story_NMData data)
         {
             Set(data.ID, data.BundleName, data.ChapterID, data.MonsterID);
+            StageLV = data.StageLV;
+            MonsterAI = data.MonsterAI;
+            MonsterLV = data.MonsterLV;
         }
 
         private void Set(int id, string[] bundle_name, int chapter_id, int[] monster_id)

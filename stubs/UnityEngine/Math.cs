@@ -142,6 +142,12 @@ namespace UnityEngine
         }
         static float Wrap(float a) { a %= 360f; if (a < 0) a += 360f; if (a > 359.9995f) a = 0; return a; }
 
+        public float this[int index]
+        {
+            get { switch (index) { case 0: return x; case 1: return y; case 2: return z; case 3: return w; } throw new IndexOutOfRangeException(); }
+            set { switch (index) { case 0: x = value; break; case 1: y = value; break; case 2: z = value; break; case 3: w = value; break; default: throw new IndexOutOfRangeException(); } }
+        }
+
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
         public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
         public static Quaternion AngleAxis(float angle, Vector3 axis)
@@ -211,6 +217,42 @@ namespace UnityEngine
         public static implicit operator Color32(Color c) => new Color32(
             (byte)Math.Round(Mathf.Clamp01(c.r) * 255f), (byte)Math.Round(Mathf.Clamp01(c.g) * 255f),
             (byte)Math.Round(Mathf.Clamp01(c.b) * 255f), (byte)Math.Round(Mathf.Clamp01(c.a) * 255f));
+    }
+
+    // 4x4 matrix (row-major): translation, rotation and scale, and their product.
+    public struct Matrix4x4
+    {
+        float[] _m;     // null: the zero matrix
+
+        public float this[int row, int column] => _m == null ? 0f : _m[row * 4 + column];
+
+        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
+        {
+            float x = q.x, y = q.y, z = q.z, w = q.w;
+            float[] r = {
+                1f - 2f * (y * y + z * z), 2f * (x * y - z * w), 2f * (x * z + y * w),
+                2f * (x * y + z * w), 1f - 2f * (x * x + z * z), 2f * (y * z - x * w),
+                2f * (x * z - y * w), 2f * (y * z + x * w), 1f - 2f * (x * x + y * y) };
+            float[] sc = { s.x, s.y, s.z };
+            float[] p = { pos.x, pos.y, pos.z };
+            float[] m = new float[16];
+            for (int i = 0; i < 3; ++i)
+            {
+                for (int j = 0; j < 3; ++j) m[i * 4 + j] = r[i * 3 + j] * sc[j];
+                m[i * 4 + 3] = p[i];
+            }
+            m[15] = 1f;
+            return new Matrix4x4 { _m = m };
+        }
+
+        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
+        {
+            float[] m = new float[16];
+            for (int i = 0; i < 4; ++i)
+                for (int j = 0; j < 4; ++j)
+                    for (int k = 0; k < 4; ++k) m[i * 4 + j] += a[i, k] * b[k, j];
+            return new Matrix4x4 { _m = m };
+        }
     }
 
     public struct Rect : IEquatable<Rect>

@@ -85,6 +85,7 @@ namespace UnityEngine
         public void SetInt(string n, int v) => _props[n] = v;
         public int GetInt(string n) => _props.TryGetValue(n, out object v) && v is int i ? i : 0;
         public void SetTexture(string n, Texture t) => _props[n] = t;
+        public void SetTextureOffset(string n, Vector2 offset) => _props[n + "_ST"] = offset;
         public void SetVector(string n, Vector4 v) => _props[n] = v;
         public bool HasProperty(string n) => _props.ContainsKey(n);
         public void EnableKeyword(string k) => _props["kw:" + k] = true;
@@ -131,6 +132,14 @@ namespace UnityEngine
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
+        Matrix4x4? _world_to_camera;
+        // Set by scripts (camera shake); reset goes back to the one from the transform (camera looks down -z).
+        public Matrix4x4 worldToCameraMatrix
+        {
+            get => _world_to_camera ?? Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(1f, 1f, -1f)) * transform.worldToLocalMatrix;
+            set => _world_to_camera = value;
+        }
+        public void ResetWorldToCameraMatrix() => _world_to_camera = null;
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
         // Orthographic mapping around the camera's position.
@@ -180,8 +189,14 @@ namespace UnityEngine
     public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
 
     // The legacy Animation component: records what is played; a clip ends at once (no clips are loaded).
+    public class AnimationClip : Object
+    {
+        public float length { get; set; }
+    }
+
     public class Animation : Behaviour
     {
+        public AnimationClip clip { get; set; }
         public string clipPlaying { get; private set; }
         public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }

@@ -45,6 +45,16 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => _parent == null ? _local_scale : Vector3.Scale(_parent.lossyScale, _local_scale);
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get
+            {
+                Vector3 s = lossyScale;
+                Vector3 inv = new Vector3(s.x == 0f ? 0f : 1f / s.x, s.y == 0f ? 0f : 1f / s.y, s.z == 0f ? 0f : 1f / s.z);
+                return Matrix4x4.TRS(Vector3.zero, Quaternion.identity, inv) * Matrix4x4.TRS(Vector3.zero, Quaternion.Inverse(rotation), Vector3.one)
+                    * Matrix4x4.TRS(-position, Quaternion.identity, Vector3.one);
+            }
+        }
         public Vector3 right { get => rotation * Vector3.right; set => rotation = FromTo(Vector3.right, value); }
         public Vector3 up { get => rotation * Vector3.up; set => rotation = FromTo(Vector3.up, value); }
         public Vector3 forward => rotation * Vector3.forward;

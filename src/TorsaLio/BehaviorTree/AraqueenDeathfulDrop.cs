@@ -1,7 +1,7 @@
 using Spine;
 using DG.Tweening;
 
-using SkillStep = SkillState.EventStep;
+using SkillStep = TorsaLio.SkillStep;
 
 namespace TorsaLio.BehaviorTree
 {

@@ -2,7 +2,7 @@ using Spine;
 using DG.Tweening;
 using UnityEngine;
 
-using SkillStep = SkillState.EventStep;
+using SkillStep = TorsaLio.SkillStep;
 
 namespace TorsaLio.BehaviorTree
 {
