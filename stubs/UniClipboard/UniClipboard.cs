@@ -1,0 +1,8 @@
+// Stand-in for UniClipboard (the system clipboard for Unity): the text is kept in memory.
+public static class UniClipboard
+{
+    static string _text = "";
+
+    public static void SetText(string str) => _text = str ?? "";
+    public static string GetText() => _text;
+}
