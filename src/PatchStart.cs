@@ -3,7 +3,6 @@ using AssetBundles;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public class PatchStart : MonoBehaviour

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using TorsaLio.GameServer;
 using TorsaLio.UserData;

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI's Selectable, Button, Slider, InputField and Dropdown: they keep their state
-// and raise their events as Unity's do. A click is ExecuteEvents' pointer click or onClick.Invoke().
+// as Unity's do; Button raises onClick. A click is ExecuteEvents' pointer click or onClick.Invoke().
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -30,37 +30,20 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
-
-        readonly SliderEvent _on_value_changed = new SliderEvent();
         float _min, _max = 1f, _value;
 
-        public SliderEvent onValueChanged => _on_value_changed;
         public float minValue { get => _min; set { _min = value; Set(_value); } }
         public float maxValue { get => _max; set { _max = value; Set(_value); } }
         public float value { get => _value; set => Set(value); }
 
-        void Set(float v)
-        {
-            float n = Mathf.Clamp(v, Math.Min(_min, _max), Math.Max(_min, _max));
-            if (n == _value) return;
-            _value = n;
-            _on_value_changed.Invoke(n);
-        }
+        void Set(float v) => _value = Mathf.Clamp(v, Math.Min(_min, _max), Math.Max(_min, _max));
     }
 
     public class InputField : Selectable
     {
-        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
-
-        readonly OnChangeEvent _on_value_changed = new OnChangeEvent();
-        readonly SubmitEvent _on_end_edit = new SubmitEvent();
         string _text = "";
         int _character_limit;
 
-        public OnChangeEvent onValueChanged => _on_value_changed;
-        public SubmitEvent onEndEdit => _on_end_edit;
         public int characterLimit { get => _character_limit; set { _character_limit = Math.Max(0, value); text = _text; } }
         public string text
         {
@@ -68,18 +51,13 @@ namespace UnityEngine.UI
             set
             {
                 string t = value ?? "";
-                if (_character_limit > 0 && t.Length > _character_limit) t = t.Substring(0, _character_limit);
-                if (t == _text) return;
-                _text = t;
-                _on_value_changed.Invoke(t);
+                _text = _character_limit > 0 && t.Length > _character_limit ? t.Substring(0, _character_limit) : t;
             }
         }
     }
 
     public class Dropdown : Selectable
     {
-        [Serializable] public class DropdownEvent : UnityEvent<int> { }
-
         public class OptionData
         {
             public OptionData() { }
@@ -87,11 +65,9 @@ namespace UnityEngine.UI
             public string text { get; set; }
         }
 
-        readonly DropdownEvent _on_value_changed = new DropdownEvent();
         List<OptionData> _options = new List<OptionData>();
         int _value;
 
-        public DropdownEvent onValueChanged => _on_value_changed;
         public List<OptionData> options { get => _options; set { _options = value ?? new List<OptionData>(); RefreshShownValue(); } }
         public Text captionText { get; set; }
         public int value
@@ -99,11 +75,8 @@ namespace UnityEngine.UI
             get => _value;
             set
             {
-                int v = Mathf.Clamp(value, 0, Math.Max(0, _options.Count - 1));
-                if (v == _value) return;
-                _value = v;
+                _value = Mathf.Clamp(value, 0, Math.Max(0, _options.Count - 1));
                 RefreshShownValue();
-                _on_value_changed.Invoke(v);
             }
         }
 
