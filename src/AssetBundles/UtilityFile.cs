@@ -7,6 +7,7 @@ using ICSharpCode.SharpZipLib.GZip;
 using System.Security.Cryptography;
 using System.Collections.Generic;
 using TorsaLio;
+using Debug = UnityEngine.Debug;
 
 namespace AssetBundles
 {

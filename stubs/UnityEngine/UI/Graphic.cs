@@ -47,6 +47,7 @@ namespace UnityEngine.UI
     {
         string _text = "";
         public virtual string text { get => _text; set => _text = value ?? ""; }
+        public Font font { get; set; }
     }
 
     public class Image : Graphic
