@@ -62,21 +62,50 @@ namespace UnityEngine
         {
             for (Type x = t; x != null && x != stop && x != typeof(object); x = x.BaseType)
                 foreach (FieldInfo f in x.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly || x.Namespace == null || !x.Namespace.StartsWith("UnityEngine")) yield return f;
+                    yield return f;
         }
+
+        static bool IsEngine(Type t) => t.Assembly == typeof(Object).Assembly;
+
+        // Unity copies what it serializes: public or [SerializeField] fields of a script; the rest keep the
+        // values a new instance gets. The stand-in's own components keep their state in fields: all are copied.
+        static bool Serialized(FieldInfo f) =>
+            IsEngine(f.DeclaringType) ? !f.IsInitOnly
+            : !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
 
         static void CopyFields(object src, object dst, Type stop)
         {
             foreach (FieldInfo f in Fields(src.GetType(), stop))
             {
-                if (f.DeclaringType == typeof(MonoBehaviour)) continue;
-                object v = f.GetValue(src);
-                // Lists and arrays are copied so that the clone does not share them with the original.
-                if (v is Array a) v = a.Clone();
-                else if (v is IList l && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
-                    v = Activator.CreateInstance(v.GetType(), l);
-                f.SetValue(dst, v);
+                if (f.DeclaringType == typeof(MonoBehaviour) || !Serialized(f)) continue;
+                f.SetValue(dst, CopyValue(f.GetValue(src), 0));
             }
+        }
+
+        // Values of serializable classes are copied by value, as Unity's serialization does; events start empty.
+        static object CopyValue(object v, int depth)
+        {
+            if (v == null || v is Object || v is string || depth > 10) return v;
+            Type t = v.GetType();
+            if (t.IsPrimitive || t.IsEnum) return v;
+            if (v is Array a)
+            {
+                var na = (Array)a.Clone();
+                for (int i = 0; i < na.Length; i++) na.SetValue(CopyValue(a.GetValue(i), depth + 1), i);
+                return na;
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var nl = (IList)Activator.CreateInstance(t);
+                foreach (object o in (IList)v) nl.Add(CopyValue(o, depth + 1));
+                return nl;
+            }
+            if (t.Namespace == "UnityEngine.Events") return Activator.CreateInstance(t);
+            if (t.IsValueType || !t.IsSerializable) return v;
+            object copy = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+            CopyFields(v, copy, typeof(object));
+            return copy;
         }
 
         static void Remap(Object target, Dictionary<Object, Object> map)
