@@ -490,7 +490,7 @@ namespace TorsaLio
 
 		public bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
 		{
-			if (msg.error_code != ErrorCode.CS_RESULT_SUCCESS)
+			if (msg.error_code != GameServer.ErrorCode.CS_RESULT_SUCCESS)
 			{
 				NoticePopup.OpenError((int)msg.error_code, msg.error_msg, null);
 

@@ -275,6 +275,7 @@ namespace TorsaLio
         SwordsmanUser = 3,
         GunnerUser = 4,
         KnightUser = 5,
+        WizardUser = 6,
     }
 
     public enum Event_TotalJob
@@ -285,6 +286,7 @@ namespace TorsaLio
         TotalSwordsman = 3,
         TotalGunner = 4,
         TotalKinght = 5,
+        TotalWizard = 6,
     }
 
     public enum FormulaType

@@ -296,7 +296,7 @@ namespace TorsaLio
 
         public bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
         {
-            if (msg.error_code != ErrorCode.kNone)
+            if (msg.error_code != GameServer.ErrorCode.kNone)
             {
                 NoticePopup.OpenError(msg.error_code, msg.error_msg, null);
                 return true;

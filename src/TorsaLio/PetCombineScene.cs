@@ -621,7 +621,7 @@ namespace TorsaLio
 
 		public bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
 		{
-			if (msg.error_code != ErrorCode.kSuccess)
+			if (msg.error_code != GameServer.ErrorCode.kSuccess)
 			{//에러
 				NoticePopup.OpenError(msg.error_code, msg.error_msg);
 				return true;

@@ -491,7 +491,7 @@ public class RaidRoomScene : BaseScene, Stub
 
     public bool ProcessReceivedMessage(ResponseMessage msg)
     {
-        if (msg.error_code != ErrorCode.Success)
+        if (msg.error_code != GameServer.ErrorCode.Success)
         {
             NoticePopup.OpenError((int)msg.error_code, msg.error_msg);
             return true;

@@ -514,7 +514,7 @@ namespace TorsaLio
 
         public bool ProcessReceivedMessage(ResponseMessage msg)
         {
-            if (msg.error_code != ErrorCode.kNone)
+            if (msg.error_code != GameServer.ErrorCode.kNone)
             {
                 NoticePopup.OpenError((int)msg.error_code, msg.error_msg);
                 return true;

@@ -94,7 +94,7 @@ namespace TorsaLio
             switch (msg.rmi_id)
             {
                 case RmiID.kEnterCashStore:
-                    if (msg.error_code != ErrorCode.Success)
+                    if (msg.error_code != GameServer.ErrorCode.Success)
                     {
                         NoticePopup.OpenError((int)msg.error_code, msg.error_msg, null);
                     }
@@ -106,7 +106,7 @@ namespace TorsaLio
                     return true;
 
                 case RmiID.kReceiveCashProduct:
-                    if (msg.error_code != ErrorCode.Success)
+                    if (msg.error_code != GameServer.ErrorCode.Success)
                     {
                         NoticePopup.OpenError((int)msg.error_code, msg.error_msg, null);
                     }

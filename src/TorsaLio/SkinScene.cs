@@ -218,7 +218,7 @@ namespace TorsaLio
 
         public bool ProcessReceivedMessage(ResponseMessage msg)
         {
-            if (msg.error_code != ErrorCode.kSuccess)
+            if (msg.error_code != GameServer.ErrorCode.kSuccess)
             {
                 NoticePopup.OpenError((int)msg.error_code, msg.error_msg);
                 return true;

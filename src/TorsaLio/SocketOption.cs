@@ -11,8 +11,8 @@ namespace TorsaLio
 
     class NetSocketSetting
     {
-        public const string Dev_Server_IP      = "203.0.113.10";
-        public static string Server_IP = "203.0.113.20";
+        public const string Dev_Server_IP      = "127.0.0.1";
+        public static string Server_IP = "127.0.0.1";
         public static System.Guid RaidServer_Version = NetServerVersion.RaidServer_Version;
 
         public static System.Guid ArenaServer_Version = NetServerVersion.ArenaServer_Version;
@@ -34,10 +34,15 @@ namespace TorsaLio
         public static ushort ChattingServer_Port_Test = 33736;
         public static ushort ChattingServer_Port_CalraRo = 33636;
 
-		public static string Game_url_DEV = "http://203.0.113.30/dev";
-		public static string Game_url_G2G = "http://203.0.113.30/g2g";
-		public static string Game_url_QA = "http://203.0.113.30/qa";
-		public static string Game_url_Release = "http://203.0.113.40";
+		// 게임 서버 주소: 이 기기 (플레이어/테스트가 포트를 정한다)
+		public static string Game_url_DEV = "http://127.0.0.1:5080/dev";
+		public static string Game_url_G2G = "http://127.0.0.1:5080/g2g";
+		public static string Game_url_QA = "http://127.0.0.1:5080/qa";
+		public static string Game_url_Release = "http://127.0.0.1:5080";
+		public static string Game_url_LORLELIX = "http://127.0.0.1:5080/lorlelix";
+
+		// 로그 트레이스, 세이브 데이터, 통계를 받는 주소: 이 기기
+		public static string Log_url = "http://127.0.0.1:5080";
 
         public static string game_url
         {

@@ -68,14 +68,14 @@ namespace TorsaLio.GameServer
             _is_wait = true;
 
             string send = JsonFx.Json.JsonWriter.Serialize(request);
-            string url = "http://logtracer.game.example/src/ClientTrace.php";
+            string url = NetSocketSetting.Log_url + "/src/ClientTrace.php";
 
             if (Debug.isDebugBuild == true)
             {
-                if (Hub.instance._publishing_company == PublishingCompany.PC_SELTAVIK_COM &&
-                    Hub.instance._publishing_company == PublishingCompany.PC_SELTAVIK_COM)
+                if (Hub.instance._publishing_company == Hub.PublishingCompany.kDEV &&
+                    Hub.instance._publishing_company == Hub.PublishingCompany.kDEV)
                 {
-                    url = "http://203.0.113.10/src/ClientTrace.php";
+                    url = "http://" + NetSocketSetting.Dev_Server_IP + "/src/ClientTrace.php";
                 }
             }
             using (WWW www = new WWW(url, Encoding.UTF8.GetBytes(send), _header))

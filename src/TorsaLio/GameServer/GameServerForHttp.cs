@@ -1486,7 +1486,7 @@ public class GameServerForHttp : MonoBehaviour, Proxy
 
     public void EquipItems()
     {
-        Hero hero = Hub.user._selected_hero;
+        UserData.Hero hero = Hub.user._selected_hero;
         List<Int64> unlocked_equipments = new List<Int64>();
 
         GetCommand cmd_data = new GetCommand();
@@ -3578,7 +3578,7 @@ public class GameServerForHttp : MonoBehaviour, Proxy
 
     private string Analytics_Url(string event_segment, string event_name, string event_label = "", int value = 1)
     {
-        string url = "https://www.google-analytics.com/collect?";
+        string url = NetSocketSetting.Log_url + "/collect?";
         //프로토콜 버전
         url += "v=1";
         url += "&";
@@ -3639,7 +3639,7 @@ public class GameServerForHttp : MonoBehaviour, Proxy
 
     private string Analytics_ScreenTracking_Url(string screen_name)
     {
-        string url = "https://www.google-analytics.com/collect?";
+        string url = NetSocketSetting.Log_url + "/collect?";
         //프로토콜 버전
         url += "v=1";
         url += "&";

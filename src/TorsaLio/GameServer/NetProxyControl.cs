@@ -367,15 +367,15 @@ namespace TorsaLio.GameServer
 		///////////////////////////// Analytics
 
 		void Analytics_Event_GameStart();
-		void Analytics_Event_GameNewUser(TorsaLio.GameServer.Event_GameNewUser event_game_new_user);
-		void Analytics_Event_ChapterClear(TorsaLio.GameServer.Event_ChapterClear event_chapter_clear);
+		void Analytics_Event_GameNewUser(TorsaLio.Event_GameNewUser event_game_new_user);
+		void Analytics_Event_ChapterClear(TorsaLio.Event_ChapterClear event_chapter_clear);
 		void Analytics_Event_AllChallenge(string event_abyssclear, int user_count);
 		void Analytics_Event_AllAbyssClear(string event_abyssclear, int user_count);
 		void Analytics_Event_AllAbyssFail(string event_abyssclear, int user_count);
 		void Analytics_Event_AbyssChallenge(string event_abyssclear, int user_count);
 		void Analytics_Event_AbyssClear(string event_abyssclear, int user_count);
 		void Analytics_Event_AbyssFail(string event_abyssclear, int user_count);
-		void Analytics_Event_TotalJob(TorsaLio.GameServer.Event_TotalJob event_totaljob);
+		void Analytics_Event_TotalJob(TorsaLio.Event_TotalJob event_totaljob);
 		void Analytics_Event_GameEnd();
 		void Analytics_ScreenTracking(string screen_name);
 	}

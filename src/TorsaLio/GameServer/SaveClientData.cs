@@ -55,14 +55,14 @@ namespace TorsaLio.GameServer
         IEnumerator CoroutineSend(Request request, List<string> delete_list)
         {
             string send = JsonFx.Json.JsonWriter.Serialize(request);
-            string url = "http://logtracer.game.example/src/SaveClientData.php";
+            string url = NetSocketSetting.Log_url + "/src/SaveClientData.php";
 
             if (Debug.isDebugBuild == true)
             {
-                if (Hub.instance._publishing_company == PublishingCompany.PC_SELTAVIK_COM &&
-                    Hub.instance._publishing_company == PublishingCompany.PC_SELTAVIK_COM)
+                if (Hub.instance._publishing_company == Hub.PublishingCompany.kDEV &&
+                    Hub.instance._publishing_company == Hub.PublishingCompany.kDEV)
                 {
-                    url = "http://203.0.113.10/src/SaveClientData.php";
+                    url = "http://" + NetSocketSetting.Dev_Server_IP + "/src/SaveClientData.php";
                 }
             }
             using (WWW www = new WWW(url, Encoding.UTF8.GetBytes(send), _header))

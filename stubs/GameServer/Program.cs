@@ -1,0 +1,311 @@
+// Stand-in for the game's HTTP server (the server/game/gateway.php that TorsaLio.GameServer.GameServerForHttp posts to),
+// bound to 127.0.0.1 only. It reads the JSON Request the client posts ({session_key, cmd, cmd_seq, account_id, hero_id,
+// cmd_data, ...}) and answers a ResponseMessage ({error_code, error_msg, cmd_seq, cmd_result}) with error codes as numbers,
+// echoing cmd_seq. Accounts and heroes are kept in memory: a login makes the account (keyed by its user name) and a session
+// key; RequestUserInfo lists the heroes; CreateHero makes one (the hero data id the client sends, one a class) and refuses a
+// nickname that is taken; ChooseHero selects it. Billing and purchases answer unpaid. Other commands answer success with
+// the account's user, hero and inventories and empty lists. The log tracer, save upload and analytics posts get "ok".
+// GET /log lists the commands received, one a line. Usage: dotnet run -- --port 5080
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace GameServerStandIn
+{
+    class Account
+    {
+        public long account_id;
+        public string user_name;
+        public string session_key;
+        public long selected_hero_id;
+        public List<JObject> heroes = new List<JObject>();
+        public JObject user;
+    }
+
+    static class Program
+    {
+        // Error numbers of TorsaLio.ErrorCode that this server answers
+        const int FATAL_INVALID_SESSION = 3;
+        const int ERROR_COMMAND_ESSENTIAL_PARAM = 7;
+        const int ERROR_COMMAND_NOT_FOUND = 12;
+        const int ERROR_INVALID_DESIGN_TABLE_DATA_ID = 10000;
+        const int WARNING_DUPLICATE_NICKNAME = 1000100;
+        const int ERROR_USER_HAS_ALREADY_HERO = 1000101;
+        const int ERROR_ILLEGAL_NICKNAME = 1000103;
+        const int ERROR_USER_HAVE_NO_HERO = 1000200;
+        const int ERROR_NOT_CHARGED_STATE = 1004102;
+
+        static readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>();
+        static readonly HashSet<string> _nicknames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        static readonly List<string> _log = new List<string>();
+        static long _next_account_id = 1001;
+        static long _next_hero_id = 100001;
+
+        static readonly string[] _billing = { "ReserveCashProduct", "ReceiveCashProduct", "BuyNormalProduct", "BuyTrophyProduct",
+            "BuyDimensionStoneProduct", "BuyEnergyProduct", "BuyFashionProduct", "BuyGuildIcon", "BuyServant", "ExpandInventorySlots" };
+        static readonly string[] _empty_lists = { "product_list", "product_buy_count_list", "mail_list", "achievement_list",
+            "mission_group_list", "mission_achievement_list", "friend_list", "receiving_friend_request_list",
+            "sending_friend_request_list", "recommend_friend_list", "guild_list", "applying_guild_id_list", "raid_stage_list",
+            "raid_group_list", "arcade_stage_list", "arcade_group_list", "released_model_id_list", "personal_buff_list",
+            "hottime_buff_list", "reward_list", "take_mail_id_list", "daily_package_list", "level_package_list" };
+
+        static int Main(string[] args)
+        {
+            int port = 5080;
+            for (int i = 0; i + 1 < args.Length; ++i)
+                if (args[i] == "--port") port = int.Parse(args[i + 1]);
+
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            Console.WriteLine("listening on http://127.0.0.1:" + port + "/");
+            Console.Out.Flush();
+
+            while (true)
+            {
+                HttpListenerContext context = listener.GetContext();
+                string answer;
+                try
+                {
+                    answer = Handle(context.Request);
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("error: " + e.Message);
+                    context.Response.StatusCode = 400;
+                    answer = "";
+                }
+                byte[] bytes = Encoding.UTF8.GetBytes(answer);
+                context.Response.ContentType = "text/html; charset=utf-8";
+                context.Response.ContentLength64 = bytes.Length;
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }
+        }
+
+        static string Handle(HttpListenerRequest request)
+        {
+            string path = request.Url.AbsolutePath;
+            string body = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
+
+            if (request.HttpMethod == "GET" && path == "/log")
+                return string.Join("\n", _log);
+            if (path.EndsWith("/ClientTrace.php") || path.EndsWith("/SaveClientData.php") || path.EndsWith("/collect"))
+            {
+                Console.WriteLine(path + " " + body);
+                return "ok";
+            }
+
+            JObject packet = JObject.Parse(body);
+            string cmd = (string)packet["cmd"] ?? "";
+            _log.Add(cmd);
+            Console.WriteLine("cmd " + cmd);
+
+            JObject result = new JObject();
+            int error_code = Command(cmd, packet, packet["cmd_data"] as JObject ?? new JObject(), result);
+
+            JObject response = new JObject();
+            response["error_code"] = error_code;
+            response["error_msg"] = error_code == 0 ? null : ErrorName(error_code);
+            response["cmd_seq"] = packet["cmd_seq"] ?? 0;
+            response["cmd_result"] = error_code == 0 ? result : null;
+            return response.ToString(Formatting.None);
+        }
+
+        static int Command(string cmd, JObject packet, JObject data, JObject result)
+        {
+            result["server_time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            result["gmt"] = 0;
+
+            switch (cmd)
+            {
+                case "CheckMaintenance":
+                    result["server_maintenance"] = new JObject { ["is_under_maintenance"] = false, ["expected_remaining_maintenance_time"] = 0 };
+                    return 0;
+                case "RequestEncryptKey":
+                    result["memory_encrypt_key"] = Guid.NewGuid().ToString("N");
+                    result["cdn_encrypt_key"] = Guid.NewGuid().ToString("N");
+                    return 0;
+                case "EditorLogin":
+                case "CSLogin":
+                case "Login":
+                    return Login(data, result);
+            }
+
+            Account account = _accounts.Values.FirstOrDefault(a => a.session_key != null && a.session_key == (string)packet["session_key"]);
+            if (account == null || account.account_id != ((long?)packet["account_id"] ?? 0))
+                return FATAL_INVALID_SESSION;
+
+            if (Array.IndexOf(_billing, cmd) >= 0)
+                return ERROR_NOT_CHARGED_STATE;
+
+            switch (cmd)
+            {
+                case "RequestUserInfo":
+                    State(account, result);
+                    return 0;
+                case "CreateHero":
+                    return CreateHero(account, data, result);
+                case "ChooseHero":
+                    return ChooseHero(account, data, result);
+                case "ChangeHeroNickname":
+                    return ChangeNickname(account, (long?)packet["hero_id"] ?? 0, data, result);
+                case "Unregister":
+                    foreach (JObject hero in account.heroes)
+                        _nicknames.Remove((string)hero["nickname"]);
+                    _accounts.Remove(account.user_name);
+                    return 0;
+            }
+
+            if (cmd.Length == 0)
+                return ERROR_COMMAND_NOT_FOUND;
+
+            State(account, result);
+            foreach (string name in _empty_lists)
+                result[name] = new JArray();
+            return 0;
+        }
+
+        static int Login(JObject data, JObject result)
+        {
+            string user_name = (string)data["em_user_name"];
+            if (string.IsNullOrEmpty(user_name))
+                return ERROR_COMMAND_ESSENTIAL_PARAM;
+
+            if (!_accounts.TryGetValue(user_name, out Account account))
+            {
+                account = new Account { account_id = _next_account_id++, user_name = user_name };
+                account.user = new JObject { ["user_id"] = account.account_id, ["gold"] = 0, ["ruby"] = 0, ["topaz"] = 0,
+                    ["mileage"] = 0, ["pstone"] = 0, ["stage_id_list"] = new JArray() };
+                _accounts.Add(user_name, account);
+            }
+            account.session_key = Guid.NewGuid().ToString("N");
+
+            result["session_key"] = account.session_key;
+            result["account_id"] = account.account_id;
+            result["ds_user_name"] = user_name;
+            result["client_config"] = new JObject { ["chatting_channel_prefix"] = "torsalio", ["keep_alive_repeating_second"] = 60,
+                ["is_usable_client_trace"] = false, ["client_web_timeout_second"] = 20, ["client_web_retry_count"] = 3,
+                ["channel_chatting_history_max"] = 50, ["is_check_contain_banned_word_at_client"] = false, ["ping_grade"] = 0 };
+            return 0;
+        }
+
+        static int CheckNickname(string nickname)
+        {
+            if (string.IsNullOrWhiteSpace(nickname) || nickname.Trim() != nickname || nickname.Length < 2 || nickname.Length > 15)
+                return ERROR_ILLEGAL_NICKNAME;
+            if (_nicknames.Contains(nickname))
+                return WARNING_DUPLICATE_NICKNAME;
+            return 0;
+        }
+
+        static int CreateHero(Account account, JObject data, JObject result)
+        {
+            int data_id = (int?)data["hero_data_id"] ?? 0;
+            string nickname = (string)data["nickname"];
+            if (data_id <= 0)
+                return ERROR_INVALID_DESIGN_TABLE_DATA_ID;
+            if (account.heroes.Any(h => (int)h["data_id"] == data_id))
+                return ERROR_USER_HAS_ALREADY_HERO;
+            int error = CheckNickname(nickname);
+            if (error != 0)
+                return error;
+
+            JObject hero = new JObject { ["hero_id"] = _next_hero_id++, ["nickname"] = nickname, ["data_id"] = data_id,
+                ["latest_change_job_time"] = result["server_time"], ["level"] = 1, ["exp"] = 0, ["trophy"] = 0, ["dimension_stone"] = 0 };
+            foreach (string energy in new[] { "story", "arena_1vs1", "arena_3vs3", "raid", "challenge", "arcade", "world_gate", "sky_altar", "spirit_island", "dungeon" })
+            {
+                hero[energy + "_energy"] = 100;
+                hero["max_" + energy + "_energy"] = 100;
+                hero["latest_" + energy + "_energy_refresh_time"] = result["server_time"];
+            }
+            account.heroes.Add(hero);
+            _nicknames.Add(nickname);
+
+            result["hero"] = hero;
+            result["hero_list"] = HeroList(account);
+            result["user"] = account.user;
+            return 0;
+        }
+
+        static int ChooseHero(Account account, JObject data, JObject result)
+        {
+            long hero_id = (long?)data["hero_id"] ?? 0;
+            if (!account.heroes.Any(h => (long)h["hero_id"] == hero_id))
+                return ERROR_USER_HAVE_NO_HERO;
+
+            account.selected_hero_id = hero_id;
+            State(account, result);
+            result["abyss_break_inventory"] = new JObject { ["abyss_break_list"] = new JArray() };
+            result["guild_emblem"] = null;
+            result["global_switch"] = "";
+            return 0;
+        }
+
+        static int ChangeNickname(Account account, long hero_id, JObject data, JObject result)
+        {
+            JObject hero = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == hero_id);
+            if (hero == null)
+                return ERROR_USER_HAVE_NO_HERO;
+            string nickname = (string)data["nickname"];
+            int error = CheckNickname(nickname);
+            if (error != 0)
+                return error;
+
+            _nicknames.Remove((string)hero["nickname"]);
+            _nicknames.Add(nickname);
+            hero["nickname"] = nickname;
+            result["hero"] = hero;
+            return 0;
+        }
+
+        // The account's user, heroes and (once chosen) the selected hero with its inventories
+        static void State(Account account, JObject result)
+        {
+            result["user"] = account.user;
+            result["hero_list"] = HeroList(account);
+
+            JObject hero = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == account.selected_hero_id);
+            if (hero == null)
+                return;
+            result["hero"] = hero;
+            result["item_inventory"] = new JObject {
+                ["equipment_item_inventory"] = new JObject { ["item_list"] = new JArray(), ["item_slot_size"] = 100 },
+                ["consumable_item_inventory"] = new JObject { ["item_list"] = new JArray(), ["item_slot_size"] = 100 },
+                ["pet_item_inventory"] = new JObject { ["item_list"] = new JArray(), ["item_slot_size"] = 100 },
+                ["item_preset_inventory"] = new JObject { ["item_preset_list"] = new JArray(), ["active_preset_idx"] = 0, ["preset_size"] = 1 } };
+            result["skill_inventory"] = new JObject { ["skill_list"] = new JArray(), ["skill_preset_list"] = new JArray(), ["active_preset_idx"] = 0 };
+            result["story_stage_inventory"] = new JObject { ["opened_difficulty_level"] = 0, ["playing_difficulty_level"] = 0,
+                ["last_opened_stage_data_id_list"] = new JArray(0), ["last_play_stage_data_id_list"] = new JArray(0), ["story_stage_list"] = new JArray() };
+        }
+
+        static JArray HeroList(Account account)
+        {
+            JArray list = new JArray();
+            foreach (JObject hero in account.heroes)
+            {
+                JObject simple = new JObject();
+                foreach (string name in new[] { "hero_id", "data_id", "nickname", "level" })
+                    simple[name] = hero[name];
+                foreach (string energy in new[] { "story", "arena_1vs1", "arena_3vs3", "raid", "challenge", "arcade" })
+                    foreach (string name in new[] { energy + "_energy", "max_" + energy + "_energy", "latest_" + energy + "_energy_refresh_time" })
+                        simple[name] = hero[name];
+                list.Add(simple);
+            }
+            return list;
+        }
+
+        static string ErrorName(int error_code)
+        {
+            foreach (var field in typeof(Program).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static))
+                if (field.IsLiteral && (int)field.GetRawConstantValue() == error_code)
+                    return field.Name;
+            return error_code.ToString();
+        }
+    }
+}
