@@ -49,6 +49,19 @@ namespace TorsaLio
             return bundle;
         }
 
+        // 번들을 내린다 (다시 받은 번들은 다음 로드 때 새로 연다).
+        public static void Unload(string bundle_name, bool unload_all_loaded_objects)
+        {
+            string path = Path.Combine(bundle_folder, bundle_name);
+            AssetBundle bundle;
+            if (_bundles.TryGetValue(path, out bundle) && bundle != null)
+            {
+                bundle.Unload(unload_all_loaded_objects);
+            }
+            _bundles.Remove(path);
+            _missing_bundles.Remove(path);
+        }
+
         // 프리팹은 인스턴스를 만들어 돌려준다 (parent 아래에; is_font_refresh 이면 글꼴도 맞춘다).
         // 다른 에셋은 그대로 돌려준다. 없으면 null.
         public static Object Load(string bundle_name, string asset_name, bool is_font_refresh = true, Transform parent = null)

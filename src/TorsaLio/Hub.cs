@@ -27,6 +27,10 @@ namespace TorsaLio
             kLORLELIX,
             kQA,
             kRelease,
+            kG2G,
+            kGashaGit,
+            PC_SELTAVIK_COM,
+            kRalratiaVina,
         }
 
         public PublishingCompany _publishing_company = PublishingCompany.kLORLELIX;
@@ -59,6 +63,7 @@ namespace TorsaLio
         private ServerList _dev_server = null;
         private ServerList _lorlelix_server = null;
         private ServerList _release_server = null;
+        private ServerList _g2g_server = null;
 
         public ServerList SelectServer { get; set; }
         public int SelectServerOrder { get; set; }
@@ -230,6 +235,32 @@ namespace TorsaLio
                 }
 
                 return _lorlelix_server;
+            }
+        }
+
+        public ServerList GetG2GServer
+        {
+            get
+            {
+                if (_g2g_server == null)
+                {
+                    _g2g_server = new ServerList();
+                    _g2g_server.id = "-1";
+                    _g2g_server.server = "-3";
+                    _g2g_server.zoneid = "-3";
+                    _g2g_server.name = "0.G2G";
+                    _g2g_server.addr = NetSocketSetting.Game_url_G2G;
+                    _g2g_server.port = "80";
+                    _g2g_server.role = instance._publishing_company == PublishingCompany.kG2G ? 1 : 0;
+                    _g2g_server.vers = "1.0.0";
+                    _g2g_server.md5 = "5ac13e89ac0e1c975a5b772c42801c6a";
+                    _g2g_server.status = 0;
+                    _g2g_server.best = 1;
+                    _g2g_server.info = "hot,#ff0000";
+                    _g2g_server.userdata = "";
+                }
+
+                return _g2g_server;
             }
         }
 

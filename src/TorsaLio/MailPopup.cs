@@ -4,9 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TorsaLio.GameServer;
 using TorsaLio.UserData;
-using Define = TorsaLio.MessageRouter.Define;
-using Message = TorsaLio.MessageRouter.Message;
-using MessageHandler = TorsaLio.MessageRouter.MessageHandler;
 using TorsaLio.CalraroPlugin;
 
 namespace TorsaLio

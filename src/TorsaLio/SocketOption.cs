@@ -38,6 +38,7 @@ namespace TorsaLio
 		public static string Game_url_G2G = "http://203.0.113.30/g2g";
 		public static string Game_url_QA = "http://203.0.113.30/qa";
 		public static string Game_url_Release = "http://203.0.113.40";
+		public static string Game_url_LORLELIX = "http://127.0.0.1/lorlelix";
 
         public static string game_url
         {

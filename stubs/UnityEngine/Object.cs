@@ -47,6 +47,7 @@ namespace UnityEngine
             obj.DestroyNow();
         }
         public static void DontDestroyOnLoad(Object target) { }
+        public static void DestroyObject(Object obj) => Destroy(obj);
 
         internal virtual void DestroyNow() { _destroyed = true; }
 

@@ -72,8 +72,8 @@ namespace TorsaLio.GameServer
 
             if (Debug.isDebugBuild == true)
             {
-                if (Hub.instance._publishing_company == PublishingCompany.PC_SELTAVIK_COM &&
-                    Hub.instance._publishing_company == PublishingCompany.PC_SELTAVIK_COM)
+                if (Hub.instance._publishing_company == Hub.PublishingCompany.PC_SELTAVIK_COM &&
+                    Hub.instance._publishing_company == Hub.PublishingCompany.PC_SELTAVIK_COM)
                 {
                     url = "http://203.0.113.10/src/ClientTrace.php";
                 }

@@ -853,7 +853,7 @@ namespace TorsaLio.Network
             _hero_info_dto._level = hero._level;
             if (SteamManager.Initialized == true)
             {
-                if (UnityEngine.Debug.isDebugBuild && Hub.instance._publishing_company == PublishingCompanyType.kRalratiaVina)
+                if (UnityEngine.Debug.isDebugBuild && Hub.instance._publishing_company == Hub.PublishingCompany.kRalratiaVina)
                 {
                     _hero_info_dto._nickname = hero._nickname;
                 }
