@@ -59,8 +59,8 @@ namespace TorsaLio.GameServer
 
             if (Debug.isDebugBuild == true)
             {
-                if (Hub.instance._publishing_company == Hub.PublishingCompany.kDEV &&
-                    Hub.instance._publishing_company == Hub.PublishingCompany.kDEV)
+                if (Hub.instance._publishing_company == Hub.PublishingCompany.PC_SELTAVIK_COM &&
+                    Hub.instance._publishing_company == Hub.PublishingCompany.PC_SELTAVIK_COM)
                 {
                     url = "http://" + NetSocketSetting.Dev_Server_IP + "/src/SaveClientData.php";
                 }
