@@ -15,13 +15,6 @@ namespace UnityEngine
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
     // Unity's built-in layers.
-    public struct LayerMask
-    {
-        static readonly string[] _names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-        public static int NameToLayer(string layerName) => Array.IndexOf(_names, layerName);
-        public static string LayerToName(int layer) => layer >= 0 && layer < _names.Length ? _names[layer] : "";
-    }
-
     public class Texture2D : Texture
     {
         Color[] _pixels;
