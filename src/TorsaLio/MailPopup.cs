@@ -4,9 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TorsaLio.GameServer;
 using TorsaLio.UserData;
-using Define = TorsaLio.MessageRouter.Define;
-using Message = TorsaLio.MessageRouter.Message;
-using MessageHandler = TorsaLio.MessageRouter.MessageHandler;
 using TorsaLio.CalraroPlugin;
 
 namespace TorsaLio
@@ -296,7 +293,7 @@ namespace TorsaLio
 
         public bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
         {
-            if (msg.error_code != ErrorCode.kNone)
+            if (msg.error_code != GameServer.ErrorCode.kNone)
             {
                 NoticePopup.OpenError(msg.error_code, msg.error_msg, null);
                 return true;
