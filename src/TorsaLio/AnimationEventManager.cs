@@ -61,6 +61,11 @@ namespace TorsaLio
                     if (data._package_data_list == null) data._package_data_list = new List<PackageData>();
                     if (data._event_data_list == null) data._event_data_list = new List<EventData>();
 
+                    // AnimationEvent.Proc 는 프레임 순서로 진행한다.
+                    data._effect_data_list.Sort((a, b) => a._frame.CompareTo(b._frame));
+                    data._package_data_list.Sort((a, b) => a._frame.CompareTo(b._frame));
+                    data._event_data_list.Sort((a, b) => a._frame.CompareTo(b._frame));
+
                     _animation_event_data[data._animation_event_name] = data;
                     _bundle_names[data._animation_event_name] = bundles[i].bundle;
                     for (int k = 0; k < data._effect_data_list.Count; ++k)

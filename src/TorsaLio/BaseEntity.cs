@@ -100,7 +100,7 @@ namespace TorsaLio
         public EntityCategory category { get { return _category; } }
         public int data_id { get { return _data_id; } }
         public int level { get { return _level; } }
-        public int ai { get { return _ai; } }
+        public int ai { get { return _ai; } set { _ai = value; } }
         public int skin { get { return _skin; } set { _skin = value; } }
         public string nick_name { get { return _nick_name; } set { _nick_name = value; } }
 
@@ -183,6 +183,12 @@ namespace TorsaLio
             _activated_skill = null;
             _combo_index = 0;
             _aggro.Clear();
+            _phase_info._phaseData = null;
+            if (_tracker_executer == null)
+            {
+                _tracker_executer = new TrackerExecuter(this);
+            }
+            _tracker_executer.Clear();
             _final_stat.Init();
             _add_stat.Init();
             _applied_add_stat.Init();
@@ -251,12 +257,6 @@ namespace TorsaLio
 
             _curve.Init();
             _curve.end_delegate = OnCurveEnd;
-
-            if (_tracker_executer == null)
-            {
-                _tracker_executer = new TrackerExecuter(this);
-            }
-            _tracker_executer.Clear();
 
             if (_behavior_tree == null)
             {

@@ -4,7 +4,6 @@ using UnityEngine;
 using Spine.Unity;
 using ExcelSheetData;
 using TorsaLio.GameServer;
-using TorsaLio.BehaviorTree;
 
 namespace TorsaLio
 {
@@ -533,7 +532,7 @@ namespace TorsaLio
             _guide_objects[type] = obj;
         }
 
-        // 런타임에 불러온 UI: 입력 방식(키보드/패드)에 맞춰 안내를 켠다.
+        // 런타임에 불러온 UI: 지금 언어의 글꼴로 맞춘다. (도움말은 맨 앞으로)
         public void OnRuntimeLoadedInScene(GameObject obj)
         {
             AssetBundleManager.TextFontRefresh(obj);
@@ -653,7 +652,9 @@ namespace TorsaLio
 
                 int level = (i < _monster_levels.Length) ? _monster_levels[i] : 0;
                 Vector2 pos = GetSpawnPoint(kMonsterSpawnPoint + (i + 1));
-                CreateEntity(EntityCategory.kMonster, _monster_ids[i], level, pos, false, BehaviorNodeType.kDefaultMonster);
+                BaseEntity monster = CreateEntity(EntityCategory.kMonster, _monster_ids[i], level, pos, false, BehaviorNodeType.kDefaultMonster);
+                if (monster != null && i < _monster_ais.Length && _monster_ais[i] > 0)
+                    monster.ai = _monster_ais[i];
             }
         }
 
@@ -856,6 +857,23 @@ namespace TorsaLio
                     ReleaseAll();
                     Hub.scene_mgr.ChangeScene(SceneIndex.kInGame);
                     return true;
+
+                case RmiID.kEndStoryStage:
+                case RmiID.kEndAbyssBreakStage:
+                case RmiID.kEndSkyAltarStage:
+                case RmiID.kEndSpiritIslandStage:
+                case RmiID.kEndDungeonStage:
+                    if ((int)msg.error_code != 0)
+                        return false;
+
+                    // 실패면 실패 팝업, 클리어면 반복 전투는 다시, 아니면 로비로
+                    if (_stage_clear_time < 0.0f)
+                        StageFailurePopup.Open();
+                    else if (_is_repeat_battle)
+                        GotoPlayAgain();
+                    else
+                        GoToFailedLobby();
+                    return true;
             }
             return false;
         }
@@ -904,7 +922,7 @@ namespace TorsaLio
             ChangeScene(SceneIndex.kTown);
         }
 
-        // 실패한 모드의 로비로
+        // 끝난(실패한) 모드의 로비로
         public void GoToFailedLobby()
         {
             SceneIndex lobby = SceneIndex.kTown;

@@ -83,8 +83,8 @@ namespace TorsaLio
                     break;
             }
 
-            if ((Hub.game_world.hero_entity.unusual_condition[(int)StatType.kStun] != 1) ||
-                (Hub.game_world.hero_entity.unusual_condition[(int)StatType.kFreeze] != 1))
+            if ((Hub.game_world.hero_entity.unusual_condition[(int)UnusualCondition.kFainting] != 1) ||
+                (Hub.game_world.hero_entity.unusual_condition[(int)UnusualCondition.kFreeze] != 1))
             {
                 _cool_time_image.enabled = true;
                 _cool_time_image.fillAmount = 1;
@@ -144,10 +144,10 @@ namespace TorsaLio
 
         private void RunSkill()
         {
-            if (Hub.game_world.hero_entity.unusual_condition[(int)StatType.kStun] != 1)
+            if (Hub.game_world.hero_entity.unusual_condition[(int)UnusualCondition.kFainting] != 1)
                 return;
 
-            if (Hub.game_world.hero_entity.unusual_condition[(int)StatType.kFreeze] != 1)
+            if (Hub.game_world.hero_entity.unusual_condition[(int)UnusualCondition.kFreeze] != 1)
                 return;
 
             if(Hub.game_world.hero_entity.activated_skill == null)

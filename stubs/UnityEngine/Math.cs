@@ -255,6 +255,21 @@ namespace UnityEngine
         }
     }
 
+    public static class ColorUtility
+    {
+        // "#RRGGBB" or "#RRGGBBAA".
+        public static bool TryParseHtmlString(string html, out Color color)
+        {
+            color = new Color(0, 0, 0, 1);
+            if (string.IsNullOrEmpty(html) || html[0] != '#' || (html.Length != 7 && html.Length != 9)) return false;
+            uint v;
+            if (!uint.TryParse(html.Substring(1), System.Globalization.NumberStyles.HexNumber, null, out v)) return false;
+            if (html.Length == 7) v = (v << 8) | 0xFF;
+            color = new Color((v >> 24) / 255f, ((v >> 16) & 0xFF) / 255f, ((v >> 8) & 0xFF) / 255f, (v & 0xFF) / 255f);
+            return true;
+        }
+    }
+
     public struct Rect : IEquatable<Rect>
     {
         public float x, y, width, height;

@@ -191,6 +191,12 @@ namespace UnityEngine
     public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
 
     // The legacy Animation component: records what is played; a clip ends at once (no clips are loaded).
+    // Scene-view icons: drawn by the editor only, never in a player.
+    public static class Gizmos
+    {
+        public static void DrawIcon(Vector3 center, string name) { }
+    }
+
     public class AnimationClip : Object
     {
         public float length { get; set; }
