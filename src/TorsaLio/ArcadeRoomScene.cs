@@ -65,6 +65,7 @@ namespace TorsaLio
             Arcade_Setting();
 
             Hub.net_socket_client.RaidReadyAction(OnStartRaid, OnAcceptRaid, OnDeClineRaid);
+            Hub.net_socket_client.ReadyForNetGame();
         }
 
         private void OnDestroy()

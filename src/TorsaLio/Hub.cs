@@ -27,6 +27,7 @@ namespace TorsaLio
             kLORLELIX,
             kQA,
             kRelease,
+            kRalratiaVina,
         }
 
         public PublishingCompany _publishing_company = PublishingCompany.kLORLELIX;

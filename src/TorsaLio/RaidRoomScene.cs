@@ -106,6 +106,7 @@ public class RaidRoomScene : BaseScene, Stub
         _difficuly_object.SetActive(false);
 
         Hub.net_socket_client.RaidReadyAction(OnStartRaid, OnAcceptRaid, OnDeClineRaid);
+        Hub.net_socket_client.ReadyForNetGame();
     }
 
     void OnDestroy()

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TorsaLio.UserData;
+using Hero = TorsaLio.UserData.Hero;
 
 namespace TorsaLio
 {

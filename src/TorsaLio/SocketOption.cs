@@ -11,8 +11,8 @@ namespace TorsaLio
 
     class NetSocketSetting
     {
-        public const string Dev_Server_IP      = "203.0.113.10";
-        public static string Server_IP = "203.0.113.20";
+        public const string Dev_Server_IP      = "127.0.0.1";
+        public static string Server_IP = "127.0.0.1";
         public static System.Guid RaidServer_Version = NetServerVersion.RaidServer_Version;
 
         public static System.Guid ArenaServer_Version = NetServerVersion.ArenaServer_Version;

@@ -267,7 +267,10 @@ namespace Nettention.Proud
             try
             {
                 for (Frame frame = MessageFraming.Read(stream); frame != null; frame = MessageFraming.Read(stream))
-                    Post(tcp, () => OnFrame(frame));
+                {
+                    Frame received = frame; // the loop variable is shared: each queued call keeps its own frame
+                    Post(tcp, () => OnFrame(received));
+                }
             }
             catch (InvalidDataException e)
             {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Nettention.Proud;
 using BMCommon;
+using ExcelSheetData;
 using JsonFx.Json;
 using TorsaLio;
 using TorsaLio.PelneRelChatData;
@@ -63,7 +64,7 @@ namespace TorsaLio.Network
             }
             else if (_socket_client.arena_type == ArenaType.FriendlyMatch)
             {
-                if (_socket_client.friendly_enter_type == ArenaFriendlyEnterType.Create)
+                if (_socket_client.friendly_enter_type == FriendlyEnterType.kCreateEnter)
                 {
                     RequestCreateFriendlyMatch();
                 }
@@ -268,7 +269,7 @@ namespace TorsaLio.Network
                 
                 string log = string.Format("------------------ weekly_id:{0}, p2p_group_id:{1}, server_ip:{2}, server_port:{3}", 
                                            _socket_client.weekly_id, _p2p_group_id, _socket_client.server_ip, _socket_client.server_port);
-                DebugUtil.CSLog(log);
+                Debug.Log(log);
             }
             else
             {

@@ -8,6 +8,7 @@ using TorsaLio.CalraroPlugin;
 using Nettention.Proud;
 using Newtonsoft.Json;
 using BMCommon;
+using Hero = TorsaLio.UserData.Hero;
 
 namespace TorsaLio.Network
 {
@@ -81,7 +82,7 @@ namespace TorsaLio.Network
         public bool _is_hacking;
 
         // IP
-        private string _entry_ip = "";
+        private string _entry_ip = NetSocketSetting.Server_IP;
         private string _server_ip = "";
 
         // Room Information
@@ -91,7 +92,7 @@ namespace TorsaLio.Network
 
         // Entry Server Information
         private string _ds_token_id;
-        private ushort _entry_port;
+        private ushort _entry_port = NetSocketSetting.RaidServer_Port;
 
         // Server Information (Port, Version)
         private ushort _server_port;
@@ -853,7 +854,7 @@ namespace TorsaLio.Network
             _hero_info_dto._level = hero._level;
             if (SteamManager.Initialized == true)
             {
-                if (UnityEngine.Debug.isDebugBuild && Hub.instance._publishing_company == PublishingCompanyType.kRalratiaVina)
+                if (UnityEngine.Debug.isDebugBuild && Hub.instance._publishing_company == Hub.PublishingCompany.kRalratiaVina)
                 {
                     _hero_info_dto._nickname = hero._nickname;
                 }
@@ -1360,7 +1361,7 @@ namespace TorsaLio.Network
             return _raid_client;
         }
 
-        public void CreateRaidRoom(RaidEnterType raid_enter_type, RaidLobbyMenu raid_lobby_menu, long room_number, int select_raid_stage)
+        public void CreateRaidRoom(RaidEnterType raid_enter_type, RaidLobbyMenu raid_lobby_menu, long room_number, int select_raid_stage = -1)
         {
             _raid_enter_type = raid_enter_type; 
             _raid_lobby_menu = raid_lobby_menu; 
@@ -1383,7 +1384,7 @@ namespace TorsaLio.Network
             return Hub.game_world.raid_clear_time;
         }
 
-        public void CreateArcadeRoom(RaidEnterType arcade_enter_type, RaidLobbyMenu arcade_lobby_menu, long room_number, int select_arcade_stage)
+        public void CreateArcadeRoom(RaidEnterType arcade_enter_type, RaidLobbyMenu arcade_lobby_menu, long room_number, int select_arcade_stage = -1)
         {
             _raid_enter_type = arcade_enter_type;
             _raid_lobby_menu = arcade_lobby_menu;
