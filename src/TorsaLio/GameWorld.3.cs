@@ -983,6 +983,12 @@ namespace TorsaLio
             ChangeScene(SceneIndex.kInGame);
         }
 
+        public void GoToArcadeField(int arcade_stage_data_id)
+        {
+            SetStage(GameMode.kArcade, arcade_stage_data_id);
+            ChangeScene(SceneIndex.kInGame);
+        }
+
         public void GoTo1vs1ArenaField()
         {
             _game_mode = GameMode.kArenaAI;

@@ -396,7 +396,7 @@ namespace TorsaLio
 
         private void ActionLinkingMessage(string result)
         {
-            GeneralPopup.Open(result, Hub.GetLang(ExcelSheetData.GlobalText.kConfirm), null);
+            GeneralPopup.Open(result, Hub.GetLang(ExcelSheetData.GlobalText.kConfirm), (Action)null);
         }
 
         private void ActionGetPushStatus(GetPushStatusInfo info)
@@ -603,7 +603,7 @@ namespace TorsaLio
         public void OnClickCopyPlayerID()
         {
             UniClipboard.SetText(Hub.user._ds_user_name);
-            GeneralPopup.Open(Hub.GetLang(ExcelSheetData.GlobalText.kCopyIDtoClipboard), Hub.GetLang(ExcelSheetData.GlobalText.kConfirm), null);
+            GeneralPopup.Open(Hub.GetLang(ExcelSheetData.GlobalText.kCopyIDtoClipboard), Hub.GetLang(ExcelSheetData.GlobalText.kConfirm), (Action)null);
         }
         
         public void OnClickGameFrame(int index)

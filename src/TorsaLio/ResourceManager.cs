@@ -32,6 +32,12 @@ namespace TorsaLio
             return resource;
         }
 
+        // 씬에 연결된 프리팹 참조의 인스턴스.
+        public static Object Load(GameObject prefab)
+        {
+            return prefab == null ? null : Object.Instantiate(prefab);
+        }
+
         public static void LoadByCache(string path)
         {
             GetResource(path, true);

@@ -88,11 +88,20 @@ namespace UnityEngine
         }
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
         public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 worldPosition)
+        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
+        // Forward toward the point, then turned about it so that up leans toward worldUp.
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             Vector3 d = worldPosition - position;
             if (d.sqrMagnitude < 1e-12f) return;
-            rotation = FromTo(Vector3.forward, d.normalized);
+            Quaternion q = FromTo(Vector3.forward, d.normalized);
+            Vector3 up = q * Vector3.up, want = worldUp - Vector3.Dot(worldUp, d.normalized) * d.normalized;
+            if (want.sqrMagnitude > 1e-12f)
+            {
+                float angle = Vector3.Angle(up, want) * Mathf.Sign(Vector3.Dot(Vector3.Cross(up, want), d));
+                q = Quaternion.AngleAxis(angle, d) * q;
+            }
+            rotation = q;
         }
 
         public void SetParent(Transform p) => SetParent(p, true);
