@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using ExcelSheetData;
 using TorsaLio.GameServer;
 using TorsaLio.UserData;
-using Define = TorsaLio.MessageRouter.Define;
-using Message = TorsaLio.MessageRouter.Message;
-using MessageHandler = TorsaLio.MessageRouter.MessageHandler;
 using TorsaLio.CalraroPlugin;
 
 namespace TorsaLio
@@ -296,7 +294,7 @@ namespace TorsaLio
 
         public bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
         {
-            if (msg.error_code != ErrorCode.kNone)
+            if (msg.error_code != GameServer.ErrorCode.kNone)
             {
                 NoticePopup.OpenError(msg.error_code, msg.error_msg, null);
                 return true;

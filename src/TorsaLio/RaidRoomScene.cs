@@ -106,6 +106,7 @@ public class RaidRoomScene : BaseScene, Stub
         _difficuly_object.SetActive(false);
 
         Hub.net_socket_client.RaidReadyAction(OnStartRaid, OnAcceptRaid, OnDeClineRaid);
+        Hub.net_socket_client.ReadyForNetGame();
     }
 
     void OnDestroy()
@@ -491,7 +492,7 @@ public class RaidRoomScene : BaseScene, Stub
 
     public bool ProcessReceivedMessage(ResponseMessage msg)
     {
-        if (msg.error_code != ErrorCode.Success)
+        if (msg.error_code != GameServer.ErrorCode.Success)
         {
             NoticePopup.OpenError((int)msg.error_code, msg.error_msg);
             return true;

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TorsaLio.UserData;
+using Hero = TorsaLio.UserData.Hero;
 
 namespace TorsaLio
 {
@@ -514,7 +515,7 @@ namespace TorsaLio
 
         public bool ProcessReceivedMessage(ResponseMessage msg)
         {
-            if (msg.error_code != ErrorCode.kNone)
+            if (msg.error_code != GameServer.ErrorCode.kNone)
             {
                 NoticePopup.OpenError((int)msg.error_code, msg.error_msg);
                 return true;

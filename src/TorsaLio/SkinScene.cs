@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using TorsaLio.GameServer;
 using TorsaLio.UserData;
@@ -218,7 +217,7 @@ namespace TorsaLio
 
         public bool ProcessReceivedMessage(ResponseMessage msg)
         {
-            if (msg.error_code != ErrorCode.kSuccess)
+            if (msg.error_code != GameServer.ErrorCode.kSuccess)
             {
                 NoticePopup.OpenError((int)msg.error_code, msg.error_msg);
                 return true;

@@ -45,6 +45,16 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => _parent == null ? _local_scale : Vector3.Scale(_parent.lossyScale, _local_scale);
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get
+            {
+                Vector3 s = lossyScale;
+                Vector3 inv = new Vector3(s.x == 0f ? 0f : 1f / s.x, s.y == 0f ? 0f : 1f / s.y, s.z == 0f ? 0f : 1f / s.z);
+                return Matrix4x4.TRS(Vector3.zero, Quaternion.identity, inv) * Matrix4x4.TRS(Vector3.zero, Quaternion.Inverse(rotation), Vector3.one)
+                    * Matrix4x4.TRS(-position, Quaternion.identity, Vector3.one);
+            }
+        }
         public Vector3 right { get => rotation * Vector3.right; set => rotation = FromTo(Vector3.right, value); }
         public Vector3 up { get => rotation * Vector3.up; set => rotation = FromTo(Vector3.up, value); }
         public Vector3 forward => rotation * Vector3.forward;
@@ -78,11 +88,20 @@ namespace UnityEngine
         }
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
         public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 worldPosition)
+        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
+        // Forward toward the point, then turned about it so that up leans toward worldUp.
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             Vector3 d = worldPosition - position;
             if (d.sqrMagnitude < 1e-12f) return;
-            rotation = FromTo(Vector3.forward, d.normalized);
+            Quaternion q = FromTo(Vector3.forward, d.normalized);
+            Vector3 up = q * Vector3.up, want = worldUp - Vector3.Dot(worldUp, d.normalized) * d.normalized;
+            if (want.sqrMagnitude > 1e-12f)
+            {
+                float angle = Vector3.Angle(up, want) * Mathf.Sign(Vector3.Dot(Vector3.Cross(up, want), d));
+                q = Quaternion.AngleAxis(angle, d) * q;
+            }
+            rotation = q;
         }
 
         public void SetParent(Transform p) => SetParent(p, true);
