@@ -34,7 +34,7 @@ namespace TorsaLio
             ItemIcon.Create(_icon_transform, carving_item);
 			string special_option_desc;
 			bool special_option_open;
-			carving_item.GetSpecialOptionInfo(out special_option_desc, out special_option_open, useDecimal:true);
+			carving_item.GetSpecialOptionInfo(out special_option_desc, out special_option_open, true);
 			_item_name.text = carving_item.GetName();
 			_item_desc.text = special_option_desc;
 			_use_ruby = use_ruby;

@@ -337,7 +337,7 @@ namespace TorsaLio
         {
             if (_select_item_icon.Count > 0)
             {
-                CheckSellPopup.OpenSellItemMultiple(_select_item_icon);
+                CheckSellPopup.OpenSellItemMultiple(_select_item_icon, null);
             }
         }
 

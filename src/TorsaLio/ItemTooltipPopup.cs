@@ -60,7 +60,7 @@ namespace TorsaLio
             _name_text.text = item_data.Name;
             _class_text.text = Hub.GetLang(UserData.ItemBase.GetClassText(item_data.Class));
             _class_text.color = now_hero._hero_data.Class == item_data.Class ? Color.white : Color.red;
-            if (item_data.Class == default(UserData.HeroClassType))
+            if (item_data.Class == default(ExcelSheetData.ClassType))
                 _class_text.color = Color.white;
                 
             _defance_text.gameObject.SetActive(false);
@@ -80,7 +80,7 @@ namespace TorsaLio
             else
                 _class_text.color = Color.red;
 
-            if (item_data.Class == default(UserData.HeroClassType))
+            if (item_data.Class == default(ExcelSheetData.ClassType))
                 _class_text.color = Color.white;
 
             ItemIcon.Create(_icon_transform, item);

@@ -23,7 +23,7 @@ namespace TorsaLio
 
 		public int _monster_lv { get; set; }
 
-		public static MonsterIcon Create(Transform parent, int data_id, int level, OnClickEvent click_delegate, bool boss = false)
+		public static MonsterIcon Create(Transform parent, int data_id, int level, OnClickEvent click_delegate = null, bool boss = false)
 		{
 			GameObject monster_icon_prefab = AssetBundleManager.Load(kSlotBoxBundlePath, kResourcePath, false) as GameObject;
 			monster_icon_prefab.transform.SetParent(parent, false);

@@ -106,7 +106,7 @@ namespace TorsaLio
 
         public void OnClickOption()
         {
-            OptionConsolePopup.Open();
+            OptionConsolePopup.Open(false);
         }
 
         private void RunContinue()

@@ -144,7 +144,7 @@ namespace TorsaLio
             return item;
         }
 
-        public static RuneIcon CreateSmall(Transform parent, UserData.Skill skill, int slotindex, Action<RuneIcon> click_event)
+        public static RuneIcon CreateSmall(Transform parent, UserData.Skill skill, int slotindex, Action<RuneIcon> click_event = null)
         {
             GameObject obj = AssetBundleManager.Load(kSlotBoxBundlePath, kResourcePathSmall) as GameObject;
             obj.transform.SetParent(parent, false);
@@ -179,7 +179,7 @@ namespace TorsaLio
             return item;
         }
 
-        public static RuneIcon CreateSmallEmpty(Transform parent, UserData.Skill skill, int slotindex, Action<RuneIcon> click_event)
+        public static RuneIcon CreateSmallEmpty(Transform parent, UserData.Skill skill, int slotindex, Action<RuneIcon> click_event = null)
         {
             GameObject obj = AssetBundleManager.Load(kSlotBoxBundlePath, kResourcePathSmall) as GameObject;
             obj.transform.SetParent(parent, false);

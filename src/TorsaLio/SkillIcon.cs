@@ -75,7 +75,7 @@ namespace TorsaLio
 
         public bool is_boss_skill { get; set; }
 
-        public static SkillIcon Create(Transform parent, Skill skill, Action<SkillIcon> click_event)
+        public static SkillIcon Create(Transform parent, Skill skill, Action<SkillIcon> click_event = null)
         {
             GameObject icon_obj = AssetBundleManager.Load(kBundlePath, kResourcePath) as GameObject;
 

@@ -666,7 +666,7 @@ namespace TorsaLio
 
 		public void OnClickChat()
 		{
-			ChattingPopup.Open();
+			PelneRelChattingPopup.Open();
 		}
 
 		public void OnClickAttenDanceReward()

@@ -290,7 +290,7 @@ namespace TorsaLio
                 Transform node_tr = root.Find("node_set/node_0" + i);
 
                 Transform open_object = node_tr.Find("node_open");
-                if (_current_chapter._stage_state[selected_hero._playing_difficulty_level][i] == StageState.kNone)
+                if (_current_chapter._stage_state[selected_hero._playing_difficulty_level][i] == StageClearState.kLock)
                 {
                     open_object.gameObject.SetActive(false);
                 }

@@ -13,6 +13,6 @@ namespace TorsaLio.GameServer
         public int hero_level = 0; //  레벨
         public int score = 0; //  점수
         public Int64 join_datetime = 0; // 가입 일시
-        public GuildClass guild_class = null; // 길드 클래스
+        public GuildClass guild_class = GuildClass.NONE; // 길드 클래스
     }
 }

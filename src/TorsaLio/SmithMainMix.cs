@@ -1,0 +1,151 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using TorsaLio.UserData;
+
+namespace TorsaLio
+{
+	// 대장간 재료 제련: 재료 아이템으로 상위 재료를 만든다. (item_material 의 NeedsItemID/Num)
+	public class SmithMainMix : BaseScene, GameServer.Stub
+	{
+		[SerializeField] private GameObject _mix_scroll_obj;
+		[SerializeField] private GameObject[] _filter_active;
+		[SerializeField] private Transform _select_item_slot;
+		[SerializeField] private Text _select_name_text;
+		[SerializeField] private GameObject _under_btn_lock;
+
+		private static readonly ExcelSheetData.ItemType[] kFilter = { ExcelSheetData.ItemType.kNone, ExcelSheetData.ItemType.kMaterial,
+			ExcelSheetData.ItemType.kEvolutionStone, ExcelSheetData.ItemType.kUpgradeStone, ExcelSheetData.ItemType.kEssence };
+
+		private InfiniteScroll _mix_scroll;
+		private MixControllerLimited _mix_controller_limited;
+		private Hero _hero;
+		private int _filter_index;
+		private int _select_item_id;
+		private ItemIcon _select_item_icon;
+		private int _make_count;
+
+		private void Awake()
+		{
+			_mix_scroll = _mix_scroll_obj.GetComponent<InfiniteScroll>();
+			_mix_controller_limited = _mix_scroll_obj.GetComponent<MixControllerLimited>();
+		}
+
+		private void Start()
+		{
+			Hub.game_world.OnRuntimeLoadedInScene(gameObject);
+			Hub.game_proxy.AttachStub(this);
+
+			_hero = Hub.user._selected_hero;
+			OnClickFilter(0);
+		}
+
+		private void Update()
+		{
+			EscapeManager.instance.UpdateSceneBackKey();
+		}
+
+		private void OnDestroy()
+		{
+			Hub.game_proxy.DetachStub(this);
+		}
+
+		// 가진 재료로 만들 수 있는 개수
+		public static int GetMakeCount(Hero hero, int item_id)
+		{
+			ExcelSheetData.item_materialData material_data = Hub.data_mgr.GetItemMaterialData(item_id);
+			List<item_make_material> make_materials = new List<item_make_material>();
+			for (int i = 0; i < material_data.NeedsItemID.Length; i++)
+			{
+				if (material_data.NeedsItemID[i] > 0)
+				{
+					item_make_material make_material = new item_make_material();
+					make_material.ItemID = material_data.NeedsItemID[i];
+					make_material.Num = material_data.Num[i];
+					make_materials.Add(make_material);
+				}
+			}
+			return hero.GetItemCount(make_materials);
+		}
+
+		public void OnClickFilter(int filter_index)
+		{
+			_filter_index = filter_index;
+			for (int i = 0; i < _filter_active.Length; i++)
+				_filter_active[i].SetActive(i == filter_index);
+
+			_mix_controller_limited.ItemTypeFilter(kFilter[filter_index]);
+			_mix_controller_limited.max = MixList.GetMixItemList(kFilter[filter_index]).Count;
+			_mix_controller_limited.SaveItemInfo(null);
+			_mix_scroll.Init();
+			_mix_controller_limited.EventSetting(OnClickMixList);
+
+			SelectItem(0);
+		}
+
+		private void OnClickMixList(MixList mix_list)
+		{
+			_mix_controller_limited.SaveItemInfo(mix_list);
+			SelectItem(mix_list.GetItemID());
+			_mix_scroll.Init();
+		}
+
+		private void SelectItem(int item_id)
+		{
+			_select_item_id = item_id;
+			if (_select_item_icon != null) Destroy(_select_item_icon.gameObject);
+			_select_item_icon = null;
+
+			if (item_id <= 0)
+			{
+				_select_name_text.text = "";
+				_under_btn_lock.SetActive(true);
+				return;
+			}
+
+			_select_item_icon = ItemIcon.Create(_select_item_slot, item_id, null, false, false, true);
+			_select_item_icon.SetActiveNewThumbnail(false);
+			_select_name_text.text = _select_item_icon.item.GetName();
+			_under_btn_lock.SetActive(GetMakeCount(_hero, item_id) <= 0);
+		}
+
+		public void OnClickMake()
+		{
+			if (_select_item_icon == null)
+				return;
+
+			int make_count = GetMakeCount(_hero, _select_item_id);
+			if (make_count <= 0)
+			{
+				ToastPopup.Open(Hub.GetLang(ExcelSheetData.GlobalText.kSelectMaterialItemMsg));
+				return;
+			}
+
+			CheckSellPopup.OpenMixItemMultiple(_select_item_icon, make_count, OnMakeRequested);
+		}
+
+		private void OnMakeRequested(CheckSellPopup check_popup)
+		{
+			_make_count = check_popup._slider_count;
+		}
+
+		public bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
+		{
+			if (msg.rmi_id != GameServer.RmiID.kMakeMaterial)
+				return false;
+
+			if (msg.error_code != GameServer.Error.kSuccess)
+			{
+				NoticePopup.OpenError((int)msg.error_code, msg.error_msg, null);
+				return true;
+			}
+
+			Hub.user.SetUserInfo(msg.cmd_result.user, true);
+			_hero.ChangeInventory(msg.cmd_result.item_inventory);
+			ItemMixResultPopup.Open(_select_item_id, _make_count);
+			_mix_scroll.Init();
+			SelectItem(_select_item_id);
+			return true;
+		}
+	}
+}
