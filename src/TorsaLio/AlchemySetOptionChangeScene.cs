@@ -28,7 +28,7 @@ namespace TorsaLio
 		[SerializeField] private Text _pstone_cost_text;
 		[SerializeField] private GameObject _under_btn_lock;
 
-		private Hero _hero;
+		private UserData.Hero _hero;
 		private bool _is_pet_tab;
 		private ItemBase _select_item;
 		private ItemIcon _select_item_icon;

@@ -12,6 +12,7 @@ namespace TorsaLio
         {
             DownOrder = 0,
             UpOrder = 1,
+            kDescending = 2,
         }
 
         public enum SortingType
@@ -22,6 +23,7 @@ namespace TorsaLio
             Type = 3,
             Magic = 4,
             GetTime = 5,
+            kAll_Grade = 6,
         }
 
         public enum SortingMode

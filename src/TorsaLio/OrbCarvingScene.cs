@@ -28,7 +28,7 @@ namespace TorsaLio
 		private InfiniteScroll _orb_scroll;
 		private OrbCarvingMaterialControllerLimited _orb_controller_limited;
 
-		private Hero _hero;
+		private UserData.Hero _hero;
 		private EquipmentItem _target_item;
 		private EquipmentItem _before_item;
 		private ConsumableItem _unmount_orb;
@@ -102,7 +102,7 @@ namespace TorsaLio
 			_orb_bases.Clear();
 			foreach (var pair in _hero._consumable_item_inventory)
 			{
-				if (eItemData.IsOrb(pair.Value.GetItemType()))
+				if (eItemType.IsOrb(pair.Value.GetItemType()))
 					_orb_bases.Add(pair.Value);
 			}
 			_orb_controller_limited.SetMaterialItemList(_orb_bases);

@@ -27,7 +27,7 @@ namespace TorsaLio
 		private InfiniteScroll _material_scroll;
 		private PetCarvingMaterialControllerLimited _material_controller_limited;
 
-		private Hero _hero;
+		private UserData.Hero _hero;
 		private PetItem _target_item;
 		private int _select_slot = -1;
 		private EquipmentItem _extract_item;

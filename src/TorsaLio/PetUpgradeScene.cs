@@ -27,7 +27,7 @@ namespace TorsaLio
 		[Header("Under Frame")]
 		[SerializeField] private GameObject _under_btn_lock;
 
-		private Hero _hero;
+		private UserData.Hero _hero;
 		private PetItem _target_item;
 		private ItemIcon _target_original_icon;
 		private List<ItemBase> _material_items = new List<ItemBase>();

@@ -114,7 +114,7 @@ namespace TorsaLio
             return 0;
         }
 
-        static ExcelSheetData.GlobalText GetNotEnoughText(ExcelSheetData.CurrencyType currency_type)
+        public static ExcelSheetData.GlobalText GetNotEnoughText(ExcelSheetData.CurrencyType currency_type)
         {
             switch (currency_type)
             {

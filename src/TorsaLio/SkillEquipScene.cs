@@ -22,7 +22,7 @@ namespace TorsaLio
 		private InfiniteScroll _rune_scroll;
 		private RuneEquipControllerLimited _rune_controller_limited;
 
-		private Hero _hero;
+		private UserData.Hero _hero;
 		private List<SkillFrame> _skill_frames = new List<SkillFrame>();
 		private int _page;
 		private int _preset_idx;
@@ -54,7 +54,7 @@ namespace TorsaLio
 			Hub.game_proxy.DetachStub(this);
 		}
 
-		public static int GetPageCount(Hero hero)
+		public static int GetPageCount(UserData.Hero hero)
 		{
 			return Hub.data_mgr.GetHeroSkillDataList(hero._hero_data.Class).Count / kSkillPerFrame;
 		}

@@ -26,7 +26,7 @@ namespace TorsaLio
 		[SerializeField] private Text _cost_text;
 		[SerializeField] private GameObject _under_btn_lock;
 
-		private Hero _hero;
+		private UserData.Hero _hero;
 		private EquipmentItem _target_item;
 		private EquipmentItem _material_item;
 		private ItemIcon _target_icon;

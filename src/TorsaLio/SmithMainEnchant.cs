@@ -29,7 +29,7 @@ namespace TorsaLio
 		[SerializeField] private Text _cost_text;
 		[SerializeField] private GameObject _under_btn_lock;
 
-		private Hero _hero;
+		private UserData.Hero _hero;
 		private EquipmentItem _target_item;
 		private ExcelSheetData.item_set_optionData _select_set_option;
 		private ItemIcon _target_icon;
@@ -83,7 +83,7 @@ namespace TorsaLio
 		}
 
 		// 각인할 수 있는지: 안 되면 이유, 되면 kNone
-		public static ExcelSheetData.GlobalText CheckEnchant(Hero hero, EquipmentItem target, ExcelSheetData.item_set_optionData set_option, uint have_gold)
+		public static ExcelSheetData.GlobalText CheckEnchant(UserData.Hero hero, EquipmentItem target, ExcelSheetData.item_set_optionData set_option, uint have_gold)
 		{
 			if (target == null || target.IsCanEnchantTarget() == false || set_option == null)
 				return ExcelSheetData.GlobalText.kSelectUpgradeEquip;

@@ -23,7 +23,7 @@ namespace TorsaLio
 		[SerializeField] private Text _cost_text;
 		[SerializeField] private GameObject _under_btn_lock;
 
-		private Hero _hero;
+		private UserData.Hero _hero;
 		private EquipmentItem _target_item;
 		private ItemIcon _target_icon;
 		private List<ItemIcon> _need_item_icons = new List<ItemIcon>();
@@ -58,7 +58,7 @@ namespace TorsaLio
 		}
 
 		// 진화할 수 있는지: 안 되면 이유, 되면 kNone
-		public static ExcelSheetData.GlobalText CheckEvolution(Hero hero, EquipmentItem target, uint have_gold)
+		public static ExcelSheetData.GlobalText CheckEvolution(UserData.Hero hero, EquipmentItem target, uint have_gold)
 		{
 			if (target == null || target.IsCanEvolutionTarget() == false)
 				return ExcelSheetData.GlobalText.kSelectPromotionEquip;

@@ -19,7 +19,7 @@ namespace TorsaLio
 
 		private InfiniteScroll _mix_scroll;
 		private MixControllerLimited _mix_controller_limited;
-		private Hero _hero;
+		private UserData.Hero _hero;
 		private int _filter_index;
 		private int _select_item_id;
 		private ItemIcon _select_item_icon;
@@ -51,7 +51,7 @@ namespace TorsaLio
 		}
 
 		// 가진 재료로 만들 수 있는 개수
-		public static int GetMakeCount(Hero hero, int item_id)
+		public static int GetMakeCount(UserData.Hero hero, int item_id)
 		{
 			ExcelSheetData.item_materialData material_data = Hub.data_mgr.GetItemMaterialData(item_id);
 			List<item_make_material> make_materials = new List<item_make_material>();
