@@ -1,4 +1,5 @@
 using UnityEngine;
+using TorsaLio.UserData;
 
 namespace TorsaLio
 {
