@@ -1,6 +1,7 @@
 using System.Collections.Generic;
+using TorsaLio.UserData;
 
-namespace TorsaLio.UserData
+namespace TorsaLio
 {
     // 다른 영웅(랭킹/길드원)의 BattleHero 로 계산한 능력치와 전투력
     public class BattleHeroData
