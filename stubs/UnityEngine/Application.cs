@@ -45,7 +45,9 @@ namespace UnityEngine
         internal static void RaiseLog(string c, string s, LogType t) => logMessageReceived?.Invoke(c, s, t);
 
         // The player sets these from its command line; by default they lie under the working folder.
-        public static string persistentDataPath { get; set; } = Path.Combine(Directory.GetCurrentDirectory(), "persistent");
+        // The persistent folder exists whenever the game asks for it, as Unity makes it (the game writes its saves there).
+        static string _persistent_data_path = Path.Combine(Directory.GetCurrentDirectory(), "persistent");
+        public static string persistentDataPath { get { Directory.CreateDirectory(_persistent_data_path); return _persistent_data_path; } set { _persistent_data_path = value; } }
         public static string dataPath { get; set; } = Directory.GetCurrentDirectory();
         public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
         public static string temporaryCachePath => Path.Combine(Path.GetTempPath(), "TorsaLio");
