@@ -1,5 +1,3 @@
-// Pending: NetSocketClient needs Hub, User, UserData.Hero, GameWorld, SceneManager, InGameHud, BaseEntity and the popups,
-// which other areas write. Rename to tests/MultiTests.cs once src/TorsaLio/Network/*.cs compiles in the build.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -7,18 +5,19 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using BMCommon;
 using TorsaLio;
+using TorsaLio.CalraroPlugin;
 using TorsaLio.Network;
+using TorsaLio.UserData;
 using UnityEngine;
 using Xunit;
 using Hero = TorsaLio.UserData.Hero;
 
 namespace Tests
 {
-    // Games that each have their own Hub and NetSocketClient, against the stand-in room server (stubs/RoomServer) on 127.0.0.1.
+    // Multiplayer raid rooms (issue 9): games with their own Hub and NetSocketClient join, start and talk through the stand-in room server.
     [Collection("PlayerLoop")]
     public class MultiTests : IDisposable
     {
@@ -37,14 +36,13 @@ namespace Tests
 
         public MultiTests()
         {
+            GameSetup.StartHub();
+            GameSetup.Set(typeof(CalraroPluginManager), "_instance", new GameObject("calraro").AddComponent<CalraroPluginManager>());
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             _port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            string dir = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "stubs", "RoomServer")))
-                dir = Path.GetDirectoryName(dir);
-            string dll = Path.Combine(dir, "stubs", "RoomServer", "bin", "Debug", "net10.0", "RoomServer.dll");
+            string dll = Path.Combine(GameSetup.Repo, "stubs", "RoomServer", "bin", "Debug", "net10.0", "RoomServer.dll");
             _server = Process.Start(new ProcessStartInfo("dotnet", dll + " " + _port + " 2") { RedirectStandardOutput = true });
             _server.StandardOutput.ReadLine(); // "RoomServer listening on ..."
         }
@@ -55,24 +53,22 @@ namespace Tests
             _server.WaitForExit();
         }
 
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
-        }
-
         // What Hub.Awake sets up for the network: the user with the selected hero, the world, scenes, hud and the client.
         Game NewGame(long hero_id)
         {
-            Game game = new Game { hub = (Hub)RuntimeHelpers.GetUninitializedObject(typeof(Hub)) };
-            User user = new User();
+            GameObject go = new GameObject("Hub");
+            go.SetActive(false);
+            Game game = new Game { hub = go.AddComponent<Hub>() };
+            GameSetup.Set(game.hub, "_data_mgr", DataManager.instance);
+            User user = new GameObject("user").AddComponent<User>();
             user._selected_hero = new Hero { _hero_id = hero_id, _unique_id = (ulong)hero_id, _nickname = "hero" + hero_id };
-            Set(game.hub, "_user", user);
-            Set(game.hub, "_game_world", new GameObject("world").AddComponent<GameWorld>());
-            Set(game.hub, "_scene_mgr", new GameObject("scenes").AddComponent<SceneManager>());
-            Set(game.hub, "_in_game_hud", new GameObject("hud").AddComponent<InGameHud>());
-            Set(game.hub, "_net_loading", new GameObject("net_loading"));
+            GameSetup.Set(game.hub, "_user", user);
+            GameSetup.Set(game.hub, "_game_world", new GameObject("world").AddComponent<GameWorld>());
+            GameSetup.Set(game.hub, "_scene_mgr", new SceneManager());
+            GameSetup.Set(game.hub, "_in_game_hud", new GameObject("hud").AddComponent<InGameHud>());
+            GameSetup.Set(game.hub, "_net_loading", new GameObject("net_loading"));
             game.net = new GameObject("net").AddComponent<NetSocketClient>();
-            Set(game.hub, "_net_socket_client", game.net);
+            GameSetup.Set(game.hub, "_net_socket_client", game.net);
             _games.Add(game);
             return game;
         }
@@ -82,18 +78,20 @@ namespace Tests
             HubInstance.SetValue(null, game.hub);
         }
 
-        void Pump(Func<bool> done, int frames = 500)
+        // Frames of every game until done, at most 5 s.
+        void Pump(Func<bool> done)
         {
-            for (int i = 0; i < frames && !done(); i++)
+            for (int i = 0; i < 500 && !done(); i++)
             {
                 foreach (Game game in _games)
                 {
                     Use(game);
-                    NetUpdate.Invoke(game.net, null);
+                    try { NetUpdate.Invoke(game.net, null); }
+                    catch (TargetInvocationException e) { UnityEngine.Debug.LogException(e.InnerException); } // as the player loop does: the room scene's prefab is missing
                 }
                 Thread.Sleep(10);
             }
-            Assert.True(done() || frames < 500);
+            Assert.True(done());
         }
 
         // Entry -> lobby of the raid server; then the room the lobby points at, joined as the room scene does once loaded.
@@ -138,15 +136,15 @@ namespace Tests
         }
 
         [Fact]
-        public void TheChiefStartsAndTheOtherMemberGetsTheStart()
+        public void TheChiefReadiesAndStartsAndTheOtherMemberGetsTheStart()
         {
             (Game a, Game b) = TwoInOneRoom();
 
-            Use(b);
-            b.net.SendReadyArcadeGame();
             Use(a);
             a.net.raid_client.RequestStartRaid();
-            Pump(() => b.events.Contains("start") && a.events.Contains("accept 11"));
+            // The chief's start is its own accept; the other member is asked (its accept popup is an engine prefab, not loaded).
+            Pump(() => b.events.Contains("start") && b.events.Contains("accept 11") && a.events.Contains("accept 11"));
+            Assert.DoesNotContain("accept 22", a.events);
         }
 
         [Fact]
@@ -172,7 +170,10 @@ namespace Tests
             Use(d);
             d.net.CreateRaidRoom(RaidEnterType.kReserveEnter, RaidLobbyMenu.None, 999999);
             d.net.lobby_client.RequestRaidInfoAboutRoomNumber_Steam(999999);
-            Pump(() => false, 30);
+            // The lobby's first ping leaves after the request, so its answer is handled once the ping is back; then a few frames
+            // in which an accepted answer would move on to the raid server.
+            int frames = 0;
+            Pump(() => d.net.proudnet_client.GetRecentUnreliablePingMs(Nettention.Proud.HostID.HostID_Server) >= 0 && ++frames > 3);
 
             Assert.Null(d.net.raid_client);
             Assert.NotNull(d.net.lobby_client);
@@ -183,10 +184,12 @@ namespace Tests
         {
             (Game a, Game b) = TwoInOneRoom();
             BaseEntity a_on_b = new GameObject("a_on_b").AddComponent<BaseEntity>();
+            GameSetup.Set(a_on_b, "_skeleton_obj", new GameObject("body")); // what the hero prefab gives it
             b.net.remote_entitys[11] = a_on_b;
             BaseEntity a_hero = new GameObject("a_hero").AddComponent<BaseEntity>();
             a_hero.position = new Vector2(3f, 4f);
-            Set(a.hub.GetType().GetField("_game_world", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(a.hub), "_hero_entity", a_hero);
+            Use(a);
+            GameSetup.Set(Hub.game_world, "_hero_entity", a_hero);
 
             // A's field client sends its hero's move to the room's P2P group each kPredictionTime; the server relays it.
             Pump(() => a_on_b.remote_target_position == new Vector2(3f, 4f));
