@@ -1,76 +1,61 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Reflection;
 using TorsaLio;
 using TorsaLio.BehaviorTree;
+using TorsaLio.UserData;
 using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
-    // Pending: needs Hub (and so the network, user and UI areas) in the build. Move to tests/BattleTests.cs then.
+    // Battle (issue 8): a hero's skill hits through its animation event, monster AI chases, death and stage clear.
+    // Hub.in_game_hud stays null (its prefab is an engine scene): damage and death apply without it.
     // Entities are made by GameWorld from the shipped tables (data/bundles/table_data_eng): hero 1000 (sorceress,
-    // normal attack skill 10001: range 0..2, Ydepth 0.5), monster 900101 (goblin, AI 101: recognition range 6),
+    // normal attack skill 190: range 0..2, Ydepth 0.5), monster 900101 (goblin, AI 101: recognition range 6),
     // monster level code 1001 (monster_LV row 1000, level 1), story stage 101 (two monsters, S clear under 60 s).
     [Collection("PlayerLoop")]
     public class BattleTests
     {
-        static void SetHub(string field, object value)
-        {
-            FieldInfo info = typeof(Hub).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
-            info.SetValue(info.IsStatic ? null : Hub.instance, value);
-        }
-
-        // The scene objects Hub.Init looks up and the managers it keeps (Hub's own start chain loads prefabs: not run).
+        // What Hub.Init sets up for battle (world, animation event manager, user, room client), and the hero played.
         static GameWorld World()
         {
-            PlayerLoop.Reset();
-            string dir = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "data", "bundles", "table_data_eng")))
-                dir = Path.GetDirectoryName(dir);
-            AssetBundleManager.bundle_folder = Path.Combine(dir, "data", "bundles");
-            SecurityData.SecurityManager.instance.InitSecurityKey("SECURITY_KEY_PLACEHOLDER", "SECURITY_PASSWORD_PLACEHOLDER");
-
-            GameObject hub = new GameObject("Hub");
-            hub.SetActive(false);
-            SetHub("_instance", hub.AddComponent<Hub>());
-            SetHub("_data_mgr", DataManager.instance);
-            DataManager.instance.LoadDataAll();
+            Hub hub = GameSetup.StartHub();
             new GameObject(HierarchyPath.kAnimationEventManager).AddComponent<AnimationEventManager>().Init();
-            SetHub("_animation_event_mgr", AnimationEventManager.instance);
+            GameSetup.Set(hub, "_animation_event_mgr", AnimationEventManager.instance);
             new GameObject(HierarchyPath.kGameWorld).AddComponent<GameWorld>();
-            SetHub("_game_world", GameWorld.instance);
-            SetHub("_user", User.instance);
-            User.instance._selected_hero = new TorsaLio.UserData.Hero { _data_id = 1000, _level = 1, _nickname = "hero" };
+            GameSetup.Set(hub, "_game_world", GameWorld.instance);
+            new GameObject("User");
+            GameSetup.Set(hub, "_user", User.instance);
+            GameSetup.Set(hub, "_net_socket_client", hub.gameObject.AddComponent<TorsaLio.Network.NetSocketClient>());
+            Hub.user._selected_hero = new Hero { _data_id = 1000, _level = 1, _nickname = "hero" };
             PlayerLoop.RunFrame();
             return GameWorld.instance;
         }
 
+        // The attack button: the hero's tree runs the normal attack, whose animation event (data/bundles/game_data/
+        // animation_event: a collision 2 wide in front of the hero at 0.1 s) hits through SkillEvent.
         [Fact]
         public void HeroSkillHitsTheMonsterInItsRangeForCalculaterDamageAndNotTheOneOutside()
         {
             GameWorld world = World();
             BaseEntity hero = world.CreateEntity(EntityCategory.kHero, 1000, 1, Vector2.zero, true, BehaviorNodeType.kHero);
-            BaseEntity near = world.CreateEntity(EntityCategory.kMonster, 900101, 1001, new Vector2(1.5f, 0f), false, BehaviorNodeType.kDefaultMonster);
-            BaseEntity far = world.CreateEntity(EntityCategory.kMonster, 900101, 1001, new Vector2(10f, 0f), false, BehaviorNodeType.kDefaultMonster);
-            Assert.True(hero.SetDefaultSkill(false));
-            SkillState skill = hero.activated_skill;
+            BaseEntity near = world.CreateEntity(EntityCategory.kMonster, 900101, 1001, new Vector2(1.5f, 0f), false, BehaviorNodeType.kIdle);
+            BaseEntity far = world.CreateEntity(EntityCategory.kMonster, 900101, 1001, new Vector2(10f, 0f), false, BehaviorNodeType.kIdle);
+            hero.final_stat.Set(StatType.kCriticalRate, 0f);
 
-            // The attack's collision event: 2 wide in front of the hero, no knock-back.
-            EventData hit = new EventData(AnimationEventKind.kCollision, 0f, (int)SpreadType.kPlayerForward, 0, "", 0, new Vector2(1f, 0.5f), 2f, 1f, -1, 0f, 0f);
-            hit._collision.SetBaseInfo(hero.position, hero.GetDir(), 1f, 1f, 1f);
-
+            SkillState skill = new SkillState();
+            skill.Init(Hub.data_mgr.GetSkillData(190), BaseEntity.kDefaultSkillSlot);
             float attack = 0f, spell = 0f;
             int core = 0;
             ExcelSheetData.SkillType type = ExcelSheetData.SkillType.kNone;
             bool critical = false;
-            UnityEngine.Random.InitState(11);
             SpecialOption.GetValue(skill, hero.final_stat, ref attack, ref spell, ref core, ref type);
             Calculater.CalculateDamage(hero, near, type, core, ref attack, ref spell, ref critical);
 
-            UnityEngine.Random.InitState(11);
-            AnimationEventManager.instance._on_event(hero.entity_id, hero.position.y, skill, hit);
+            world.has_attack_event = true;
+            PlayerLoop.RunFrame(0.02f);
+            world.has_attack_event = false;
+            Assert.Equal(near.final_stat.GetMaxHp(), near.hp);
+            for (int i = 0; i < 10; ++i) PlayerLoop.RunFrame(0.02f);
 
             Assert.True(attack + spell > 0f);
             Assert.Equal(near.final_stat.GetMaxHp() - (attack + spell), near.hp, 3);
