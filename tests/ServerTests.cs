@@ -1,4 +1,3 @@
-// Pending: GameServerForHttp compiles only once Hub, UserData.Hero, SceneManager, NoticePopup, GameWorld (other areas) do.
 // The game-server chain (issue 6): GameServerForHttp posting to the stand-in game server (stubs/GameServer) on 127.0.0.1.
 using System;
 using System.Collections.Generic;
@@ -7,7 +6,6 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using TorsaLio;
 using TorsaLio.CalraroPlugin;
@@ -31,17 +29,10 @@ namespace Tests
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
 
-            string dir = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "stubs", "GameServer", "GameServer.csproj")))
-                dir = Path.GetDirectoryName(dir);
-            var info = new ProcessStartInfo("dotnet", $"run --project \"{Path.Combine(dir, "stubs", "GameServer")}\" -- --port {port}")
-            { RedirectStandardOutput = true, UseShellExecute = false };
-            var listening = new ManualResetEventSlim();
-            _process = new Process { StartInfo = info };
-            _process.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.StartsWith("listening")) listening.Set(); };
-            _process.Start();
-            _process.BeginOutputReadLine();
-            Assert.True(listening.Wait(TimeSpan.FromMinutes(2)), "stand-in game server did not start");
+            string dll = Path.Combine(GameSetup.Repo, "stubs", "GameServer", "bin", "Debug", "net10.0", "GameServer.dll");
+            _process = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --port {port}") { RedirectStandardOutput = true });
+            Assert.StartsWith("listening", _process.StandardOutput.ReadLine());
+            _process.StandardOutput.BaseStream.CopyToAsync(Stream.Null); // keep draining its log
             Url = $"http://127.0.0.1:{port}";
         }
 
@@ -50,11 +41,12 @@ namespace Tests
 
         public void Dispose()
         {
-            _process.Kill(true);
-            _process.Dispose();
+            _process.Kill();
+            _process.WaitForExit();
         }
     }
 
+    // Issue 6 through GameServerForHttp: login/create/list/choose a hero, a taken nickname, echo-answered requests, server errors.
     [Collection("PlayerLoop")]
     public class ServerTests : IClassFixture<StandInGameServer>, IDisposable
     {
@@ -68,25 +60,19 @@ namespace Tests
         readonly GameServerForHttp _client;
         readonly Recorder _stub;
 
-        static void Set(object target, string field, object value) =>
-            typeof(Hub).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).SetValue(target, value);
-
-        // The Hub's part for the client: the selected server at the stand-in, a user, the loading object.
+        // The Hub as Hub.Init leaves it with the scene's User and net loading objects, the selected server at the stand-in.
         public ServerTests(StandInGameServer server)
         {
             _server = server;
-            PlayerLoop.Reset();
-            var hub_object = new GameObject("Hub");
-            hub_object.SetActive(false); // no Awake: only the Hub's state is wanted
-            Hub hub = hub_object.AddComponent<Hub>();
-            Set(null, "_instance", hub);
-            Set(hub, "_user", new GameObject("User").AddComponent<User>());
-            Set(hub, "_net_loading", new GameObject("NetLoading"));
+            Hub hub = GameSetup.StartHub();
+            new GameObject("User");
+            GameSetup.Set(hub, "_user", User.instance);
+            GameSetup.Set(hub, "_net_loading", new GameObject("NetLoading"));
             hub.SelectServer = new ServerList { id = "-1", addr = server.Url + "/dev" };
 
             var go = new GameObject("GameServer");
             _client = go.AddComponent<GameServerForHttp>();
-            Set(hub, "_game_proxy", _client);
+            GameSetup.Set(hub, "_game_proxy", _client);
             _stub = go.AddComponent<Recorder>();
             _client.AttachStub(_stub);
             PlayerLoop.RunFrame(); // Start registers the EchoServer's handlers
