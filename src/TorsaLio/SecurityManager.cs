@@ -56,11 +56,12 @@ namespace SecurityData
                 using (Aes aes = CreateAes())
                 {
                     byte[] data = Convert.FromBase64String(cipher.Trim());
-                    return Encoding.UTF8.GetString(aes.DecryptCbc(data, aes.IV));
+                    return new UTF8Encoding(false, true).GetString(aes.DecryptCbc(data, aes.IV)); // 엄격: 다른 키의 쓰레기는 예외
                 }
             }
             catch (FormatException) { return null; }
             catch (CryptographicException) { return null; }
+            catch (ArgumentException) { return null; } // DecoderFallbackException
         }
     }
 }
