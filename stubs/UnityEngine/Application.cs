@@ -20,20 +20,11 @@ namespace UnityEngine
         }
         public static void Log(object message) => Write(LogType.Log, message?.ToString() ?? "Null");
         public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, message?.ToString() ?? "Null");
         public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Write(LogType.Error, message?.ToString() ?? "Null");
         public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception exception) => Write(LogType.Exception, exception.ToString());
-        public static void LogException(Exception exception, Object context) => LogException(exception);
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration, bool depthTest) { }
     }
@@ -49,20 +40,11 @@ namespace UnityEngine
         static string _persistent_data_path = Path.Combine(Directory.GetCurrentDirectory(), "persistent");
         public static string persistentDataPath { get { Directory.CreateDirectory(_persistent_data_path); return _persistent_data_path; } set { _persistent_data_path = value; } }
         public static string dataPath { get; set; } = Directory.GetCurrentDirectory();
-        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
-        public static string temporaryCachePath => Path.Combine(Path.GetTempPath(), "TorsaLio");
         public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
         public static string version { get; set; } = "1.0.0";
-        public static string productName { get; set; } = "TorsaLio";
-        public static string identifier { get; set; } = "com.torsalio";
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => false;
         public static bool runInBackground { get; set; }
-        public static int targetFrameRate { get; set; } = -1;
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static bool isQuitting { get; internal set; }
         public static void Quit() { isQuitting = true; PlayerPrefs.Save(); }
-        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
     }
 
     public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Russian = 30, Spanish = 34, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
@@ -90,16 +72,12 @@ namespace UnityEngine
         static void Set(string key, object v) { Values[key] = v; Save(); }
         public static void SetString(string key, string value) => Set(key, value);
         public static void SetInt(string key, int value) => Set(key, (long)value);
-        public static void SetFloat(string key, float value) => Set(key, (double)value);
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-        public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => Values.TryGetValue(key, out object v) && v is long l ? (int)l : defaultValue;
         public static float GetFloat(string key) => GetFloat(key, 0f);
         public static float GetFloat(string key, float defaultValue) => Values.TryGetValue(key, out object v) && v is double d ? (float)d : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save()
         {
             if (_values == null) return;
@@ -121,7 +99,6 @@ namespace UnityEngine
         public static int height { get; private set; } = 720;
         public static bool fullScreen { get; set; }
         public static int sleepTimeout { get; set; }
-        public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
         public static Resolution[] resolutions => new[]
         {
             new Resolution { width = 1280, height = 720, refreshRate = 60 },
@@ -130,14 +107,12 @@ namespace UnityEngine
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class SystemInfo
     {
         public static string deviceModel => "StandIn";
-        public static string deviceUniqueIdentifier => Environment.MachineName;
         public static string operatingSystem => Environment.OSVersion.ToString();
-        public static int systemMemorySize => 24576;
     }
 
     // No input devices: no key or axis is ever pressed.
@@ -146,15 +121,8 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => false;
         public static bool GetKeyUp(KeyCode key) => false;
         public static bool GetKey(KeyCode key) => false;
-        public static bool GetKeyDown(string key) => false;
         public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
-        public static bool GetMouseButton(int button) => false;
         public static float GetAxisRaw(string axisName) => 0f;
-        public static float GetAxis(string axisName) => 0f;
-        public static bool anyKeyDown => false;
-        public static bool anyKey => false;
         public static Vector3 mousePosition => Vector3.zero;
-        public static int touchCount => 0;
     }
 }

@@ -74,20 +74,11 @@ namespace UnityEngine
             if (f == null && (type == typeof(TextAsset) || type == typeof(Object) || type == typeof(GameObject))) return null;
             return AssetFactory.Make(type, path, f == null ? null : File.ReadAllBytes(f));
         }
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            string dir = Path.Combine(root, path);
-            if (!Directory.Exists(dir)) return new T[0];
-            return Directory.GetFiles(dir).Select(f => (T)AssetFactory.Make(typeof(T), Path.GetFileName(f), File.ReadAllBytes(f))).Where(o => o != null).ToArray();
-        }
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
     }
 
     public class AssetBundleRequest : AsyncOperation
     {
         public Object asset { get; internal set; }
-        public Object[] allAssets { get; internal set; }
     }
 
     public class AssetBundleCreateRequest : AsyncOperation
@@ -134,14 +125,7 @@ namespace UnityEngine
             if (!File.Exists(path)) { Debug.LogError("Unable to open archive file: " + path); return null; }
             return Open(Path.GetFileName(path), () => File.OpenRead(path), null);
         }
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path) => new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) };
         public static AssetBundle LoadFromMemory(byte[] binary) => Open("memory", () => new MemoryStream(binary), null);
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) => new AssetBundleCreateRequest { assetBundle = LoadFromMemory(binary) };
-        public static AssetBundle[] GetAllLoadedAssetBundles() => _loaded.ToArray();
-        public static void UnloadAllAssetBundles(bool unloadAllObjects) { foreach (AssetBundle b in _loaded.ToArray()) b.Unload(unloadAllObjects); }
-
-        public bool Contains(string assetName) => AssetFactory.Match(_entries.Keys, assetName) != null;
-        public string[] GetAllAssetNames() => _entries.Keys.Select(k => k.ToLowerInvariant()).ToArray();
         public Object LoadAsset(string assetName) => LoadAsset(assetName, typeof(Object));
         public T LoadAsset<T>(string assetName) where T : Object => (T)LoadAsset(assetName, typeof(T));
         public Object LoadAsset(string assetName, Type type)
@@ -150,16 +134,12 @@ namespace UnityEngine
             if (key == null && (type == typeof(TextAsset) || type == typeof(Object) || type == typeof(GameObject))) return null;
             return AssetFactory.Make(type, assetName, key == null ? null : _entries[key]);
         }
-        public AssetBundleRequest LoadAssetAsync<T>(string assetName) where T : Object => new AssetBundleRequest { asset = LoadAsset<T>(assetName) };
-        public AssetBundleRequest LoadAssetAsync(string assetName, Type type) => new AssetBundleRequest { asset = LoadAsset(assetName, type) };
         public T[] LoadAllAssets<T>() where T : Object => _entries.Keys.Select(k => (T)AssetFactory.Make(typeof(T), k, _entries[k])).Where(o => o != null).ToArray();
-        public Object[] LoadAllAssets() => LoadAllAssets<Object>();
         public void Unload(bool unloadAllLoadedObjects) { _loaded.Remove(this); _entries.Clear(); _destroyed = true; }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
         public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
     }
 }

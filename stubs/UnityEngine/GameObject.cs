@@ -33,7 +33,6 @@ namespace UnityEngine
         public bool CompareTag(string t) => tag == t;
         public bool activeSelf => _active_self;
         public bool activeInHierarchy => _active_self && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy);
-        public bool isStatic { get; set; }
 
         internal static IEnumerable<GameObject> AllObjects()
         {
@@ -185,8 +184,6 @@ namespace UnityEngine
             return null;
         }
         public static GameObject FindWithTag(string tag) => AllObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
         internal override void DestroyNow()
         {

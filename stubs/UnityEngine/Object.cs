@@ -19,8 +19,6 @@ namespace UnityEngine
         internal bool _destroyed;
 
         public virtual string name { get => _name; set => _name = value ?? ""; }
-        public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() => _instance_id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
         public override int GetHashCode() => _instance_id;
         public override bool Equals(object other) => other is Object o ? this == o : other == null && _destroyed;
@@ -41,12 +39,6 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             PlayerLoop.ScheduleDestroy(obj, t);
         }
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj)) return;
-            obj.DestroyNow();
-        }
-        public static void DontDestroyOnLoad(Object target) { }
         public static void DestroyObject(Object obj) => Destroy(obj);
 
         internal virtual void DestroyNow() { _destroyed = true; }
@@ -61,15 +53,7 @@ namespace UnityEngine
             if (t != null) { t.position = position; t.rotation = rotation; }
             return c;
         }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            T c = Instantiate(original, position, rotation);
-            Transform t = (c as GameObject)?.transform ?? (c as Component)?.transform;
-            if (t != null) t.SetParent(parent, true);
-            return c;
-        }
         public static Object Instantiate(Object original) => Cloner.Clone(original, null, false);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false);
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
@@ -94,23 +78,12 @@ namespace UnityEngine
         public Transform transform => _game_object?.transform;
         public override string name { get => _game_object?.name ?? base.name; set { if (_game_object != null) _game_object.name = value; else base.name = value; } }
         public string tag { get => _game_object.tag; set => _game_object.tag = value; }
-        public bool CompareTag(string t) => _game_object.CompareTag(t);
 
         public T GetComponent<T>() => _game_object.GetComponent<T>();
-        public Component GetComponent(Type type) => _game_object.GetComponent(type);
-        public Component GetComponent(string type) => _game_object.GetComponent(type);
         public T[] GetComponents<T>() => _game_object.GetComponents<T>();
-        public void GetComponents<T>(List<T> results) => _game_object.GetComponents(results);
-        public T GetComponentInChildren<T>() => _game_object.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => _game_object.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => _game_object.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => _game_object.GetComponentsInChildren<T>(includeInactive);
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) => result.AddRange(_game_object.GetComponentsInChildren<T>(includeInactive));
         public T GetComponentInParent<T>() => _game_object.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>() => _game_object.GetComponentsInParent<T>();
-        public T[] GetComponentsInParent<T>(bool includeInactive) => _game_object.GetComponentsInParent<T>(includeInactive);
-        public void SendMessage(string methodName) => _game_object.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => _game_object.SendMessage(methodName, value);
 
         internal override void DestroyNow()
         {
@@ -155,8 +128,6 @@ namespace UnityEngine
         internal readonly List<Coroutine> _coroutines = new List<Coroutine>();
         internal readonly List<(string method, float time, float repeat)> _invokes = new List<(string, float, float)>();
 
-        public static void print(object message) => Debug.Log(message);
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null) return null;
@@ -180,11 +151,6 @@ namespace UnityEngine
             return StartCoroutine(r as IEnumerator);
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null) { routine._finished = true; _coroutines.Remove(routine); } }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in _coroutines.ToArray())
-                if (c._stack.Contains(routine)) StopCoroutine(c);
-        }
         public void StopCoroutine(string methodName)
         {
             foreach (Coroutine c in _coroutines.ToArray())
@@ -196,11 +162,7 @@ namespace UnityEngine
         public void StopAllCoroutines() { foreach (Coroutine c in _coroutines) c._finished = true; _coroutines.Clear(); }
 
         public void Invoke(string methodName, float time) => _invokes.Add((methodName, Time.time + time, -1f));
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => _invokes.Add((methodName, Time.time + time, repeatRate));
-        public void CancelInvoke() => _invokes.Clear();
         public void CancelInvoke(string methodName) => _invokes.RemoveAll(i => i.method == methodName);
-        public bool IsInvoking(string methodName) => _invokes.Any(i => i.method == methodName);
-        public bool IsInvoking() => _invokes.Count > 0;
 
         internal void CallEnable() { _enable_called = true; LifeCycle.Call(this, "OnEnable"); }
         internal void CallDisable()
@@ -231,8 +193,6 @@ namespace UnityEngine
             _cache[(t, name)] = m;
             return m;
         }
-
-        internal static bool Has(MonoBehaviour b, string name) => FindMethod(b.GetType(), name) != null;
 
         internal static object Call(MonoBehaviour b, string name, object arg = null)
         {

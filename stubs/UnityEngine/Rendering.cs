@@ -21,12 +21,6 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; _pixels = new Color[width * height]; }
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         internal static Texture2D Blank(string name) => new Texture2D(4, 4) { name = name };
-        public Color GetPixel(int x, int y) => _pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
-        public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) _pixels[y * width + x] = c; }
-        public Color[] GetPixels() => (Color[])_pixels.Clone();
-        public void SetPixels(Color[] colors) => _pixels = (Color[])colors.Clone();
-        public void Apply() { }
-        public bool LoadImage(byte[] data) => data != null && data.Length > 0;
         public byte[] EncodeToPNG() => new byte[0];
         public void ReadPixels(Rect source, int destX, int destY) { }
     }
@@ -34,11 +28,6 @@ namespace UnityEngine
     public class RenderTexture : Texture
     {
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-        public static RenderTexture active { get; set; }
-        public static RenderTexture GetTemporary(int width, int height) => new RenderTexture(width, height, 0);
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => new RenderTexture(width, height, depthBuffer);
-        public static void ReleaseTemporary(RenderTexture temp) { }
-        public void Release() { }
     }
 
     public sealed class Sprite : Object
@@ -46,27 +35,21 @@ namespace UnityEngine
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
-        public Rect textureRect => rect;
-        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width, rect.height, 0));
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture?.name ?? "" };
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => Create(texture, rect, pivot);
     }
 
     public struct Bounds
     {
         public Vector3 center, extents;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-        public Vector3 size => extents * 2f;
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
-        public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
     }
 
     public class Shader : Object
     {
         static readonly Dictionary<string, int> _ids = new Dictionary<string, int>();
         public static Shader Find(string name) => new Shader { name = name };
-        public static int PropertyToID(string name) { if (!_ids.TryGetValue(name, out int id)) _ids[name] = id = _ids.Count + 1; return id; }
     }
 
     // Keeps the properties the game sets, by name.
@@ -78,34 +61,23 @@ namespace UnityEngine
         public Material(Material source) { shader = source.shader; name = source.name; foreach (var p in source._props) _props[p.Key] = p.Value; color = source.color; }
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
-        public int renderQueue { get; set; } = 2000;
         public void SetFloat(string n, float v) => _props[n] = v;
-        public void SetFloat(int id, float v) => _props["#" + id] = v;
         public float GetFloat(string n) => _props.TryGetValue(n, out object v) && v is float f ? f : 0f;
         public void SetColor(string n, Color v) => _props[n] = v;
-        public Color GetColor(string n) => _props.TryGetValue(n, out object v) && v is Color c ? c : Color.clear;
         public void SetInt(string n, int v) => _props[n] = v;
-        public int GetInt(string n) => _props.TryGetValue(n, out object v) && v is int i ? i : 0;
         public void SetTexture(string n, Texture t) => _props[n] = t;
         public void SetTextureOffset(string n, Vector2 offset) => _props[n + "_ST"] = offset;
-        public void SetVector(string n, Vector4 v) => _props[n] = v;
-        public bool HasProperty(string n) => _props.ContainsKey(n);
-        public void EnableKeyword(string k) => _props["kw:" + k] = true;
-        public void DisableKeyword(string k) => _props.Remove("kw:" + k);
     }
 
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
         public Material material { get; set; } = new Material((Shader)null);
-        public Material sharedMaterial { get => material; set => material = value; }
         public Material[] materials { get => new[] { material }; set => material = value.FirstOrDefault(); }
         public Material[] sharedMaterials { get => materials; set => materials = value; }
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         public int sortingLayerID { get; set; }
-        public Bounds bounds => new Bounds(transform.position, Vector3.zero);
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
     }
 
     public class MeshRenderer : Renderer { }
@@ -113,8 +85,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 
     public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
@@ -123,17 +93,9 @@ namespace UnityEngine
     {
         public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera") ?? FindObjectOfType<Camera>();
         public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; } = true;
         public float fieldOfView { get; set; } = 60f;
-        public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
         public Color backgroundColor { get; set; }
-        public CameraClearFlags clearFlags { get; set; }
-        public RenderTexture targetTexture { get; set; }
-        public float aspect => (float)Screen.width / Screen.height;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         Matrix4x4? _world_to_camera;
         // Set by scripts (camera shake); reset goes back to the one from the transform (camera looks down -z).
         public Matrix4x4 worldToCameraMatrix
@@ -142,8 +104,6 @@ namespace UnityEngine
             set => _world_to_camera = value;
         }
         public void ResetWorldToCameraMatrix() => _world_to_camera = null;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
         // Orthographic mapping around the camera's position.
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
@@ -158,15 +118,12 @@ namespace UnityEngine
         }
         public Vector3 WorldToViewportPoint(Vector3 p) { Vector3 s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
         public Vector3 ViewportToWorldPoint(Vector3 v) => ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z));
-        public Ray ScreenPointToRay(Vector3 s) => new Ray(ScreenToWorldPoint(s), Vector3.forward);
-        public void Render() { }
     }
 
     public struct Ray
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float distance) => origin + direction * distance;
     }
 
     public class RuntimeAnimatorController : Object { }
@@ -174,18 +131,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> _params = new Dictionary<string, object>();
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public float speed { get; set; } = 1f;
         public string lastPlayed { get; private set; }
-        public void Play(string stateName) => lastPlayed = stateName;
-        public void Play(string stateName, int layer) => lastPlayed = stateName;
-        public void Play(string stateName, int layer, float normalizedTime) => lastPlayed = stateName;
-        public void SetTrigger(string n) => _params[n] = true;
-        public void ResetTrigger(string n) => _params.Remove(n);
-        public void SetBool(string n, bool v) => _params[n] = v;
-        public bool GetBool(string n) => _params.TryGetValue(n, out object v) && v is bool b && b;
-        public void SetFloat(string n, float v) => _params[n] = v;
-        public void SetInteger(string n, int v) => _params[n] = v;
     }
 
     public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
@@ -206,33 +152,19 @@ namespace UnityEngine
     {
         public AnimationClip clip { get; set; }
         public string clipPlaying { get; private set; }
-        public bool playAutomatically { get; set; } = true;
-        public WrapMode wrapMode { get; set; }
         public bool isPlaying => false;
         public bool Play() => true;
         public bool Play(string animation) { clipPlaying = animation; return true; }
         public void Stop() => clipPlaying = null;
-        public void Stop(string name) { if (clipPlaying == name) clipPlaying = null; }
-        public bool IsPlaying(string name) => false;
     }
 
     public class ParticleSystem : Component
     {
         bool _playing;
-        public bool isPlaying => _playing;
-        public bool isStopped => !_playing;
-        public float duration { get; set; }
-        public void Play() => _playing = true;
-        public void Play(bool withChildren) => _playing = true;
-        public void Stop() => _playing = false;
-        public void Stop(bool withChildren) => _playing = false;
-        public void Clear() { }
-        public void Simulate(float t) { }
     }
 
     public sealed class AudioClip : Object
     {
-        public float length { get; set; }
     }
 
     // Silent: keeps the clip, volume and play state the game sets.
@@ -240,18 +172,12 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public float time { get; set; }
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
         public void Pause() => isPlaying = false;
-        public void UnPause() => isPlaying = clip != null;
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
     }
 
     public class Font : Object
@@ -273,15 +199,6 @@ namespace UnityEngine
     {
         public Keyframe[] keys;
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; Array.Sort(this.keys, (a, b) => a.time.CompareTo(b.time)); }
-        public int length => keys.Length;
-        public Keyframe this[int index] => keys[index];
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float t = (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0, t), new Keyframe(timeEnd, valueEnd, t, 0));
-        }
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
-            new AnimationCurve(new Keyframe(timeStart, valueStart, 0, 0), new Keyframe(timeEnd, valueEnd, 0, 0));
         public float Evaluate(float time)
         {
             if (keys.Length == 0) return 0f;
@@ -298,7 +215,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
         public virtual Bounds bounds => new Bounds(transform.position + (Vector3)offset, Vector3.zero);
         public bool OverlapPoint(Vector2 point) { Bounds b = bounds; return point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y; }
@@ -342,6 +258,5 @@ namespace UnityEngine
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => RaycastAll(origin, direction).FirstOrDefault();
     }
 }

@@ -23,7 +23,6 @@ namespace UnityEngine
         }
 
         public Transform parent { get => _parent; set => SetParent(value, true); }
-        public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
         public int childCount => _children.Count;
         public Transform GetChild(int index) => _children[index];
         public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
@@ -31,7 +30,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => _local_position; set => _local_position = value; }
         public Quaternion localRotation { get => _local_rotation; set => _local_rotation = value; }
         public Vector3 localScale { get => _local_scale; set => _local_scale = value; }
-        public Vector3 localEulerAngles { get => _local_rotation.eulerAngles; set => _local_rotation = Quaternion.Euler(value); }
 
         public Vector3 position
         {
@@ -43,7 +41,6 @@ namespace UnityEngine
             get => _parent == null ? _local_rotation : _parent.rotation * _local_rotation;
             set => _local_rotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => _parent == null ? _local_scale : Vector3.Scale(_parent.lossyScale, _local_scale);
         public Matrix4x4 worldToLocalMatrix
         {
@@ -55,8 +52,6 @@ namespace UnityEngine
                     * Matrix4x4.TRS(-position, Quaternion.identity, Vector3.one);
             }
         }
-        public Vector3 right { get => rotation * Vector3.right; set => rotation = FromTo(Vector3.right, value); }
-        public Vector3 up { get => rotation * Vector3.up; set => rotation = FromTo(Vector3.up, value); }
         public Vector3 forward => rotation * Vector3.forward;
 
         static Quaternion FromTo(Vector3 from, Vector3 to)
@@ -75,19 +70,15 @@ namespace UnityEngine
             return new Vector3(s.x != 0 ? l.x / s.x : 0, s.y != 0 ? l.y / s.y : 0, s.z != 0 ? l.z / s.z : 0);
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public void Translate(Vector3 translation) => Translate(translation, Space.Self);
         public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : TransformDirection(translation);
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
         public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
             Quaternion q = Quaternion.Euler(eulers);
             if (relativeTo == Space.Self) _local_rotation = _local_rotation * q; else rotation = q * rotation;
         }
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void LookAt(Transform target) => LookAt(target.position);
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
         // Forward toward the point, then turned about it so that up leans toward worldUp.
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -132,16 +123,13 @@ namespace UnityEngine
         }
 
         public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent._children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (_parent == null) return;
             _parent._children.Remove(this);
             _parent._children.Insert(Mathf.Clamp(index, 0, _parent._children.Count), this);
         }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void DetachChildren() { foreach (Transform c in _children.ToArray()) c.SetParent(null); }
 
         // A path of child names separated by '/'.
         public Transform Find(string n)
@@ -157,7 +145,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string n) => Find(n);
     }
 
     public sealed class RectTransform : Transform
@@ -170,7 +157,6 @@ namespace UnityEngine
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
         public Vector2 offsetMin
         {
             get => anchoredPosition - Vector2.Scale(sizeDelta, pivot);
@@ -188,19 +174,6 @@ namespace UnityEngine
             Vector2 s = sizeDelta;
             if (axis == Axis.Horizontal) s.x = size; else s.y = size;
             sizeDelta = s;
-        }
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-        {
-            bool horizontal = edge == Edge.Left || edge == Edge.Right;
-            SetSizeWithCurrentAnchors(horizontal ? Axis.Horizontal : Axis.Vertical, size);
-        }
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            Rect r = rect;
-            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
-            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
-            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
         }
         internal override void CopyFrom(Transform o)
         {

@@ -45,11 +45,9 @@ namespace UnityEngine
         }
 
         public bool isDone => _done;
-        public float progress => _done ? 1f : 0f;
         public string error => _done ? _error : null;
         public byte[] bytes => _done ? _bytes : new byte[0];
         public string text => _done ? Encoding.UTF8.GetString(_bytes) : "";
-        public AssetBundle assetBundle => _done && _error == null ? AssetBundle.LoadFromMemory(_bytes) : null;
         public override bool keepWaiting => !_done;
         public void Dispose() { }
     }

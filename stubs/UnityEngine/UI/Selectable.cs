@@ -67,8 +67,6 @@ namespace UnityEngine.UI
 
         List<OptionData> _options = new List<OptionData>();
         int _value;
-
-        public List<OptionData> options { get => _options; set { _options = value ?? new List<OptionData>(); RefreshShownValue(); } }
         public Text captionText { get; set; }
         public int value
         {
