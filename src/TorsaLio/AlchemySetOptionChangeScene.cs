@@ -7,58 +7,25 @@ namespace TorsaLio
 {
 	// 연금 세트 옵션 변경: 장비/펫의 세트 옵션을 다른 옵션으로 바꾼다 (세트 옵션이 없는 펫은 새로 부여).
 	// 비용은 연금 부품 변경과 같다 (alchemy_basic).
-	public class AlchemySetOptionChangeScene : BaseScene, GameServer.Stub
+	public class AlchemySetOptionChangeScene : SmithSceneBase
 	{
 		[Header("Left Frame")]
-		[SerializeField] private Transform _select_item_slot;
 		[SerializeField] private Text _set_option_name_text;
 		[SerializeField] private Text _set_option_desc_text;
-		[SerializeField] private Text _select_guide_text;
 
 		[Header("Tab")]
 		[SerializeField] private GameObject[] _tab_objs;
 
-		[Header("Item List Content")]
-		[SerializeField] private GameObject _infinite_scroll_obj;
-		private InfiniteScroll _infinite_scroll;
-		private GridItemControllerLimited _grid_item_controller_limited;
-
 		[Header("Under Frame")]
-		[SerializeField] private Text _cost_text;
 		[SerializeField] private Text _pstone_cost_text;
-		[SerializeField] private GameObject _under_btn_lock;
 
-		private UserData.Hero _hero;
 		private bool _is_pet_tab;
 		private ItemBase _select_item;
-		private ItemIcon _select_item_icon;
-		private List<ItemBase> _item_bases = new List<ItemBase>();
-		private ItemSortingPopup.SortingOrder _sorting_order;
-		private ItemSortingPopup.SortingType _sorting_type;
 
-		private void Awake()
+		public override void SmithSetting()
 		{
-			_infinite_scroll = _infinite_scroll_obj.GetComponent<InfiniteScroll>();
-			_grid_item_controller_limited = _infinite_scroll_obj.GetComponent<GridItemControllerLimited>();
-		}
-
-		private void Start()
-		{
-			Hub.game_world.OnRuntimeLoadedInScene(gameObject);
-			Hub.game_proxy.AttachStub(this);
-
-			_hero = Hub.user._selected_hero;
+			base.SmithSetting();
 			ChangeTab(false);
-		}
-
-		private void Update()
-		{
-			EscapeManager.instance.UpdateSceneBackKey();
-		}
-
-		private void OnDestroy()
-		{
-			Hub.game_proxy.DetachStub(this);
 		}
 
 		// 변경할 수 있는지 (잠금/착용 제외)
@@ -96,23 +63,10 @@ namespace TorsaLio
 
 			_item_bases.Clear();
 			if (is_pet_tab)
-			{
-				foreach (var pair in _hero.PetItemSort(_sorting_order, _sorting_type))
-					if (IsSetOptionChangeTarget(pair.Value)) _item_bases.Add(pair.Value);
-			}
+				AddItems(_item_bases, _hero.PetItemSort(_sorting_order, _sorting_type), IsSetOptionChangeTarget);
 			else
-			{
-				foreach (var pair in _hero.ItemSort(_sorting_order, _sorting_type, true))
-					if (IsSetOptionChangeTarget(pair.Value)) _item_bases.Add(pair.Value);
-			}
-
-			_grid_item_controller_limited.SetUseTooltip(true);
-			_grid_item_controller_limited.SetGuideMarkType(ItemIconGuideType.None);
-			_grid_item_controller_limited.SetGridItemMax(_item_bases.Count);
-			_grid_item_controller_limited.SetGridItemBaseList(_item_bases);
-			_infinite_scroll.Init();
-			_grid_item_controller_limited.SetOnClickItemCallback(OnClickGridItem);
-			_grid_item_controller_limited.SetActiveNewThumbnail(false);
+				AddItems(_item_bases, _hero.ItemSort(_sorting_order, _sorting_type, true), IsSetOptionChangeTarget);
+			SetGridItemList(ItemIconGuideType.None, OnClickGridItem);
 
 			SetSelectItem(null);
 		}
@@ -120,18 +74,13 @@ namespace TorsaLio
 		private void SetSelectItem(ItemBase item)
 		{
 			_select_item = item;
-			if (_select_item_icon != null) Destroy(_select_item_icon.gameObject);
-			_select_item_icon = null;
-
-			_grid_item_controller_limited.SelectItemClear();
-			if (item != null)
-				_grid_item_controller_limited.SelectItem(item);
-			_grid_item_controller_limited.RefreshShownMarks();
+			SetTargetIcon(item, OnClickSelectItem);
+			SelectGridItems(item);
 
 			_select_guide_text.gameObject.SetActive(item == null);
 			ExcelSheetData.alchemy_basicData alchemy_basic_data = Hub.data_mgr.GetAlchemyBasicData();
-			_cost_text.text = alchemy_basic_data.PartsChangeGold > Hub.user.gold ? string.Format("<color=red>{0:n0}</color>", alchemy_basic_data.PartsChangeGold) : alchemy_basic_data.PartsChangeGold.ToString("n0");
-			_pstone_cost_text.text = alchemy_basic_data.PartsChangePstone > Hub.user.pstone ? string.Format("<color=red>{0:n0}</color>", alchemy_basic_data.PartsChangePstone) : alchemy_basic_data.PartsChangePstone.ToString("n0");
+			SetCostText(_cost_text, alchemy_basic_data.PartsChangeGold, Hub.user.gold);
+			SetCostText(_pstone_cost_text, alchemy_basic_data.PartsChangePstone, Hub.user.pstone);
 
 			if (item == null)
 			{
@@ -140,9 +89,6 @@ namespace TorsaLio
 				_under_btn_lock.SetActive(true);
 				return;
 			}
-
-			_select_item_icon = ItemIcon.Create(_select_item_slot, item, OnClickSelectItem, false, false, false);
-			_select_item_icon.SetActiveNewThumbnail(false);
 
 			int set_option_id = GetSetOptionID(item);
 			ExcelSheetData.item_set_optionData set_option_data = set_option_id > 0 ? Hub.data_mgr.GetItemSetOptionData(set_option_id) : null;
@@ -190,19 +136,13 @@ namespace TorsaLio
 				Hub.game_proxy.TransformSetOption(_select_item.item_id, _select_item.IsEquipTypeItem());
 		}
 
-		public bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
+		public override bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
 		{
 			if (msg.rmi_id != GameServer.RmiID.kTransformSetOption && msg.rmi_id != GameServer.RmiID.kAssignSetOptionPetItem)
 				return false;
 
-			if (msg.error_code != GameServer.Error.kSuccess)
-			{
-				NoticePopup.OpenError((int)msg.error_code, msg.error_msg, null);
+			if (ApplyResult(msg) == false)
 				return true;
-			}
-
-			Hub.user.SetUserInfo(msg.cmd_result.user, true);
-			_hero.ChangeInventory(msg.cmd_result.item_inventory);
 
 			ItemBase result_item = _is_pet_tab ? (ItemBase)msg.cmd_result.pet_item : msg.cmd_result.equipment_item;
 			AlchemyResultSetOptionPopup.Open(result_item, msg.rmi_id == GameServer.RmiID.kTransformSetOption);

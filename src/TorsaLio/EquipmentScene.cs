@@ -6,51 +6,25 @@ using TorsaLio.UserData;
 namespace TorsaLio
 {
 	// 인벤토리: 장비/펫/소비 탭, 아이템 상세(장착, 강화, 잠금), 판매와 분해.
-	public class EquipmentScene : BaseScene, GameServer.Stub
+	public class EquipmentScene : SmithSceneBase
 	{
 		[Header("Tab")]
 		[SerializeField] private GameObject[] _tab_objs;
 		[SerializeField] private Text[] _tab_count_text;
 
 		[Header("Item List Content")]
-		[SerializeField] private GameObject _infinite_scroll_obj;
 		[SerializeField] private Text _havenot_title;
-		private InfiniteScroll _infinite_scroll;
-		private GridItemControllerLimited _grid_item_controller_limited;
 
 		[Header("Sell / Disassemble")]
 		[SerializeField] private ItemSell _item_sell;
 		[SerializeField] private ItemDisassemble _item_disassemble;
 
-		private UserData.Hero _hero;
 		private ExcelSheetData.Category _selected_category = ExcelSheetData.Category.kInvenWeapon;
-		private List<ItemBase> _item_bases = new List<ItemBase>();
-		private ItemSortingPopup.SortingOrder _sorting_order;
-		private ItemSortingPopup.SortingType _sorting_type;
 
-		private void Awake()
+		public override void SmithSetting()
 		{
-			_infinite_scroll = _infinite_scroll_obj.GetComponent<InfiniteScroll>();
-			_grid_item_controller_limited = _infinite_scroll_obj.GetComponent<GridItemControllerLimited>();
-		}
-
-		private void Start()
-		{
-			Hub.game_world.OnRuntimeLoadedInScene(gameObject);
-			Hub.game_proxy.AttachStub(this);
-
-			_hero = Hub.user._selected_hero;
+			base.SmithSetting();
 			ChangeTab(_selected_category);
-		}
-
-		private void Update()
-		{
-			EscapeManager.instance.UpdateSceneBackKey();
-		}
-
-		private void OnDestroy()
-		{
-			Hub.game_proxy.DetachStub(this);
 		}
 
 		// 탭에 보이는 아이템
@@ -104,14 +78,8 @@ namespace TorsaLio
 			_item_bases = GetCategoryItemList(_hero, _selected_category, _sorting_order, _sorting_type);
 			_havenot_title.gameObject.SetActive(_item_bases.Count == 0);
 
-			_grid_item_controller_limited.SetUseTooltip(false);
-			_grid_item_controller_limited.SetGuideMarkType(ItemIconGuideType.None);
-			_grid_item_controller_limited.SetGridItemMax(_item_bases.Count);
-			_grid_item_controller_limited.SetGridItemBaseList(_item_bases);
-			_infinite_scroll.Init();
-			_grid_item_controller_limited.SetOnClickItemCallback(OnClickGridItem);
+			SetGridItemList(ItemIconGuideType.None, OnClickGridItem, false, true);
 			_grid_item_controller_limited.SetItemLockAction(ItemLockAction);
-			_grid_item_controller_limited.SetActiveNewThumbnail(true);
 			_grid_item_controller_limited.RefreshShownMarks();
 		}
 
@@ -222,7 +190,7 @@ namespace TorsaLio
 			Hub.game_proxy.EquipItems();
 		}
 
-		public bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
+		public override bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
 		{
 			switch (msg.rmi_id)
 			{

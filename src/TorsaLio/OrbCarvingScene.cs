@@ -7,70 +7,32 @@ using TorsaLio.GameServer;
 namespace TorsaLio
 {
 	// 보석 조각 세팅: 장비의 보석 슬롯을 열고, 보석을 끼우고, 뺀다.
-	public class OrbCarvingScene : BaseScene, GameServer.Stub
+	public class OrbCarvingScene : SmithSceneBase
 	{
 		public const int kOrbSlotMax = 3;
 
 		[Header("Left Frame")]
-		[SerializeField] private Transform _select_item_slot;
 		[SerializeField] private Transform[] _orb_icon_transform = new Transform[kOrbSlotMax];
 		[SerializeField] private GameObject[] _orb_slot_lock = new GameObject[kOrbSlotMax];
 		[SerializeField] private GameObject[] _orb_slot_select = new GameObject[kOrbSlotMax];
-		[SerializeField] private Text _select_guide_text;
-
-		[Header("Item List Content")]
-		[SerializeField] private GameObject _infinite_scroll_obj;
-		private InfiniteScroll _infinite_scroll;
-		private GridItemControllerLimited _grid_item_controller_limited;
 
 		[Header("Orb List")]
 		[SerializeField] private GameObject _orb_scroll_obj;
 		private InfiniteScroll _orb_scroll;
 		private OrbCarvingMaterialControllerLimited _orb_controller_limited;
 
-		private UserData.Hero _hero;
 		private EquipmentItem _target_item;
 		private EquipmentItem _before_item;
 		private ConsumableItem _unmount_orb;
 		private int _select_slot = -1;
-		private ItemIcon _target_icon;
 		private List<ItemIcon> _orb_icons = new List<ItemIcon>();
-		private List<ItemBase> _item_bases = new List<ItemBase>();
 		private List<ItemBase> _orb_bases = new List<ItemBase>();
-		private ItemSortingPopup.SortingOrder _sorting_order;
-		private ItemSortingPopup.SortingType _sorting_type;
-		private bool _is_setting;
 
-		private void Awake()
+		protected override void Awake()
 		{
-			_infinite_scroll = _infinite_scroll_obj.GetComponent<InfiniteScroll>();
-			_grid_item_controller_limited = _infinite_scroll_obj.GetComponent<GridItemControllerLimited>();
+			base.Awake();
 			_orb_scroll = _orb_scroll_obj.GetComponent<InfiniteScroll>();
 			_orb_controller_limited = _orb_scroll_obj.GetComponent<OrbCarvingMaterialControllerLimited>();
-		}
-
-		private void Start()
-		{
-			Hub.game_world.OnRuntimeLoadedInScene(gameObject);
-			Hub.game_proxy.AttachStub(this);
-
-			if (_is_setting == false)
-				SmithSetting();
-		}
-
-		private void Update()
-		{
-			EscapeManager.instance.UpdateSceneBackKey();
-		}
-
-		private void OnDestroy()
-		{
-			Hub.game_proxy.DetachStub(this);
-		}
-
-		public static int GetGradeValue(GradeValueType type, EquipmentItem item)
-		{
-			return Hub.data_mgr.GetItemGradeValueData((int)type).GradeValue[(int)item.GetItemGradeType() - 1];
 		}
 
 		public static int GetSlotOrb(EquipmentItem item, int slot)
@@ -78,33 +40,17 @@ namespace TorsaLio
 			return item.orb_list != null && slot < item.orb_list.Count ? item.orb_list[slot] : 0;
 		}
 
-		public void SmithSetting()
+		public override void SmithSetting()
 		{
-			_is_setting = true;
-			_hero = Hub.user._selected_hero;
+			base.SmithSetting();
 
 			_item_bases.Clear();
-			foreach (var pair in _hero.ItemSort(_sorting_order, _sorting_type, true))
-			{
-				if (pair.Value.IsCanOrbCarving())
-					_item_bases.Add(pair.Value);
-			}
-
-			_grid_item_controller_limited.SetUseTooltip(true);
-			_grid_item_controller_limited.SetGuideMarkType(ItemIconGuideType.None);
-			_grid_item_controller_limited.SetGridItemMax(_item_bases.Count);
-			_grid_item_controller_limited.SetGridItemBaseList(_item_bases);
-			_infinite_scroll.Init();
-			_grid_item_controller_limited.SetOnClickItemCallback(OnClickGridItem);
-			_grid_item_controller_limited.SetActiveNewThumbnail(false);
+			AddItems(_item_bases, _hero.ItemSort(_sorting_order, _sorting_type, true), item => item.IsCanOrbCarving());
+			SetGridItemList(ItemIconGuideType.None, OnClickGridItem);
 
 			// 가진 보석
 			_orb_bases.Clear();
-			foreach (var pair in _hero._consumable_item_inventory)
-			{
-				if (eItemType.IsOrb(pair.Value.GetItemType()))
-					_orb_bases.Add(pair.Value);
-			}
+			AddItems(_orb_bases, _hero._consumable_item_inventory, item => eItemType.IsOrb(item.GetItemType()));
 			_orb_controller_limited.SetMaterialItemList(_orb_bases);
 			_orb_scroll.Init();
 			_orb_controller_limited.EventSetting(OnClickOrb);
@@ -117,27 +63,15 @@ namespace TorsaLio
 			_target_item = equipment_item;
 			_select_slot = -1;
 
-			if (_target_icon != null) Destroy(_target_icon.gameObject);
-			_target_icon = null;
-			if (_target_item != null)
-			{
-				_target_icon = ItemIcon.Create(_select_item_slot, _target_item, null, false, false, false);
-				_target_icon.SetActiveNewThumbnail(false);
-			}
-
-			_grid_item_controller_limited.SelectItemClear();
-			if (_target_item != null)
-				_grid_item_controller_limited.SelectItem(_target_item);
-			_grid_item_controller_limited.RefreshShownMarks();
+			SetTargetIcon(_target_item, null);
+			SelectGridItems(_target_item);
 
 			RefreshSlot();
 		}
 
 		private void RefreshSlot()
 		{
-			for (int i = 0; i < _orb_icons.Count; i++)
-				Destroy(_orb_icons[i].gameObject);
-			_orb_icons.Clear();
+			DestroyIcons(_orb_icons);
 
 			_select_guide_text.gameObject.SetActive(_target_item == null);
 			for (int i = 0; i < kOrbSlotMax; i++)
@@ -214,19 +148,13 @@ namespace TorsaLio
 			Hub.game_proxy.UnmountOrb(_target_item.item_id, _select_slot);
 		}
 
-		public bool ProcessReceivedMessage(ResponseMessage msg)
+		public override bool ProcessReceivedMessage(ResponseMessage msg)
 		{
 			if (msg.rmi_id != RmiID.kOpenOrbSlot && msg.rmi_id != RmiID.kMountOrb && msg.rmi_id != RmiID.kUnmountOrb)
 				return false;
 
-			if (msg.error_code != Error.kSuccess)
-			{
-				NoticePopup.OpenError((int)msg.error_code, msg.error_msg, null);
+			if (ApplyResult(msg) == false)
 				return true;
-			}
-
-			Hub.user.SetUserInfo(msg.cmd_result.user, true);
-			_hero.ChangeInventory(msg.cmd_result.item_inventory);
 
 			if (msg.rmi_id == RmiID.kUnmountOrb)
 				OrbUnmountResultPopup.Open(_unmount_orb);

@@ -6,64 +6,31 @@ using TorsaLio.UserData;
 namespace TorsaLio
 {
 	// 펫 아카데미 능력 각인: 장비의 특수 옵션을 펫의 능력 슬롯에 새기고, 새긴 능력을 추출한다.
-	public class PetAbilityCarvingExScene : BaseScene, GameServer.Stub
+	public class PetAbilityCarvingExScene : SmithSceneBase
 	{
 		public const int kAbilitySlotMax = 3;
 
 		[Header("Left Frame")]
-		[SerializeField] private Transform _select_item_slot;
 		[SerializeField] private Transform[] _ability_icon_transform = new Transform[kAbilitySlotMax];
 		[SerializeField] private GameObject[] _ability_slot_lock = new GameObject[kAbilitySlotMax];
 		[SerializeField] private GameObject[] _ability_slot_select = new GameObject[kAbilitySlotMax];
-		[SerializeField] private Text _select_guide_text;
-
-		[Header("Item List Content")]
-		[SerializeField] private GameObject _infinite_scroll_obj;
-		private InfiniteScroll _infinite_scroll;
-		private GridItemControllerLimited _grid_item_controller_limited;
 
 		[Header("Material List")]
 		[SerializeField] private GameObject _material_scroll_obj;
 		private InfiniteScroll _material_scroll;
 		private PetCarvingMaterialControllerLimited _material_controller_limited;
 
-		private UserData.Hero _hero;
 		private PetItem _target_item;
 		private int _select_slot = -1;
 		private EquipmentItem _extract_item;
-		private ItemIcon _target_icon;
 		private List<ItemIcon> _ability_icons = new List<ItemIcon>();
-		private List<ItemBase> _item_bases = new List<ItemBase>();
 		private List<ItemBase> _material_bases = new List<ItemBase>();
-		private ItemSortingPopup.SortingOrder _sorting_order;
-		private ItemSortingPopup.SortingType _sorting_type;
-		private bool _is_setting;
 
-		private void Awake()
+		protected override void Awake()
 		{
-			_infinite_scroll = _infinite_scroll_obj.GetComponent<InfiniteScroll>();
-			_grid_item_controller_limited = _infinite_scroll_obj.GetComponent<GridItemControllerLimited>();
+			base.Awake();
 			_material_scroll = _material_scroll_obj.GetComponent<InfiniteScroll>();
 			_material_controller_limited = _material_scroll_obj.GetComponent<PetCarvingMaterialControllerLimited>();
-		}
-
-		private void Start()
-		{
-			Hub.game_world.OnRuntimeLoadedInScene(gameObject);
-			Hub.game_proxy.AttachStub(this);
-
-			if (_is_setting == false)
-				SmithSetting();
-		}
-
-		private void Update()
-		{
-			EscapeManager.instance.UpdateSceneBackKey();
-		}
-
-		private void OnDestroy()
-		{
-			Hub.game_proxy.DetachStub(this);
 		}
 
 		// 열린 능력 슬롯 수: 전설 등급부터 한 등급마다 하나
@@ -78,38 +45,17 @@ namespace TorsaLio
 			return pet_item.ability_item_data_id_list != null && slot < pet_item.ability_item_data_id_list.Count ? pet_item.ability_item_data_id_list[slot] : 0;
 		}
 
-		public static int GetGradeValue(GradeValueType type, ItemBase item)
+		public override void SmithSetting()
 		{
-			return Hub.data_mgr.GetItemGradeValueData((int)type).GradeValue[(int)item.GetItemGradeType() - 1];
-		}
-
-		public void SmithSetting()
-		{
-			_is_setting = true;
-			_hero = Hub.user._selected_hero;
+			base.SmithSetting();
 
 			_item_bases.Clear();
-			foreach (var pair in _hero.PetItemSort(_sorting_order, _sorting_type))
-			{
-				if (pair.Value.IsCanEnchantTarget())
-					_item_bases.Add(pair.Value);
-			}
-
-			_grid_item_controller_limited.SetUseTooltip(true);
-			_grid_item_controller_limited.SetGuideMarkType(ItemIconGuideType.PetAbilityCarving);
-			_grid_item_controller_limited.SetGridItemMax(_item_bases.Count);
-			_grid_item_controller_limited.SetGridItemBaseList(_item_bases);
-			_infinite_scroll.Init();
-			_grid_item_controller_limited.SetOnClickItemCallback(OnClickGridItem);
-			_grid_item_controller_limited.SetActiveNewThumbnail(false);
+			AddItems(_item_bases, _hero.PetItemSort(_sorting_order, _sorting_type), item => item.IsCanEnchantTarget());
+			SetGridItemList(ItemIconGuideType.PetAbilityCarving, OnClickGridItem);
 
 			// 각인 재료 장비
 			_material_bases.Clear();
-			foreach (var pair in _hero.ItemSort(_sorting_order, _sorting_type, true))
-			{
-				if (pair.Value.IsCanPetAbilityCarvingMaterial())
-					_material_bases.Add(pair.Value);
-			}
+			AddItems(_material_bases, _hero.ItemSort(_sorting_order, _sorting_type, true), item => item.IsCanPetAbilityCarvingMaterial());
 			_material_controller_limited.SetMaterialItemList(_material_bases);
 			_material_scroll.Init();
 			_material_controller_limited.EventSetting(OnClickMaterial);
@@ -122,27 +68,15 @@ namespace TorsaLio
 			_target_item = pet_item;
 			_select_slot = -1;
 
-			if (_target_icon != null) Destroy(_target_icon.gameObject);
-			_target_icon = null;
-			if (_target_item != null)
-			{
-				_target_icon = ItemIcon.Create(_select_item_slot, _target_item, null, false, false, false);
-				_target_icon.SetActiveNewThumbnail(false);
-			}
-
-			_grid_item_controller_limited.SelectItemClear();
-			if (_target_item != null)
-				_grid_item_controller_limited.SelectItem(_target_item);
-			_grid_item_controller_limited.RefreshShownMarks();
+			SetTargetIcon(_target_item, null);
+			SelectGridItems(_target_item);
 
 			RefreshSlot();
 		}
 
 		private void RefreshSlot()
 		{
-			for (int i = 0; i < _ability_icons.Count; i++)
-				Destroy(_ability_icons[i].gameObject);
-			_ability_icons.Clear();
+			DestroyIcons(_ability_icons);
 
 			_select_guide_text.gameObject.SetActive(_target_item == null);
 			int open_count = _target_item != null ? GetOpenSlotCount(_target_item) : 0;
@@ -202,23 +136,16 @@ namespace TorsaLio
 			Hub.game_proxy.ExtractCarvingItem(_target_item.item_id, _select_slot);
 		}
 
-		public bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
+		public override bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
 		{
 			if (msg.rmi_id != GameServer.RmiID.kCarveAbilityPetItem && msg.rmi_id != GameServer.RmiID.kExtractCarvingItem)
 				return false;
 
-			if (msg.error_code != GameServer.Error.kSuccess)
-			{
-				NoticePopup.OpenError((int)msg.error_code, msg.error_msg, null);
+			if (ApplyResult(msg) == false)
 				return true;
-			}
-
-			int slot = _select_slot;
-			Hub.user.SetUserInfo(msg.cmd_result.user, true);
-			_hero.ChangeInventory(msg.cmd_result.item_inventory);
 
 			if (msg.rmi_id == GameServer.RmiID.kCarveAbilityPetItem)
-				PetAbilityCarvingResultPopup.Open(msg.cmd_result.pet_item, slot);
+				PetAbilityCarvingResultPopup.Open(msg.cmd_result.pet_item, _select_slot);
 			else
 				ExtractCarvingResultPopup.Open(_extract_item);
 

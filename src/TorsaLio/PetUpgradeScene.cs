@@ -6,87 +6,25 @@ using TorsaLio.UserData;
 namespace TorsaLio
 {
 	// 펫 아카데미 강화: 재료 펫/강화석의 경험치로 펫 레벨을 올린다.
-	public class PetUpgradeScene : BaseScene, GameServer.Stub
+	public class PetUpgradeScene : SmithSceneBase
 	{
 		public const int kUpgradeMaterialCountMax = 20;
 
-		[Header("Left Frame")]
-		[SerializeField] private Transform _select_item_slot;
-		[SerializeField] private Transform _material_icon_root;
-		[SerializeField] private Text _name_text;
-		[SerializeField] private Text _level_text;
-		[SerializeField] private Text _exp_text;
-		[SerializeField] private Slider _exp_slider;
-		[SerializeField] private Text _select_guide_text;
-
-		[Header("Item List Content")]
-		[SerializeField] private GameObject _infinite_scroll_obj;
-		private InfiniteScroll _infinite_scroll;
-		private GridItemControllerLimited _grid_item_controller_limited;
-
-		[Header("Under Frame")]
-		[SerializeField] private GameObject _under_btn_lock;
-
-		private UserData.Hero _hero;
 		private PetItem _target_item;
 		private ItemIcon _target_original_icon;
-		private List<ItemBase> _material_items = new List<ItemBase>();
-		private List<ItemBase> _item_bases = new List<ItemBase>();
-		private ItemIcon _target_icon;
-		private List<ItemIcon> _material_icons = new List<ItemIcon>();
-		private ItemSortingPopup.SortingOrder _sorting_order;
-		private ItemSortingPopup.SortingType _sorting_type;
-		private bool _is_setting;
-
-		private void Awake()
-		{
-			_infinite_scroll = _infinite_scroll_obj.GetComponent<InfiniteScroll>();
-			_grid_item_controller_limited = _infinite_scroll_obj.GetComponent<GridItemControllerLimited>();
-		}
-
-		private void Start()
-		{
-			Hub.game_world.OnRuntimeLoadedInScene(gameObject);
-			Hub.game_proxy.AttachStub(this);
-
-			if (_is_setting == false)
-				SmithSetting();
-		}
-
-		private void Update()
-		{
-			EscapeManager.instance.UpdateSceneBackKey();
-		}
-
-		private void OnDestroy()
-		{
-			Hub.game_proxy.DetachStub(this);
-		}
 
 		// 재료 하나가 주는 경험치: 펫은 등급 경험치 + 쌓은 경험치, 강화석은 등급 경험치
 		public static int GetMaterialExp(ItemBase material)
 		{
-			int grade = (int)material.GetItemGradeType();
 			if (material.IsPetTypeItem())
-				return Hub.data_mgr.GetItemGradeValueData((int)GradeValueType.kUpgradeEquipPetExp).GradeValue[grade - 1] + (material as PetItem).GetTotalLevelExp();
-			return Hub.data_mgr.GetItemGradeValueData((int)GradeValueType.kUpgradeConsumableExp).GradeValue[grade - 1];
+				return GetGradeValue(GradeValueType.kUpgradeEquipPetExp, material) + (material as PetItem).GetTotalLevelExp();
+			return GetGradeValue(GradeValueType.kUpgradeConsumableExp, material);
 		}
 
 		// 경험치를 더한 뒤의 레벨/경험치 (최대 레벨에서 멈춘다)
 		public static void GetUpgradeResult(PetItem target, int add_exp, out int level, out int exp)
 		{
-			ExcelSheetData.item_pet_expData pet_exp_data = Hub.data_mgr.GetItemPetExpData();
-			int max_level = Hub.data_mgr.GetGlobalData().PetMaxLv;
-
-			level = target.level;
-			exp = target.exp + add_exp;
-			while (level < max_level && exp >= pet_exp_data.NextGradeExp[level - 1])
-			{
-				exp -= pet_exp_data.NextGradeExp[level - 1];
-				level++;
-			}
-			if (level >= max_level)
-				exp = 0;
+			LevelUp(Hub.data_mgr.GetItemPetExpData().NextGradeExp, Hub.data_mgr.GetGlobalData().PetMaxLv, target.level, target.exp + add_exp, out level, out exp);
 		}
 
 		public static bool IsUpgradeMaterial(PetItem target, ItemBase item)
@@ -99,10 +37,9 @@ namespace TorsaLio
 			return item.GetItemType() == ExcelSheetData.ItemType.kUpgradeStone;
 		}
 
-		public void SmithSetting()
+		public override void SmithSetting()
 		{
-			_is_setting = true;
-			_hero = Hub.user._selected_hero;
+			base.SmithSetting();
 			SetUpgradeSelectItem(null, null);
 		}
 
@@ -113,60 +50,25 @@ namespace TorsaLio
 			_target_original_icon = original_icon;
 			_material_items.Clear();
 
-			if (_target_icon != null) Destroy(_target_icon.gameObject);
-			_target_icon = null;
-			if (_target_item != null)
-			{
-				_target_icon = ItemIcon.Create(_select_item_slot, _target_item, OnClickTargetItem, false, false, false);
-				_target_icon.SetActiveNewThumbnail(false);
-			}
+			SetTargetIcon(_target_item, OnClickTargetItem);
 
 			_item_bases.Clear();
-			foreach (var pair in _hero.PetItemSort(_sorting_order, _sorting_type))
-			{
-				if (_target_item == null ? pair.Value.IsCanUpgradeTarget() : IsUpgradeMaterial(_target_item, pair.Value))
-					_item_bases.Add(pair.Value);
-			}
+			AddItems(_item_bases, _hero.PetItemSort(_sorting_order, _sorting_type), item => _target_item == null ? item.IsCanUpgradeTarget() : IsUpgradeMaterial(_target_item, item));
 			if (_target_item != null)
-			{
-				foreach (var pair in _hero._consumable_item_inventory)
-				{
-					if (IsUpgradeMaterial(_target_item, pair.Value))
-						_item_bases.Add(pair.Value);
-				}
-			}
-
-			_grid_item_controller_limited.SetUseTooltip(true);
-			_grid_item_controller_limited.SetGuideMarkType(_target_item == null ? ItemIconGuideType.PetUpgrade : ItemIconGuideType.None);
-			_grid_item_controller_limited.SetGridItemMax(_item_bases.Count);
-			_grid_item_controller_limited.SetGridItemBaseList(_item_bases);
-			_infinite_scroll.Init();
-			_grid_item_controller_limited.SetOnClickItemCallback(OnClickGridItem);
-			_grid_item_controller_limited.SetActiveNewThumbnail(false);
+				AddItems(_item_bases, _hero._consumable_item_inventory, item => IsUpgradeMaterial(_target_item, item));
+			SetGridItemList(_target_item == null ? ItemIconGuideType.PetUpgrade : ItemIconGuideType.None, OnClickGridItem);
 
 			RefreshUI();
 		}
 
 		private void RefreshUI()
 		{
-			for (int i = 0; i < _material_icons.Count; i++)
-				Destroy(_material_icons[i].gameObject);
-			_material_icons.Clear();
-			for (int i = 0; i < _material_items.Count; i++)
-				_material_icons.Add(ItemIcon.Create(_material_icon_root, _material_items[i], OnClickMaterialItem, false, false, false));
-
-			_grid_item_controller_limited.SelectItemClear();
-			for (int i = 0; i < _material_items.Count; i++)
-				_grid_item_controller_limited.SelectItem(_material_items[i]);
-			_grid_item_controller_limited.RefreshShownMarks();
+			RefreshMaterialIcons(_material_icon_root, OnClickMaterialItem);
 
 			_select_guide_text.gameObject.SetActive(_target_item == null);
 			if (_target_item == null)
 			{
-				_name_text.text = "";
-				_level_text.text = "";
-				_exp_text.text = "";
-				_exp_slider.value = 0f;
+				SetLevelExpText(null, 0, 0, 0, 0);
 				_under_btn_lock.SetActive(true);
 				return;
 			}
@@ -178,10 +80,7 @@ namespace TorsaLio
 			GetUpgradeResult(_target_item, add_exp, out level, out exp);
 			int next_exp = level < Hub.data_mgr.GetGlobalData().PetMaxLv ? Hub.data_mgr.GetItemPetExpData().NextGradeExp[level - 1] : 0;
 
-			_name_text.text = _target_item.GetName();
-			_level_text.text = level > _target_item.level ? string.Format("Lv.{0} > <color=#00ff00>Lv.{1}</color>", _target_item.level, level) : string.Format("Lv.{0}", level);
-			_exp_text.text = next_exp > 0 ? string.Format("{0}/{1}", exp, next_exp) : "MAX";
-			_exp_slider.value = next_exp > 0 ? (float)exp / next_exp : 1f;
+			SetLevelExpText(_target_item.GetName(), _target_item.level, level, exp, next_exp);
 			_under_btn_lock.SetActive(_material_items.Count == 0);
 		}
 
@@ -194,17 +93,8 @@ namespace TorsaLio
 				return;
 			}
 
-			if (_material_items.Contains(item_icon.item))
-			{
-				_material_items.Remove(item_icon.item);
-			}
-			else
-			{
-				if (_material_items.Count >= kUpgradeMaterialCountMax || _target_item.IsMaxLevel())
-					return;
-				_material_items.Add(item_icon.item);
-			}
-			RefreshUI();
+			if (ToggleMaterial(item_icon.item, _material_items.Count < kUpgradeMaterialCountMax && _target_item.IsMaxLevel() == false))
+				RefreshUI();
 		}
 
 		private void OnClickTargetItem(ItemIcon item_icon)
@@ -234,31 +124,18 @@ namespace TorsaLio
 		{
 			List<long> material_pet_id_list = new List<long>();
 			Dictionary<int, int> stone_count = new Dictionary<int, int>();
-			for (int i = 0; i < _material_items.Count; i++)
-			{
-				if (_material_items[i].IsPetTypeItem())
-					material_pet_id_list.Add(_material_items[i].item_id);
-				else if (stone_count.ContainsKey(_material_items[i].data_id))
-					stone_count[_material_items[i].data_id] += 1;
-				else
-					stone_count.Add(_material_items[i].data_id, 1);
-			}
+			SplitMaterials(_material_items, x => x.IsPetTypeItem(), material_pet_id_list, stone_count);
 			Hub.game_proxy.UpgradePetItem(_target_item.item_id, material_pet_id_list, new List<int>(stone_count.Keys), new List<int>(stone_count.Values));
 		}
 
-		public bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
+		public override bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
 		{
 			if (msg.rmi_id != GameServer.RmiID.kUpgradePetItem)
 				return false;
 
-			if (msg.error_code != GameServer.Error.kSuccess)
-			{
-				NoticePopup.OpenError((int)msg.error_code, msg.error_msg, null);
+			if (ApplyResult(msg) == false)
 				return true;
-			}
 
-			Hub.user.SetUserInfo(msg.cmd_result.user, true);
-			_hero.ChangeInventory(msg.cmd_result.item_inventory);
 			ToastPopup.Open(Hub.GetLang(ExcelSheetData.GlobalText.kPetUpgradeSuccess));
 			_hero.RefreshPetAcademyGuideMark();
 			if (_target_original_icon != null)

@@ -6,67 +6,24 @@ using TorsaLio.UserData;
 namespace TorsaLio
 {
 	// 대장간 장비 합성: 같은 부위의 재료 장비로 대상 장비의 랜덤 옵션을 바꾼다. 잠근 옵션은 유지하고 비용이 늘어난다.
-	public class SmithMainCustomize : BaseScene, GameServer.Stub
+	public class SmithMainCustomize : SmithSceneBase
 	{
 		public const int kRandomOptionCount = 3;
 
 		[Header("Left Frame")]
-		[SerializeField] private Transform _select_item_slot;
-		[SerializeField] private Transform _material_item_slot;
 		[SerializeField] private Text[] _option_text = new Text[kRandomOptionCount];
 		[SerializeField] private GameObject[] _option_lock_mark = new GameObject[kRandomOptionCount];
-		[SerializeField] private Text _select_guide_text;
 
-		[Header("Item List Content")]
-		[SerializeField] private GameObject _infinite_scroll_obj;
-		private InfiniteScroll _infinite_scroll;
-		private GridItemControllerLimited _grid_item_controller_limited;
-
-		[Header("Under Frame")]
-		[SerializeField] private Text _cost_text;
-		[SerializeField] private GameObject _under_btn_lock;
-
-		private UserData.Hero _hero;
 		private EquipmentItem _target_item;
 		private EquipmentItem _material_item;
-		private ItemIcon _target_icon;
 		private ItemIcon _material_icon;
 		// true: 바꿀 옵션, false: 잠가서 유지할 옵션
 		private List<bool> _opened_slot_list = new List<bool> { true, true, true };
-		private List<ItemBase> _item_bases = new List<ItemBase>();
-		private ItemSortingPopup.SortingOrder _sorting_order;
-		private ItemSortingPopup.SortingType _sorting_type;
-		private bool _is_setting;
-
-		private void Awake()
-		{
-			_infinite_scroll = _infinite_scroll_obj.GetComponent<InfiniteScroll>();
-			_grid_item_controller_limited = _infinite_scroll_obj.GetComponent<GridItemControllerLimited>();
-		}
-
-		private void Start()
-		{
-			Hub.game_world.OnRuntimeLoadedInScene(gameObject);
-			Hub.game_proxy.AttachStub(this);
-
-			if (_is_setting == false)
-				SmithSetting();
-		}
-
-		private void Update()
-		{
-			EscapeManager.instance.UpdateSceneBackKey();
-		}
-
-		private void OnDestroy()
-		{
-			Hub.game_proxy.DetachStub(this);
-		}
 
 		// 합성 비용: 대상 등급의 합성 비용, 잠근 옵션 하나마다 CustomizeConditionAddCost 배 만큼 더한다.
 		public static int GetCustomizeCost(EquipmentItem target, List<bool> opened_slot_list)
 		{
-			int base_cost = Hub.data_mgr.GetItemGradeValueData((int)GradeValueType.kComposeCost).GradeValue[(int)target.GetItemGradeType() - 1];
+			int base_cost = GetGradeValue(GradeValueType.kComposeCost, target);
 			int lock_count = 0;
 			for (int i = 0; i < opened_slot_list.Count; i++)
 			{
@@ -81,10 +38,9 @@ namespace TorsaLio
 			return material.item_id != target.item_id && material.GetItemType() == target.GetItemType() && material.IsCanCustomizeMaterial();
 		}
 
-		public void SmithSetting()
+		public override void SmithSetting()
 		{
-			_is_setting = true;
-			_hero = Hub.user._selected_hero;
+			base.SmithSetting();
 			SetCustomizeSelectItem(null);
 		}
 
@@ -95,28 +51,11 @@ namespace TorsaLio
 			for (int i = 0; i < _opened_slot_list.Count; i++)
 				_opened_slot_list[i] = true;
 
-			if (_target_icon != null) Destroy(_target_icon.gameObject);
-			_target_icon = null;
-			if (_target_item != null)
-			{
-				_target_icon = ItemIcon.Create(_select_item_slot, _target_item, OnClickTargetItem, false, false, false);
-				_target_icon.SetActiveNewThumbnail(false);
-			}
+			SetTargetIcon(_target_item, OnClickTargetItem);
 
 			_item_bases.Clear();
-			foreach (var pair in _hero.ItemSort(_sorting_order, _sorting_type, true))
-			{
-				if (_target_item == null ? pair.Value.IsCanCustomizeTarget() : IsCustomizeMaterial(_target_item, pair.Value))
-					_item_bases.Add(pair.Value);
-			}
-
-			_grid_item_controller_limited.SetUseTooltip(true);
-			_grid_item_controller_limited.SetGuideMarkType(_target_item == null ? ItemIconGuideType.SmithCustomize : ItemIconGuideType.None);
-			_grid_item_controller_limited.SetGridItemMax(_item_bases.Count);
-			_grid_item_controller_limited.SetGridItemBaseList(_item_bases);
-			_infinite_scroll.Init();
-			_grid_item_controller_limited.SetOnClickItemCallback(OnClickGridItem);
-			_grid_item_controller_limited.SetActiveNewThumbnail(false);
+			AddItems(_item_bases, _hero.ItemSort(_sorting_order, _sorting_type, true), item => _target_item == null ? item.IsCanCustomizeTarget() : IsCustomizeMaterial(_target_item, item));
+			SetGridItemList(_target_item == null ? ItemIconGuideType.SmithCustomize : ItemIconGuideType.None, OnClickGridItem);
 
 			RefreshUI();
 		}
@@ -128,10 +67,7 @@ namespace TorsaLio
 			if (_material_item != null)
 				_material_icon = ItemIcon.Create(_material_item_slot, _material_item, OnClickMaterialItem, false, false, false);
 
-			_grid_item_controller_limited.SelectItemClear();
-			if (_material_item != null)
-				_grid_item_controller_limited.SelectItem(_material_item);
-			_grid_item_controller_limited.RefreshShownMarks();
+			SelectGridItems(_material_item);
 
 			_select_guide_text.gameObject.SetActive(_target_item == null);
 			string[] option_desc = new string[kRandomOptionCount];
@@ -145,7 +81,7 @@ namespace TorsaLio
 			}
 
 			int cost = _target_item != null ? GetCustomizeCost(_target_item, _opened_slot_list) : 0;
-			_cost_text.text = cost > Hub.user.gold ? string.Format("<color=red>{0:n0}</color>", cost) : cost.ToString("n0");
+			SetCostText(_cost_text, cost, Hub.user.gold);
 			_under_btn_lock.SetActive(_target_item == null || _material_item == null || cost > Hub.user.gold);
 		}
 
@@ -210,20 +146,15 @@ namespace TorsaLio
 			Hub.game_proxy.ComposeEquipmentItem(_target_item.item_id, _material_item.item_id, new List<bool>(_opened_slot_list), GetCustomizeCost(_target_item, _opened_slot_list));
 		}
 
-		public bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
+		public override bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
 		{
 			if (msg.rmi_id != GameServer.RmiID.kComposeEquipmentItem)
 				return false;
 
-			if (msg.error_code != GameServer.Error.kSuccess)
-			{
-				NoticePopup.OpenError((int)msg.error_code, msg.error_msg, null);
+			if (ApplyResult(msg) == false)
 				return true;
-			}
 
 			EquipmentItem before_item = _target_item.Clone() as EquipmentItem;
-			Hub.user.SetUserInfo(msg.cmd_result.user, true);
-			_hero.ChangeInventory(msg.cmd_result.item_inventory);
 			EquipmentItemUpgradeResultPopup.Open().SettingCustomize(before_item, msg.cmd_result.equipment_item);
 			_hero.RefreshSmithGuideMark();
 			SetCustomizeSelectItem(msg.cmd_result.equipment_item);

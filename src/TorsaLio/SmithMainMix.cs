@@ -6,48 +6,33 @@ using TorsaLio.UserData;
 namespace TorsaLio
 {
 	// 대장간 재료 제련: 재료 아이템으로 상위 재료를 만든다. (item_material 의 NeedsItemID/Num)
-	public class SmithMainMix : BaseScene, GameServer.Stub
+	public class SmithMainMix : SmithSceneBase
 	{
 		[SerializeField] private GameObject _mix_scroll_obj;
 		[SerializeField] private GameObject[] _filter_active;
-		[SerializeField] private Transform _select_item_slot;
 		[SerializeField] private Text _select_name_text;
-		[SerializeField] private GameObject _under_btn_lock;
 
 		private static readonly ExcelSheetData.ItemType[] kFilter = { ExcelSheetData.ItemType.kNone, ExcelSheetData.ItemType.kMaterial,
 			ExcelSheetData.ItemType.kEvolutionStone, ExcelSheetData.ItemType.kUpgradeStone, ExcelSheetData.ItemType.kEssence };
 
 		private InfiniteScroll _mix_scroll;
 		private MixControllerLimited _mix_controller_limited;
-		private UserData.Hero _hero;
 		private int _filter_index;
 		private int _select_item_id;
 		private ItemIcon _select_item_icon;
 		private int _make_count;
 
-		private void Awake()
+		// 아이템 그리드 대신 제련 목록을 쓴다.
+		protected override void Awake()
 		{
 			_mix_scroll = _mix_scroll_obj.GetComponent<InfiniteScroll>();
 			_mix_controller_limited = _mix_scroll_obj.GetComponent<MixControllerLimited>();
 		}
 
-		private void Start()
+		public override void SmithSetting()
 		{
-			Hub.game_world.OnRuntimeLoadedInScene(gameObject);
-			Hub.game_proxy.AttachStub(this);
-
-			_hero = Hub.user._selected_hero;
+			base.SmithSetting();
 			OnClickFilter(0);
-		}
-
-		private void Update()
-		{
-			EscapeManager.instance.UpdateSceneBackKey();
-		}
-
-		private void OnDestroy()
-		{
-			Hub.game_proxy.DetachStub(this);
 		}
 
 		// 가진 재료로 만들 수 있는 개수
@@ -129,19 +114,14 @@ namespace TorsaLio
 			_make_count = check_popup._slider_count;
 		}
 
-		public bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
+		public override bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
 		{
 			if (msg.rmi_id != GameServer.RmiID.kMakeMaterial)
 				return false;
 
-			if (msg.error_code != GameServer.Error.kSuccess)
-			{
-				NoticePopup.OpenError((int)msg.error_code, msg.error_msg, null);
+			if (ApplyResult(msg) == false)
 				return true;
-			}
 
-			Hub.user.SetUserInfo(msg.cmd_result.user, true);
-			_hero.ChangeInventory(msg.cmd_result.item_inventory);
 			ItemMixResultPopup.Open(_select_item_id, _make_count);
 			_mix_scroll.Init();
 			SelectItem(_select_item_id);

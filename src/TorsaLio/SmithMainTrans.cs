@@ -6,59 +6,14 @@ using TorsaLio.UserData;
 namespace TorsaLio
 {
 	// 대장간 장비 초월: 같은 장비 하나를 재료로 초월 옵션을 연다. 비용은 파워스톤.
-	public class SmithMainTrans : BaseScene, GameServer.Stub
+	public class SmithMainTrans : SmithSceneBase
 	{
 		public const int kTransMaterialCount = 1;
 
 		[Header("Left Frame")]
-		[SerializeField] private Transform _select_item_slot;
-		[SerializeField] private Transform _material_item_slot;
 		[SerializeField] private Text _trans_option_text;
-		[SerializeField] private Text _select_guide_text;
 
-		[Header("Item List Content")]
-		[SerializeField] private GameObject _infinite_scroll_obj;
-		private InfiniteScroll _infinite_scroll;
-		private GridItemControllerLimited _grid_item_controller_limited;
-
-		[Header("Under Frame")]
-		[SerializeField] private Text _cost_text;
-		[SerializeField] private GameObject _under_btn_lock;
-
-		private UserData.Hero _hero;
 		private EquipmentItem _target_item;
-		private List<ItemBase> _material_items = new List<ItemBase>();
-		private ItemIcon _target_icon;
-		private List<ItemIcon> _material_icons = new List<ItemIcon>();
-		private List<ItemBase> _item_bases = new List<ItemBase>();
-		private ItemSortingPopup.SortingOrder _sorting_order;
-		private ItemSortingPopup.SortingType _sorting_type;
-		private bool _is_setting;
-
-		private void Awake()
-		{
-			_infinite_scroll = _infinite_scroll_obj.GetComponent<InfiniteScroll>();
-			_grid_item_controller_limited = _infinite_scroll_obj.GetComponent<GridItemControllerLimited>();
-		}
-
-		private void Start()
-		{
-			Hub.game_world.OnRuntimeLoadedInScene(gameObject);
-			Hub.game_proxy.AttachStub(this);
-
-			if (_is_setting == false)
-				SmithSetting();
-		}
-
-		private void Update()
-		{
-			EscapeManager.instance.UpdateSceneBackKey();
-		}
-
-		private void OnDestroy()
-		{
-			Hub.game_proxy.DetachStub(this);
-		}
 
 		public static bool IsTransTarget(EquipmentItem item)
 		{
@@ -73,13 +28,12 @@ namespace TorsaLio
 
 		public static int GetTransCost(EquipmentItem target)
 		{
-			return Hub.data_mgr.GetItemGradeValueData((int)GradeValueType.kTransEquipmentPStoneCost).GradeValue[(int)target.GetItemGradeType() - 1];
+			return GetGradeValue(GradeValueType.kTransEquipmentPStoneCost, target);
 		}
 
-		public void SmithSetting()
+		public override void SmithSetting()
 		{
-			_is_setting = true;
-			_hero = Hub.user._selected_hero;
+			base.SmithSetting();
 			SetTransSelectItem(null);
 		}
 
@@ -88,44 +42,18 @@ namespace TorsaLio
 			_target_item = equipment_item;
 			_material_items.Clear();
 
-			if (_target_icon != null) Destroy(_target_icon.gameObject);
-			_target_icon = null;
-			if (_target_item != null)
-			{
-				_target_icon = ItemIcon.Create(_select_item_slot, _target_item, OnClickTargetItem, false, false, false);
-				_target_icon.SetActiveNewThumbnail(false);
-			}
+			SetTargetIcon(_target_item, OnClickTargetItem);
 
 			_item_bases.Clear();
-			foreach (var pair in _hero.ItemSort(_sorting_order, _sorting_type, true))
-			{
-				if (_target_item == null ? IsTransTarget(pair.Value) : IsTransMaterial(_target_item, pair.Value))
-					_item_bases.Add(pair.Value);
-			}
-
-			_grid_item_controller_limited.SetUseTooltip(true);
-			_grid_item_controller_limited.SetGuideMarkType(ItemIconGuideType.None);
-			_grid_item_controller_limited.SetGridItemMax(_item_bases.Count);
-			_grid_item_controller_limited.SetGridItemBaseList(_item_bases);
-			_infinite_scroll.Init();
-			_grid_item_controller_limited.SetOnClickItemCallback(OnClickGridItem);
-			_grid_item_controller_limited.SetActiveNewThumbnail(false);
+			AddItems(_item_bases, _hero.ItemSort(_sorting_order, _sorting_type, true), item => _target_item == null ? IsTransTarget(item) : IsTransMaterial(_target_item, item));
+			SetGridItemList(ItemIconGuideType.None, OnClickGridItem);
 
 			RefreshUI();
 		}
 
 		private void RefreshUI()
 		{
-			for (int i = 0; i < _material_icons.Count; i++)
-				Destroy(_material_icons[i].gameObject);
-			_material_icons.Clear();
-			for (int i = 0; i < _material_items.Count; i++)
-				_material_icons.Add(ItemIcon.Create(_material_item_slot, _material_items[i], OnClickMaterialItem, false, false, false));
-
-			_grid_item_controller_limited.SelectItemClear();
-			for (int i = 0; i < _material_items.Count; i++)
-				_grid_item_controller_limited.SelectItem(_material_items[i]);
-			_grid_item_controller_limited.RefreshShownMarks();
+			RefreshMaterialIcons(_material_item_slot, OnClickMaterialItem);
 
 			_select_guide_text.gameObject.SetActive(_target_item == null);
 			string option_text = "";
@@ -135,7 +63,7 @@ namespace TorsaLio
 			_trans_option_text.text = option_text;
 
 			int cost = _target_item != null ? GetTransCost(_target_item) : 0;
-			_cost_text.text = cost > Hub.user.pstone ? string.Format("<color=red>{0:n0}</color>", cost) : cost.ToString("n0");
+			SetCostText(_cost_text, cost, Hub.user.pstone);
 			_under_btn_lock.SetActive(_target_item == null || _material_items.Count < kTransMaterialCount || cost > Hub.user.pstone);
 		}
 
@@ -148,10 +76,7 @@ namespace TorsaLio
 				return;
 			}
 
-			if (_material_items.Contains(item))
-				_material_items.Remove(item);
-			else if (_material_items.Count < kTransMaterialCount)
-				_material_items.Add(item);
+			ToggleMaterial(item, _material_items.Count < kTransMaterialCount);
 			RefreshUI();
 		}
 
@@ -192,19 +117,14 @@ namespace TorsaLio
 			Hub.game_proxy.TranscendenceEquipmentItem(_target_item.item_id, material_id_list);
 		}
 
-		public bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
+		public override bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
 		{
 			if (msg.rmi_id != GameServer.RmiID.kTranscendenceEquipmentItem)
 				return false;
 
-			if (msg.error_code != GameServer.Error.kSuccess)
-			{
-				NoticePopup.OpenError((int)msg.error_code, msg.error_msg, null);
+			if (ApplyResult(msg) == false)
 				return true;
-			}
 
-			Hub.user.SetUserInfo(msg.cmd_result.user, true);
-			_hero.ChangeInventory(msg.cmd_result.item_inventory);
 			AlchemyResultEquipPartsPopup.Open(msg.cmd_result.equipment_item, Hub.GetLang(ExcelSheetData.GlobalText.kTranscendenceSuccess));
 			SetTransSelectItem(null);
 			return true;
