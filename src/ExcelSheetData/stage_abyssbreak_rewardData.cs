@@ -38,8 +38,13 @@ namespace ExcelSheetData
 
         public static stage_abyssbreak_rewardData Load(string[] parts)
         {
+            return Fill(new stage_abyssbreak_rewardData(), parts);
+        }
+
+        // 난이도별 테이블 (_NM, _HD, _EX) 도 같은 열을 같은 순서로 읽는다.
+        protected static T Fill<T>(T ret, string[] parts) where T : stage_abyssbreak_rewardData
+        {
             int idx = 0;
-            var ret = new stage_abyssbreak_rewardData();
             ret.ID = int.Parse(parts[idx++]);
             ret.RewardBoxNum = int.Parse(parts[idx++]);
             ret.DropLevel = int.Parse(parts[idx++]);
