@@ -208,7 +208,8 @@ namespace TorsaLio
             float scale = 1.0f;
             if (hero_data != null)
             {
-                InitHeroStat(hero_data, level);
+                UserData.Hero.AddHeroStat(_final_stat, hero_data, level);
+                _final_stat.Add(StatType.kMPRegenHit, hero_data.MpHitRegen);
                 _size_type = hero_data.Size;
                 _ai = hero_data.AiType;
                 _damage_area = new Vector2(hero_data.DamegeX, hero_data.DamegeY);
@@ -331,25 +332,6 @@ namespace TorsaLio
                     return found;
             }
             return null;
-        }
-
-        private void InitHeroStat(heroData hero_data, int level)
-        {
-            hero_growthData growth = Hub.data_mgr.GetHeroGrowthData(hero_data.Position);
-
-            _final_stat.Add(StatType.kHpMax, hero_data.HpMax + growth.HpMax * level);
-            _final_stat.Add(StatType.kMpMax, hero_data.MpMax + growth.MpMax * level);
-            _final_stat.Add(StatType.kAttack, hero_data.Attack + growth.Attack * level);
-            _final_stat.Add(StatType.kSpell, hero_data.Spell + growth.Spell * level);
-            _final_stat.Add(StatType.kAttackDefense, hero_data.AttackDefense + growth.AttackDefense * level);
-            _final_stat.Add(StatType.kSpellDefense, hero_data.SpellDefense + growth.SpellDefense * level);
-            _final_stat.Add(StatType.kMoveSpeed, hero_data.MoveSpeed);
-            _final_stat.Add(StatType.kMaxDamageRate, hero_data.MaxAttackRate);
-            _final_stat.Add(StatType.kCriticalRate, hero_data.CriticalRate);
-            _final_stat.Add(StatType.kHpRegen, hero_data.HpRegen);
-            _final_stat.Add(StatType.kMpRegen, hero_data.MpRegen);
-            _final_stat.Add(StatType.kMPRegenHit, hero_data.MpHitRegen);
-            _final_stat.Add(StatType.kBalance, hero_data.Balance + growth.Balance * level);
         }
 
         // level: 몬스터 레벨 표 아이디 + 레벨 (MonsterIcon.GetBattlePower 와 같은 규칙)

@@ -32,24 +32,7 @@ namespace TorsaLio.UserData
 
             ExcelSheetData.heroData hero_data = Hub.data_mgr.GetHeroData(hero_data_id);
             if (hero_data != null)
-            {
-                ExcelSheetData.hero_growthData growth = Hub.data_mgr.GetHeroGrowthData(hero_data.Position);
-                if (growth == null)
-                    growth = new ExcelSheetData.hero_growthData();
-
-                stat.Add(StatType.kBalance,         hero_data.Balance       + growth.Balance        * level);
-                stat.Add(StatType.kHpMax,           hero_data.HpMax         + growth.HpMax          * level);
-                stat.Add(StatType.kMpMax,           hero_data.MpMax         + growth.MpMax          * level);
-                stat.Add(StatType.kAttack,          hero_data.Attack        + growth.Attack         * level);
-                stat.Add(StatType.kSpell,           hero_data.Spell         + growth.Spell          * level);
-                stat.Add(StatType.kAttackDefense,   hero_data.AttackDefense + growth.AttackDefense  * level);
-                stat.Add(StatType.kSpellDefense,    hero_data.SpellDefense  + growth.SpellDefense   * level);
-                stat.Add(StatType.kMoveSpeed,       hero_data.MoveSpeed);
-                stat.Add(StatType.kMaxDamageRate,   hero_data.MaxAttackRate);
-                stat.Add(StatType.kCriticalRate,    hero_data.CriticalRate);
-                stat.Add(StatType.kHpRegen,         hero_data.HpRegen);
-                stat.Add(StatType.kMpRegen,         hero_data.MpRegen);
-            }
+                AddHeroStat(stat, hero_data, level);
 
             foreach (ItemBase item in equip_items)
             {
@@ -63,6 +46,27 @@ namespace TorsaLio.UserData
             }
 
             return stat;
+        }
+
+        // 영웅 데이터에 성장치 x 레벨을 더한 기본 능력치 (전투 엔티티도 같은 값으로 시작한다)
+        public static void AddHeroStat(Stat stat, ExcelSheetData.heroData hero_data, int level)
+        {
+            ExcelSheetData.hero_growthData growth = Hub.data_mgr.GetHeroGrowthData(hero_data.Position);
+            if (growth == null)
+                growth = new ExcelSheetData.hero_growthData();
+
+            stat.Add(StatType.kBalance,         hero_data.Balance       + growth.Balance        * level);
+            stat.Add(StatType.kHpMax,           hero_data.HpMax         + growth.HpMax          * level);
+            stat.Add(StatType.kMpMax,           hero_data.MpMax         + growth.MpMax          * level);
+            stat.Add(StatType.kAttack,          hero_data.Attack        + growth.Attack         * level);
+            stat.Add(StatType.kSpell,           hero_data.Spell         + growth.Spell          * level);
+            stat.Add(StatType.kAttackDefense,   hero_data.AttackDefense + growth.AttackDefense  * level);
+            stat.Add(StatType.kSpellDefense,    hero_data.SpellDefense  + growth.SpellDefense   * level);
+            stat.Add(StatType.kMoveSpeed,       hero_data.MoveSpeed);
+            stat.Add(StatType.kMaxDamageRate,   hero_data.MaxAttackRate);
+            stat.Add(StatType.kCriticalRate,    hero_data.CriticalRate);
+            stat.Add(StatType.kHpRegen,         hero_data.HpRegen);
+            stat.Add(StatType.kMpRegen,         hero_data.MpRegen);
         }
 
         // 화면에 보이는 값: 공격/방어는 Stat 의 합산 공식, 생명/마력/이동은 보너스 적용
