@@ -38,7 +38,12 @@ namespace UnityEngine
         // The player sets these from its command line; by default they lie under the working folder.
         // The persistent folder exists whenever the game asks for it, as Unity makes it (the game writes its saves there).
         static string _persistent_data_path = Path.Combine(Directory.GetCurrentDirectory(), "persistent");
-        public static string persistentDataPath { get { Directory.CreateDirectory(_persistent_data_path); return _persistent_data_path; } set { _persistent_data_path = value; } }
+        static bool _persistent_made;
+        public static string persistentDataPath
+        {
+            get { if (!_persistent_made) { Directory.CreateDirectory(_persistent_data_path); _persistent_made = true; } return _persistent_data_path; }
+            set { _persistent_data_path = value; _persistent_made = false; }
+        }
         public static string dataPath { get; set; } = Directory.GetCurrentDirectory();
         public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
         public static string version { get; set; } = "1.0.0";

@@ -48,7 +48,6 @@ namespace UnityEngine
             if (type == typeof(AudioClip)) return new AudioClip { name = shortName };
             if (type == typeof(Font)) return new Font(shortName);
             if (type == typeof(Material)) return new Material((Shader)null) { name = shortName };
-            if (type == typeof(RuntimeAnimatorController)) return new RuntimeAnimatorController { name = shortName };
             if (typeof(ScriptableObject).IsAssignableFrom(type)) { var so = ScriptableObject.CreateInstance(type); so.name = shortName; return so; }
             return null;
         }

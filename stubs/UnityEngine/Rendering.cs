@@ -17,8 +17,7 @@ namespace UnityEngine
     // Unity's built-in layers.
     public class Texture2D : Texture
     {
-        Color[] _pixels;
-        public Texture2D(int width, int height) { this.width = width; this.height = height; _pixels = new Color[width * height]; }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         internal static Texture2D Blank(string name) => new Texture2D(4, 4) { name = name };
         public byte[] EncodeToPNG() => new byte[0];
@@ -87,8 +86,6 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
     }
 
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public class Camera : Behaviour
     {
         public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera") ?? FindObjectOfType<Camera>();
@@ -126,17 +123,6 @@ namespace UnityEngine
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
     }
 
-    public class RuntimeAnimatorController : Object { }
-
-    public class Animator : Behaviour
-    {
-        readonly Dictionary<string, object> _params = new Dictionary<string, object>();
-        public string lastPlayed { get; private set; }
-    }
-
-    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
-
-    // The legacy Animation component: records what is played; a clip ends at once (no clips are loaded).
     // Scene-view icons: drawn by the editor only, never in a player.
     public static class Gizmos
     {
@@ -148,6 +134,7 @@ namespace UnityEngine
         public float length { get; set; }
     }
 
+    // The legacy Animation component: records what is played; a clip ends at once (no clips are loaded).
     public class Animation : Behaviour
     {
         public AnimationClip clip { get; set; }
