@@ -21,10 +21,6 @@ namespace Tests
             Hub hub = GameSetup.StartHub();
             new GameObject(HierarchyPath.kAnimationEventManager).AddComponent<AnimationEventManager>().Init();
             GameSetup.Set(hub, "_animation_event_mgr", AnimationEventManager.instance);
-            new GameObject(HierarchyPath.kGameWorld).AddComponent<GameWorld>();
-            GameSetup.Set(hub, "_game_world", GameWorld.instance);
-            new GameObject("User");
-            GameSetup.Set(hub, "_user", User.instance);
             GameSetup.Set(hub, "_net_socket_client", hub.gameObject.AddComponent<TorsaLio.Network.NetSocketClient>());
             Hub.user._selected_hero = new Hero { _data_id = 1000, _level = 1, _nickname = "hero" };
             PlayerLoop.RunFrame();

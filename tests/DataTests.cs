@@ -59,11 +59,7 @@ namespace Tests
         {
             Hub hub = GameSetup.StartHub();
             Assert.Equal(DataManager.instance.GetFormulaData(0).Static, Calculater._single_attack);
-            new GameObject(HierarchyPath.kGameWorld).AddComponent<GameWorld>();
-            GameSetup.Set(hub, "_game_world", GameWorld.instance);
             GameSetup.Set(GameWorld.instance, "_stage_level", 3f);
-            new GameObject("User");
-            GameSetup.Set(hub, "_user", User.instance);
             Hub.user._selected_hero = new Hero { _data_id = 1000, _level = 1 };
             BaseEntity hero = GameWorld.instance.CreateEntity(EntityCategory.kHero, 1000, 1, Vector2.zero, true, BehaviorNodeType.kHero);
             BaseEntity monster = GameWorld.instance.CreateEntity(EntityCategory.kMonster, 900101, 1001, Vector2.one, false, BehaviorNodeType.kDefaultMonster);

@@ -9,7 +9,7 @@ using UnityEngine;
 namespace Tests
 {
     // A fresh scene with the game's Hub holding what Hub.Init sets up before it reaches the engine scene's objects
-    // (the data tables from data/, the managers, the user and the world). The repo folder is Application.dataPath,
+    // (the data tables from data/, the managers, the scene's user and world objects). The repo folder is Application.dataPath,
     // as the player sets it, so the shipped data is found where the game looks for it.
     static class GameSetup
     {
@@ -34,6 +34,8 @@ namespace Tests
             SecurityData.SecurityManager.instance.InitSecurityKey("SECURITY_KEY_PLACEHOLDER", "SECURITY_PASSWORD_PLACEHOLDER");
             Set(hub, "_data_mgr", DataManager.instance);
             DataManager.instance.LoadDataAll();
+            new GameObject(HierarchyPath.kUsers);     // the scene's objects that User.instance and GameWorld.instance find
+            new GameObject(HierarchyPath.kGameWorld).AddComponent<GameWorld>();
             Set(hub, "_user", User.instance);
             Set(hub, "_game_world", GameWorld.instance);
             return hub;

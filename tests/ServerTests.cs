@@ -65,8 +65,6 @@ namespace Tests
         {
             _server = server;
             Hub hub = GameSetup.StartHub();
-            new GameObject("User");
-            GameSetup.Set(hub, "_user", User.instance);
             GameSetup.Set(hub, "_net_loading", new GameObject("NetLoading"));
             hub.SelectServer = new ServerList { id = "-1", addr = server.Url + "/dev" };
 

@@ -42,9 +42,6 @@ namespace Tests
         static ProxyRecorder Game()
         {
             Hub hub = GameSetup.StartHub();
-            System.IO.Directory.CreateDirectory(Application.persistentDataPath); // made by the player in Unity
-            new GameObject("User"); // the scene object User.instance looks for
-            GameSetup.Set(hub, "_user", User.instance);
             User.instance._selected_hero = new TorsaLio.UserData.Hero { _data_id = 1000, _level = 1, _nickname = "hero" };
             ProxyRecorder proxy = DispatchProxy.Create<Proxy, ProxyRecorder>() as ProxyRecorder;
             GameSetup.Set(hub, "_game_proxy", proxy);
