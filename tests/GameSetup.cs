@@ -1,5 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using TorsaLio;
 using TorsaLio.GameServer;
@@ -49,6 +52,33 @@ namespace Tests
             FieldInfo info = null;
             for (Type t = type; info == null && t != null; t = t.BaseType) info = t.GetField(field, flags);
             info.SetValue(info.IsStatic ? null : target, value);
+        }
+    }
+
+    // A stand-in server program of stubs/ (built with the tests) on a free port of 127.0.0.1, stopped on Dispose.
+    sealed class StandInServer : IDisposable
+    {
+        readonly Process _process;
+        public readonly int Port;
+
+        // args: the program's command line, {0} the port; greeting: how its first line starts once it listens
+        public StandInServer(string name, string args, string greeting)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            string dll = Path.Combine(GameSetup.Repo, "stubs", name, "bin", "Debug", "net10.0", name + ".dll");
+            _process = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" " + string.Format(args, Port)) { RedirectStandardOutput = true });
+            Xunit.Assert.StartsWith(greeting, _process.StandardOutput.ReadLine());
+            _process.StandardOutput.BaseStream.CopyToAsync(Stream.Null); // keep draining its log
+        }
+
+        public void Dispose()
+        {
+            _process.Kill();
+            _process.WaitForExit();
         }
     }
 }

@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using BMCommon;
@@ -30,28 +26,16 @@ namespace Tests
 
         static readonly FieldInfo HubInstance = typeof(Hub).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
         static readonly MethodInfo NetUpdate = typeof(NetSocketClient).GetMethod("Update", BindingFlags.NonPublic | BindingFlags.Instance);
-        readonly Process _server;
-        readonly int _port;
+        readonly StandInServer _server = new StandInServer("RoomServer", "{0} 2", "RoomServer listening");
         readonly List<Game> _games = new List<Game>();
 
         public MultiTests()
         {
             GameSetup.StartHub();
             GameSetup.Set(typeof(CalraroPluginManager), "_instance", new GameObject("calraro").AddComponent<CalraroPluginManager>());
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            _port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            string dll = Path.Combine(GameSetup.Repo, "stubs", "RoomServer", "bin", "Debug", "net10.0", "RoomServer.dll");
-            _server = Process.Start(new ProcessStartInfo("dotnet", dll + " " + _port + " 2") { RedirectStandardOutput = true });
-            _server.StandardOutput.ReadLine(); // "RoomServer listening on ..."
         }
 
-        public void Dispose()
-        {
-            _server.Kill();
-            _server.WaitForExit();
-        }
+        public void Dispose() => _server.Dispose();
 
         // What Hub.Awake sets up for the network: the user with the selected hero, the world, scenes, hud and the client.
         Game NewGame(long hero_id)
@@ -98,7 +82,7 @@ namespace Tests
         void EnterRoom(Game game, RaidEnterType enter_type, long room_number)
         {
             Use(game);
-            game.net.EntrySetting("127.0.0.1", (ushort)_port);
+            game.net.EntrySetting("127.0.0.1", (ushort)_server.Port);
             game.net.SetMode(NetMode.kRaid);
             Pump(() => game.net.lobby_client != null && game.net.net_state == NetState.kConnected);
             Use(game);
@@ -164,7 +148,7 @@ namespace Tests
         {
             Game d = NewGame(44);
             Use(d);
-            d.net.EntrySetting("127.0.0.1", (ushort)_port);
+            d.net.EntrySetting("127.0.0.1", (ushort)_server.Port);
             d.net.SetMode(NetMode.kRaid);
             Pump(() => d.net.lobby_client != null && d.net.net_state == NetState.kConnected);
             Use(d);

@@ -1,11 +1,7 @@
 // The game-server chain (issue 6): GameServerForHttp posting to the stand-in game server (stubs/GameServer) on 127.0.0.1.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Threading;
 using TorsaLio;
 using TorsaLio.CalraroPlugin;
@@ -19,31 +15,13 @@ namespace Tests
     // Starts stubs/GameServer on a free port of 127.0.0.1 and stops it at the end.
     public sealed class StandInGameServer : IDisposable
     {
-        readonly Process _process;
-        public readonly string Url;
-
-        public StandInGameServer()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-
-            string dll = Path.Combine(GameSetup.Repo, "stubs", "GameServer", "bin", "Debug", "net10.0", "GameServer.dll");
-            _process = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --port {port}") { RedirectStandardOutput = true });
-            Assert.StartsWith("listening", _process.StandardOutput.ReadLine());
-            _process.StandardOutput.BaseStream.CopyToAsync(Stream.Null); // keep draining its log
-            Url = $"http://127.0.0.1:{port}";
-        }
+        readonly StandInServer _server = new StandInServer("GameServer", "--port {0}", "listening");
+        public string Url => "http://127.0.0.1:" + _server.Port;
 
         // The commands the server received, in order
         public string[] Log() => new HttpClient().GetStringAsync(Url + "/log").Result.Split('\n');
 
-        public void Dispose()
-        {
-            _process.Kill();
-            _process.WaitForExit();
-        }
+        public void Dispose() => _server.Dispose();
     }
 
     // Issue 6 through GameServerForHttp: login/create/list/choose a hero, a taken nickname, echo-answered requests, server errors.
