@@ -1,8 +1,13 @@
+using System;
 using System.Collections.Generic;
+using System.Threading;
 using TorsaLio;
 using TorsaLio.BehaviorTree;
+using TorsaLio.CalraroPlugin;
+using TorsaLio.GameServer;
 using TorsaLio.UserData;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -11,10 +16,124 @@ namespace Tests
     // Hub.in_game_hud stays null (its prefab is an engine scene): damage and death apply without it.
     // Entities are made by GameWorld from the shipped tables (data/bundles/table_data_eng): hero 1000 (sorceress,
     // normal attack skill 190: range 0..2, Ydepth 0.5), monster 900101 (goblin, AI 101: recognition range 6),
-    // monster level code 1001 (monster_LV row 1000, level 1), story stage 101 (two monsters, S clear under 60 s).
+    // monster level code 1001 (monster_LV row 1000, level 1), story stage 101 (two monsters, energy 5, stage level 1,
+    // S clear under 60 s for 130 exp: level 1 needs 100), abyss-break floor 1001 (three monsters), spirit island stage 5001.
+    // Stages are played against the stand-in game server (stubs/GameServer), through the stage info screen.
     [Collection("PlayerLoop")]
-    public class BattleTests
+    public class BattleTests : IClassFixture<StandInGameServer>
     {
+        readonly StandInGameServer _server;
+
+        public BattleTests(StandInGameServer server)
+        {
+            _server = server;
+        }
+
+        // Takes the answers no scene here handles (login, hero create/choose, cheat), as the login and hero select scenes do.
+        class Answers : Stub
+        {
+            public ResponseMessage last;
+            public bool ProcessReceivedMessage(ResponseMessage msg) { last = msg; return true; }
+        }
+
+        Answers _answers;
+        Transform _scene_root;
+
+        static void RunUntil(Func<bool> done)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(20);
+            while (!done() && DateTime.UtcNow < end)
+            {
+                PlayerLoop.RunFrame(0.02f);
+                Thread.Sleep(5);
+            }
+            Assert.True(done(), "no answer");
+        }
+
+        ResultMessage Ask(Action send)
+        {
+            _answers.last = null;
+            send();
+            RunUntil(() => _answers.last != null);
+            Assert.Equal(Error.kSuccess, _answers.last.error_code);
+            return _answers.last.cmd_result;
+        }
+
+        // Hub as Hub.Init leaves it for a stage against the stand-in server: logged in as user_name with heroes of the data
+        // ids given (named after the user), the first chosen (its answer given to Hub.user.ChooseHero as the hero select scene
+        // does); under the scene root the in-game scene and the story lobby kept as their prefabs would open them.
+        // Returns the ids of the heroes.
+        List<long> Login(string user_name, params int[] hero_data_ids)
+        {
+            Hub hub = GameSetup.StartHub();
+            new GameObject(HierarchyPath.kAnimationEventManager).AddComponent<AnimationEventManager>().Init();
+            GameSetup.Set(hub, "_animation_event_mgr", AnimationEventManager.instance);
+            GameSetup.Set(hub, "_net_socket_client", hub.gameObject.AddComponent<TorsaLio.Network.NetSocketClient>());
+            GameSetup.Set(hub, "_net_loading", new GameObject("NetLoading"));
+            GameSetup.Set(hub, "_scene_mgr", SceneManager.instance);
+            hub.SelectServer = new ServerList { id = "-1", addr = _server.Url + "/dev" };
+            GameServerForHttp client = new GameObject("GameServer").AddComponent<GameServerForHttp>();
+            GameSetup.Set(hub, "_game_proxy", client);
+            _answers = new Answers();
+            client.AttachStub(_answers);
+
+            _scene_root = new GameObject("UI").transform;
+            foreach (string name in new[] { "Canvas", "max_size_guide", "Canvas", "Scene" })
+            {
+                Transform child = new GameObject(name).transform;
+                child.SetParent(_scene_root, false);
+                _scene_root = child;
+            }
+            KeepScene<IngameScene>(AssetBundlePath.kInGame);
+            KeepScene<BaseScene>(AssetBundlePath.kStory);
+            PlayerLoop.RunFrame();
+
+            Ask(() => client.EditorLogin(user_name));
+            var ids = new List<long>();
+            foreach (int data_id in hero_data_ids)
+                ids.Add(Ask(() => client.CreateHero(data_id, user_name + ids.Count, true)).hero.hero_id);
+            ResultMessage r = Ask(() => client.ChooseHero(ids[0], hero_data_ids[0]));
+            Hub.user.ChooseHero(r.hero, r.item_inventory, r.skill_inventory, r.story_stage_inventory, r.abyss_break_inventory, r.guild_emblem, r.server_time, r.global_switch);
+            return ids;
+        }
+
+        T KeepScene<T>(string prefab_name) where T : BaseScene
+        {
+            var go = new GameObject(prefab_name);
+            go.SetActive(false);
+            go.transform.SetParent(_scene_root, false);
+            return go.AddComponent<T>();
+        }
+
+        // The stage info screen of the chapter's stage no, opened as the world map (or the tower gate) opens it; its prefab's
+        // texts and mop-up locks wired as the editor would, without icon slots (the icon prefabs are engine scenes).
+        StageInfoScene OpenStageInfo(GameMode game_mode, int no)
+        {
+            StageInfoScene scene = KeepScene<StageInfoScene>(AssetBundlePath.kStageInfo);
+            foreach (string field in new[] { "_title_text", "_energy_text", "_recommend_power_text", "_clear_grade_text" })
+                GameSetup.Set(scene, field, new GameObject(field).AddComponent<Text>());
+            foreach (string field in new[] { "_left_arrow_object", "_right_arrow_object", "_mop_up_lock_1", "_mop_up_lock_2" })
+                GameSetup.Set(scene, field, new GameObject(field));
+            GameSetup.Set(scene, "_monster_icon_transform", new Transform[0]);
+            GameSetup.Set(scene, "_reward_icon_transform", new Transform[0]);
+            StageInfoScene.Set(game_mode, Hub.user._selected_hero._latest_chapter, no);
+            Hub.scene_mgr.ChangeScene(SceneIndex.kStageInfo);
+            PlayerLoop.RunFrame();
+            return scene;
+        }
+
+        // Start on the stage info screen: the answer changes to the in-game scene, whose Start starts the stage.
+        static List<BaseEntity> Start(StageInfoScene scene)
+        {
+            scene.OnClickStart();
+            RunUntil(() => Hub.scene_mgr.current_scene is IngameScene);
+            PlayerLoop.RunFrame(0.02f);
+            List<BaseEntity> monsters;
+            GameWorld.instance.GetEntities(EntityCategory.kMonster, out monsters);
+            return monsters;
+        }
+
+        static int[] DataIds(List<BaseEntity> entities) => entities.ConvertAll(e => e.data_id).ToArray();
         // What Hub.Init sets up for battle (world, animation event manager, user, room client), and the hero played.
         static GameWorld World()
         {
@@ -22,7 +141,7 @@ namespace Tests
             new GameObject(HierarchyPath.kAnimationEventManager).AddComponent<AnimationEventManager>().Init();
             GameSetup.Set(hub, "_animation_event_mgr", AnimationEventManager.instance);
             GameSetup.Set(hub, "_net_socket_client", hub.gameObject.AddComponent<TorsaLio.Network.NetSocketClient>());
-            Hub.user._selected_hero = new Hero { _data_id = 1000, _level = 1, _nickname = "hero" };
+            Hub.user._selected_hero = new TorsaLio.UserData.Hero { _data_id = 1000, _level = 1, _nickname = "hero" };
             PlayerLoop.RunFrame();
             return GameWorld.instance;
         }
@@ -75,14 +194,73 @@ namespace Tests
             Assert.Equal(AnimationName.IndexToString(AnimationIndex.kIdle), idler.last_animation_name);
         }
 
+        // The story stage info shows the stage row's energy cost and the hero's power against its stage level; its start
+        // spawns the row's monsters.
         [Fact]
-        public void MonsterDiesAtZeroHpAndTheStageClearCheckSeesIt()
+        public void StoryStageStartedFromItsInfoScreenSpawnsItsTableMonsters()
         {
-            GameWorld world = World();
-            world.SetStage(GameMode.kStory, 101);
-            world.StartStage();
-            List<BaseEntity> monsters;
-            world.GetEntities(EntityCategory.kMonster, out monsters);
+            Login("story_start", 1000);
+            StageInfoScene scene = OpenStageInfo(GameMode.kStory, 0);
+            Assert.Equal("5", ((Text)GetField(scene, "_energy_text")).text);
+            string power = Hub.user._selected_hero.GetBattlePower().ToString("n0");
+            Assert.Equal("<color=#00FF00>" + power + "</color>", ((Text)GetField(scene, "_recommend_power_text")).text);
+
+            List<BaseEntity> monsters = Start(scene);
+            Assert.Equal(GameMode.kStory, GameWorld.instance.game_mode);
+            Assert.Equal(new[] { 900101, 900102 }, DataIds(monsters));
+            Assert.NotNull(GameWorld.instance.hero_entity);
+        }
+
+        static object GetField(object target, string field) =>
+            target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(target);
+
+        [Fact]
+        public void AbyssBreakFloorStartedFromItsInfoScreenSpawnsItsTableMonsters()
+        {
+            Login("abyss_start", 1000);
+            List<BaseEntity> monsters = Start(OpenStageInfo(GameMode.kAbyssBreak, 0));
+            Assert.Equal(GameMode.kAbyssBreak, GameWorld.instance.game_mode);
+            Assert.Equal(new[] { 900101, 900102, 900103 }, DataIds(monsters));
+        }
+
+        // Spirit island (its team scene is not in the source: the test sets the stage and sends the start as it would):
+        // the stage row's monsters at their auto levels, and the team's other hero fights beside the player on the
+        // friendly tree, finding a monster to attack.
+        [Fact]
+        public void SpiritIslandStageSpawnsItsMonstersAndTheTeamHeroFightsBeside()
+        {
+            List<long> heroes = Login("spirit", 1000, 2000);
+            Hub.user._selected_hero.SelectSpiritIslandStage(5001);
+            GameWorld.instance.SetStage(GameMode.kSpiritIsland, 5001);
+            Hub.game_proxy.StartSpiritIslandStage(5001, heroes);
+            RunUntil(() => Hub.scene_mgr.current_scene is IngameScene);
+            PlayerLoop.RunFrame(0.02f);
+
+            List<BaseEntity> monsters, party;
+            GameWorld.instance.GetEntities(EntityCategory.kMonster, out monsters);
+            GameWorld.instance.GetEntities(EntityCategory.kNpcPlayer, out party);
+            Assert.Equal(new[] { 900101, 900102, 900103 }, DataIds(monsters));
+            Assert.Equal(new[] { 2000 }, DataIds(party));
+            for (int i = 0; i < 5; ++i) PlayerLoop.RunFrame(0.02f);
+            Assert.Contains(monsters, m => m.entity_id == party[0]._target_entity_id);
+        }
+
+        // Kills the started story stage's monsters; after the end delay the clear goes to the server as EndStoryStage.
+        static void ClearStage(List<BaseEntity> monsters)
+        {
+            foreach (BaseEntity monster in monsters)
+                monster.Damage(GameWorld.instance.hero_entity, monster.hp, 0f, false, BeHitState.kNone, 0f, 0f, 0f, null);
+            RunUntil(() => Hub.scene_mgr.current_scene != null && !(Hub.scene_mgr.current_scene is IngameScene));
+        }
+
+        // A monster dies at zero hp; the last one clears the stage (S in time), its End answer raises the hero's
+        // level (130 exp: level 2 with 30) and opens the next stage, and the game goes back to the story lobby.
+        [Fact]
+        public void StageClearEndsOnTheServerAndItsAnswerLevelsUpAndOpensTheNextStage()
+        {
+            Login("story_clear", 1000);
+            List<BaseEntity> monsters = Start(OpenStageInfo(GameMode.kStory, 0));
+            GameWorld world = GameWorld.instance;
             Assert.Equal(2, monsters.Count);
             Assert.Equal((int)StageClearLevel.STATE_CLEAR_LEVEL_NONE, world.GetStageClearLevel());
 
@@ -94,9 +272,35 @@ namespace Tests
             monsters[1].Damage(world.hero_entity, monsters[1].hp, 0f, false, BeHitState.kNone, 0f, 0f, 0f, null);
             Assert.Equal((int)StageClearLevel.STATE_CLEAR_LEVEL_S, world.GetStageClearLevel());
 
-            // The dead fade out and leave the field.
-            for (int i = 0; i < 250; ++i) PlayerLoop.RunFrame(0.02f);
-            Assert.Null(world.FindEntity(monsters[0].entity_id));
+            RunUntil(() => !(Hub.scene_mgr.current_scene is IngameScene));
+            Assert.Contains("EndStoryStage", _server.Log());
+            TorsaLio.UserData.Hero hero = Hub.user._selected_hero;
+            Assert.Equal(new[] { 2, 30 }, new[] { hero._level, hero._exp });
+            Assert.Equal(new[] { StageClearState.kClear_S, StageClearState.kOpen, StageClearState.kLock }, hero._latest_chapter._stage_state[0].GetRange(0, 3));
+            Assert.Equal(SceneIndex.kStory, Hub.scene_mgr._last_scene);
+        }
+
+        // Mop-up of a stage cleared S, from its info screen: a clear ticket (given by the cheat items) is spent and the
+        // hero gets the S clear's exp without a fight (level 2 with 30 + 130: level 3 needs 150).
+        [Fact]
+        public void MopUpSpendsAClearTicketForTheStageClearExp()
+        {
+            Login("mop_up", 1000);
+            StageInfoScene scene = OpenStageInfo(GameMode.kStory, 0);
+            GameObject mop_up_lock = (GameObject)GetField(scene, "_mop_up_lock_1");
+            Assert.True(mop_up_lock.activeSelf);
+            ClearStage(Start(scene));
+            UnityEngine.Object.Destroy(scene.gameObject);
+            PlayerLoop.RunFrame();
+            Hub.user._selected_hero.ChangeInventory(Ask(() => Hub.game_proxy.CheatItems(eItemData.CLEAR_TICKET, 2, 1, 1)).item_inventory);
+
+            scene = OpenStageInfo(GameMode.kStory, 0);
+            Assert.False(((GameObject)GetField(scene, "_mop_up_lock_1")).activeSelf);
+            scene.OnClickMopup1();
+            RunUntil(() => Hub.user._selected_hero._level == 3);
+            Assert.Equal(30 + 130 - 150, Hub.user._selected_hero._exp);
+            Assert.Equal(1, Hub.user._selected_hero.GetConsumableItemCount(eItemData.CLEAR_TICKET));
+            Assert.Contains("UseClearTicket", _server.Log());
         }
 
         // Damage bonus against a defender in a condition reads the attacker's stat for that condition.

@@ -579,6 +579,13 @@ namespace TorsaLio
                     _result_reward_data = Hub.data_mgr.GetAbyssBreakRewardData(stage_data_id, difficulty);
                     break;
                 }
+                case GameMode.kSpiritIsland:
+                {
+                    stage_spiritislandData data = Hub.data_mgr.GetSpiritIslandData(stage_data_id);
+                    if (data != null)
+                        SetStageMonsters(data.MonsterID, data.MonsterAutoLV, data.MonsterAI, data.StageLV);
+                    break;
+                }
                 case GameMode.kSkyAltar:
                 {
                     stage_skyaltarData data = Hub.data_mgr.GetSkyAltarData(stage_data_id);
@@ -655,6 +662,18 @@ namespace TorsaLio
                 BaseEntity monster = CreateEntity(EntityCategory.kMonster, _monster_ids[i], level, pos, false, BehaviorNodeType.kDefaultMonster);
                 if (monster != null && i < _monster_ais.Length && _monster_ais[i] > 0)
                     monster.ai = _monster_ais[i];
+            }
+
+            // 함께 싸우는 영웅 (시작 응답의 battle_hero_list): 번들을 읽는 모드만
+            if (_game_mode == GameMode.kAbyssBreak || _game_mode == GameMode.kDungeon || _game_mode == GameMode.kSpiritIsland)
+            {
+                for (int i = 0; i < _multiplay_hero_list.Count; ++i)
+                {
+                    BattleHero party_hero = _multiplay_hero_list[i];
+                    BaseEntity party = CreateEntity(EntityCategory.kNpcPlayer, party_hero.hero_data_id, party_hero.level, GetSpawnPoint(kHeroSpawnPoint), true, BehaviorNodeType.kFriendly);
+                    if (party != null)
+                        party.nick_name = party_hero.nickname;
+                }
             }
         }
 
@@ -854,6 +873,10 @@ namespace TorsaLio
                     {
                         _multiplay_hero_list = msg.cmd_result.battle_hero_list;
                     }
+                    else
+                    {
+                        _multiplay_hero_list = new List<BattleHero>();
+                    }
                     ReleaseAll();
                     Hub.scene_mgr.ChangeScene(SceneIndex.kInGame);
                     return true;
@@ -865,6 +888,17 @@ namespace TorsaLio
                 case RmiID.kEndDungeonStage:
                     if ((int)msg.error_code != 0)
                         return false;
+
+                    // 답의 영웅(레벨, 경험치)과 스토리 스테이지 현황을 반영하고, 레벨이 오르면 레벨 업을 보인다.
+                    if (msg.cmd_result != null)
+                    {
+                        UserData.Hero hero = Hub.user._selected_hero;
+                        int last_level = hero._level;
+                        hero.Init(msg.cmd_result.hero);
+                        hero.ClearStoryStage(msg.cmd_result.story_stage_inventory);
+                        if (hero._level > last_level && Hub.in_game_hud != null)
+                            Hub.in_game_hud.StartLevelUp(hero._level);
+                    }
 
                     // 실패면 실패 팝업, 클리어면 반복 전투는 다시, 아니면 로비로
                     if (_stage_clear_time < 0.0f)

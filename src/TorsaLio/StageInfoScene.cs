@@ -8,6 +8,8 @@ namespace TorsaLio
     public class StageInfoScene : BaseScene, GameServer.Stub
     {
         const int kStageCount = 9;
+        const int kMopup1Count = 1;
+        const int kMopup2Count = 5;
 
         [SerializeField] private Text _title_text;
         [SerializeField] private Text _energy_text;
@@ -17,6 +19,8 @@ namespace TorsaLio
         [SerializeField] private Transform[] _reward_icon_transform = new Transform[3];
         [SerializeField] private GameObject _left_arrow_object;
         [SerializeField] private GameObject _right_arrow_object;
+        [SerializeField] private GameObject _mop_up_lock_1;
+        [SerializeField] private GameObject _mop_up_lock_2;
 
         static GameMode _game_mode = GameMode.kStory;
         static UserData.Chapter _chapter;
@@ -74,6 +78,7 @@ namespace TorsaLio
             float hero_power = Hub.user._selected_hero.GetBattlePower();
 
             stage_story_stage_reward_difficulty_level_data reward_data;
+            bool is_cleared;
             if (_game_mode == GameMode.kAbyssBreak)
             {
                 ExcelSheetData.stage_abyssbreakData abyss_break_data = Hub.data_mgr.GetAbyssBreakData(stage_data_id);
@@ -91,25 +96,38 @@ namespace TorsaLio
                 }
 
                 reward_data = Hub.data_mgr.GetAbyssBreakRewardData(stage_data_id, difficulty_level);
+                is_cleared = _chapter._abyss_break_state != null && _chapter._abyss_break_state.clear_stage_data_id_list != null
+                    && _chapter._abyss_break_state.clear_stage_data_id_list.Contains(stage_data_id);
                 _left_arrow_object.SetActive(false);
                 _right_arrow_object.SetActive(false);
             }
             else
             {
+                stage_story_stage_difficulty_level_data story_data = Hub.data_mgr.GetStoryStageData(stage_data_id, difficulty_level);
                 _title_text.text = string.Format("{0} {1}-{2}", _chapter._chapter_data.Name, _chapter._chapter_data.Chapter + 1, _stage_no + 1);
-                _energy_text.text = "";
-                _recommend_power_text.text = hero_power.ToString("n0");
+                _energy_text.text = story_data.EnergyCost.ToString();
+                _recommend_power_text.text = Utill.GetRecommendedHeroPowerText(story_data.StageLV, hero_power);
 
                 StageClearState state = GetStageState(_stage_no);
                 _clear_grade_text.text = state >= StageClearState.kClear_D ? state.ToString().Substring("kClear_".Length) : "";
 
                 for (int i = 0; i < _monster_icon_transform.Length; i++)
-                    _monster_icon_transform[i].gameObject.SetActive(false);
+                {
+                    bool has_monster = i < story_data.MonsterID.Length && story_data.MonsterID[i] > 0;
+                    _monster_icon_transform[i].gameObject.SetActive(has_monster);
+                    if (has_monster)
+                        _icons.Add(MonsterIcon.Create(_monster_icon_transform[i], story_data.MonsterID[i], story_data.MonsterLV[i]).gameObject);
+                }
 
                 reward_data = Hub.data_mgr.GetStoryStageRewardData(stage_data_id, difficulty_level);
+                is_cleared = state == StageClearState.kClear_S;
                 _left_arrow_object.SetActive(_stage_no > 0);
                 _right_arrow_object.SetActive(_stage_no < kStageCount - 1 && GetStageState(_stage_no + 1) != StageClearState.kLock);
             }
+
+            // 소탕은 클리어한 (스토리는 S 등급) 스테이지만
+            _mop_up_lock_1.SetActive(!is_cleared);
+            _mop_up_lock_2.SetActive(!is_cleared);
 
             for (int i = 0; i < _reward_icon_transform.Length; i++)
             {
@@ -171,16 +189,36 @@ namespace TorsaLio
                 return;
             }
 
+            Hub.game_world.SetStage(_game_mode, GetStageDataID());
             if (_game_mode == GameMode.kAbyssBreak)
                 Hub.game_proxy.StartAbyssBreakStage(GetStageDataID(), 0, false);
             else
                 Hub.game_proxy.StartStoryStage(GetStageDataID());
         }
 
+        // 소탕: 클리어 티켓으로 전투 없이 보상을 받는다.
+        public void OnClickMopup1()
+        {
+            if (!_mop_up_lock_1.activeSelf)
+                Mopup(kMopup1Count);
+        }
+
+        public void OnClickMopup2()
+        {
+            if (!_mop_up_lock_2.activeSelf)
+                Mopup(kMopup2Count);
+        }
+
+        private void Mopup(int clear_ticket_num)
+        {
+            GameServer.WebGameMode game_mode = (_game_mode == GameMode.kAbyssBreak) ? GameServer.WebGameMode.ABYSS_BREAK : GameServer.WebGameMode.STORY;
+            Hub.game_proxy.UseClearTicket(game_mode, GetStageDataID(), clear_ticket_num);
+        }
+
         // 스테이지 시작 응답은 GameWorld 가 받아서 전투로 들어간다.
         public bool ProcessReceivedMessage(GameServer.ResponseMessage msg)
         {
-            if (msg.rmi_id != GameServer.RmiID.kStartStoryStage && msg.rmi_id != GameServer.RmiID.kStartAbyssBreakStage)
+            if (msg.rmi_id != GameServer.RmiID.kStartStoryStage && msg.rmi_id != GameServer.RmiID.kStartAbyssBreakStage && msg.rmi_id != GameServer.RmiID.kUseClearTicket)
                 return false;
 
             if (msg.error_code != GameServer.Error.kSuccess)
@@ -189,7 +227,20 @@ namespace TorsaLio
                 return true;
             }
 
-            return false;
+            if (msg.rmi_id != GameServer.RmiID.kUseClearTicket)
+                return false;
+
+            // 소탕 결과: 영웅(레벨, 경험치)과 인벤토리(쓴 티켓)를 반영하고 결과 팝업을 연다.
+            UserData.Hero hero = Hub.user._selected_hero;
+            int last_level = hero._level;
+            hero.Init(msg.cmd_result.hero);
+            hero.ChangeInventory(msg.cmd_result.item_inventory);
+            if (hero._level > last_level && Hub.in_game_hud != null)
+                Hub.in_game_hud.StartMopupLevelUp(hero._level);
+
+            MopupResultPopup.Open(msg.cmd_result.clear_ticket_num, msg.cmd_result.clear_reward_hero_exp, msg.cmd_result.reward_list ?? new List<GameServer.Reward>(),
+                msg.cmd_result.buff_data_id_list ?? new List<int>(), OnClickMopup1, OnClickMopup2, _mop_up_lock_1, _mop_up_lock_2);
+            return true;
         }
     }
 }

@@ -9,6 +9,7 @@ namespace TorsaLio
         public float StageLV;
         public int[] MonsterAI = new int[5];
         public int[] MonsterLV = new int[5];
+        public int EnergyCost;
 
         public stage_story_stage_difficulty_level_data(ExcelSheetData.stage_storyData data)
         {
@@ -16,6 +17,7 @@ namespace TorsaLio
             StageLV = data.StageLV;
             MonsterAI = data.MonsterAI;
             MonsterLV = data.MonsterLV;
+            EnergyCost = data.EnergyCost;
         }
 
         public stage_story_stage_difficulty_level_data(ExcelSheetData.stage_story_HDData data)
@@ -24,6 +26,7 @@ namespace TorsaLio
             StageLV = data.StageLV;
             MonsterAI = data.MonsterAI;
             MonsterLV = data.MonsterLV;
+            EnergyCost = data.EnergyCost;
         }
 
         public stage_story_stage_difficulty_level_data(ExcelSheetData.stage_story_EXData data)
@@ -32,6 +35,7 @@ namespace TorsaLio
             StageLV = data.StageLV;
             MonsterAI = data.MonsterAI;
             MonsterLV = data.MonsterLV;
+            EnergyCost = data.EnergyCost;
         }
 
         public stage_story_stage_difficulty_level_data(ExcelSheetData.stage_story_NMData data)
@@ -40,6 +44,7 @@ namespace TorsaLio
             StageLV = data.StageLV;
             MonsterAI = data.MonsterAI;
             MonsterLV = data.MonsterLV;
+            EnergyCost = data.EnergyCost;
         }
 
         private void Set(int id, string[] bundle_name, int chapter_id, int[] monster_id)

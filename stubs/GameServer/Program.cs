@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -27,6 +28,17 @@ namespace GameServerStandIn
         public JObject user;
     }
 
+    // What a hero has played: story stages with their clear levels (5: open, not cleared), cleared abyss-break floors,
+    // consumables by data id, and the stage it started and has not ended yet.
+    class HeroProgress
+    {
+        public JArray story_stage_list = new JArray();
+        public List<int> abyss_clear = new List<int>();
+        public Dictionary<int, int> consumables = new Dictionary<int, int>();
+        public string playing_mode;
+        public int playing_stage;
+    }
+
     static class Program
     {
         // Error numbers of TorsaLio.ErrorCode that this server answers
@@ -39,6 +51,19 @@ namespace GameServerStandIn
         const int ERROR_ILLEGAL_NICKNAME = 1000103;
         const int ERROR_USER_HAVE_NO_HERO = 1000200;
         const int ERROR_NOT_CHARGED_STATE = 1004102;
+        const int ERROR_CONSUMABLE_ITEM_NUMBER_IS_LESS_THAN = 1001301;
+        const int ERROR_GAME_MODE_IS_CLOSED = 1003001;
+        const int ERROR_STARTING_STAGE_IS_NOT_OPENED = 1003003;
+        const int ERROR_ENDING_STAGE_ALREADY_ENDED = 1003004;
+
+        const int kClearLevelNone = 5;      // StageClearLevel: S = 0 .. D = 4, NONE = 5
+        const int kClearTicket = 20501;     // ItemData.CLEAR_TICKET
+        // The game's tables (data/bundles/table_data_eng), encrypted for the key and password Hub.Init gives SecurityManager
+        const string kTableKey = "SECURITY_KEY_PLACEHOLDER";
+        const string kTablePassword = "SECURITY_PASSWORD_PLACEHOLDER";
+        static string _table_folder;
+        static readonly Dictionary<string, List<string[]>> _tables = new Dictionary<string, List<string[]>>();
+        static readonly Dictionary<long, HeroProgress> _progress = new Dictionary<long, HeroProgress>();
 
         static readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>();
         static readonly HashSet<string> _nicknames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
@@ -59,6 +84,10 @@ namespace GameServerStandIn
             int port = 5080;
             for (int i = 0; i + 1 < args.Length; ++i)
                 if (args[i] == "--port") port = int.Parse(args[i + 1]);
+                else if (args[i] == "--data") _table_folder = Path.Combine(args[i + 1], "bundles", "table_data_eng");
+            for (var d = new DirectoryInfo(AppContext.BaseDirectory); _table_folder == null && d != null; d = d.Parent)
+                if (Directory.Exists(Path.Combine(d.FullName, "data", "bundles", "table_data_eng")))
+                    _table_folder = Path.Combine(d.FullName, "data", "bundles", "table_data_eng");
 
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -155,6 +184,18 @@ namespace GameServerStandIn
                     return ChooseHero(account, data, result);
                 case "ChangeHeroNickname":
                     return ChangeNickname(account, (long?)packet["hero_id"] ?? 0, data, result);
+                case "StartStoryStage":
+                case "StartAbyssBreakStage":
+                case "StartSpiritIslandStage":
+                    return StartStage(account, cmd.Substring(5, cmd.Length - 10), data, result);
+                case "EndStoryStage":
+                case "EndAbyssBreakStage":
+                case "EndSpiritIslandStage":
+                    return EndStage(account, cmd.Substring(3, cmd.Length - 8), data, result);
+                case "UseClearTicket":
+                    return UseClearTicket(account, data, result);
+                case "CheatItems":
+                    return CheatItems(account, data, result);
                 case "Unregister":
                     foreach (JObject hero in account.heroes)
                         _nicknames.Remove((string)hero["nickname"]);
@@ -281,7 +322,230 @@ namespace GameServerStandIn
                 ["item_preset_inventory"] = new JObject { ["item_preset_list"] = new JArray(), ["active_preset_idx"] = 0, ["preset_size"] = 1 } };
             result["skill_inventory"] = new JObject { ["skill_list"] = new JArray(), ["skill_preset_list"] = new JArray(), ["active_preset_idx"] = 0 };
             result["story_stage_inventory"] = new JObject { ["opened_difficulty_level"] = 0, ["playing_difficulty_level"] = 0,
-                ["last_opened_stage_data_id_list"] = new JArray(0), ["last_play_stage_data_id_list"] = new JArray(0), ["story_stage_list"] = new JArray() };
+                ["last_opened_stage_data_id_list"] = new JArray(0), ["last_play_stage_data_id_list"] = new JArray(0), ["story_stage_list"] = Progress(hero).story_stage_list };
+            JArray consumables = (JArray)result["item_inventory"]["consumable_item_inventory"]["item_list"];
+            foreach (KeyValuePair<int, int> item in Progress(hero).consumables)
+                consumables.Add(new JObject { ["item_id"] = item.Key, ["data_id"] = item.Key, ["number"] = item.Value });
+        }
+
+        // A hero's progress; a new hero has the first story stage and abyss-break floor of chapter 0 open.
+        static HeroProgress Progress(JObject hero)
+        {
+            long hero_id = (long)hero["hero_id"];
+            if (!_progress.TryGetValue(hero_id, out HeroProgress progress))
+            {
+                progress = new HeroProgress();
+                OpenStoryStage(progress, int.Parse(Table("stage_story_chapter")[0][4]));
+                _progress.Add(hero_id, progress);
+            }
+            return progress;
+        }
+
+        static JObject StoryStage(HeroProgress progress, int stage_data_id) =>
+            progress.story_stage_list.Children<JObject>().FirstOrDefault(s => (int)s["data_id"] == stage_data_id);
+
+        static void OpenStoryStage(HeroProgress progress, int stage_data_id)
+        {
+            if (stage_data_id > 0 && StoryStage(progress, stage_data_id) == null)
+                progress.story_stage_list.Add(new JObject { ["data_id"] = stage_data_id, ["clear_level_list"] = new JArray(kClearLevelNone) });
+        }
+
+        // An abyss-break floor is open when it is a chapter's first floor or the next floor (column 26) of a cleared one.
+        static bool IsAbyssBreakOpen(HeroProgress progress, int stage_data_id) =>
+            Table("stage_story_chapter").Any(c => int.Parse(c[13]) == stage_data_id)
+            || progress.abyss_clear.Any(id => Row("stage_abyssbreak", id) is string[] row && int.Parse(row[26]) == stage_data_id);
+
+        // Start (mode Story, AbyssBreak or SpiritIsland): the stage must be open for the hero; it is the one an End ends.
+        // Party heroes come back as battle_hero_list: the abyss-break friend hero, the spirit island team's other heroes.
+        static int StartStage(Account account, string mode, JObject data, JObject result)
+        {
+            JObject hero = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == account.selected_hero_id);
+            if (hero == null)
+                return ERROR_USER_HAVE_NO_HERO;
+            HeroProgress progress = Progress(hero);
+            int stage_data_id = (int?)data["stage_data_id"] ?? 0;
+            List<long> party = new List<long>();
+            if (mode == "Story" && StoryStage(progress, stage_data_id) == null)
+                return ERROR_STARTING_STAGE_IS_NOT_OPENED;
+            if (mode == "AbyssBreak")
+            {
+                if (!IsAbyssBreakOpen(progress, stage_data_id))
+                    return ERROR_STARTING_STAGE_IS_NOT_OPENED;
+                party.Add((long?)data["friend_hero_id"] ?? 0);
+            }
+            if (mode == "SpiritIsland")
+            {
+                if (Row("stage_spiritisland", stage_data_id) == null)
+                    return ERROR_INVALID_DESIGN_TABLE_DATA_ID;
+                party.AddRange(((JArray)data["hero_id_list"] ?? new JArray()).Select(id => (long)id).Where(id => id != account.selected_hero_id));
+            }
+
+            progress.playing_mode = mode;
+            progress.playing_stage = stage_data_id;
+            State(account, result);
+            JArray battle_heroes = new JArray();
+            foreach (JObject party_hero in _accounts.Values.SelectMany(a => a.heroes).Where(h => party.Contains((long)h["hero_id"])))
+                battle_heroes.Add(new JObject { ["hero_id"] = party_hero["hero_id"], ["hero_data_id"] = party_hero["data_id"],
+                    ["level"] = party_hero["level"], ["nickname"] = party_hero["nickname"] });
+            result["battle_hero_list"] = battle_heroes;
+            return 0;
+        }
+
+        // End of the started stage: a clear gets the reward row's exp for the grade its clear time reaches (and levels up
+        // on hero_exp); a story clear keeps the better grade and opens the next stage, an abyss-break clear opens the next floor.
+        static int EndStage(Account account, string mode, JObject data, JObject result)
+        {
+            JObject hero = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == account.selected_hero_id);
+            if (hero == null)
+                return ERROR_USER_HAVE_NO_HERO;
+            HeroProgress progress = Progress(hero);
+            if (progress.playing_mode != mode)
+                return ERROR_ENDING_STAGE_ALREADY_ENDED;
+            progress.playing_mode = null;
+            int stage_data_id = progress.playing_stage;
+
+            int exp = 0;
+            if ((bool?)data["is_clear"] == true)
+            {
+                string reward_table = mode == "Story" ? "stage_story_reward" : mode == "AbyssBreak" ? "stage_abyssbreak_reward" : "stage_spiritisland_reward";
+                int grade = ClearGrade(reward_table, stage_data_id, (long?)data["clear_time"] ?? 0);
+                exp = ClearExp(reward_table, stage_data_id, grade);
+                if (mode == "Story")
+                {
+                    JArray levels = (JArray)StoryStage(progress, stage_data_id)["clear_level_list"];
+                    levels[0] = Math.Min((int)levels[0], grade);
+                    OpenStoryStage(progress, int.Parse(Row("stage_story", stage_data_id)[25]));
+                }
+                else if (mode == "AbyssBreak" && !progress.abyss_clear.Contains(stage_data_id))
+                {
+                    progress.abyss_clear.Add(stage_data_id);
+                }
+                AddExp(hero, exp);
+            }
+
+            State(account, result);
+            result["stage_reward"] = new JObject { ["clear_reward_hero_exp"] = exp };
+            result["abyss_break_inventory"] = new JObject { ["abyss_break_list"] = new JArray(
+                new JObject { ["chapter_data_id"] = 0, ["clear_stage_data_id_list"] = new JArray(progress.abyss_clear) }) };
+            return 0;
+        }
+
+        // Mop-up: clear tickets for a story stage cleared S or a cleared abyss-break floor; each gives the S clear's exp.
+        static int UseClearTicket(Account account, JObject data, JObject result)
+        {
+            JObject hero = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == account.selected_hero_id);
+            if (hero == null)
+                return ERROR_USER_HAVE_NO_HERO;
+            HeroProgress progress = Progress(hero);
+            int game_mode = (int?)data["game_mode"] ?? 0;
+            int stage_data_id = (int?)data["stage_data_id"] ?? 0;
+            int num = (int?)data["clear_ticket_num"] ?? 0;
+            string reward_table;
+            if (game_mode == 1) // WebGameMode.STORY
+            {
+                JObject stage = StoryStage(progress, stage_data_id);
+                if (stage == null || (int)stage["clear_level_list"][0] != 0)
+                    return ERROR_STARTING_STAGE_IS_NOT_OPENED;
+                reward_table = "stage_story_reward";
+            }
+            else if (game_mode == 3) // WebGameMode.ABYSS_BREAK
+            {
+                if (!progress.abyss_clear.Contains(stage_data_id))
+                    return ERROR_STARTING_STAGE_IS_NOT_OPENED;
+                reward_table = "stage_abyssbreak_reward";
+            }
+            else
+            {
+                return ERROR_GAME_MODE_IS_CLOSED;
+            }
+            if (num <= 0)
+                return ERROR_COMMAND_ESSENTIAL_PARAM;
+            progress.consumables.TryGetValue(kClearTicket, out int tickets);
+            if (tickets < num)
+                return ERROR_CONSUMABLE_ITEM_NUMBER_IS_LESS_THAN;
+
+            progress.consumables[kClearTicket] = tickets - num;
+            int exp = ClearExp(reward_table, stage_data_id, 0) * num;
+            AddExp(hero, exp);
+            State(account, result);
+            result["clear_ticket_num"] = num;
+            result["clear_reward_hero_exp"] = exp;
+            result["reward_list"] = new JArray();
+            result["buff_data_id_list"] = new JArray();
+            return 0;
+        }
+
+        // The cheat scene's items: what is neither equipment (item types 1-6) nor a pet (7) goes to the consumables.
+        static int CheatItems(Account account, JObject data, JObject result)
+        {
+            JObject hero = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == account.selected_hero_id);
+            if (hero == null)
+                return ERROR_USER_HAVE_NO_HERO;
+            HeroProgress progress = Progress(hero);
+            foreach (JObject item in ((JArray)data["cheat_item_list"] ?? new JArray()).Children<JObject>())
+            {
+                int data_id = (int?)item["data_id"] ?? 0;
+                string[] row = Row("item", data_id);
+                if (row == null)
+                    return ERROR_INVALID_DESIGN_TABLE_DATA_ID;
+                if (int.Parse(row[5]) > 7)
+                    progress.consumables[data_id] = (progress.consumables.TryGetValue(data_id, out int number) ? number : 0) + ((int?)item["item_number"] ?? 0);
+            }
+            State(account, result);
+            return 0;
+        }
+
+        // A reward row ends with ClearTime[4], ClearExp[5] and ClearGold[5] (story and spirit island rows then Pstone).
+        static int RewardColumn(string reward_table, string[] row) => reward_table == "stage_abyssbreak_reward" ? row.Length - 14 : row.Length - 15;
+
+        static int ClearGrade(string reward_table, int stage_data_id, long clear_time)
+        {
+            string[] row = Row(reward_table, stage_data_id);
+            for (int grade = 0; row != null && grade < 4; ++grade)
+                if (clear_time <= int.Parse(row[RewardColumn(reward_table, row) + grade]))
+                    return grade;
+            return 4;
+        }
+
+        static int ClearExp(string reward_table, int stage_data_id, int grade)
+        {
+            string[] row = Row(reward_table, stage_data_id);
+            return row == null ? 0 : int.Parse(row[RewardColumn(reward_table, row) + 4 + grade]);
+        }
+
+        // hero_exp: the exp each level needs to reach the next
+        static void AddExp(JObject hero, int exp)
+        {
+            string[] next = Table("hero_exp")[0];
+            int level = (int)hero["level"];
+            int total = (int)hero["exp"] + exp;
+            while (level - 1 < next.Length && total >= int.Parse(next[level - 1]))
+            {
+                total -= int.Parse(next[level - 1]);
+                level++;
+            }
+            hero["level"] = level;
+            hero["exp"] = total;
+        }
+
+        static string[] Row(string table, int id) => Table(table).FirstOrDefault(r => r[0] == id.ToString());
+
+        // A table's rows (tab-separated columns), decrypted as SecurityData.SecurityManager does
+        static List<string[]> Table(string name)
+        {
+            if (_tables.TryGetValue(name, out List<string[]> rows))
+                return rows;
+            byte[] salt = SHA256.HashData(Encoding.UTF8.GetBytes(kTableKey));
+            byte[] derived = Rfc2898DeriveBytes.Pbkdf2(Encoding.UTF8.GetBytes(kTablePassword), salt, 1000, HashAlgorithmName.SHA256, 48);
+            using (Aes aes = Aes.Create())
+            {
+                aes.Key = derived[..32];
+                byte[] cipher = Convert.FromBase64String(File.ReadAllText(Path.Combine(_table_folder, name + ".txt")).Trim());
+                string text = Encoding.UTF8.GetString(aes.DecryptCbc(cipher, derived[32..]));
+                rows = text.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Length > 0).Select(l => l.Split('\t')).ToList();
+            }
+            _tables.Add(name, rows);
+            return rows;
         }
 
         static JArray HeroList(Account account)
