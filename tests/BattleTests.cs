@@ -70,6 +70,8 @@ namespace Tests
             GameSetup.Set(hub, "_animation_event_mgr", AnimationEventManager.instance);
             GameSetup.Set(hub, "_net_socket_client", hub.gameObject.AddComponent<TorsaLio.Network.NetSocketClient>());
             GameSetup.Set(hub, "_net_loading", new GameObject("NetLoading"));
+            GameSetup.Set(hub, "_scene_loading", new GameObject("SceneLoading"));
+            GameSetup.Set(typeof(SceneManager), "_instance", null); // a new scene stack
             GameSetup.Set(hub, "_scene_mgr", SceneManager.instance);
             hub.SelectServer = new ServerList { id = "-1", addr = _server.Url + "/dev" };
             GameServerForHttp client = new GameObject("GameServer").AddComponent<GameServerForHttp>();
@@ -289,6 +291,8 @@ namespace Tests
             StageInfoScene scene = OpenStageInfo(GameMode.kStory, 0);
             GameObject mop_up_lock = (GameObject)GetField(scene, "_mop_up_lock_1");
             Assert.True(mop_up_lock.activeSelf);
+            scene.OnClickMopup1();
+            Assert.DoesNotContain("UseClearTicket", _server.Log());
             ClearStage(Start(scene));
             UnityEngine.Object.Destroy(scene.gameObject);
             PlayerLoop.RunFrame();

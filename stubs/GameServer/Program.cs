@@ -187,15 +187,12 @@ namespace GameServerStandIn
                 case "StartStoryStage":
                 case "StartAbyssBreakStage":
                 case "StartSpiritIslandStage":
-                    return StartStage(account, cmd.Substring(5, cmd.Length - 10), data, result);
                 case "EndStoryStage":
                 case "EndAbyssBreakStage":
                 case "EndSpiritIslandStage":
-                    return EndStage(account, cmd.Substring(3, cmd.Length - 8), data, result);
                 case "UseClearTicket":
-                    return UseClearTicket(account, data, result);
                 case "CheatItems":
-                    return CheatItems(account, data, result);
+                    return Play(account, cmd, data, result);
                 case "Unregister":
                     foreach (JObject hero in account.heroes)
                         _nicknames.Remove((string)hero["nickname"]);
@@ -355,14 +352,31 @@ namespace GameServerStandIn
             Table("stage_story_chapter").Any(c => int.Parse(c[13]) == stage_data_id)
             || progress.abyss_clear.Any(id => Row("stage_abyssbreak", id) is string[] row && int.Parse(row[26]) == stage_data_id);
 
-        // Start (mode Story, AbyssBreak or SpiritIsland): the stage must be open for the hero; it is the one an End ends.
-        // Party heroes come back as battle_hero_list: the abyss-break friend hero, the spirit island team's other heroes.
-        static int StartStage(Account account, string mode, JObject data, JObject result)
+        // The selected hero's stage commands, answered with the account's state (State) and what the command adds.
+        static int Play(Account account, string cmd, JObject data, JObject result)
         {
             JObject hero = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == account.selected_hero_id);
             if (hero == null)
                 return ERROR_USER_HAVE_NO_HERO;
             HeroProgress progress = Progress(hero);
+            int error;
+            if (cmd.StartsWith("Start"))
+                error = StartStage(account, progress, cmd.Substring(5, cmd.Length - 10), data, result);
+            else if (cmd.StartsWith("End"))
+                error = EndStage(hero, progress, cmd.Substring(3, cmd.Length - 8), data, result);
+            else if (cmd == "UseClearTicket")
+                error = UseClearTicket(hero, progress, data, result);
+            else
+                error = CheatItems(progress, data);
+            if (error == 0)
+                State(account, result);
+            return error;
+        }
+
+        // Start (mode Story, AbyssBreak or SpiritIsland): the stage must be open for the hero; it is the one an End ends.
+        // Party heroes come back as battle_hero_list: the abyss-break friend hero, the spirit island team's other heroes.
+        static int StartStage(Account account, HeroProgress progress, string mode, JObject data, JObject result)
+        {
             int stage_data_id = (int?)data["stage_data_id"] ?? 0;
             List<long> party = new List<long>();
             if (mode == "Story" && StoryStage(progress, stage_data_id) == null)
@@ -382,7 +396,6 @@ namespace GameServerStandIn
 
             progress.playing_mode = mode;
             progress.playing_stage = stage_data_id;
-            State(account, result);
             JArray battle_heroes = new JArray();
             foreach (JObject party_hero in _accounts.Values.SelectMany(a => a.heroes).Where(h => party.Contains((long)h["hero_id"])))
                 battle_heroes.Add(new JObject { ["hero_id"] = party_hero["hero_id"], ["hero_data_id"] = party_hero["data_id"],
@@ -393,12 +406,8 @@ namespace GameServerStandIn
 
         // End of the started stage: a clear gets the reward row's exp for the grade its clear time reaches (and levels up
         // on hero_exp); a story clear keeps the better grade and opens the next stage, an abyss-break clear opens the next floor.
-        static int EndStage(Account account, string mode, JObject data, JObject result)
+        static int EndStage(JObject hero, HeroProgress progress, string mode, JObject data, JObject result)
         {
-            JObject hero = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == account.selected_hero_id);
-            if (hero == null)
-                return ERROR_USER_HAVE_NO_HERO;
-            HeroProgress progress = Progress(hero);
             if (progress.playing_mode != mode)
                 return ERROR_ENDING_STAGE_ALREADY_ENDED;
             progress.playing_mode = null;
@@ -423,7 +432,6 @@ namespace GameServerStandIn
                 AddExp(hero, exp);
             }
 
-            State(account, result);
             result["stage_reward"] = new JObject { ["clear_reward_hero_exp"] = exp };
             result["abyss_break_inventory"] = new JObject { ["abyss_break_list"] = new JArray(
                 new JObject { ["chapter_data_id"] = 0, ["clear_stage_data_id_list"] = new JArray(progress.abyss_clear) }) };
@@ -431,12 +439,8 @@ namespace GameServerStandIn
         }
 
         // Mop-up: clear tickets for a story stage cleared S or a cleared abyss-break floor; each gives the S clear's exp.
-        static int UseClearTicket(Account account, JObject data, JObject result)
+        static int UseClearTicket(JObject hero, HeroProgress progress, JObject data, JObject result)
         {
-            JObject hero = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == account.selected_hero_id);
-            if (hero == null)
-                return ERROR_USER_HAVE_NO_HERO;
-            HeroProgress progress = Progress(hero);
             int game_mode = (int?)data["game_mode"] ?? 0;
             int stage_data_id = (int?)data["stage_data_id"] ?? 0;
             int num = (int?)data["clear_ticket_num"] ?? 0;
@@ -467,7 +471,6 @@ namespace GameServerStandIn
             progress.consumables[kClearTicket] = tickets - num;
             int exp = ClearExp(reward_table, stage_data_id, 0) * num;
             AddExp(hero, exp);
-            State(account, result);
             result["clear_ticket_num"] = num;
             result["clear_reward_hero_exp"] = exp;
             result["reward_list"] = new JArray();
@@ -476,12 +479,8 @@ namespace GameServerStandIn
         }
 
         // The cheat scene's items: what is neither equipment (item types 1-6) nor a pet (7) goes to the consumables.
-        static int CheatItems(Account account, JObject data, JObject result)
+        static int CheatItems(HeroProgress progress, JObject data)
         {
-            JObject hero = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == account.selected_hero_id);
-            if (hero == null)
-                return ERROR_USER_HAVE_NO_HERO;
-            HeroProgress progress = Progress(hero);
             foreach (JObject item in ((JArray)data["cheat_item_list"] ?? new JArray()).Children<JObject>())
             {
                 int data_id = (int?)item["data_id"] ?? 0;
@@ -491,7 +490,6 @@ namespace GameServerStandIn
                 if (int.Parse(row[5]) > 7)
                     progress.consumables[data_id] = (progress.consumables.TryGetValue(data_id, out int number) ? number : 0) + ((int?)item["item_number"] ?? 0);
             }
-            State(account, result);
             return 0;
         }
 
