@@ -421,7 +421,7 @@ namespace TorsaLio
         _world_gate_ranking_object.SetActive(false);
       }
       
-      _bundle_list = Hub.game_world.GetBundleList(_battle_hero);
+      _bundle_list = Hub.game_world.GetBundleList(hero_data.Class, _equip_items, _battle_hero.item_preset.pet_item);
       if(_load_bundle) {
         AssetBundles.PatchManager.instance.StartLoadAssetBundles(this.gameObject, _bundle_list.ToArray(), null, true);
       } else {

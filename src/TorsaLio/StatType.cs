@@ -168,7 +168,6 @@ namespace TorsaLio
 		kArenaDamageDecreasePercent,    // 아레나 대미지 감소
 
 		kEnd,
-		kFreeze,
 		kHpAdded,
 		kHpAddedBonus,
 		kHpMaxBonus,
@@ -176,8 +175,6 @@ namespace TorsaLio
 		kMpAdded,
 		kMpAddedBonus,
 		kMpMaxBonus,
-		kStun,
-		kStunDecrease,
 		Count,
 	}
 } //namespace TorsaLio

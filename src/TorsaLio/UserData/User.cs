@@ -3,6 +3,7 @@ using UnityEngine;
 
 using TorsaLio.GameServer;
 using TorsaLio.UserData;
+using static Define;
 
 namespace TorsaLio.UserData {
     public class User : MonoBehaviour {
