@@ -7,8 +7,8 @@ using Newtonsoft.Json;
 
 namespace UnityEngine
 {
-    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
+    public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
+    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, WebGLPlayer = 17 }
 
     public static class Debug
     {
@@ -51,8 +51,6 @@ namespace UnityEngine
         public static bool isQuitting { get; internal set; }
         public static void Quit() { isQuitting = true; PlayerPrefs.Save(); }
     }
-
-    public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Russian = 30, Spanish = 34, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
 
     // Kept in PlayerPrefs.json under Application.persistentDataPath, written on every change.
     public static class PlayerPrefs

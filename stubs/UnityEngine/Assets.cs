@@ -13,8 +13,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] _bytes;
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { _bytes = Encoding.UTF8.GetBytes(text ?? ""); }
         public TextAsset(byte[] bytes, string name) { _bytes = bytes; this.name = name; }
         public string text => Encoding.UTF8.GetString(_bytes).TrimStart('\uFEFF');
         public byte[] bytes => _bytes;
@@ -75,16 +73,6 @@ namespace UnityEngine
         }
     }
 
-    public class AssetBundleRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
-    }
-
-    public class AssetBundleCreateRequest : AsyncOperation
-    {
-        public AssetBundle assetBundle { get; internal set; }
-    }
-
     public class AssetBundle : Object
     {
         static readonly List<AssetBundle> _loaded = new List<AssetBundle>();
@@ -124,7 +112,6 @@ namespace UnityEngine
             if (!File.Exists(path)) { Debug.LogError("Unable to open archive file: " + path); return null; }
             return Open(Path.GetFileName(path), () => File.OpenRead(path), null);
         }
-        public static AssetBundle LoadFromMemory(byte[] binary) => Open("memory", () => new MemoryStream(binary), null);
         public Object LoadAsset(string assetName) => LoadAsset(assetName, typeof(Object));
         public T LoadAsset<T>(string assetName) where T : Object => (T)LoadAsset(assetName, typeof(T));
         public Object LoadAsset(string assetName, Type type)
@@ -133,7 +120,6 @@ namespace UnityEngine
             if (key == null && (type == typeof(TextAsset) || type == typeof(Object) || type == typeof(GameObject))) return null;
             return AssetFactory.Make(type, assetName, key == null ? null : _entries[key]);
         }
-        public T[] LoadAllAssets<T>() where T : Object => _entries.Keys.Select(k => (T)AssetFactory.Make(typeof(T), k, _entries[k])).Where(o => o != null).ToArray();
         public void Unload(bool unloadAllLoadedObjects) { _loaded.Remove(this); _entries.Clear(); _destroyed = true; }
     }
 

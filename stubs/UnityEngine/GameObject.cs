@@ -30,7 +30,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool CompareTag(string t) => tag == t;
         public bool activeSelf => _active_self;
         public bool activeInHierarchy => _active_self && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy);
 
@@ -118,9 +117,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() { foreach (Component c in _components) if (c is T t) return t; return default; }
         public Component GetComponent(Type type) => _components.FirstOrDefault(type.IsInstanceOfType);
-        public Component GetComponent(string type) => _components.FirstOrDefault(c => c.GetType().Name == type);
         public T[] GetComponents<T>() => _components.OfType<T>().ToArray();
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(_components.OfType<T>()); }
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
@@ -146,16 +143,7 @@ namespace UnityEngine
             }
             return default;
         }
-        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            var list = new List<T>();
-            for (Transform t = _transform; t != null; t = t.parent)
-                if (includeInactive || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject._components.OfType<T>());
-            return list.ToArray();
-        }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null);
         public void SendMessage(string methodName, object value)
         {
             foreach (MonoBehaviour mb in _components.OfType<MonoBehaviour>().ToList()) LifeCycle.Call(mb, methodName, value);
@@ -183,7 +171,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => AllObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
 
         internal override void DestroyNow()
         {

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Object, GameObject, Component, Behaviour and MonoBehaviour: the object tree,
+// Stand-in for UnityEngine.Object (Instantiate, Destroy, Find), Component, Behaviour and MonoBehaviour:
 // components and their life cycle (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy),
 // coroutines and Invoke, all driven by PlayerLoop.
 using System;
@@ -9,8 +9,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
-
     public class Object
     {
         static int _next_id = 1;
@@ -46,13 +44,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Clone(original, parent, worldPositionStays);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T c = (T)Cloner.Clone(original, null, false);
-            Transform t = (c as GameObject)?.transform ?? (c as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return c;
-        }
         public static Object Instantiate(Object original) => Cloner.Clone(original, null, false);
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));

@@ -171,13 +171,12 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup => (float)_clock.Elapsed.TotalSeconds;
         internal static void Advance(float dt)
         {
             unscaledDeltaTime = dt; deltaTime = dt * timeScale;
-            unscaledTime += dt; time += deltaTime; frameCount++;
+            time += deltaTime; frameCount++;
         }
     }
 }

@@ -12,7 +12,7 @@ namespace UnityEngine
         public virtual int height { get; set; }
     }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3 }
 
     // Unity's built-in layers.
     public class Texture2D : Texture
@@ -26,7 +26,6 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
     }
 
     public sealed class Sprite : Object
@@ -47,7 +46,6 @@ namespace UnityEngine
 
     public class Shader : Object
     {
-        static readonly Dictionary<string, int> _ids = new Dictionary<string, int>();
         public static Shader Find(string name) => new Shader { name = name };
     }
 
@@ -57,8 +55,6 @@ namespace UnityEngine
         readonly Dictionary<string, object> _props = new Dictionary<string, object>();
         public Shader shader { get; set; }
         public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
-        public Material(Material source) { shader = source.shader; name = source.name; foreach (var p in source._props) _props[p.Key] = p.Value; color = source.color; }
-        public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
         public void SetFloat(string n, float v) => _props[n] = v;
         public float GetFloat(string n) => _props.TryGetValue(n, out object v) && v is float f ? f : 0f;
@@ -70,7 +66,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         public Material material { get; set; } = new Material((Shader)null);
         public Material[] materials { get => new[] { material }; set => material = value.FirstOrDefault(); }
         public Material[] sharedMaterials { get => materials; set => materials = value; }
@@ -147,7 +142,6 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        bool _playing;
     }
 
     public sealed class AudioClip : Object
@@ -169,7 +163,6 @@ namespace UnityEngine
 
     public class Font : Object
     {
-        public Font() { }
         public Font(string name) { this.name = name; }
     }
 
@@ -177,15 +170,12 @@ namespace UnityEngine
     public struct Keyframe
     {
         public float time, value, inTangent, outTangent;
-        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
-        public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
     }
 
     // Evaluates between keys with Hermite interpolation on the keys' tangents, as Unity does.
     public class AnimationCurve
     {
         public Keyframe[] keys;
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; Array.Sort(this.keys, (a, b) => a.time.CompareTo(b.time)); }
         public float Evaluate(float time)
         {
             if (keys.Length == 0) return 0f;
