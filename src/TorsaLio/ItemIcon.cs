@@ -32,8 +32,6 @@ namespace TorsaLio
         [SerializeField] private GameObject _up_arrow;
         [SerializeField] private GameObject _down_arrow;
 
-        // 클릭 범위.
-        [SerializeField] private GameObject _collider_click;
         // 툴팁 띄우기 위한 범위.
         [SerializeField] private GameObject _collider_tooltip;
         [SerializeField] private ItemToolTip _tooltip;

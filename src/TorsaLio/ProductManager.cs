@@ -3,7 +3,7 @@ using TorsaLio.GameServer;
 
 namespace TorsaLio
 {
-    // 현금 상점 상품: 게임 서버가 상점에 들어갈 때 준 상품 목록과 구매 횟수. 구매 여부는 서버만 정한다.
+    // 현금 상점 상품: 게임 서버가 상점에 들어갈 때 준 구매 횟수. 구매 여부는 서버만 정한다.
     public class ProductManager
     {
         private static ProductManager _instance;
@@ -19,16 +19,12 @@ namespace TorsaLio
             }
         }
 
-        private List<Product> _product_list = new List<Product>();
         private List<ProductBuyCount> _product_buy_count_list = new List<ProductBuyCount>();
-        private List<string> _remind_order_id_list = new List<string>();
 
         // 서버가 빈 목록을 null 로 보내면 빈 목록으로 둔다 (아무것도 사지 않음).
         public void InitProductList(List<Product> product_list, List<ProductBuyCount> product_buy_count_list, List<string> remind_order_id_list)
         {
-            _product_list = product_list ?? new List<Product>();
             _product_buy_count_list = product_buy_count_list ?? new List<ProductBuyCount>();
-            _remind_order_id_list = remind_order_id_list ?? new List<string>();
         }
 
         // 호출한 쪽이 구매 결과를 이 목록에 직접 고쳐 넣는다 (RecommendPackage).

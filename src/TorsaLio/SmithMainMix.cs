@@ -17,7 +17,6 @@ namespace TorsaLio
 
 		private InfiniteScroll _mix_scroll;
 		private MixControllerLimited _mix_controller_limited;
-		private int _filter_index;
 		private int _select_item_id;
 		private ItemIcon _select_item_icon;
 		private int _make_count;
@@ -55,7 +54,6 @@ namespace TorsaLio
 
 		public void OnClickFilter(int filter_index)
 		{
-			_filter_index = filter_index;
 			for (int i = 0; i < _filter_active.Length; i++)
 				_filter_active[i].SetActive(i == filter_index);
 

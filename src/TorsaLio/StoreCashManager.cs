@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using ExcelSheetData;
-
 namespace TorsaLio
 {
     // 현금 상점: store_cash 테이블의 상품. 결제 여부는 게임 서버가 정한다 (여기서는 아무것도 사지 않은 상태).
@@ -19,12 +16,9 @@ namespace TorsaLio
             }
         }
 
-        private List<store_cashData> _product_list = new List<store_cashData>();
-
-        // 테이블을 (다시) 읽은 뒤에 부른다: 테이블 순서대로 상품을 둔다.
+        // 테이블을 (다시) 읽은 뒤에 부른다. 상점 화면은 상품 행을 DataManager 에서 직접 읽으므로 여기에 둘 것이 없다.
         public void Init()
         {
-            _product_list = new List<store_cashData>(DataManager.instance.GetStoreCashDataTable().Values);
         }
     }
 }
