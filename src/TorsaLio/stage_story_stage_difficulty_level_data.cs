@@ -12,42 +12,33 @@ namespace TorsaLio
 
         public stage_story_stage_difficulty_level_data(ExcelSheetData.stage_storyData data)
         {
-            Set(data.ID, data.BundleName, data.ChapterID, data.MonsterID);
-            StageLV = data.StageLV;
-            MonsterAI = data.MonsterAI;
-            MonsterLV = data.MonsterLV;
+            Set(data.ID, data.BundleName, data.ChapterID, data.MonsterID, data.StageLV, data.MonsterAI, data.MonsterLV);
         }
 
         public stage_story_stage_difficulty_level_data(ExcelSheetData.stage_story_HDData data)
         {
-            Set(data.ID, data.BundleName, data.ChapterID, data.MonsterID);
-            StageLV = data.StageLV;
-            MonsterAI = data.MonsterAI;
-            MonsterLV = data.MonsterLV;
+            Set(data.ID, data.BundleName, data.ChapterID, data.MonsterID, data.StageLV, data.MonsterAI, data.MonsterLV);
         }
 
         public stage_story_stage_difficulty_level_data(ExcelSheetData.stage_story_EXData data)
         {
-            Set(data.ID, data.BundleName, data.ChapterID, data.MonsterID);
-            StageLV = data.StageLV;
-            MonsterAI = data.MonsterAI;
-            MonsterLV = data.MonsterLV;
+            Set(data.ID, data.BundleName, data.ChapterID, data.MonsterID, data.StageLV, data.MonsterAI, data.MonsterLV);
         }
 
         public stage_story_stage_difficulty_level_data(ExcelSheetData.stage_story_NMData data)
         {
-            Set(data.ID, data.BundleName, data.ChapterID, data.MonsterID);
-            StageLV = data.StageLV;
-            MonsterAI = data.MonsterAI;
-            MonsterLV = data.MonsterLV;
+            Set(data.ID, data.BundleName, data.ChapterID, data.MonsterID, data.StageLV, data.MonsterAI, data.MonsterLV);
         }
 
-        private void Set(int id, string[] bundle_name, int chapter_id, int[] monster_id)
+        private void Set(int id, string[] bundle_name, int chapter_id, int[] monster_id, float stage_lv, int[] monster_ai, int[] monster_lv)
         {
             ID = id;
             for (int j = 0; j < BundleName.Length; j++) BundleName[j] = bundle_name[j];
             ChapterID = chapter_id;
             for (int j = 0; j < MonsterID.Length; j++) MonsterID[j] = monster_id[j];
+            StageLV = stage_lv;
+            MonsterAI = monster_ai;
+            MonsterLV = monster_lv;
         }
     }
 }
