@@ -4,7 +4,9 @@ namespace ExcelSheetData
     {
         public static new stage_abyssbreak_reward_EXData Load(string[] parts)
         {
-            return Fill(new stage_abyssbreak_reward_EXData(), parts);
+            stage_abyssbreak_reward_EXData ret = new stage_abyssbreak_reward_EXData();
+            ret.Read(parts);
+            return ret;
         }
     }
 }

@@ -4,7 +4,9 @@ namespace ExcelSheetData
     {
         public static new stage_abyssbreak_reward_HDData Load(string[] parts)
         {
-            return Fill(new stage_abyssbreak_reward_HDData(), parts);
+            stage_abyssbreak_reward_HDData ret = new stage_abyssbreak_reward_HDData();
+            ret.Read(parts);
+            return ret;
         }
     }
 }

@@ -4,7 +4,9 @@ namespace ExcelSheetData
     {
         public static new stage_abyssbreak_reward_NMData Load(string[] parts)
         {
-            return Fill(new stage_abyssbreak_reward_NMData(), parts);
+            stage_abyssbreak_reward_NMData ret = new stage_abyssbreak_reward_NMData();
+            ret.Read(parts);
+            return ret;
         }
     }
 }
