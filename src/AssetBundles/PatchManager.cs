@@ -140,10 +140,15 @@ namespace AssetBundles
             UnLoad(bundle_name, true);
             try
             {
+                string path = Path.Combine(TorsaLio.AssetBundleManager.bundle_folder, patch._file);
                 Directory.CreateDirectory(TorsaLio.AssetBundleManager.bundle_folder);
-                File.WriteAllBytes(Path.Combine(TorsaLio.AssetBundleManager.bundle_folder, patch._file), bytes);
+                if (Directory.Exists(path))
+                {
+                    Directory.Delete(path, true); // 폴더로 온 번들은 받은 번들 파일로 바꾼다
+                }
+                File.WriteAllBytes(path, bytes);
             }
-            catch (IOException e)
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
             {
                 UnityEngine.Debug.LogError("PatchManager: " + e.Message);
                 return false;

@@ -36,7 +36,7 @@ namespace TorsaLio
             {
                 if (_missing_bundles.Add(path))
                 {
-                    Debug.LogWarning("AssetBundleManager: no bundle " + path);
+                    UnityEngine.Debug.LogWarning("AssetBundleManager: no bundle " + path);
                 }
                 return null;
             }
@@ -89,7 +89,7 @@ namespace TorsaLio
             T asset = bundle == null ? null : bundle.LoadAsset<T>(asset_name);
             if (asset == null && bundle != null)
             {
-                Debug.LogWarning("AssetBundleManager: no " + typeof(T).Name + " " + asset_name + " in " + bundle_name);
+                UnityEngine.Debug.LogWarning("AssetBundleManager: no " + typeof(T).Name + " " + asset_name + " in " + bundle_name);
             }
             return asset;
         }

@@ -69,7 +69,7 @@ namespace TorsaLio
             string path = system_lang_file;
             if (!File.Exists(path))
             {
-                Debug.LogError("LanguageManager: no system text file " + path);
+                UnityEngine.Debug.LogError("LanguageManager: no system text file " + path);
                 return;
             }
 

@@ -421,6 +421,7 @@ namespace TorsaLio
 			Hub.game_proxy.SetHttpRetryOption(msg.cmd_result.client_config.client_web_timeout_second, msg.cmd_result.client_config.client_web_retry_count);
 			Hub.game_proxy.GetAccountInfo();
 			Hub.client_keep_alive.SetKeepAlive(msg.cmd_result.client_config.keep_alive_repeating_second);
+			Hub.client_keep_alive.StartKeepAlive();
 			Hub.net_socket_client.SetPingGrade(msg.cmd_result.client_config.ping_grade);
 			PelneRelChatting.instance.Init(msg.cmd_result.client_config.chatting_channel_prefix, msg.cmd_result.client_config.channel_chatting_history_max);
 		}

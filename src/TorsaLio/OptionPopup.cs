@@ -767,7 +767,7 @@ namespace TorsaLio
                 case Hub.PublishingCompany.kDEV:
                     return "_dev";
                 case Hub.PublishingCompany.kLORLELIX:
-                    return "_lorlelix";
+                    return "";
                 case Hub.PublishingCompany.kQA:
                     return "";
                 case Hub.PublishingCompany.kRelease:

@@ -24,7 +24,7 @@ namespace TorsaLio
         {
             if (!Directory.Exists(AssetBundleManager.bundle_folder))
             {
-                Debug.LogError("ResourcesBundleManager: no bundle folder " + AssetBundleManager.bundle_folder);
+                UnityEngine.Debug.LogError("ResourcesBundleManager: no bundle folder " + AssetBundleManager.bundle_folder);
             }
         }
 

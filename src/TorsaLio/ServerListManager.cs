@@ -37,8 +37,23 @@ namespace TorsaLio
             _server_list_info = server_list_info;
         }
 
+        // 플랫폼이 목록을 주지 않는 로그인 (스팀): 테이블의 서버 가운데 Hub 가 아는 서버.
         public ServerListInfo GetServerList()
         {
+            if (_server_list_info == null)
+            {
+                ServerList[] known = { Hub.instance.GetAsiaServer, Hub.instance.GetKoreaServer };
+                List<ServerList> list = new List<ServerList>();
+                foreach (server_listData data in _table_server_list)
+                {
+                    ServerList server = Array.Find(known, s => s.id == data.ServerID);
+                    if (server != null && !list.Contains(server))
+                    {
+                        list.Add(server);
+                    }
+                }
+                return new ServerListInfo { isSuccess = true, count = list.Count, serverlist = list };
+            }
             return _server_list_info;
         }
 
@@ -94,11 +109,12 @@ namespace TorsaLio
 
         private ServerList FindServer(string server_id)
         {
-            if (string.IsNullOrEmpty(server_id) || _server_list_info == null || _server_list_info.serverlist == null)
+            ServerListInfo server_list_info = GetServerList();
+            if (string.IsNullOrEmpty(server_id) || server_list_info.serverlist == null)
             {
                 return null;
             }
-            return _server_list_info.serverlist.Find(server => server.id == server_id);
+            return server_list_info.serverlist.Find(server => server.id == server_id);
         }
     }
 }

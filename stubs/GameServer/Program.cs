@@ -3,9 +3,13 @@
 // cmd_data, ...}) and answers a ResponseMessage ({error_code, error_msg, cmd_seq, cmd_result}) with error codes as numbers,
 // echoing cmd_seq. Accounts and heroes are kept in memory: a login makes the account (keyed by its user name) and a session
 // key; RequestUserInfo lists the heroes; CreateHero makes one (the hero data id the client sends, one a class) and refuses a
-// nickname that is taken; ChooseHero selects it. Billing and purchases answer unpaid. Other commands answer success with
-// the account's user, hero and inventories and empty lists. The log tracer, save upload and analytics posts get "ok".
-// GET /log lists the commands received, one a line. Usage: dotnet run -- --port 5080
+// nickname that is taken; ChooseHero selects it; KeepAlive answers the server time. Billing (ReserveCashProduct,
+// ReceiveCashProduct) answers unpaid. Of the other commands, a query (Request*, Search*, Enter*, *List, CheckNew; not
+// *Reward) gets the lists the screens read, empty; one that would change what it doesn't keep gets ERROR_COMMAND_NOT_FOUND.
+// The log tracer, save upload and analytics posts get "ok"; a trace is logged as "ClientTrace <log_type>".
+// With --maintenance SECONDS, CheckMaintenance reports maintenance with that time left and every other command answers
+// ERROR_IS_UNDER_MAINTENANCE. GET /log lists the commands received, one a line.
+// Usage: dotnet run -- --port 5080 [--maintenance SECONDS]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,6 +37,7 @@ namespace GameServerStandIn
         const int FATAL_INVALID_SESSION = 3;
         const int ERROR_COMMAND_ESSENTIAL_PARAM = 7;
         const int ERROR_COMMAND_NOT_FOUND = 12;
+        const int ERROR_IS_UNDER_MAINTENANCE = 13;
         const int ERROR_INVALID_DESIGN_TABLE_DATA_ID = 10000;
         const int WARNING_DUPLICATE_NICKNAME = 1000100;
         const int ERROR_USER_HAS_ALREADY_HERO = 1000101;
@@ -45,9 +50,9 @@ namespace GameServerStandIn
         static readonly List<string> _log = new List<string>();
         static long _next_account_id = 1001;
         static long _next_hero_id = 100001;
+        static long _maintenance_seconds = 0;
 
-        static readonly string[] _billing = { "ReserveCashProduct", "ReceiveCashProduct", "BuyNormalProduct", "BuyTrophyProduct",
-            "BuyDimensionStoneProduct", "BuyEnergyProduct", "BuyFashionProduct", "BuyGuildIcon", "BuyServant", "ExpandInventorySlots" };
+        static readonly string[] _billing = { "ReserveCashProduct", "ReceiveCashProduct" };
         static readonly string[] _empty_lists = { "product_list", "product_buy_count_list", "mail_list", "achievement_list",
             "mission_group_list", "mission_achievement_list", "friend_list", "receiving_friend_request_list",
             "sending_friend_request_list", "recommend_friend_list", "guild_list", "applying_guild_id_list", "raid_stage_list",
@@ -58,7 +63,10 @@ namespace GameServerStandIn
         {
             int port = 5080;
             for (int i = 0; i + 1 < args.Length; ++i)
+            {
                 if (args[i] == "--port") port = int.Parse(args[i + 1]);
+                if (args[i] == "--maintenance") _maintenance_seconds = long.Parse(args[i + 1]);
+            }
 
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -97,6 +105,8 @@ namespace GameServerStandIn
                 return string.Join("\n", _log);
             if (path.EndsWith("/ClientTrace.php") || path.EndsWith("/SaveClientData.php") || path.EndsWith("/collect"))
             {
+                if (path.EndsWith("/ClientTrace.php"))
+                    _log.Add("ClientTrace " + JObject.Parse(body)["cmd_data"]?["log_type"]);
                 Console.WriteLine(path + " " + body);
                 return "ok";
             }
@@ -121,11 +131,14 @@ namespace GameServerStandIn
         {
             result["server_time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             result["gmt"] = 0;
+            if (_maintenance_seconds > 0 && cmd != "CheckMaintenance")
+                return ERROR_IS_UNDER_MAINTENANCE;
 
             switch (cmd)
             {
                 case "CheckMaintenance":
-                    result["server_maintenance"] = new JObject { ["is_under_maintenance"] = false, ["expected_remaining_maintenance_time"] = 0 };
+                    result["server_maintenance"] = new JObject { ["is_under_maintenance"] = _maintenance_seconds > 0,
+                        ["expected_remaining_maintenance_time"] = _maintenance_seconds };
                     return 0;
                 case "RequestEncryptKey":
                     result["memory_encrypt_key"] = Guid.NewGuid().ToString("N");
@@ -160,12 +173,15 @@ namespace GameServerStandIn
                         _nicknames.Remove((string)hero["nickname"]);
                     _accounts.Remove(account.user_name);
                     return 0;
+                case "KeepAlive":
+                    return 0;
             }
 
-            if (cmd.Length == 0)
+            bool query = (cmd.StartsWith("Request") || cmd.StartsWith("Search") || cmd.StartsWith("Enter") || cmd.EndsWith("List")
+                || cmd == "CheckNew") && !cmd.EndsWith("Reward");
+            if (!query)
                 return ERROR_COMMAND_NOT_FOUND;
 
-            State(account, result);
             foreach (string name in _empty_lists)
                 result[name] = new JArray();
             return 0;

@@ -82,8 +82,6 @@ namespace Steamworks
             int count = _pending.Count;
             for (int i = 0; i < count; i++) _pending.Dequeue()();
         }
-
-        internal static void Clear() => _pending.Clear();
     }
 
     // The signed-in user's state as the client holds it; empty while nobody is signed in.

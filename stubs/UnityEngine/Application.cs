@@ -12,7 +12,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild => true;
+        public static bool isDebugBuild { get; set; } // a release player unless the player's --debug-build sets it
         static void Write(LogType type, string text)
         {
             (type == LogType.Log ? Console.Out : Console.Error).WriteLine(type == LogType.Log ? text : "[" + type + "] " + text);

@@ -161,7 +161,7 @@ namespace TorsaLio.GameServer
             }
             catch (JsonDeserializationException e)
             {
-                Debug.LogError("LocalData " + file_name + " : " + e.Message);
+                UnityEngine.Debug.LogError("LocalData " + file_name + " : " + e.Message);
                 return null;
             }
         }

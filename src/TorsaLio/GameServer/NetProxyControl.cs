@@ -6,7 +6,7 @@ namespace TorsaLio.GameServer
 	public enum Error
 	{
 		kSuccess = 0,
-		kWorkingMaintenance = 1,
+		kWorkingMaintenance = (int)TorsaLio.ErrorCode.ERROR_IS_UNDER_MAINTENANCE,
 	}
 
 	public interface Proxy
