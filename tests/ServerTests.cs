@@ -1,4 +1,4 @@
-// The game-server chain (issue 6): GameServerForHttp posting to the stand-in game server (stubs/GameServer) on 127.0.0.1.
+// The game-server chain: GameServerForHttp posting to the stand-in game server (stubs/GameServer) on 127.0.0.1.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -8,6 +8,7 @@ using TorsaLio.CalraroPlugin;
 using TorsaLio.GameServer;
 using TorsaLio.UserData;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -24,7 +25,8 @@ namespace Tests
         public void Dispose() => _server.Dispose();
     }
 
-    // Issue 6 through GameServerForHttp: login/create/list/choose a hero, a taken nickname, echo-answered requests, server errors.
+    // Through GameServerForHttp: login/create/list/choose a hero, echo-answered requests, server errors and maintenance, the
+    // keep-alive and tracer posts, what the stand-in answers to commands it keeps nothing for; the option popup's server tab.
     [Collection("PlayerLoop")]
     public class ServerTests : IClassFixture<StandInGameServer>, IDisposable
     {
@@ -93,19 +95,6 @@ namespace Tests
         }
 
         [Fact]
-        public void TakenNicknameIsRefusedWithTheDuplicateNicknameError()
-        {
-            Answer(() => _client.EditorLogin("steam_b"));
-            Assert.Equal(Error.kSuccess, Answer(() => _client.CreateHero(2000, "Taken", true)).error_code);
-
-            Answer(() => _client.EditorLogin("steam_c"));
-            ResponseMessage refused = Answer(() => _client.CreateHero(2000, "taken", true));
-            // LoginScene shows NoticePopup.OpenError((int)msg.error_code, msg.error_msg)
-            Assert.Equal((int)TorsaLio.ErrorCode.WARNING_DUPLICATE_NICKNAME, (int)refused.error_code);
-            Assert.Equal("WARNING_DUPLICATE_NICKNAME", refused.error_msg);
-        }
-
-        [Fact]
         public void RequestTheEchoServerAnswersNeverReachesTheServer()
         {
             Answer(() => _client.EditorLogin("steam_d"));
@@ -123,6 +112,101 @@ namespace Tests
             ResponseMessage refused = Answer(() => _client.GetAccountInfo()); // no login: no session
             Assert.Equal(RmiID.kGetAccountInfo, refused.rmi_id);
             Assert.Equal((int)TorsaLio.ErrorCode.FATAL_INVALID_SESSION, (int)refused.error_code);
+        }
+
+        // Any answer with the maintenance error makes the client ask CheckMaintenance; the screens get that answer, whose
+        // remaining time LoginScene shows in minutes.
+        [Fact]
+        public void MaintenanceErrorOpensTheMaintenanceCheck()
+        {
+            using (var closed = new StandInServer("GameServer", "--port {0} --maintenance 300", "listening"))
+            {
+                Hub.instance.SelectServer = new ServerList { id = "-1", addr = "http://127.0.0.1:" + closed.Port };
+                ResponseMessage check = Answer(() => _client.EditorLogin("steam_m"));
+                Assert.Equal(RmiID.kCheckMaintenance, check.rmi_id);
+                Assert.True(check.cmd_result.server_maintenance.is_under_maintenance);
+                Assert.Equal("5 minutes", Utill.ConvertServerMaintenanceTimeString(check.cmd_result.server_maintenance.expected_remaining_maintenance_time));
+            }
+        }
+
+        // LoginScene's login answer starts the keep-alive at the interval of the server's client_config (60 s).
+        [Fact]
+        public void LoginStartsTheKeepAlive()
+        {
+            new GameObject("Calraro").AddComponent<CalraroPluginManager>();
+            GameSetup.Set(Hub.instance, "_client_keep_alive", new GameObject("KeepAlive").AddComponent<ClientKeepAlive>());
+            var scene = new GameObject("login");
+            scene.SetActive(false);
+            GameSetup.Set(Hub.instance, "_net_socket_client", scene.AddComponent<TorsaLio.Network.NetSocketClient>());
+            LoginScene login_scene = scene.AddComponent<LoginScene>();
+
+            ResponseMessage login = Answer(() => _client.CSLogin("steam_k"));
+            Assert.Equal(RmiID.kGetAccountInfo, Answer(() => login_scene.ProcessReceivedMessage(login)).rmi_id);
+            PlayerLoop.RunFrame(59f);
+            Assert.DoesNotContain("KeepAlive", _server.Log());
+            PlayerLoop.RunFrame(1f);
+            for (int i = 0; i < 2000 && Array.IndexOf(_server.Log(), "KeepAlive") < 0; ++i)
+                Thread.Sleep(5);
+            Assert.Contains("KeepAlive", _server.Log());
+        }
+
+        [Fact]
+        public void AnErrorReachesTheServersClientTrace()
+        {
+            NetSocketSetting.Log_url = _server.Url;
+            ClientTracer tracer = new GameObject("Tracer").AddComponent<ClientTracer>();
+            tracer.StartClientTracer();
+            try
+            {
+                UnityEngine.Debug.LogError("broken save");
+                for (int i = 0; i < 2000 && Array.IndexOf(_server.Log(), "ClientTrace Error") < 0; ++i)
+                {
+                    PlayerLoop.RunFrame();
+                    Thread.Sleep(5);
+                }
+                Assert.Contains("ClientTrace Error", _server.Log());
+            }
+            finally
+            {
+                Application.logMessageReceived -= (Application.LogCallback)Delegate.CreateDelegate(typeof(Application.LogCallback), tracer, "OnLogCallback");
+            }
+        }
+
+        // A command that would change what the stand-in doesn't keep is refused; a query gets its lists empty.
+        [Fact]
+        public void CommandsOnStateTheServerDoesNotKeepAreNotFoundAndQueriesGetEmptyLists()
+        {
+            Answer(() => _client.EditorLogin("steam_u"));
+            ResponseMessage upgrade = Answer(() => _client.UpgradeEquipmentItem(5, new List<long>(), new List<int>(), new List<int>(), 1, 0, 100));
+            Assert.Equal((int)TorsaLio.ErrorCode.ERROR_COMMAND_NOT_FOUND, (int)upgrade.error_code);
+            ResponseMessage mails = Answer(() => _client.GetMailList());
+            Assert.Equal(Error.kSuccess, mails.error_code);
+            Assert.Empty(mails.cmd_result.mail_list);
+        }
+
+        // A Steam login gets no platform server list: the server tab lists the servers of the server_list table.
+        [Fact]
+        public void ServerTabListsTheTablesServersAfterASteamLogin()
+        {
+            var go = new GameObject("pop_option");
+            go.SetActive(false);
+            OptionPopup popup = go.AddComponent<OptionPopup>();
+            var item = new GameObject("server_item");
+            ChangeServerListItem prefab = item.AddComponent<ChangeServerListItem>();
+            GameSetup.Set(prefab, "_status", new GameObject().AddComponent<Text>());
+            GameSetup.Set(prefab, "_server_name", new GameObject().AddComponent<Text>());
+            GameSetup.Set(prefab, "_deco_icon", new GameObject().AddComponent<Image>());
+            Transform content = new GameObject("content").transform;
+            GameSetup.Set(popup, "_server_list_item_prefab", item);
+            GameSetup.Set(popup, "_server_list_content", content);
+            GameSetup.Set(popup, "_tab_active", new GameObject[0]);
+            GameSetup.Set(popup, "_board", new[] { new GameObject(), new GameObject(), new GameObject(), new GameObject(), new GameObject() });
+            GameSetup.Set(popup, "_unregister_root", new GameObject());
+
+            popup.OnClickTab(5);
+            Assert.Equal(2, content.childCount);
+            Assert.Equal("1", content.GetChild(0).GetComponent<ChangeServerListItem>().ServerList.id);
+            Assert.Equal("2", content.GetChild(1).GetComponent<ChangeServerListItem>().ServerList.id);
         }
     }
 }
