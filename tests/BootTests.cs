@@ -56,8 +56,34 @@ namespace Tests
             finally
             {
                 Application.logMessageReceived -= log;
-                LanguageManager.instance.SetCurrentLanguage(LanguageType.kEng); // the shipped tables are table_data_eng
+                LanguageManager.instance.SetCurrentLanguage(LanguageType.kEng);
                 PlayerLoop.Reset();
+            }
+        }
+
+        // The player's --data sets these paths: when the folder is wrong, the start says what is missing.
+        [Fact]
+        public void AWrongDataFolderIsNamedInTheLog()
+        {
+            string missing = TempFolder();
+            AssetBundleManager.bundle_folder = Path.Combine(missing, "bundles");
+            LanguageManager.system_lang_file = Path.Combine(missing, "system_lang.tsv");
+            var errors = new List<string>();
+            Application.LogCallback log = (condition, stack, type) => { if (type == LogType.Error) errors.Add(condition); };
+            Application.logMessageReceived += log;
+            try
+            {
+                ResourcesBundleManager.instance.Init();
+                LanguageManager.instance.InitSystemLang();
+                Assert.Contains("ResourcesBundleManager: no bundle folder " + AssetBundleManager.bundle_folder, errors);
+                Assert.Contains("LanguageManager: no system text file " + LanguageManager.system_lang_file, errors);
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+                AssetBundleManager.bundle_folder = null;
+                LanguageManager.system_lang_file = null;
+                LanguageManager.instance.InitSystemLang();
             }
         }
 

@@ -9,8 +9,8 @@ using Xunit;
 
 namespace Tests
 {
-    // Game data (issue 4): DataManager.LoadDataAll reads the shipped, encrypted tables (data/bundles/table_data_eng,
-    // plain rows in /work/tools/data_src), the word lists, the formula rows, the system texts; UtilityFile (issue 3).
+    // Game data: DataManager.LoadDataAll reads the shipped, encrypted tables (data/bundles/table_data_eng; the other
+    // languages' bundles share its files), the word lists, the formula rows, the system texts; UtilityFile.
     [Collection("PlayerLoop")]
     public class DataTests
     {
@@ -38,6 +38,28 @@ namespace Tests
             Assert.Null(data.GetItemData(10000));
             data.LoadDataAll();
             Assert.Equal("Ruby", data.GetItemData(10000).Name);
+        }
+
+        // The saved language picks the table bundle that the start (Hub.Init) loads.
+        [Fact]
+        public void TheSavedLanguagesTableBundleLoads()
+        {
+            GameSetup.StartHub();
+            PlayerPrefs.SetInt("language_type", (int)LanguageType.kKor);
+            LanguageManager.instance.Load();
+            try
+            {
+                Assert.Equal("table_data_kor", AssetBundlePath.GetTableDataBundlePath());
+                DataManager.instance.ClearDataAll();
+                DataManager.instance.LoadDataAll();
+                Assert.Equal("Ruby", DataManager.instance.GetItemData(10000).Name);
+            }
+            finally
+            {
+                LanguageManager.instance.SetCurrentLanguage(LanguageType.kEng);
+                DataManager.instance.ClearDataAll();
+                DataManager.instance.LoadDataAll();
+            }
         }
 
         // word_except: admin, gamemaster, operator, fuck, shit; word_chat_except: fuck, shit, bitch.
@@ -116,7 +138,7 @@ namespace Tests
             Assert.Equal("Error", lang.GetSystemLang(SystemLangKey.kError));
         }
 
-        // Issue 3: files under persistentDataPath go through SharpZipLib (zip with several entries, gzip of one file).
+        // Files under persistentDataPath go through SharpZipLib (zip with several entries, gzip of one file).
         [Fact]
         public void ZipAndGzipGiveBackTheSameBytes()
         {
