@@ -50,9 +50,9 @@ namespace GameServerStandIn
         static readonly List<string> _log = new List<string>();
         static long _next_account_id = 1001;
         static long _next_hero_id = 100001;
-        static long _maintenance_seconds = 0;
 
         static readonly string[] _billing = { "ReserveCashProduct", "ReceiveCashProduct" };
+        static long _maintenance_seconds = 0;
         static readonly string[] _empty_lists = { "product_list", "product_buy_count_list", "mail_list", "achievement_list",
             "mission_group_list", "mission_achievement_list", "friend_list", "receiving_friend_request_list",
             "sending_friend_request_list", "recommend_friend_list", "guild_list", "applying_guild_id_list", "raid_stage_list",
@@ -62,11 +62,10 @@ namespace GameServerStandIn
         static int Main(string[] args)
         {
             int port = 5080;
+            int maintenance = Array.IndexOf(args, "--maintenance");
+            if (maintenance >= 0) _maintenance_seconds = long.Parse(args[maintenance + 1]);
             for (int i = 0; i + 1 < args.Length; ++i)
-            {
                 if (args[i] == "--port") port = int.Parse(args[i + 1]);
-                if (args[i] == "--maintenance") _maintenance_seconds = long.Parse(args[i + 1]);
-            }
 
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
