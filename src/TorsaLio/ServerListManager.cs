@@ -52,7 +52,7 @@ namespace TorsaLio
                         list.Add(server);
                     }
                 }
-                return new ServerListInfo { isSuccess = true, count = list.Count, serverlist = list };
+                return new ServerListInfo { serverlist = list };
             }
             return _server_list_info;
         }

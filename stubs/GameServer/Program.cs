@@ -5,7 +5,8 @@
 // key; RequestUserInfo lists the heroes; CreateHero makes one (the hero data id the client sends, one a class) and refuses a
 // nickname that is taken; ChooseHero selects it; KeepAlive answers the server time. Billing (ReserveCashProduct,
 // ReceiveCashProduct) answers unpaid. Of the other commands, a query (Request*, Search*, Enter*, *List, CheckNew; not
-// *Reward) gets the lists the screens read, empty; one that would change what it doesn't keep gets ERROR_COMMAND_NOT_FOUND.
+// *Reward) gets the user, the chosen hero and the lists the screens read, empty; one that would change what it doesn't
+// keep (items, money, guilds, ...) gets ERROR_COMMAND_NOT_FOUND.
 // The log tracer, save upload and analytics posts get "ok"; a trace is logged as "ClientTrace <log_type>".
 // With --maintenance SECONDS, CheckMaintenance reports maintenance with that time left and every other command answers
 // ERROR_IS_UNDER_MAINTENANCE. GET /log lists the commands received, one a line.
@@ -181,6 +182,8 @@ namespace GameServerStandIn
             if (!query)
                 return ERROR_COMMAND_NOT_FOUND;
 
+            result["user"] = account.user;
+            result["hero"] = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == account.selected_hero_id);
             foreach (string name in _empty_lists)
                 result[name] = new JArray();
             return 0;
