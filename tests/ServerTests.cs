@@ -141,10 +141,11 @@ namespace Tests
             LoginScene login_scene = scene.AddComponent<LoginScene>();
 
             ResponseMessage login = Answer(() => _client.CSLogin("steam_k"));
-            Assert.Equal(RmiID.kGetAccountInfo, Answer(() => login_scene.ProcessReceivedMessage(login)).rmi_id);
-            PlayerLoop.RunFrame(59f);
+            float logged_in = 0f;
+            Assert.Equal(RmiID.kGetAccountInfo, Answer(() => { logged_in = Time.time; login_scene.ProcessReceivedMessage(login); }).rmi_id);
+            PlayerLoop.RunFrame(logged_in + 59f - Time.time);
             Assert.DoesNotContain("KeepAlive", _server.Log());
-            PlayerLoop.RunFrame(1f);
+            PlayerLoop.RunFrame(2f);
             for (int i = 0; i < 2000 && Array.IndexOf(_server.Log(), "KeepAlive") < 0; ++i)
                 Thread.Sleep(5);
             Assert.Contains("KeepAlive", _server.Log());
