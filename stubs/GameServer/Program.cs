@@ -7,10 +7,15 @@
 // ReceiveCashProduct) answers unpaid. Of the other commands, a query (Request*, Search*, Enter*, *List, CheckNew; not
 // *Reward) gets the user, the chosen hero and the lists the screens read, empty; one that would change what it doesn't
 // keep (items, money, guilds, ...) gets ERROR_COMMAND_NOT_FOUND.
+// Stages are kept per hero, with the design rows of the game's table bundle (--data DIR, default the repo's data/): a new
+// hero has the first story stage open; Start{Story,AbyssBreak,SpiritIsland}Stage starts an open stage (battle_hero_list: the
+// abyss-break friend hero, the spirit island team's other heroes); its End gives a clear the reward row's exp for the grade
+// of its clear time (levels on hero_exp), keeps the story grade and opens the next stage or floor; UseClearTicket spends
+// clear tickets on a story stage cleared S or a cleared floor for the S exp each; CheatItems adds consumables.
 // The log tracer, save upload and analytics posts get "ok"; a trace is logged as "ClientTrace <log_type>".
 // With --maintenance SECONDS, CheckMaintenance reports maintenance with that time left and every other command answers
 // ERROR_IS_UNDER_MAINTENANCE. GET /log lists the commands received, one a line.
-// Usage: dotnet run -- --port 5080 [--maintenance SECONDS]
+// Usage: dotnet run -- --port 5080 [--maintenance SECONDS] [--data DIR]
 using System;
 using System.Collections.Generic;
 using System.IO;
