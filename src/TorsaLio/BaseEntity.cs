@@ -608,6 +608,10 @@ namespace TorsaLio
 
         public void SetActiveSkill(SkillState skill)
         {
+            // MP 가 모자란 스킬은 받지 않는다 (활성 스킬 없음).
+            if (skill != null && _mp < skill._mp_use)
+                skill = null;
+
             _activated_skill = skill;
             _is_moving_skill = false;
             _can_normal_motion_cancel = false;

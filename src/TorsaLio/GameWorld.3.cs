@@ -155,6 +155,9 @@ namespace TorsaLio
 
         void Update()
         {
+            // 투사체, 장판, 드롭, 기믹을 움직인다.
+            SingleEffectManager.instance.Proc();
+
             if (_hero_entity == null || _trigger_objects.Count == 0)
                 return;
 
@@ -524,7 +527,10 @@ namespace TorsaLio
             _scroll_areas[name] = rect;
 
             if (camera_handler != null)
+            {
                 camera_handler.SetAllZoneSize(_move_area.xMin, _move_area.yMin, _move_area.xMax, _move_area.yMax);
+                camera_handler.SetMapZone(_move_area.xMin, _move_area.yMin, _move_area.xMax, _move_area.yMax);
+            }
         }
 
         public void AddGuideObject(ModeGuideType type, GameObject obj)
@@ -644,6 +650,9 @@ namespace TorsaLio
                 }
                 _hero_game_obj = entity.skeleton_obj;
             }
+
+            if (camera_handler != null && _hero_entity != null)
+                camera_handler.FocusObject(_hero_entity.gameObject);
 
             for (int i = 0; i < _monster_ids.Length; ++i)
             {

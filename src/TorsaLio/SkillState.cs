@@ -43,6 +43,7 @@ namespace TorsaLio
 			_net_random_value = 0;
 			_hit_flag = false;
 			_fire_flag = false;
+			_mp_use = (skill_data != null) ? skill_data.MpUse : 0;
 			for (int unusual_condition_index = 0 ; unusual_condition_index < (int)UnusualCondition.kMax ; ++unusual_condition_index)
 			{
 				if( _debuf_target_list[unusual_condition_index] == null )

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Debug, Application, PlayerPrefs, Screen, SystemInfo and Input:
-// logging to the console, the program's paths and quit flag, preferences kept in a file, no devices.
+// logging to the console, the program's paths and quit flag, preferences kept in a file, no devices (keys read
+// from a set nothing fills).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -120,12 +121,28 @@ namespace UnityEngine
         public static string operatingSystem => Environment.OSVersion.ToString();
     }
 
-    // No input devices: no key or axis is ever pressed.
+    // No input devices: no axis is ever pressed; the keys held are those in _held (a keyboard would fill it, none
+    // does here). A key is down on the first frame it is read held and up on the first frame it is read released.
     public static class Input
     {
-        public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetKeyUp(KeyCode key) => false;
-        public static bool GetKey(KeyCode key) => false;
+        static HashSet<KeyCode> _held = new HashSet<KeyCode>();
+        static HashSet<KeyCode> _last = new HashSet<KeyCode>(), _now = new HashSet<KeyCode>();
+        static int _frame = -1;
+
+        static HashSet<KeyCode> Sample()
+        {
+            if (_frame != Time.frameCount)
+            {
+                _frame = Time.frameCount;
+                _last = _now;
+                _now = new HashSet<KeyCode>(_held);
+            }
+            return _now;
+        }
+
+        public static bool GetKeyDown(KeyCode key) => Sample().Contains(key) && !_last.Contains(key);
+        public static bool GetKeyUp(KeyCode key) => !Sample().Contains(key) && _last.Contains(key);
+        public static bool GetKey(KeyCode key) => Sample().Contains(key);
         public static bool GetMouseButtonDown(int button) => false;
         public static float GetAxisRaw(string axisName) => 0f;
         public static Vector3 mousePosition => Vector3.zero;

@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using System.Reflection;
+using ExcelSheetData;
+using TorsaLio;
+using TorsaLio.UserData;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    // The in-game controls and what moves during a stage: skill buttons on their bound keys, effects advanced by the
+    // world, stun, the camera. Hero 1000 (sorceress, skill 101 in its first slot: MpUse 20), monsters 900101 (goblin)
+    // and 900102 (goblin archer: skill 9001021 shoots ef_arrow_01, data/bundles/game_data/animation_event.json).
+    [Collection("PlayerLoop")]
+    public class BattleControlTests
+    {
+        // What Hub.Init sets up for battle, with the single effects, and the hero played.
+        static GameWorld World()
+        {
+            Hub hub = GameSetup.StartHub();
+            new GameObject(HierarchyPath.kAnimationEventManager).AddComponent<AnimationEventManager>().Init();
+            GameSetup.Set(hub, "_animation_event_mgr", AnimationEventManager.instance);
+            GameSetup.Set(hub, "_single_effect_mgr", SingleEffectManager.instance);
+            SingleEffectManager.instance.Init();
+            GameSetup.Set(hub, "_net_socket_client", hub.gameObject.AddComponent<TorsaLio.Network.NetSocketClient>());
+            Hub.user._selected_hero = new Hero { _data_id = 1000, _level = 1, _nickname = "hero", _equip_skill_list = new[] { new Skill { data_id = 101 } } };
+            Hub.user._selected_hero.RefreshStat();
+            return GameWorld.instance;
+        }
+
+        // The in-game scene opens: its first frame starts the stage (the hero at its spawn point).
+        static BaseEntity StartScene()
+        {
+            new GameObject("ingame").AddComponent<IngameScene>();
+            PlayerLoop.RunFrame(0.02f);
+            return GameWorld.instance.hero_entity;
+        }
+
+        // The keyboard holding these keys (the stand-in Input reads them from one frame to the next).
+        static void HoldKeys(params KeyCode[] keys)
+        {
+            GameSetup.Set(typeof(Input), "_held", new HashSet<KeyCode>(keys));
+        }
+
+        [Fact]
+        public void SkillIconCastsItsSkillOnItsBoundKeyAndSpendsItsMp()
+        {
+            World();
+            BaseEntity hero = StartScene();
+            SkillState skill = hero.skills[0];
+            Assert.Equal(101, skill._skill_data.ID);
+
+            // The first skill button, as UsedSkillIcon.Create leaves it for the hero's first slot.
+            GameObject button = new GameObject("bt_skill");
+            UsedSkillIcon icon = button.AddComponent<UsedSkillIcon>();
+            GameSetup.Set(icon, "_active_state_object", new GameObject("active"));
+            GameSetup.Set(icon, "_cool_time_image", button.AddComponent<Image>());
+            GameSetup.Set(icon, "_cool_time_text", button.AddComponent<Text>());
+            GameSetup.Set(icon, "_skill", skill);
+            GameSetup.Set(icon, "_slot", 0);
+
+            float mp = hero.mp;
+            HoldKeys(GameOptionManager.instance.GetKeyboardKeycode(GameOptionManager.KeyCodeIndex.Skill_1));
+            PlayerLoop.RunFrame(0.02f);
+            PlayerLoop.RunFrame(0.02f);
+            HoldKeys();
+            PlayerLoop.RunFrame(0.02f);
+
+            Assert.Equal(mp - 20f, hero.mp);
+            Assert.NotEqual(SkillStep.kReady, skill._step);
+            Assert.Null(GameWorld.instance.active_skill_event);
+        }
+
+        // The skill's MP cost (its table row) against what the entity has left.
+        [Fact]
+        public void ActiveSkillIsRefusedWithoutEnoughMp()
+        {
+            GameWorld world = World();
+            BaseEntity hero = world.CreateEntity(EntityCategory.kHero, 1000, 1, Vector2.zero, true, TorsaLio.BehaviorNodeType.kHero);
+            SkillState skill = new SkillState();
+            skill.Init(Hub.data_mgr.GetSkillData(101));
+            Assert.Equal(20f, skill._mp_use);
+
+            hero.SetMp(19f);
+            hero.SetActiveSkill(skill);
+            Assert.Null(hero.activated_skill);
+
+            hero.SetMp(20f);
+            hero.SetActiveSkill(skill);
+            Assert.Same(skill, hero.activated_skill);
+        }
+
+        [Fact]
+        public void ArchersArrowFliesToTheHeroAndHitsIt()
+        {
+            GameWorld world = World();
+            // The engine asset the projectile's flight reads (Resources curve/curve_projectile): straight ahead at its height.
+            Curve curve = new GameObject("curve_projectile").AddComponent<Curve>();
+            curve._curve_data = new[] { new CurveData { _loop_count = 1, _duration = 0.1f, _scale = new[] { 1f },
+                _animation_curve_x = new[] { new AnimationCurve(new Keyframe(0f, 0f, 1f, 1f), new Keyframe(1f, 1f, 1f, 1f)) },
+                _animation_curve_y = new[] { new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 1f)) } } };
+            var resources = (Dictionary<string, Object>)typeof(ResourceManager).GetField("_cache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            for (int i = 0; i < 3; ++i) resources[ResourcePath.GetCurvePath(i)] = curve.gameObject;
+            BaseEntity hero = StartScene();
+            BaseEntity archer = world.CreateEntity(EntityCategory.kMonster, 900102, 1001, new Vector2(5f, 0f), false, TorsaLio.BehaviorNodeType.kDefaultMonster);
+
+            for (int i = 0; i < 150 && hero.hp == hero.final_stat.GetMaxHp(); ++i) PlayerLoop.RunFrame(0.02f);
+            for (int i = 0; i < 3; ++i) resources.Remove(ResourcePath.GetCurvePath(i));
+
+            Assert.True(hero.hp < hero.final_stat.GetMaxHp());
+            Assert.True(Mathf.Abs(archer.position.x - hero.position.x) > 2f); // shot from afar, not struck
+        }
+    }
+}
