@@ -123,6 +123,9 @@ namespace TorsaLio
             {
                 tracker._condition = (int)option.OptionTypeParam[0] - 1;
                 _owner.unusual_condition[tracker._condition] = kConditionValue;
+                // 기절: 하던 행동(추적 등)을 끊고 그로기로 선다. 풀리면 Stun 노드가 기본 노드로 돌린다.
+                if (tracker._condition == (int)UnusualCondition.kFainting)
+                    _owner.behavior_tree.SetStunNode();
             }
             else
             {
@@ -137,6 +140,13 @@ namespace TorsaLio
             }
 
             _trackers.Add(tracker);
+
+            // 이 개체를 보이는 상태 창에 아이콘을 단다 (Remove 가 남은 시간을 0 으로 하면 아이콘이 스스로 사라진다).
+            foreach (HeroStatusInfo status_info in Object.FindObjectsOfType<HeroStatusInfo>())
+            {
+                if (status_info.GetEntity() == _owner && status_info.GetConditionIconParent() != null)
+                    ConditionIcon.Create(status_info.GetConditionIconParent(), tracker);
+            }
         }
 
         public void Update(float delta_time)

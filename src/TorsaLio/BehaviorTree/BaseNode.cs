@@ -150,6 +150,10 @@ namespace TorsaLio.BehaviorTree
 
         public void SetStunNode()
         {
+            ClearNode();
+            BaseNode node = BehaviorNodeManager.GetNode(BehaviorNodeType.kStun);
+            node.Init(this);
+            AddNode(node);
         }
 
         public void SetRemoteAINode(int ai = 0)
