@@ -54,8 +54,9 @@ namespace TorsaLio
 		kHeroMark,
 
 		kEnd,
-		kGimmick1,
-		kMonologue,
 		kCount,
+
+		kGimmick1 = kGimmickBomb,		// 기믹 HUD 의 첫 종류 (InGameHud.PlayGimmick 의 kind 1)
+		kMonologue = kBubbleBigShout,	// 말풍선의 마지막 종류 (InGameHud.DeleteHud 가 지우는 범위의 끝)
 	}
 }
