@@ -37,12 +37,6 @@ namespace Tests
             return GameWorld.instance.hero_entity;
         }
 
-        // The keyboard holding these keys (the stand-in Input reads them from one frame to the next).
-        static void HoldKeys(params KeyCode[] keys)
-        {
-            GameSetup.Set(typeof(Input), "_held", new HashSet<KeyCode>(keys));
-        }
-
         [Fact]
         public void SkillIconCastsItsSkillOnItsBoundKeyAndSpendsItsMp()
         {
@@ -61,10 +55,11 @@ namespace Tests
             GameSetup.Set(icon, "_slot", 0);
 
             float mp = hero.mp;
-            HoldKeys(GameOptionManager.instance.GetKeyboardKeycode(GameOptionManager.KeyCodeIndex.Skill_1));
+            // The skill key of the first slot held for two frames, as the keyboard would (the stand-in Input's held keys).
+            GameSetup.Set(typeof(Input), "_held", new HashSet<KeyCode> { GameOptionManager.instance.GetKeyboardKeycode(GameOptionManager.KeyCodeIndex.Skill_1) });
             PlayerLoop.RunFrame(0.02f);
             PlayerLoop.RunFrame(0.02f);
-            HoldKeys();
+            GameSetup.Set(typeof(Input), "_held", new HashSet<KeyCode>());
             PlayerLoop.RunFrame(0.02f);
 
             Assert.Equal(mp - 20f, hero.mp);
@@ -110,6 +105,65 @@ namespace Tests
 
             Assert.True(hero.hp < hero.final_stat.GetMaxHp());
             Assert.True(Mathf.Abs(archer.position.x - hero.position.x) > 2f); // shot from afar, not struck
+        }
+
+        // A skill whose hit stuns (a condition option row: fainting, condition 5, for 1 s), as the tables would hold it.
+        [Fact]
+        public void StunnedMonsterStandsStillUntilTheStunWearsOff()
+        {
+            GameWorld world = World();
+            BaseEntity hero = StartScene();
+            BaseEntity goblin = world.CreateEntity(EntityCategory.kMonster, 900101, 1001, new Vector2(5f, 0f), false, TorsaLio.BehaviorNodeType.kDefaultMonster);
+            option_listData stun = new option_listData { ID = 9905, SkillType = SkillType.kHit, TargetType = TargetType.kEnemy, Chance = 100, HoldingTime = 1f,
+                OverlapCode = 5, EffectType = EffectType.kdebuff_stun, OptionType = 1010, OptionTypeParam = new[] { 5f, 0f } };
+            var options = (Dictionary<int, option_listData>)typeof(DataManager).GetField("_option_list_data", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Hub.data_mgr);
+            options[stun.ID] = stun;
+            SkillState skill = new SkillState();
+            skill.Init(new skillData { ID = 101, OptionID = new[] { stun.ID, -1 } });
+
+            for (int i = 0; i < 10; ++i) PlayerLoop.RunFrame(0.02f);
+            Assert.True(goblin.position.x < 5f); // chasing the hero
+
+            hero.tracker_executer.SetDebufOption(hero.entity_id, skill, 0f, new List<BaseEntity> { goblin });
+            options.Remove(stun.ID);
+            float stopped_at = goblin.position.x;
+            for (int i = 0; i < 45; ++i) PlayerLoop.RunFrame(0.02f);
+            Assert.Equal(stopped_at, goblin.position.x);
+            Assert.Equal(AnimationName.IndexToString(AnimationIndex.kGroggy), goblin.last_animation_name);
+
+            for (int i = 0; i < 20; ++i) PlayerLoop.RunFrame(0.02f);
+            Assert.Equal(1f, goblin.unusual_condition[(int)UnusualCondition.kFainting]);
+            Assert.True(goblin.position.x < stopped_at); // chasing again
+        }
+
+        [Fact]
+        public void CameraFollowsTheHeroInsideTheStagesScrollArea()
+        {
+            World();
+            // The stage scene's camera (with its fade sprite) and scroll area: x 0..40, y -5..5.
+            GameObject camera = new GameObject("Main Camera");
+            camera.AddComponent<Camera>();
+            camera.transform.position = new Vector3(0f, 0f, -50f);
+            GameObject fade = new GameObject("fade");
+            fade.transform.SetParent(camera.transform, false);
+            fade.AddComponent<SpriteRenderer>();
+            fade.AddComponent<FadeInOut>();
+            camera.AddComponent<CameraHandler>();
+            GameObject area = new GameObject("scroll_area");
+            area.SetActive(false);
+            area.transform.position = new Vector3(20f, 0f, 0f);
+            area.AddComponent<ScrollArea>()._size = new Vector2(20f, 5f);
+            area.SetActive(true);
+            BaseEntity hero = StartScene();
+
+            hero.position = new Vector2(30f, 0f);
+            for (int i = 0; i < 100; ++i) PlayerLoop.RunFrame(0.02f);
+            Assert.Equal(28.5f, camera.transform.position.x, 2); // 1.5 behind the hero
+
+            hero.position = new Vector2(0f, 0f);
+            for (int i = 0; i < 100; ++i) PlayerLoop.RunFrame(0.02f);
+            float half_width = camera.GetComponent<Camera>().orthographicSize * Screen.width / Screen.height;
+            Assert.Equal(half_width, camera.transform.position.x, 2); // the left edge of the area, not past it
         }
     }
 }

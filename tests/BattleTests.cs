@@ -27,7 +27,7 @@ namespace Tests
             return GameWorld.instance;
         }
 
-        // The attack button: the hero's tree runs the normal attack, whose animation event (data/bundles/game_data/
+        // The attack key: the hero's tree runs the normal attack, whose animation event (data/bundles/game_data/
         // animation_event: a collision 2 wide in front of the hero at 0.1 s) hits through SkillEvent.
         [Fact]
         public void HeroSkillHitsTheMonsterInItsRangeForCalculaterDamageAndNotTheOneOutside()
@@ -47,9 +47,11 @@ namespace Tests
             SpecialOption.GetValue(skill, hero.final_stat, ref attack, ref spell, ref core, ref type);
             Calculater.CalculateDamage(hero, near, type, core, ref attack, ref spell, ref critical);
 
-            world.has_attack_event = true;
+            // The attack key (the option's binding) pressed for a frame in the in-game scene.
+            new GameObject("ingame").AddComponent<IngameScene>();
+            GameSetup.Set(typeof(Input), "_held", new HashSet<KeyCode> { GameOptionManager.instance.GetKeyboardKeycode(GameOptionManager.KeyCodeIndex.Attack) });
             PlayerLoop.RunFrame(0.02f);
-            world.has_attack_event = false;
+            GameSetup.Set(typeof(Input), "_held", new HashSet<KeyCode>());
             Assert.Equal(near.final_stat.GetMaxHp(), near.hp);
             for (int i = 0; i < 10; ++i) PlayerLoop.RunFrame(0.02f);
 
