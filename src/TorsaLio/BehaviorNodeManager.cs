@@ -19,6 +19,12 @@ namespace TorsaLio
 			case BehaviorNodeType.kIdle:
 				result = new Idle();
 				break;
+			case BehaviorNodeType.kMoveToPosition:
+				result = new MoveToPosition();
+				break;
+			case BehaviorNodeType.kPlayAnimation:
+				result = new PlayAnimation();
+				break;
 			case BehaviorNodeType.kDeath:
 				result = new Death();
 				break;
