@@ -170,12 +170,15 @@ namespace UnityEngine
     public struct Keyframe
     {
         public float time, value, inTangent, outTangent;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
+        public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
     }
 
     // Evaluates between keys with Hermite interpolation on the keys' tangents, as Unity does.
     public class AnimationCurve
     {
         public Keyframe[] keys;
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; Array.Sort(this.keys, (a, b) => a.time.CompareTo(b.time)); }
         public float Evaluate(float time)
         {
             if (keys.Length == 0) return 0f;
