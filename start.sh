@@ -12,7 +12,7 @@ for p in player stubs/GameServer stubs/RoomServer; do
     dotnet build "$p" -nologo -v q > "$LOGS/build.log" || { cat "$LOGS/build.log"; exit 1; }
 done
 
-dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll --port "$GAME_PORT" > "$LOGS/game.log" 2>&1 &
+dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll --port "$GAME_PORT" --room "127.0.0.1:$ROOM_PORT" > "$LOGS/game.log" 2>&1 &
 GAME_PID=$!
 dotnet stubs/RoomServer/bin/Debug/net10.0/RoomServer.dll "$ROOM_PORT" > "$LOGS/room.log" 2>&1 &
 ROOM_PID=$!

@@ -2,7 +2,19 @@ using Nettention.Proud;
 
 namespace RoomC2S
 {
-	internal class Common { public static RmiID[] RmiIDList = { (RmiID)6501, (RmiID)6502, (RmiID)6503, (RmiID)6504, (RmiID)6505, (RmiID)6506, (RmiID)6507 }; }
+	internal class Common
+	{
+		public static RmiID[] RmiIDList = new RmiID[]
+		{
+		(RmiID)6501,
+		(RmiID)6502,
+		(RmiID)6503,
+		(RmiID)6504,
+		(RmiID)6505,
+		(RmiID)6506,
+		(RmiID)6507,
+		};
+	}
 	// proxy and stub class for client interface.
 	// you SHOULD derive from this class.
 	internal class Proxy : RmiProxy

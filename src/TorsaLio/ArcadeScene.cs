@@ -246,8 +246,8 @@ namespace TorsaLio
 
             try
             {
-                Hub.net_socket_client.SetMode(NetMode.kArcade);
                 long number = (long)Convert.ToDouble(room_init._room_number.text);
+                Hub.net_socket_client.SetMode(NetMode.kArcade);
                 Hub.net_socket_client.CreateArcadeRoom(RaidEnterType.kReserveEnter, RaidLobbyMenu.None, number);
             }
             catch (Exception)

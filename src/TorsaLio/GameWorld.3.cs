@@ -712,6 +712,14 @@ namespace TorsaLio
                 case GameMode.kDungeon:
                     Hub.game_proxy.EndDungeonStage(is_clear, clear_time, _achievement_count, _ingame_battle_count);
                     break;
+                case GameMode.kRaid:
+                case GameMode.kArcade:
+                    if (Hub.net_socket_client.is_super_peer)
+                        Hub.net_socket_client.GetRaidClient().RequestEndRaid(is_clear);
+                    break;
+                case GameMode.kRealTimePvP:
+                    Hub.net_socket_client.arena_client.RequestEndArena(is_clear);
+                    break;
             }
         }
 

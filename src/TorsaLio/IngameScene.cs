@@ -25,6 +25,7 @@ namespace TorsaLio
 
             SetControlType();
             Hub.game_world.StartStage();
+            Hub.net_socket_client.ReadyForNetGame();
         }
 
         private void OnPadEvent(Vector2 dir)

@@ -15,14 +15,28 @@ namespace TorsaLio
         [SerializeField] private GameObject _friend_match_mark;
 
         private string _friend_match_msg_id;
+        private PelneRelChatData.PelneRelGuildMessageData _friend_match_data;
 
         public void Setting(string nickname, string message, ChatNoticeType notice_type)
         {
             _friend_match_msg_id = null;
+            _friend_match_data = null;
             _friend_match_mark.SetActive(false);
 
             bool is_notice = notice_type == ChatNoticeType.Notice || notice_type == ChatNoticeType.AnnounceGetItem;
             _notice_mark.SetActive(is_notice);
+
+            // 아이템 획득/방 번호 공지 ("2001|1001") 는 말풍선과 같은 글로 (닉네임은 글 안에)
+            if (notice_type == ChatNoticeType.AnnounceGetItem || notice_type == ChatNoticeType.AnnounceRaidRoomNumber || notice_type == ChatNoticeType.AnnounceArcadeRoomNumber)
+            {
+                ChatNoticeType receive_type;
+                string show_message;
+                if (PelneRelChatting.instance.GetShowMessage(false, notice_type.ToString(), nickname, message, out receive_type, out show_message) == null)
+                {
+                    nickname = "";
+                    message = show_message;
+                }
+            }
 
             if (is_notice || string.IsNullOrEmpty(nickname))
             {
@@ -34,6 +48,13 @@ namespace TorsaLio
                 _nickname_text.text = nickname;
                 _message_text.text = message;
             }
+        }
+
+        // 친선전 표시를 누르면 그 친선전 방에 들어간다
+        public void OnClickFriendMatch()
+        {
+            Hub.net_socket_client.SetMsgInfo(_friend_match_data.friend_match_msg_id, _friend_match_data.hero_id, _friend_match_data.nickname);
+            Hub.net_socket_client.RequestFriendlyJoin(_friend_match_data.server_ip, _friend_match_data.server_port, _friend_match_data.p2p_group_id, _friend_match_data.weekly_id);
         }
 
         // 길드 알림 (가입, 탈퇴, 추방, 친선전 ...). 친선전이 시작/종료/취소되면 같은 친선전의 이전 알림을 닫는다.
@@ -49,6 +70,7 @@ namespace TorsaLio
             _nickname_text.text = "";
             _notice_mark.SetActive(true);
             _friend_match_msg_id = data.friend_match_msg_id;
+            _friend_match_data = data;
             _friend_match_mark.SetActive(false);
 
             switch (msg_type)

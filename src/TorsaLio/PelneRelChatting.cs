@@ -733,9 +733,47 @@ namespace TorsaLio
 		// 받은 메세지를 처리합니다. 더 이상 처리하지 않아야 하면 false를 돌려줍니다.
 		private bool ReceiveChattingMessage(bool is_guild, long send_server_time, string notice_type, string nickname, string message)
 		{
-			ChatNoticeType chatting_type = is_guild ? ChatNoticeType.GuildChannelChatting : ChatNoticeType.ChannelChatting;
 			ChatNoticeType receive_type;
 			string show_message;
+			bool? result = GetShowMessage(is_guild, notice_type, nickname, message, out receive_type, out show_message);
+			if (result != null)
+			{
+				return result.Value;
+			}
+
+			if (is_guild)
+			{
+				AddGuildChattingData(send_server_time, receive_type, nickname, message);
+			}
+			else
+			{
+				AddChattingData(send_server_time, receive_type, nickname, message);
+			}
+			_last_receive_msg = show_message;
+
+			System.Action<ChatReceiveData, bool> action = is_guild ? _guild_receive_action : _receive_action;
+			if (action != null)
+			{
+				ChatReceiveData recv_data = new ChatReceiveData();
+				recv_data._send_server_time = send_server_time;
+				recv_data._notice_type = receive_type;
+				recv_data._nickname = nickname;
+				recv_data._message = message;
+				action(recv_data, false);
+			}
+			else
+			{
+				PelneRelChattingSimplePopupOpen(is_guild ? 1 : 0, receive_type, _last_receive_msg);
+			}
+			return true;
+		}
+
+		// 받은 메세지를 보여줄 글로 (채팅, 아이템 획득/방 번호 공지). 보여줄 것이 아니면 받은 메세지 처리의 결과 (true/false).
+		public bool? GetShowMessage(bool is_guild, string notice_type, string nickname, string message, out ChatNoticeType receive_type, out string show_message)
+		{
+			ChatNoticeType chatting_type = is_guild ? ChatNoticeType.GuildChannelChatting : ChatNoticeType.ChannelChatting;
+			receive_type = chatting_type;
+			show_message = null;
 
 			if (notice_type.Equals(chatting_type.ToString()))
 			{
@@ -835,32 +873,7 @@ namespace TorsaLio
 			{
 				return true;
 			}
-
-			if (is_guild)
-			{
-				AddGuildChattingData(send_server_time, receive_type, nickname, message);
-			}
-			else
-			{
-				AddChattingData(send_server_time, receive_type, nickname, message);
-			}
-			_last_receive_msg = show_message;
-
-			System.Action<ChatReceiveData, bool> action = is_guild ? _guild_receive_action : _receive_action;
-			if (action != null)
-			{
-				ChatReceiveData recv_data = new ChatReceiveData();
-				recv_data._send_server_time = send_server_time;
-				recv_data._notice_type = receive_type;
-				recv_data._nickname = nickname;
-				recv_data._message = message;
-				action(recv_data, false);
-			}
-			else
-			{
-				PelneRelChattingSimplePopupOpen(is_guild ? 1 : 0, receive_type, _last_receive_msg);
-			}
-			return true;
+			return null;
 		}
 
 		private void ReceiveGuildAnnounce(PelneRelChatUserData user_data)

@@ -485,7 +485,7 @@ namespace TorsaLio
 
         bool EnterRaidRoom(bool init_number_room = false)
         {
-            UserData.Hero hero = Hub.user._selected_hero;
+            Hero hero = Hub.user._selected_hero;
 
             if (hero.IsInventoryFull())
             {
@@ -525,6 +525,8 @@ namespace TorsaLio
             {
                 case RmiID.kEnterRaid:
                     Hub.user._selected_hero.EnterRaidStage(msg.cmd_result.raid_stage_list, msg.cmd_result.raid_group_list);
+                    Hub.net_socket_client.EntrySetting(msg.cmd_result.raid_entry_server_ip, msg.cmd_result.raid_entry_server_port);
+                    Hub.net_socket_client.SetMode(Network.NetMode.kRaid);
                     RaidSetting();
                     break;
                 case RmiID.kRequestRaidGroup:

@@ -5,7 +5,10 @@
 // key; RequestUserInfo lists the heroes; CreateHero makes one (the hero data id the client sends, one a class) and refuses a
 // nickname that is taken; ChooseHero selects it. Billing and purchases answer unpaid. Other commands answer success with
 // the account's user, hero and inventories and empty lists. The log tracer, save upload and analytics posts get "ok".
-// GET /log lists the commands received, one a line. Usage: dotnet run -- --port 5080
+// The multiplayer entries (EnterRaid, EnterArcade, EnterArena1vs1, StartArena1vs1PvePractice, StartArena3vs3) carry the
+// room server's address (--room) under the name the client reads for that mode; arena opponents are the other accounts'
+// chosen heroes (practice falls back to the player's own).
+// GET /log lists the commands received, one a line. Usage: dotnet run -- --port 5080 --room 127.0.0.1:24241
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,6 +48,11 @@ namespace GameServerStandIn
         static readonly List<string> _log = new List<string>();
         static long _next_account_id = 1001;
         static long _next_hero_id = 100001;
+        static string _room_host = "127.0.0.1";
+        static int _room_port = 24241;
+        static readonly Dictionary<string, string> _room_entries = new Dictionary<string, string> {
+            ["EnterRaid"] = "raid_entry_server", ["EnterArcade"] = "arcade_entry_server", ["EnterArena1vs1"] = "arena_rank_entry_server",
+            ["StartArena1vs1PvePractice"] = "arena_practice_entry_server", ["StartArena3vs3"] = "arena_entry_server" };
 
         static readonly string[] _billing = { "ReserveCashProduct", "ReceiveCashProduct", "BuyNormalProduct", "BuyTrophyProduct",
             "BuyDimensionStoneProduct", "BuyEnergyProduct", "BuyFashionProduct", "BuyGuildIcon", "BuyServant", "ExpandInventorySlots" };
@@ -58,7 +66,14 @@ namespace GameServerStandIn
         {
             int port = 5080;
             for (int i = 0; i + 1 < args.Length; ++i)
+            {
                 if (args[i] == "--port") port = int.Parse(args[i + 1]);
+                if (args[i] == "--room")
+                {
+                    _room_host = args[i + 1].Split(':')[0];
+                    _room_port = int.Parse(args[i + 1].Split(':')[1]);
+                }
+            }
 
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -155,6 +170,12 @@ namespace GameServerStandIn
                     return ChooseHero(account, data, result);
                 case "ChangeHeroNickname":
                     return ChangeNickname(account, (long?)packet["hero_id"] ?? 0, data, result);
+                case "EnterRaid":
+                case "EnterArcade":
+                case "EnterArena1vs1":
+                case "StartArena1vs1PvePractice":
+                case "StartArena3vs3":
+                    return EnterRoomServer(cmd, account, result);
                 case "Unregister":
                     foreach (JObject hero in account.heroes)
                         _nicknames.Remove((string)hero["nickname"]);
@@ -169,6 +190,42 @@ namespace GameServerStandIn
             foreach (string name in _empty_lists)
                 result[name] = new JArray();
             return 0;
+        }
+
+        // A multiplayer entry: the room server's address, the session key its lobby checks, the week of the arena, the
+        // account's hero and inventories, and the arena opponents.
+        static int EnterRoomServer(string cmd, Account account, JObject result)
+        {
+            JObject hero = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == account.selected_hero_id);
+            if (hero == null)
+                return ERROR_USER_HAVE_NO_HERO;
+
+            State(account, result);
+            result[_room_entries[cmd] + "_ip"] = _room_host;
+            result[_room_entries[cmd] + "_port"] = _room_port;
+            result["multi_player_session_key"] = account.session_key;
+            result["is_maintenance"] = false;
+            DateTime now = DateTime.UtcNow;
+            result["weekly_id"] = System.Globalization.ISOWeek.GetYear(now) + "-" + System.Globalization.ISOWeek.GetWeekOfYear(now);
+            foreach (string name in new[] { "raid_stage_list", "raid_group_list", "arcade_stage_list", "arcade_group_list" })
+                result[name] = new JArray();
+
+            List<JObject> opponents = _accounts.Values.Where(a => a != account)
+                .Select(a => a.heroes.FirstOrDefault(h => (long)h["hero_id"] == a.selected_hero_id)).Where(h => h != null)
+                .Select(BattleHero).ToList();
+            if (cmd == "StartArena1vs1PvePractice")
+                result["battle_hero"] = opponents.FirstOrDefault() ?? BattleHero(hero);
+            if (cmd == "StartArena3vs3")
+            {
+                result["battle_hero_list"] = new JArray(opponents.Take(3));
+                result["arena_stage_uid"] = Guid.NewGuid().ToString("N");
+            }
+            return 0;
+        }
+
+        static JObject BattleHero(JObject hero)
+        {
+            return new JObject { ["hero_id"] = hero["hero_id"], ["hero_data_id"] = hero["data_id"], ["level"] = hero["level"], ["nickname"] = hero["nickname"] };
         }
 
         static int Login(JObject data, JObject result)

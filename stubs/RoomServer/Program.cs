@@ -2,7 +2,10 @@
 // arena on one port of 127.0.0.1, over the frames of MessageFraming, answering with the game's own S2C proxies and reading
 // requests with its C2S stubs. Entry points the client at the lobby (this same port), the lobby at the game server (same).
 // RMIs a client sends to a P2P group or another client are relayed to the members (the sender too, as ProudNet loops back).
-// Usage: RoomServer <port> [room size]
+// The lobby's arena matching pairs two waiting heroes; one left waiting for the matching seconds gets NotifyMatchingTimeout.
+// The end of a raid/arcade game (the chief's RequestEndRaid) and of an arena match (RequestEndArena) is answered once,
+// to every member, from the room: its members and who won.
+// Usage: RoomServer <port> [room size (4)] [matching seconds (30)]
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,6 +23,7 @@ namespace RoomServer
         public NetworkStream stream;
         public HeroInfoDto hero;
         public Room room;
+        public DateTime matching_since;
     }
 
     class Room
@@ -56,6 +60,7 @@ namespace RoomServer
         readonly object _gate = new object();
         readonly TcpListener _listener;
         readonly int _room_size;
+        readonly int _matching_seconds;
         readonly Dictionary<HostID, Client> _clients = new Dictionary<HostID, Client>();
         readonly Dictionary<HostID, Room> _rooms = new Dictionary<HostID, Room>();
         readonly List<Client> _matching = new List<Client>();
@@ -71,9 +76,10 @@ namespace RoomServer
 
         public int port { get { return ((IPEndPoint)_listener.LocalEndpoint).Port; } }
 
-        public Server(int listen_port, int room_size)
+        public Server(int listen_port, int room_size, int matching_seconds)
         {
             _room_size = room_size;
+            _matching_seconds = matching_seconds;
             _listener = new TcpListener(IPAddress.Loopback, listen_port);
             foreach (RmiProxy proxy in new RmiProxy[] { _entry, _lobby, _room, _raid, _arena })
                 proxy.core = this;
@@ -109,7 +115,6 @@ namespace RoomServer
                 _matching.Remove(c);
                 _lobby.NotifyMatchingStop(remote, kReliable, SocketErrorCode.Success);
             });
-            lobby.RequestLeaveLobby = (remote, ctx, hero_id, key) => Reply(remote, c => _matching.Remove(c));
 
             RoomC2S.Stub room = new RoomC2S.Stub();
             room.RequestJoinP2P = (remote, ctx, menu, hero, stage) => Reply(remote, c =>
@@ -129,7 +134,6 @@ namespace RoomServer
                 _room.NotifySetRoomToggle(c.room.Ids(), kReliable, SocketErrorCode.Success);
                 _raid.NotifyRoomInfoDto(c.room.Ids(), kReliable, Info(c.room));
             });
-            room.RequestLeaveRoom = (remote, ctx, group, hero_id) => Reply(remote, Leave);
 
             RaidC2S.Stub raid = new RaidC2S.Stub();
             raid.RequestStartRaid = (remote, ctx, group, hero_id) => Reply(remote, c =>
@@ -171,11 +175,16 @@ namespace RoomServer
             });
             raid.RequestEndRaid = (remote, ctx, group, is_clear, clear_time, uid, mvp, players) => Reply(remote, c =>
             {
-                if (c.room != null)
-                    _raid.NotifyEndRaid(c.room.Ids(), kReliable, SocketErrorCode.Success, "{}", players, is_clear);
+                if (c.room == null || !c.room.started || c.room.members[0] != c)
+                    return;
+                c.room.started = false;
+                // every member's record (as its client sent it, or an empty one) and reward list (the game server gives the rewards)
+                List<PlayerInfoDto> records = c.room.members.Select(m => players.FirstOrDefault(p => p._hero_id == m.hero._hero_id)
+                    ?? new PlayerInfoDto { _hero_id = m.hero._hero_id, _unique_id = m.hero._unique_id }).ToList();
+                string reward_map = "{" + string.Join(",", records.Select(p => "\"" + p._hero_id + "\":[]")) + "}";
+                _raid.NotifyEndRaid(c.room.Ids(), kReliable, SocketErrorCode.Success, reward_map, records, is_clear);
             });
             raid.PingCheck = (remote, ctx, group, super_hero_id) => true;
-            raid.MonsterAttackDamage = (remote, ctx, group, damage_map) => true;
 
             ArenaC2S.Stub arena = new ArenaC2S.Stub();
             arena.RequestJoinP2P = (remote, ctx, group, hero, weekly) => Reply(remote, c => JoinArena(c, hero, FindRoom(group), false));
@@ -211,8 +220,15 @@ namespace RoomServer
             {
                 if (c.room == null || !c.room.started)
                     return;
+                if (!is_draw && (win == lose || c.room.members.Count(m => m.hero._hero_id == win || m.hero._hero_id == lose) != 2))
+                {
+                    _arena.NotifyEndArena(remote, kReliable, SocketErrorCode.ERROR_INVALID_HERO_ID, is_draw, win, lose, "");
+                    return;
+                }
                 c.room.started = false;
-                _arena.NotifyEndArena(c.room.Ids(), kReliable, SocketErrorCode.Success, is_draw, win, lose, "");
+                foreach (Client member in c.room.members)
+                    _arena.NotifyEndArena(member.id, kReliable, SocketErrorCode.Success, is_draw, win, lose,
+                        "{\"is_clear\":" + (!is_draw && member.hero._hero_id == win ? "true" : "false") + "}");
             });
             arena.RequestLeaveArena = (remote, ctx, group, hero_id) => Reply(remote, Leave);
 
@@ -237,6 +253,19 @@ namespace RoomServer
                 catch (SocketException)
                 {
                     // the listener was stopped
+                }
+            }) { IsBackground = true }.Start();
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    Thread.Sleep(100);
+                    lock (_gate)
+                        foreach (Client c in _matching.Where(c => (DateTime.UtcNow - c.matching_since).TotalSeconds >= _matching_seconds).ToList())
+                        {
+                            _matching.Remove(c);
+                            _lobby.NotifyMatchingTimeout(c.id, kReliable);
+                        }
                 }
             }) { IsBackground = true }.Start();
         }
@@ -455,7 +484,10 @@ namespace RoomServer
         void MatchArena(Client client)
         {
             if (!_matching.Contains(client))
+            {
                 _matching.Add(client);
+                client.matching_since = DateTime.UtcNow;
+            }
             _lobby.NotifyMatchingStart(client.id, kReliable, SocketErrorCode.Success);
             if (_matching.Count < 2)
                 return;
@@ -557,7 +589,8 @@ namespace RoomServer
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 0;
             int room_size = args.Length > 1 ? int.Parse(args[1]) : 4;
-            Server server = new Server(port, room_size);
+            int matching_seconds = args.Length > 2 ? int.Parse(args[2]) : 30;
+            Server server = new Server(port, room_size, matching_seconds);
             server.Start();
             Console.WriteLine("RoomServer listening on 127.0.0.1:" + server.port);
             Thread.Sleep(Timeout.Infinite);

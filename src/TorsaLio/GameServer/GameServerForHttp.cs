@@ -1019,6 +1019,7 @@ public class GameServerForHttp : MonoBehaviour, Proxy
     private void SendEnterRaid()
     {
         _enter_steam_try_count = 0;
+        Send(RmiID.kEnterRaid, true);
     }
 
     int _enter_steam_try_count = 0;

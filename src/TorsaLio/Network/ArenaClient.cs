@@ -95,7 +95,10 @@ namespace TorsaLio.Network
             if (error_code == SocketErrorCode.Success)
             {
                 _socket_client.SetArenaInfoDto(arena_info_dto);
-                _socket_client.SettingArenaInfo(hero_info_dto);
+                if (_hero_id != hero_info_dto._hero_id)
+                {
+                    _socket_client.SettingArenaInfo(hero_info_dto);
+                }
 
                 bool added_member = _socket_client.AddHeroInfoDto(hero_info_dto);
 
@@ -269,7 +272,7 @@ namespace TorsaLio.Network
                 
                 string log = string.Format("------------------ weekly_id:{0}, p2p_group_id:{1}, server_ip:{2}, server_port:{3}", 
                                            _socket_client.weekly_id, _p2p_group_id, _socket_client.server_ip, _socket_client.server_port);
-                Debug.Log(log);
+                DebugUtil.CSLog(log);
             }
             else
             {
@@ -338,7 +341,10 @@ namespace TorsaLio.Network
             if (error_code == SocketErrorCode.Success)
             {
                 Hub.game_world.is_goto_guild = true;
-                _socket_client._on_matching();
+                if (_socket_client._on_matching != null)
+                {
+                    _socket_client._on_matching();
+                }
             }
             else
             {
@@ -381,6 +387,13 @@ namespace TorsaLio.Network
             Hub.game_world.SetIngameBattleCount();
 
             _proxy.RequestEndArena(HostID.HostID_Server, RmiContext.SecureReliableSend, _p2p_group_id, arena_stage_uid, is_draw, win_hero_id, lose_hero_id, _socket_client.arena_type);
+        }
+
+        // 이 판의 결과로 끝낸다: 이기면 내가, 지면 상대가 승자
+        public void RequestEndArena(bool is_win)
+        {
+            long enemy_hero_id = _socket_client.matching_info_dto._hero_id;
+            RequestEndArena(false, is_win ? _hero_id : enemy_hero_id, is_win ? enemy_hero_id : _hero_id);
         }
 
         public void RequestLeaveArena()

@@ -55,7 +55,8 @@ namespace TorsaLio.Network
             }
         }
 
-        void OpenError(SocketErrorCode error_code, System.Action on_close)
+        // 소켓 오류 알림 (레이드/아케이드 게임 서버도 쓴다)
+        internal static void OpenError(SocketErrorCode error_code, System.Action on_close)
         {
             NoticePopup.OpenError(LanguageManager.instance.GetSystemLang(SystemLangKey.kNotice),
                                   LanguageManager.instance.GetSystemLang(SystemLangKey.kServerTimeOut) + "\n( " + error_code.ToString() + " )", on_close);

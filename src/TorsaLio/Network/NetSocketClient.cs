@@ -847,7 +847,7 @@ namespace TorsaLio.Network
             _hero_info_dto._servant._enchant_item_data_id_list.Clear();
             _hero_info_dto._servant._enchant_item_grade_list.Clear();
 
-            UserData.Hero hero = Hub.user._selected_hero;
+            Hero hero = Hub.user._selected_hero;
             _hero_info_dto._user_id = Hub.user._user_id;
             _hero_info_dto._hero_id = hero._hero_id;
             _hero_info_dto._data_id = hero._data_id;

@@ -87,12 +87,6 @@ namespace TorsaLio.Network
             }
         }
 
-        void OpenError(SocketErrorCode error_code, System.Action on_close)
-        {
-            NoticePopup.OpenError(LanguageManager.instance.GetSystemLang(SystemLangKey.kNotice),
-                                  LanguageManager.instance.GetSystemLang(SystemLangKey.kServerTimeOut) + "\n( " + error_code.ToString() + " )", on_close);
-        }
-
         // 방의 스테이지 (번호로 들어온 방은 여기서 알게 된다)
         void SelectStage(int stage_data_id)
         {
@@ -143,7 +137,7 @@ namespace TorsaLio.Network
             else
             {
                 _socket_client.Leaved();
-                OpenError(error_code, Hub.game_world.GoToTown);
+                LobbyClient.OpenError(error_code, Hub.game_world.GoToTown);
             }
 
             return true;
@@ -160,7 +154,7 @@ namespace TorsaLio.Network
             }
             else
             {
-                OpenError(error_code, null);
+                LobbyClient.OpenError(error_code, null);
             }
 
             return true;
@@ -219,7 +213,7 @@ namespace TorsaLio.Network
         bool NotifyError(HostID remote, RmiContext rmiContext, SocketErrorCode error_code)
         {
             _socket_client.Leaved();
-            OpenError(error_code, Hub.game_world.GoToTown);
+            LobbyClient.OpenError(error_code, Hub.game_world.GoToTown);
 
             return true;
         }
@@ -229,7 +223,7 @@ namespace TorsaLio.Network
         {
             if (error_code != SocketErrorCode.Success)
             {
-                OpenError(error_code, null);
+                LobbyClient.OpenError(error_code, null);
                 return true;
             }
 
@@ -304,7 +298,7 @@ namespace TorsaLio.Network
         {
             if (error_code != SocketErrorCode.Success)
             {
-                OpenError(error_code, null);
+                LobbyClient.OpenError(error_code, null);
                 return true;
             }
 
@@ -352,7 +346,7 @@ namespace TorsaLio.Network
             }
             else
             {
-                OpenError(error_code, Hub.game_world.GoToTown);
+                LobbyClient.OpenError(error_code, Hub.game_world.GoToTown);
             }
 
             return true;
@@ -461,6 +455,22 @@ namespace TorsaLio.Network
         public void SendNextArea()
         {
             _proxy.SendNextArea(HostID.HostID_Server, RmiContext.SecureReliableSend, _socket_client.p2p_group_id, _hero_id);
+        }
+
+        // 레이드/아케이드 끝 (방장이 보낸다): 기여도가 가장 큰 파티원이 MVP
+        public void RequestEndRaid(bool is_clear)
+        {
+            List<PlayerInfoDto> player_info_dto_list = new List<PlayerInfoDto>(_socket_client.player_info_dto_list.Values);
+            PlayerInfoDto mvp = null;
+            foreach (PlayerInfoDto player_info_dto in player_info_dto_list)
+            {
+                if (mvp == null || player_info_dto._contribution > mvp._contribution)
+                {
+                    mvp = player_info_dto;
+                }
+            }
+            _proxy.RequestEndRaid(HostID.HostID_Server, RmiContext.SecureReliableSend, _socket_client.p2p_group_id, is_clear, _socket_client.GetRaidClearTime(),
+                                  _socket_client.GetRoomInfoDto()._raid_stage_uid, mvp == null ? 0 : mvp._hero_id, player_info_dto_list);
         }
 
         public void SendPing()
