@@ -26,4 +26,4 @@ for i in $(seq 100); do
 done
 cat "$LOGS/game.log" "$LOGS/room.log"
 
-dotnet player/bin/Debug/net10.0/Player.dll --server "http://127.0.0.1:$GAME_PORT" --room "127.0.0.1:$ROOM_PORT" "$@"
+dotnet player/bin/Debug/net10.0/Player.dll --server "http://127.0.0.1:$GAME_PORT" "$@"

@@ -22,7 +22,6 @@ namespace TorsaLio
         {
             Hub.game_world.OnRuntimeLoadedInScene(gameObject);
             Hub.game_proxy.AttachStub(this);
-            Hub.game_proxy.RequestArena1vs1WeeklyRecord(Hub.user._selected_hero._arena_weekly_id);
             OnClickMatching();
         }
 
@@ -124,10 +123,6 @@ namespace TorsaLio
 
             switch (msg.rmi_id)
             {
-                case RmiID.kRequestArena1vs1WeeklyRecord:
-                    if (msg.cmd_result.arena_1vs1_weekly_ranking_record != null)
-                        _score = msg.cmd_result.arena_1vs1_weekly_ranking_record.score;
-                    return true;
                 case RmiID.kStartArena1vs1PvePractice:
                     Hub.game_world.enemy_hero_list.Clear();
                     Hub.game_world.enemy_hero_list.Add(msg.cmd_result.battle_hero);
@@ -140,6 +135,8 @@ namespace TorsaLio
                     return true;
                 case RmiID.kRequestArena1vs1WeeklyRanking:
                     _weekly_ranking_list = msg.cmd_result.arena_1vs1_weekly_ranking_list ?? new List<Arena1vs1WeeklyRanking>();
+                    if (msg.cmd_result.arena_1vs1_weekly_ranking_record != null)
+                        _score = msg.cmd_result.arena_1vs1_weekly_ranking_record.score;
                     return true;
                 case RmiID.kRequestArena1vs1HonorRanking:
                     _honor_ranking_list = msg.cmd_result.arena_1vs1_honor_ranking_list ?? new List<Arena1vs1HonorRanking>();

@@ -82,7 +82,7 @@ namespace TorsaLio.Network
         public bool _is_hacking;
 
         // IP
-        private string _entry_ip = NetSocketSetting.Server_IP;
+        private string _entry_ip = "";
         private string _server_ip = "";
 
         // Room Information
@@ -92,7 +92,7 @@ namespace TorsaLio.Network
 
         // Entry Server Information
         private string _ds_token_id;
-        private ushort _entry_port = NetSocketSetting.RaidServer_Port;
+        private ushort _entry_port;
 
         // Server Information (Port, Version)
         private ushort _server_port;
