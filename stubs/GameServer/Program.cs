@@ -5,10 +5,7 @@
 // key; RequestUserInfo lists the heroes; CreateHero makes one (the hero data id the client sends, one a class) and refuses a
 // nickname that is taken; ChooseHero selects it. Billing and purchases answer unpaid. Other commands answer success with
 // the account's user, hero and inventories and empty lists. The log tracer, save upload and analytics posts get "ok".
-// The multiplayer entries (EnterRaid, EnterArcade, EnterArena1vs1, StartArena1vs1PvePractice, StartArena3vs3) carry the
-// room server's address (--room) under the name the client reads for that mode; arena opponents are the other accounts'
-// chosen heroes (practice falls back to the player's own).
-// GET /log lists the commands received, one a line. Usage: dotnet run -- --port 5080 --room 127.0.0.1:24241
+// GET /log lists the commands received, one a line. Usage: dotnet run -- --port 5080
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -48,11 +45,6 @@ namespace GameServerStandIn
         static readonly List<string> _log = new List<string>();
         static long _next_account_id = 1001;
         static long _next_hero_id = 100001;
-        static string _room_host = "127.0.0.1";
-        static int _room_port = 24241;
-        static readonly Dictionary<string, string> _room_entries = new Dictionary<string, string> {
-            ["EnterRaid"] = "raid_entry_server", ["EnterArcade"] = "arcade_entry_server", ["EnterArena1vs1"] = "arena_rank_entry_server",
-            ["StartArena1vs1PvePractice"] = "arena_practice_entry_server", ["StartArena3vs3"] = "arena_entry_server" };
 
         static readonly string[] _billing = { "ReserveCashProduct", "ReceiveCashProduct", "BuyNormalProduct", "BuyTrophyProduct",
             "BuyDimensionStoneProduct", "BuyEnergyProduct", "BuyFashionProduct", "BuyGuildIcon", "BuyServant", "ExpandInventorySlots" };
@@ -66,13 +58,13 @@ namespace GameServerStandIn
         {
             int port = 5080;
             for (int i = 0; i + 1 < args.Length; ++i)
-            {
                 if (args[i] == "--port") port = int.Parse(args[i + 1]);
-                if (args[i] == "--room")
-                {
-                    _room_host = args[i + 1].Split(':')[0];
-                    _room_port = int.Parse(args[i + 1].Split(':')[1]);
-                }
+
+            int room = Array.IndexOf(args, "--room");
+            if (room >= 0)
+            {
+                _room_host = args[room + 1].Split(':')[0];
+                _room_port = int.Parse(args[room + 1].Split(':')[1]);
             }
 
             var listener = new HttpListener();
@@ -192,8 +184,17 @@ namespace GameServerStandIn
             return 0;
         }
 
+        // The multiplayer entries carry the room server's address (--room HOST:PORT, default 127.0.0.1:24241) under the
+        // name the client reads for that mode.
+        static string _room_host = "127.0.0.1";
+        static int _room_port = 24241;
+        static readonly Dictionary<string, string> _room_entries = new Dictionary<string, string> {
+            ["EnterRaid"] = "raid_entry_server", ["EnterArcade"] = "arcade_entry_server", ["EnterArena1vs1"] = "arena_rank_entry_server",
+            ["StartArena1vs1PvePractice"] = "arena_practice_entry_server", ["StartArena3vs3"] = "arena_entry_server" };
+
         // A multiplayer entry: the room server's address, the session key its lobby checks, the week of the arena, the
-        // account's hero and inventories, and the arena opponents.
+        // account's hero and inventories, and the arena opponents: the other accounts' chosen heroes (practice falls back
+        // to the player's own).
         static int EnterRoomServer(string cmd, Account account, JObject result)
         {
             JObject hero = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == account.selected_hero_id);
