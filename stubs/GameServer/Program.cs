@@ -68,6 +68,13 @@ namespace GameServerStandIn
             for (int i = 0; i + 1 < args.Length; ++i)
                 if (args[i] == "--port") port = int.Parse(args[i + 1]);
 
+            int room = Array.IndexOf(args, "--room");
+            if (room >= 0)
+            {
+                _room_host = args[room + 1].Split(':')[0];
+                _room_port = int.Parse(args[room + 1].Split(':')[1]);
+            }
+
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
@@ -168,6 +175,12 @@ namespace GameServerStandIn
                     return ChooseHero(account, data, result);
                 case "ChangeHeroNickname":
                     return ChangeNickname(account, (long?)packet["hero_id"] ?? 0, data, result);
+                case "EnterRaid":
+                case "EnterArcade":
+                case "EnterArena1vs1":
+                case "StartArena1vs1PvePractice":
+                case "StartArena3vs3":
+                    return EnterRoomServer(cmd, account, result);
                 case "Unregister":
                     foreach (JObject hero in account.heroes)
                         _nicknames.Remove((string)hero["nickname"]);
@@ -187,6 +200,51 @@ namespace GameServerStandIn
             foreach (string name in _empty_lists)
                 result[name] = new JArray();
             return 0;
+        }
+
+        // The multiplayer entries carry the room server's address (--room HOST:PORT, default 127.0.0.1:24241) under the
+        // name the client reads for that mode.
+        static string _room_host = "127.0.0.1";
+        static int _room_port = 24241;
+        static readonly Dictionary<string, string> _room_entries = new Dictionary<string, string> {
+            ["EnterRaid"] = "raid_entry_server", ["EnterArcade"] = "arcade_entry_server", ["EnterArena1vs1"] = "arena_rank_entry_server",
+            ["StartArena1vs1PvePractice"] = "arena_practice_entry_server", ["StartArena3vs3"] = "arena_entry_server" };
+
+        // A multiplayer entry: the room server's address, the session key its lobby checks, the week of the arena, the
+        // account's hero and inventories, and the arena opponents: the other accounts' chosen heroes (practice falls back
+        // to the player's own).
+        static int EnterRoomServer(string cmd, Account account, JObject result)
+        {
+            JObject hero = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == account.selected_hero_id);
+            if (hero == null)
+                return ERROR_USER_HAVE_NO_HERO;
+
+            State(account, result);
+            result[_room_entries[cmd] + "_ip"] = _room_host;
+            result[_room_entries[cmd] + "_port"] = _room_port;
+            result["multi_player_session_key"] = account.session_key;
+            result["is_maintenance"] = false;
+            DateTime now = DateTime.UtcNow;
+            result["weekly_id"] = System.Globalization.ISOWeek.GetYear(now) + "-" + System.Globalization.ISOWeek.GetWeekOfYear(now);
+            foreach (string name in new[] { "raid_stage_list", "raid_group_list", "arcade_stage_list", "arcade_group_list" })
+                result[name] = new JArray();
+
+            List<JObject> opponents = _accounts.Values.Where(a => a != account)
+                .Select(a => a.heroes.FirstOrDefault(h => (long)h["hero_id"] == a.selected_hero_id)).Where(h => h != null)
+                .Select(BattleHero).ToList();
+            if (cmd == "StartArena1vs1PvePractice")
+                result["battle_hero"] = opponents.FirstOrDefault() ?? BattleHero(hero);
+            if (cmd == "StartArena3vs3")
+            {
+                result["battle_hero_list"] = new JArray(opponents.Take(3));
+                result["arena_stage_uid"] = Guid.NewGuid().ToString("N");
+            }
+            return 0;
+        }
+
+        static JObject BattleHero(JObject hero)
+        {
+            return new JObject { ["hero_id"] = hero["hero_id"], ["hero_data_id"] = hero["data_id"], ["level"] = hero["level"], ["nickname"] = hero["nickname"] };
         }
 
         static int Login(JObject data, JObject result)
