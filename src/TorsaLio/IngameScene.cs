@@ -30,6 +30,7 @@ namespace TorsaLio
             SetControlType();
             Hub.game_world.StartStage();
             CreateSkillIcons();
+            Hub.net_socket_client.ReadyForNetGame();
         }
 
         // 공격 키 (옵션의 키보드 키 또는 조이패드 버튼): 누르는 동안 공격한다.

@@ -82,7 +82,7 @@ namespace TorsaLio.Network
         public bool _is_hacking;
 
         // IP
-        private string _entry_ip = NetSocketSetting.Server_IP;
+        private string _entry_ip = "";
         private string _server_ip = "";
 
         // Room Information
@@ -92,7 +92,7 @@ namespace TorsaLio.Network
 
         // Entry Server Information
         private string _ds_token_id;
-        private ushort _entry_port = NetSocketSetting.RaidServer_Port;
+        private ushort _entry_port;
 
         // Server Information (Port, Version)
         private ushort _server_port;
@@ -847,7 +847,7 @@ namespace TorsaLio.Network
             _hero_info_dto._servant._enchant_item_data_id_list.Clear();
             _hero_info_dto._servant._enchant_item_grade_list.Clear();
 
-            UserData.Hero hero = Hub.user._selected_hero;
+            Hero hero = Hub.user._selected_hero;
             _hero_info_dto._user_id = Hub.user._user_id;
             _hero_info_dto._hero_id = hero._hero_id;
             _hero_info_dto._data_id = hero._data_id;
