@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Battle (issue 8): a hero's skill hits through its animation event, monster AI chases, death and stage clear.
+    // Battle: a hero's skill hits through its animation event, monster AI chases, death and stage clear.
     // Hub.in_game_hud stays null (its prefab is an engine scene): damage and death apply without it.
     // Entities are made by GameWorld from the shipped tables (data/bundles/table_data_eng): hero 1000 (sorceress,
     // normal attack skill 190: range 0..2, Ydepth 0.5), monster 900101 (goblin, AI 101: recognition range 6),
@@ -136,6 +136,7 @@ namespace Tests
         }
 
         static int[] DataIds(List<BaseEntity> entities) => entities.ConvertAll(e => e.data_id).ToArray();
+
         // What Hub.Init sets up for battle (world, animation event manager, user, room client), and the hero played.
         static GameWorld World()
         {
@@ -228,7 +229,7 @@ namespace Tests
         }
 
         // Spirit island (its team scene is not in the source: the test sets the stage and sends the start as it would):
-        // the stage row's monsters at their auto levels, and the team's other hero fights beside the player on the
+        // the stage row's monsters, and the team's other hero fights beside the player on the
         // friendly tree, finding a monster to attack.
         [Fact]
         public void SpiritIslandStageSpawnsItsMonstersAndTheTeamHeroFightsBeside()
@@ -294,7 +295,7 @@ namespace Tests
             GameObject mop_up_lock = (GameObject)GetField(scene, "_mop_up_lock_1");
             Assert.True(mop_up_lock.activeSelf);
             scene.OnClickMopup1();
-            Assert.DoesNotContain("UseClearTicket", _server.Log());
+            Assert.False(((GameServerForHttp)Hub.game_proxy).IsWaiting()); // nothing sent while locked
             ClearStage(Start(scene));
             UnityEngine.Object.Destroy(scene.gameObject);
             PlayerLoop.RunFrame();
