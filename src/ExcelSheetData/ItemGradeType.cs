@@ -11,8 +11,8 @@ namespace ExcelSheetData
         kAncient = 6,
         kUR = 7,
         kFirstOrder = 99,
-        kSecondOrder = 100,
-        kHero = 101,
-        kSE = 102,
+        kSecondOrder = kLegend,
+        kHero = kEpic,
+        kSE = kLegend,
     }
 }

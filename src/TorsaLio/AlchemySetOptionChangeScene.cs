@@ -6,7 +6,6 @@ using TorsaLio.UserData;
 namespace TorsaLio
 {
 	// 연금 세트 옵션 변경: 장비/펫의 세트 옵션을 다른 옵션으로 바꾼다 (세트 옵션이 없는 펫은 새로 부여).
-	// 비용은 연금 부품 변경과 같다 (alchemy_basic).
 	public class AlchemySetOptionChangeScene : SmithSceneBase
 	{
 		[Header("Left Frame")]
@@ -15,9 +14,6 @@ namespace TorsaLio
 
 		[Header("Tab")]
 		[SerializeField] private GameObject[] _tab_objs;
-
-		[Header("Under Frame")]
-		[SerializeField] private Text _pstone_cost_text;
 
 		private bool _is_pet_tab;
 		private ItemBase _select_item;
@@ -78,15 +74,12 @@ namespace TorsaLio
 			SelectGridItems(item);
 
 			_select_guide_text.gameObject.SetActive(item == null);
-			ExcelSheetData.alchemy_basicData alchemy_basic_data = Hub.data_mgr.GetAlchemyBasicData();
-			SetCostText(_cost_text, alchemy_basic_data.PartsChangeGold, Hub.user.gold);
-			SetCostText(_pstone_cost_text, alchemy_basic_data.PartsChangePstone, Hub.user.pstone);
+			_under_btn_lock.SetActive(item == null);
 
 			if (item == null)
 			{
 				_set_option_name_text.text = "";
 				_set_option_desc_text.text = "";
-				_under_btn_lock.SetActive(true);
 				return;
 			}
 
@@ -94,7 +87,6 @@ namespace TorsaLio
 			ExcelSheetData.item_set_optionData set_option_data = set_option_id > 0 ? Hub.data_mgr.GetItemSetOptionData(set_option_id) : null;
 			_set_option_name_text.text = set_option_data != null ? set_option_data.Name : "";
 			_set_option_desc_text.text = set_option_data != null ? EquipmentItem.GetSetItemStatDesc(set_option_data) : "";
-			_under_btn_lock.SetActive(alchemy_basic_data.PartsChangeGold > Hub.user.gold || alchemy_basic_data.PartsChangePstone > Hub.user.pstone);
 		}
 
 		private void OnClickGridItem(GridItem grid_item)
@@ -112,20 +104,8 @@ namespace TorsaLio
 			if (_select_item == null)
 				return;
 
-			ExcelSheetData.alchemy_basicData alchemy_basic_data = Hub.data_mgr.GetAlchemyBasicData();
-			if (alchemy_basic_data.PartsChangeGold > Hub.user.gold)
-			{
-				ToastPopup.Open(Hub.GetLang(ExcelSheetData.GlobalText.kNotEnoughGold));
-				return;
-			}
-			if (alchemy_basic_data.PartsChangePstone > Hub.user.pstone)
-			{
-				ToastPopup.Open(Hub.GetLang(ExcelSheetData.GlobalText.kShortPstoneGotoShop));
-				return;
-			}
-
-			GeneralPopup.OpenUseGoldAndPStone(Hub.GetLang(ExcelSheetData.GlobalText.kDescriptionSetOptionChange), Hub.GetLang(ExcelSheetData.GlobalText.kConfirm),
-				Hub.GetLang(ExcelSheetData.GlobalText.kCancel), RunAlchemy, null, alchemy_basic_data.PartsChangeGold, alchemy_basic_data.PartsChangePstone);
+			GeneralPopup.Open(Hub.GetLang(ExcelSheetData.GlobalText.kDescriptionSetOptionChange), Hub.GetLang(ExcelSheetData.GlobalText.kConfirm),
+				Hub.GetLang(ExcelSheetData.GlobalText.kCancel), RunAlchemy);
 		}
 
 		private void RunAlchemy()

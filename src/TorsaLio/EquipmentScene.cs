@@ -38,12 +38,22 @@ namespace TorsaLio
 			}
 			else if (category == ExcelSheetData.Category.kInvenUseitem)
 			{
-				foreach (var pair in hero._consumable_item_inventory)
+				var consumables = new List<KeyValuePair<long, ConsumableItem>>(hero._consumable_item_inventory);
+				switch (sorting_type)
+				{
+					case ItemSortingPopup.SortingType.Grade: consumables.Sort(new ConsumableItemSortUpCompareGrade()); break;
+					case ItemSortingPopup.SortingType.Type: consumables.Sort(new ConsumableItemSortUpCompareType()); break;
+					case ItemSortingPopup.SortingType.GetTime: consumables.Sort(new ConsumableItemSortUpCompareGetTime()); break;
+					default: consumables.Sort(new ConsumableItemSortUpCompareNormal()); break;
+				}
+				if (sorting_order == ItemSortingPopup.SortingOrder.DownOrder)
+					consumables.Reverse();
+				foreach (var pair in consumables)
 					list.Add(pair.Value);
 			}
 			else
 			{
-				foreach (var pair in hero.ItemSort(sorting_order, sorting_type, true))
+				foreach (var pair in hero.ItemSort(sorting_order, sorting_type, false))
 				{
 					if (pair.Value.GetItemCategory() == category)
 						list.Add(pair.Value);
@@ -93,6 +103,17 @@ namespace TorsaLio
 			_sorting_order = sorting_data.GetSortingOrder();
 			_sorting_type = sorting_data.GetSortingType();
 			UpdateInvenItem();
+		}
+
+		// 지금 탭의 인벤토리를 늘린다 (응답은 ProcessReceivedMessage 가 받는다).
+		public void OnClickExpand()
+		{
+			if (_selected_category == ExcelSheetData.Category.kInvenPet)
+				ExpendInventoryPopup.Open(ExpendInventoryPopup.SlotType.kPetItemInvantory);
+			else if (_selected_category == ExcelSheetData.Category.kInvenUseitem)
+				ExpendInventoryPopup.Open(ExpendInventoryPopup.SlotType.kConsumableItemInventory);
+			else
+				ExpendInventoryPopup.Open(ExpendInventoryPopup.SlotType.kEquipmentItemInventory);
 		}
 
 		public void OnClickSell()
@@ -160,7 +181,7 @@ namespace TorsaLio
 		// 장착: 지금 프리셋의 같은 부위를 바꿔서 보낸다.
 		public static void MakeEquipList(UserData.Hero hero, ItemBase item, List<long> equipment_item_id_list, out long pet_item_id)
 		{
-			Dictionary<ExcelSheetData.ItemType, ItemBase> preset = hero._preset_equip_items[hero._save_preset_idx];
+			Dictionary<ExcelSheetData.ItemType, ItemBase> preset = hero._equip_items;
 			ExcelSheetData.ItemType equip_type = item.GetItemType();
 
 			pet_item_id = 0;
@@ -185,6 +206,7 @@ namespace TorsaLio
 			long pet_item_id;
 			MakeEquipList(_hero, item_icon.item, equipment_item_id_list, out pet_item_id);
 
+			_hero._save_preset_idx = _hero._active_preset_idx;
 			_hero._save_equipment_item_id_list = equipment_item_id_list;
 			_hero._save_pet_item_id = pet_item_id;
 			Hub.game_proxy.EquipItems();
@@ -198,6 +220,7 @@ namespace TorsaLio
 				case GameServer.RmiID.kSellItems:
 				case GameServer.RmiID.kDisassembleEquipmentItem:
 				case GameServer.RmiID.kToggleItemLock:
+				case GameServer.RmiID.kExpandInventorySlots:
 					break;
 				default:
 					return false;

@@ -45,7 +45,7 @@ namespace TorsaLio
 			base.SmithSetting();
 
 			_item_bases.Clear();
-			AddItems(_item_bases, _hero.ItemSort(_sorting_order, _sorting_type, true), item => item.IsCanOrbCarving());
+			AddItems(_item_bases, _hero.ItemSort(_sorting_order, _sorting_type, false), item => item.IsCanOrbCarving());
 			SetGridItemList(ItemIconGuideType.None, OnClickGridItem);
 
 			// 가진 보석

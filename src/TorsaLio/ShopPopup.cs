@@ -136,6 +136,8 @@ namespace TorsaLio
 
         void RefreshProductList()
         {
+            if (_tab == (int)ExcelSheetData.ShopTabType.kNone)
+                _tab = (int)ExcelSheetData.ShopTabType.kRuby; // 탭 없이 열면 (마을) 첫 탭
             for (int i = 0; i < _tab_active.Length; i++)
                 _tab_active[i].SetActive(i == _tab);
 
@@ -210,7 +212,7 @@ namespace TorsaLio
         void RunBuy()
         {
             Hub.game_proxy.BuyNormalProduct(_buy_product.product_id, _buy_product.currency_type, _buy_product.game_money,
-                _buy_product.reward_item_id, _buy_product.reward_num);
+                _buy_product.reward_item_id, 1);
         }
 
         public void OnClickClose()

@@ -41,6 +41,7 @@ namespace TorsaLio
 			Hub.game_proxy.AttachStub(this);
 
 			_hero = Hub.user._selected_hero;
+			_preset_idx = _hero._active_skill_preset_idx;
 			Init();
 		}
 

@@ -54,7 +54,7 @@ namespace TorsaLio
 			SetTargetIcon(_target_item, OnClickTargetItem);
 
 			_item_bases.Clear();
-			AddItems(_item_bases, _hero.ItemSort(_sorting_order, _sorting_type, true), item => _target_item == null ? item.IsCanCustomizeTarget() : IsCustomizeMaterial(_target_item, item));
+			AddItems(_item_bases, _hero.ItemSort(_sorting_order, _sorting_type, _target_item != null), item => _target_item == null ? item.IsCanCustomizeTarget() : IsCustomizeMaterial(_target_item, item));
 			SetGridItemList(_target_item == null ? ItemIconGuideType.SmithCustomize : ItemIconGuideType.None, OnClickGridItem);
 
 			RefreshUI();

@@ -77,7 +77,7 @@ namespace TorsaLio
 			SetTargetIcon(_target_item, OnClickTargetItem);
 
 			_item_bases.Clear();
-			AddItems(_item_bases, _hero.ItemSort(_sorting_order, _sorting_type, true), item => item.IsCanEnchantTarget());
+			AddItems(_item_bases, _hero.ItemSort(_sorting_order, _sorting_type, false), item => item.IsCanEnchantTarget());
 			SetGridItemList(ItemIconGuideType.SmithEnchant, OnClickGridItem);
 			SelectGridItems(_target_item);
 

@@ -25,7 +25,7 @@ namespace TorsaLio
 			base.SmithSetting();
 
 			_item_bases.Clear();
-			AddItems(_item_bases, _hero.ItemSort(_sorting_order, _sorting_type, true), item => item.IsCanEvolutionTarget());
+			AddItems(_item_bases, _hero.ItemSort(_sorting_order, _sorting_type, false), item => item.IsCanEvolutionTarget());
 			SetGridItemList(ItemIconGuideType.SmithEvolution, OnClickGridItem);
 
 			SetEvolutionSelectItem(null);

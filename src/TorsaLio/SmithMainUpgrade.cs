@@ -78,7 +78,7 @@ namespace TorsaLio
 		private void UpdateInvenItem()
 		{
 			_item_bases.Clear();
-			AddItems(_item_bases, _hero.ItemSort(_sorting_order, _sorting_type, true), item => _target_item == null ? item.IsCanUpgradeTarget()
+			AddItems(_item_bases, _hero.ItemSort(_sorting_order, _sorting_type, _target_item != null), item => _target_item == null ? item.IsCanUpgradeTarget()
 				: item.item_id != _target_item.item_id && item.IsCanUpgradeMaterial());
 			if (_target_item != null)
 				AddItems(_item_bases, _hero._consumable_item_inventory, item => item.GetItemType() == ExcelSheetData.ItemType.kUpgradeStone);

@@ -975,6 +975,10 @@ namespace TorsaLio
 					Hub.user._selected_hero.SetClearAchievement(msg.cmd_result.released_model_id_list);
 					FashionStoreScenePopup.Open();
 					return true;
+				case GameServer.RmiID.kGetMailList:
+					Hub.user._selected_hero.AddMailList(msg.cmd_result.mail_list);
+					MailPopup.Open();
+					return true;
 				case GameServer.RmiID.kEnterFriend:
 					Hub.user._selected_hero._send_recommend_friend_list.Clear();
 					Hub.user._selected_hero.SetMyFriend(msg.cmd_result.friend_list);

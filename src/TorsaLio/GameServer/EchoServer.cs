@@ -147,13 +147,42 @@ namespace TorsaLio.GameServer
             return Answer(packet, new ResultMessage { toggle_item_type = cmd.toggle_item_type, is_lock = cmd.is_lock });
         }
 
-        // 풀린 외형(모델) 목록은 로컬 저장 데이터에 있다.
+        // 풀린 외형(모델) 목록은 로컬 저장 데이터에 있다. 외형을 사면 그 값을 가진 재화에서 치르고 목록에 더한다.
         public static ResponseMessage FashionServer(RmiID rmi_id, GameServerForHttp.Request packet)
         {
-            if (rmi_id != RmiID.kEnterFashionStore && rmi_id != RmiID.kRequestItemModelInfo)
+            if (rmi_id != RmiID.kEnterFashionStore && rmi_id != RmiID.kRequestItemModelInfo && rmi_id != RmiID.kBuyFashionProduct)
                 return null;
 
-            return Answer(packet, new ResultMessage { released_model_id_list = new List<int>(LocalData._hero_save_data._released_model_id_list) });
+            List<int> released_model_id_list = LocalData._hero_save_data._released_model_id_list;
+            UserInfo user = null;
+            if (rmi_id == RmiID.kBuyFashionProduct)
+            {
+                GameServerForHttp.FashionCommand cmd = ReadCommand<GameServerForHttp.FashionCommand>(packet);
+                ExcelSheetData.item_equip_modelData model = Hub.data_mgr.GetEquipModelData(cmd.model_id);
+                user = new UserInfo { user_id = Hub.user._user_id, gold = Hub.user.gold, ruby = Hub.user.ruby, topaz = Hub.user.topaz,
+                    mileage = Hub.user.mileage, pstone = Hub.user.pstone, stage_id_list = Hub.user._stage_id_list };
+                if (released_model_id_list.Contains(model.ID) || Pay(user, model.RemodelCostType, (uint)model.Price) == false)
+                    return Answer(packet, null, (Error)TorsaLio.ErrorCode.ERROR_SHORT_OF_MONEY);
+
+                released_model_id_list.Add(model.ID);
+                LocalData.Save();
+            }
+
+            return Answer(packet, new ResultMessage { user = user, released_model_id_list = new List<int>(released_model_id_list) });
+        }
+
+        // 유저 재화에서 값을 치른다. 모자라거나 유저 재화가 아니면 false
+        static bool Pay(UserInfo user, ExcelSheetData.CurrencyType currency_type, uint price)
+        {
+            switch (currency_type)
+            {
+                case ExcelSheetData.CurrencyType.kGold: if (user.gold < price) return false; user.gold -= price; return true;
+                case ExcelSheetData.CurrencyType.kRuby: if (user.ruby < price) return false; user.ruby -= price; return true;
+                case ExcelSheetData.CurrencyType.kTopaz: if (user.topaz < price) return false; user.topaz -= price; return true;
+                case ExcelSheetData.CurrencyType.kMileage: if (user.mileage < price) return false; user.mileage -= price; return true;
+                case ExcelSheetData.CurrencyType.kPstone: if (user.pstone < price) return false; user.pstone -= price; return true;
+            }
+            return false;
         }
 
         // 스킬 프리셋 장착과 사용 프리셋 선택: 요청의 값을 로컬 스킬 인벤토리에 두고 그 인벤토리로 답한다.
