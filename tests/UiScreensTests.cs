@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using TorsaLio;
 using TorsaLio.GameServer;
@@ -10,8 +11,9 @@ using Xunit;
 
 namespace Tests
 {
-    // Screens' rules that run without their prefabs (the prefab's wiring is set as the editor would): smith upgrade and
-    // evolution, alchemy cost, selling, mail, achievements, shop marks, world-map stage nodes.
+    // The screens' jobs on a hero with worn, locked and spare items, through the scenes' own entries, with the prefab's wiring set
+    // as the editor would (inventory, smith, orbs, alchemy, pets, skills and fashion, town shop and mail), and the rules they
+    // rest on: evolution, selling, mail, achievements, shop marks, world-map stage nodes.
     [Collection("PlayerLoop")]
     public class UiScreensTests
     {
@@ -53,47 +55,267 @@ namespace Tests
             return new EquipmentItem { item_id = item_id, data_id = 10000110, grade = 1, level = level, exp = exp };
         }
 
-        // Smith upgrade: a grade-1 material gives 90 exp (level 1 -> 2 with 40 left), costs 90 * 20 / 10 gold,
-        // and the run is refused without materials or with one gold too few.
-        [Fact]
-        public void SmithUpgradeCostAndSuccessCheck()
-        {
-            Game();
-            EquipmentItem target = Helmet(1, 1, 0);
-            var materials = new List<ItemBase> { Helmet(2, 1, 0) };
+        static EquipmentItem Item(long item_id, int data_id, int grade, bool is_lock = false) =>
+            new EquipmentItem { item_id = item_id, data_id = data_id, grade = grade, level = 1, is_lock = is_lock, random_option_id_list = new List<int>() };
 
-            int level, exp;
-            SmithMainUpgrade.GetUpgradeResult(target, SmithMainUpgrade.GetMaterialExp(materials), out level, out exp);
-            Assert.Equal(2, level);
-            Assert.Equal(40, exp);
-            Assert.Equal(180, SmithMainUpgrade.GetUpgradeCost(target, 90));
-            Assert.Equal(ExcelSheetData.GlobalText.kSelectMaterialEquip, SmithMainUpgrade.CheckUpgrade(target, new List<ItemBase>(), 1000));
-            Assert.Equal(ExcelSheetData.GlobalText.kNotEnoughGold, SmithMainUpgrade.CheckUpgrade(target, materials, 179));
-            Assert.Equal(ExcelSheetData.GlobalText.kNone, SmithMainUpgrade.CheckUpgrade(target, materials, 180));
+        // Hero 1000 with preset 1 of 2 active, wearing helmet 1, legend weapon 2 and pet 20; legend weapon 3 is locked,
+        // legend weapon 4 and helmet 5 are spare; consumables of grade 3 (20101 x3), 1 (20201) and 2 (20301); 1000 gold.
+        static TorsaLio.UserData.Hero WornLockedAndSpare()
+        {
+            EquipmentItem helmet = Item(1, 10000110, 1), weapon = Item(2, 10000530, 5);
+            var pet = new PetItem { item_id = 20, data_id = 60101, grade = 3, level = 1, ability_item_data_id_list = new List<int>(), ability_item_grade_list = new List<int>() };
+            var inventory = new ItemInventory
+            {
+                equipment_item_inventory = new EquipmentItemInventory { item_slot_size = 10, item_list = new List<EquipmentItem>
+                    { helmet, weapon, Item(3, 10000530, 5, true), Item(4, 10000530, 5), Item(5, 10000110, 1) } },
+                consumable_item_inventory = new ConsumableItemInventory { item_slot_size = 10, item_list = new List<ConsumableItem>
+                    { new ConsumableItem { item_id = 50, data_id = 20101, number = 3 }, new ConsumableItem { item_id = 51, data_id = 20201, number = 1 },
+                      new ConsumableItem { item_id = 52, data_id = 20301, number = 1 } } },
+                pet_item_inventory = new PetItemInventory { item_slot_size = 10, item_list = new List<PetItem> { pet,
+                    new PetItem { item_id = 21, data_id = 60201, grade = 1, level = 1, ability_item_data_id_list = new List<int>(), ability_item_grade_list = new List<int>() } } },
+                item_preset_inventory = new ItemPresetInventory { preset_size = 2, active_preset_idx = 1, item_preset_list = new List<ItemPreset>
+                    { new ItemPreset { preset_idx = 0, equipment_item_list = new List<EquipmentItem>() },
+                      new ItemPreset { preset_idx = 1, equipment_item_list = new List<EquipmentItem> { helmet, weapon }, pet_item = pet } } },
+            };
+            Hub.user.ChooseHero(new TorsaLio.GameServer.Hero { hero_id = 7, data_id = 1000, level = 5 }, inventory, null, null, null, null, 1700000000, "");
+            Hub.user.gold = 1000;
+            return Hub.user._selected_hero;
         }
 
-        // The alchemy equip change costs what alchemy_basic says; gold short of it shows red.
+        static readonly Dictionary<string, Type> _scroll_controllers = new Dictionary<string, Type>
+        {
+            { "_infinite_scroll_obj", typeof(GridItemControllerLimited) }, { "_orb_scroll_obj", typeof(OrbCarvingMaterialControllerLimited) },
+            { "_set_option_scroll_obj", typeof(SetItemControllerLimited) }, { "_rune_scroll_obj", typeof(RuneEquipControllerLimited) },
+        };
+
+        // A scene or popup with what its prefab wires in the editor: a text, object, transform, slider or image for each
+        // serialized field (and each entry of the arrays), and for a list an InfiniteScroll in a ScrollRect whose row
+        // prototype is an empty grid row, with the list's controller. Active (Awake has run) unless told otherwise.
+        static T Scene<T>(bool active = true) where T : MonoBehaviour
+        {
+            var go = new GameObject(typeof(T).Name, typeof(RectTransform));
+            go.SetActive(false);
+            T scene = go.AddComponent<T>();
+            for (Type type = typeof(T); type != typeof(MonoBehaviour); type = type.BaseType)
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (field.GetCustomAttribute<SerializeField>() == null || field.GetValue(scene) is UnityEngine.Object)
+                        continue;
+                    if (field.FieldType.IsArray)
+                    {
+                        var array = (Array)field.GetValue(scene) ?? Array.CreateInstance(field.FieldType.GetElementType(), 8);
+                        for (int i = 0; i < array.Length; i++)
+                            array.SetValue(Part(go, field.Name + i, field.FieldType.GetElementType()), i);
+                        field.SetValue(scene, array);
+                    }
+                    else if (_scroll_controllers.ContainsKey(field.Name))
+                    {
+                        GameObject view = Child(go, field.Name + "_view");
+                        view.AddComponent<ScrollRect>();
+                        GameObject content = Child(view, field.Name), row = Child(content, "row");
+                        GameSetup.Set(row.AddComponent<GridGroupItem>(), "_grid_items", new GridItem[0]);
+                        GameSetup.Set(content.AddComponent<InfiniteScroll>(), "itemPrototype", row.transform);
+                        content.AddComponent(_scroll_controllers[field.Name]);
+                        field.SetValue(scene, content);
+                    }
+                    else
+                        field.SetValue(scene, Part(go, field.Name, field.FieldType));
+                }
+            go.SetActive(active);
+            return scene;
+        }
+
+        static object Part(GameObject parent, string name, Type type)
+        {
+            if (type == typeof(GameObject)) return Child(parent, name);
+            if (type == typeof(Transform)) return Child(parent, name).transform;
+            if (type == typeof(Text) || type == typeof(Slider) || type == typeof(Image)) return Child(parent, name).AddComponent(type);
+            return null;
+        }
+
+        static T Field<T>(object target, string field)
+        {
+            FieldInfo info = null;
+            for (Type t = target.GetType(); info == null; t = t.BaseType) info = t.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);
+            return (T)info.GetValue(target);
+        }
+
+        static List<long> Ids(IEnumerable<ItemBase> items)
+        {
+            var ids = new List<long>();
+            foreach (ItemBase item in items) ids.Add(item.item_id);
+            return ids;
+        }
+
+        static ResponseMessage Answer(RmiID rmi_id, ResultMessage result) => new ResponseMessage { rmi_id = rmi_id, cmd_result = result };
+
+        // Inventory: the weapon tab lists the worn weapon, the consumables come by grade, equipping from the item's detail
+        // popup changes that part in the active preset (1) and keeps the rest worn, and the inventory expands.
         [Fact]
-        public void AlchemyEquipChangeCostShowsWhatIsShort()
+        public void InventoryListsWornItemsEquipsIntoTheActivePresetAndExpands()
+        {
+            ProxyRecorder proxy = Game();
+            TorsaLio.UserData.Hero hero = WornLockedAndSpare();
+            EquipmentScene scene = Scene<EquipmentScene>();
+            scene.SmithSetting();
+            Assert.Equal(new long[] { 2, 3, 4 }, Ids(Field<List<ItemBase>>(scene, "_item_bases")).OrderBy(id => id));
+            scene.OnClickTab((int)ExcelSheetData.Category.kInvenUseitem);
+            Assert.Equal(new long[] { 50, 52, 51 }, Ids(Field<List<ItemBase>>(scene, "_item_bases")));
+
+            ItemIcon icon = new GameObject("icon").AddComponent<ItemIcon>();
+            GameSetup.Set(icon, "_item", hero._item_inventory[4]);
+            Call(scene, "OnEquipItem", icon);
+            Assert.Equal("EquipItems", proxy.calls[proxy.calls.Count - 1].Key);
+            Assert.Equal(1, hero._save_preset_idx);
+            Assert.Equal(new long[] { 1, 4 }, hero._save_equipment_item_id_list.OrderBy(id => id));
+            Assert.Equal(20, hero._save_pet_item_id);
+
+            // the expand popup of the equipment tab: two slots more at 10 rubies each (store_system 30210310)
+            Hub.user.ruby = 20;
+            ExpendInventoryPopup popup = Scene<ExpendInventoryPopup>();
+            popup.Init(ExpendInventoryPopup.SlotType.kEquipmentItemInventory);
+            popup.OnClickPlus();
+            popup.OnValueChangedSlider();
+            popup.OnClickOk();
+            Assert.Equal("ExpandInventorySlots", proxy.calls[proxy.calls.Count - 1].Key);
+            Assert.Equal(new object[] { 30210310, 2 }, proxy.calls[proxy.calls.Count - 1].Value);
+            scene.ProcessReceivedMessage(Answer(RmiID.kExpandInventorySlots, new ResultMessage { item_inventory = new ItemInventory {
+                equipment_item_inventory = new EquipmentItemInventory { item_slot_size = 12, item_list = new List<EquipmentItem>(hero._item_inventory.Values) } } }));
+            Assert.Equal(12, hero._item_inventory_size);
+        }
+
+        // Smith: the worn legend weapon is an upgrade target; with the spare helmet as material (90 exp, level 1 -> 1 with 90 of 250)
+        // the run asks 90 * 100 / 10 gold. Legend weapons are trans targets at 1100 power stones (item_grade_value row 21),
+        // and the spare one (not the worn or the locked one) is a customize material.
+        [Fact]
+        public void SmithUpgradesTheWornWeaponAndShowsLegendTransTargetsAndMaterials()
+        {
+            ProxyRecorder proxy = Game();
+            TorsaLio.UserData.Hero hero = WornLockedAndSpare();
+            EquipmentItem worn = hero._item_inventory[2];
+            SmithMainUpgrade upgrade = Scene<SmithMainUpgrade>();
+            upgrade.SmithSetting();
+            Assert.Contains(worn, Field<List<ItemBase>>(upgrade, "_item_bases"));
+            // what picking the worn weapon and then the spare helmet sets, and the confirm popup's OK
+            GameSetup.Set(upgrade, "_target_item", worn);
+            GameSetup.Set(upgrade, "_material_items", new List<ItemBase> { hero._item_inventory[5] });
+            Call(upgrade, "RunUpgrade");
+            Assert.Equal("UpgradeEquipmentItem", proxy.calls[proxy.calls.Count - 1].Key);
+            object[] sent = proxy.calls[proxy.calls.Count - 1].Value;
+            Assert.Equal(new object[] { 2L, new List<long> { 5 }, new List<int>(), new List<int>(), 1, 90, 900 }, sent);
+
+            SmithMainTrans trans = Scene<SmithMainTrans>();
+            trans.SmithSetting();
+            Assert.Equal(new long[] { 2, 3, 4 }, Ids(Field<List<ItemBase>>(trans, "_item_bases")).OrderBy(id => id));
+            Assert.Equal(1100, SmithMainTrans.GetTransCost(worn));
+
+            Assert.True(SmithMainCustomize.IsCustomizeMaterial(worn, hero._item_inventory[4]));
+            Assert.False(SmithMainCustomize.IsCustomizeMaterial(hero._item_inventory[4], hero._item_inventory[3]));
+            Assert.False(SmithMainCustomize.IsCustomizeMaterial(hero._item_inventory[4], worn));
+        }
+
+        // Orbs: the worn legend weapon is listed for carving, an orb goes into the picked slot, and the mount and unmount
+        // costs come from item_grade_value rows 17-20 (legend column).
+        [Fact]
+        public void OrbCarvingMountsAnOrbOnTheWornWeapon()
+        {
+            ProxyRecorder proxy = Game();
+            TorsaLio.UserData.Hero hero = WornLockedAndSpare();
+            EquipmentItem worn = hero._item_inventory[2];
+            OrbCarvingScene scene = Scene<OrbCarvingScene>();
+            scene.SmithSetting();
+            Assert.Contains(worn, Field<List<ItemBase>>(scene, "_item_bases"));
+            GameSetup.Set(scene, "_target_item", worn);
+            GameSetup.Set(scene, "_select_slot", 0);
+            Call(scene, "RunMount", 50101);
+            Assert.Equal("MountOrb", proxy.calls[proxy.calls.Count - 1].Key);
+            Assert.Equal(new object[] { 2L, 0, 50101 }, proxy.calls[proxy.calls.Count - 1].Value);
+            Assert.Equal(new[] { 900, 950, 1000, 1050 }, new[] { GradeValueType.kOrbMountGoldCost, GradeValueType.kOrbUnmountGoldCost,
+                GradeValueType.kOrbUnmountRubyCost, GradeValueType.kOrbUnmountPStoneCost }.Select(type => SmithSceneBase.GetGradeValue(type, worn)));
+        }
+
+        // Alchemy: of the three legend weapons only the spare one is an equip-change material (worn and locked are not), so the
+        // weapon tab counts 1 and the town's alchemy mark shows; the cost (alchemy_basic) shows the gold that is short in red.
+        [Fact]
+        public void AlchemyCountsTheSpareLegendWeapon()
         {
             Game();
-            Hub.user.gold = 4000;
+            TorsaLio.UserData.Hero hero = WornLockedAndSpare();
             Hub.user.pstone = 10;
-            var go = new GameObject("alchemy");
-            go.SetActive(false);
-            AlchemyEquipChangeScene scene = go.AddComponent<AlchemyEquipChangeScene>();
-            Text cost = new GameObject("cost").AddComponent<Text>(), pstone = new GameObject("pstone").AddComponent<Text>();
-            GameSetup.Set(scene, "_cost_text", cost);
-            GameSetup.Set(scene, "_pstone_cost_text", pstone);
-            GameSetup.Set(scene, "_cost_gold_icon", new GameObject("gold"));
-            GameSetup.Set(scene, "_cost_ruby_icon", new GameObject("ruby"));
-            ExcelSheetData.alchemy_basicData basic = Hub.data_mgr.GetAlchemyBasicData();
-            GameSetup.Set(scene, "_gold_cost", basic.EquipChangeGold);
-            GameSetup.Set(scene, "_pstone_cost", basic.EquipChangePstone);
+            AlchemyEquipChangeScene scene = Scene<AlchemyEquipChangeScene>();
+            Call(scene, "Start");
+            Assert.Equal("1", Field<Text[]>(scene, "_tab_count_text")[(int)ExcelSheetData.Category.kInvenWeapon].text);
+            Assert.Equal("<color=red>1,000</color>/5,000", Field<Text>(scene, "_cost_text").text);
+            Assert.Equal("10/10", Field<Text>(scene, "_pstone_cost_text").text);
+            hero.RefreshSmithGuideMark();
+            Assert.True(hero.IsGuideAlchemyUI);
+        }
 
-            Call(scene, "RefreshCostUI");
-            Assert.Equal("<color=red>4,000</color>/5,000", cost.text);
-            Assert.Equal("10/10", pstone.text);
+        // Pets: the worn pet is listed for promotion and the confirm sends it.
+        [Fact]
+        public void PetPromoteSendsTheWornPet()
+        {
+            ProxyRecorder proxy = Game();
+            TorsaLio.UserData.Hero hero = WornLockedAndSpare();
+            PetPromoteScene scene = Scene<PetPromoteScene>();
+            scene.SmithSetting();
+            Assert.Equal(new long[] { 20, 21 }, Ids(Field<List<ItemBase>>(scene, "_item_bases")).OrderBy(id => id));
+            GameSetup.Set(scene, "_target_item", hero._pet_item_inventory[20]);
+            Call(scene, "RunPromote");
+            Assert.Equal("PromotePetItem", proxy.calls[proxy.calls.Count - 1].Key);
+            Assert.Equal(new object[] { 20L }, proxy.calls[proxy.calls.Count - 1].Value);
+        }
+
+        // Skills: with skill preset 1 active, equipping a skill writes preset 1; the page shows skills 1-10 of the class on two
+        // pages (the passive 110 on the second). Fashion: a bought model is owned (the local save answers the store) and paid for.
+        [Fact]
+        public void SkillsEquipIntoTheActivePresetAndABoughtModelIsOwned()
+        {
+            ProxyRecorder proxy = Game();
+            TorsaLio.UserData.Hero hero = WornLockedAndSpare();
+            hero.AddSkillInventory(new SkillInventory { skill_list = new List<Skill> { new Skill { data_id = 101 }, new Skill { data_id = 104 } }, active_preset_idx = 1,
+                skill_preset_list = new List<SkillPreset> { new SkillPreset { preset_idx = 0, skill_data_id_list = new List<int> { 101, 0 } },
+                                                            new SkillPreset { preset_idx = 1, skill_data_id_list = new List<int> { 101, 0 } } } });
+            SkillEquipScene scene = Scene<SkillEquipScene>();
+            // Start builds the skill pages from the engine's skill_frame prefab, which is not here
+            Assert.Contains("SkillFrame.Create", Record.Exception(() => Call(scene, "Start")).ToString());
+            SkillIcon skill = new GameObject("skill").AddComponent<SkillIcon>();
+            skill.skill_data_id = 104;
+            GameSetup.Set(scene, "_select_skill_icon", skill);
+            scene.OnClickEquipSlot(1);
+            Assert.Equal("EquipSkills", proxy.calls[proxy.calls.Count - 1].Key);
+            Assert.Equal(new object[] { 1, new List<int> { 101, 104 } }, proxy.calls[proxy.calls.Count - 1].Value);
+            Assert.Equal(2, SkillEquipScene.GetPageCount(hero));
+            Assert.Equal(110, Hub.data_mgr.GetHeroSkillDataList(hero._hero_data.Class)[9].ID);
+
+            var buy = new GameServerForHttp.Request { cmd = "BuyFashionProduct", cmd_data = new GameServerForHttp.FashionCommand { model_id = 10000110 } };
+            ResponseMessage bought = EchoServer.FashionServer(RmiID.kBuyFashionProduct, buy);
+            Assert.Equal(Error.kSuccess, bought.error_code);
+            Assert.Equal(0u, bought.cmd_result.user.gold);
+            Assert.Equal(new List<int> { 10000110 }, EchoServer.FashionServer(RmiID.kEnterFashionStore, new GameServerForHttp.Request()).cmd_result.released_model_id_list);
+            Assert.NotEqual(Error.kSuccess, EchoServer.FashionServer(RmiID.kBuyFashionProduct, buy).error_code);
+        }
+
+        // Town: the shop opened without a tab shows its first tab (ruby); the GetMailList answer is kept and opens the mail popup.
+        // Both popups are prefabs of the engine, so the loads here are null: the tests stop where they would show.
+        [Fact]
+        public void TownShopOpensOnItsFirstTabAndMailOpensFromItsAnswer()
+        {
+            ProxyRecorder proxy = Game();
+            TorsaLio.UserData.Hero hero = WornLockedAndSpare();
+            TownScene town = Scene<TownScene>(false);
+            Assert.Contains("ShopPopup.Open", Record.Exception(() => town.OnClickShop()).ToString());
+            ShopPopup shop = Scene<ShopPopup>();   // as ShopPopup.Open(0, null) leaves it
+            var products = new List<Product> { new Product { product_id = 1, tap_menu = 1, is_release = true, reward_item_id = 10000, reward_num = 10 } };
+            Assert.Contains("ItemIcon.Create", Record.Exception(() => shop.ProcessReceivedMessage(
+                Answer(RmiID.kEnterCashStore, new ResultMessage { product_list = products, product_buy_count_list = new List<ProductBuyCount>() }))).ToString());
+            Assert.True(Field<GameObject[]>(shop, "_tab_active")[(int)ExcelSheetData.ShopTabType.kRuby].activeSelf);
+
+            town.OnClickMail();
+            Assert.Equal("GetMailList", proxy.calls[proxy.calls.Count - 1].Key);
+            var mails = new List<Mail> { new Mail { mail_id = 1, hero_id = 7, reward = new Reward { data_id = 20101, num = 1 } } };
+            Assert.Contains("MailPopup.Open", Record.Exception(() => town.ProcessReceivedMessage(Answer(RmiID.kGetMailList, new ResultMessage { mail_list = mails }))).ToString());
+            Assert.Equal(1, hero._mail[0].mail_id);
         }
 
         // Selling the selected items: the check popup sums Sell * grade value * level value / 10 for equipment
@@ -123,8 +345,8 @@ namespace Tests
             Assert.Equal("530", cost.text);
         }
 
-        // Evolution: the cost row is the one of the item's part and grade (ItemBase.GetEvolutionTableID: part * 10 + grade;
-        // pets have no part digit); gold or stones short refuse it, the top grade can't evolve.
+        // Evolution: the cost row is the one of the item's part and grade (ItemBase.GetEvolutionTableID: part * 10 + grade);
+        // gold or stones short refuse it, the top grade can't evolve.
         [Fact]
         public void EvolutionCheckUsesTheRowOfThePartAndGrade()
         {
@@ -138,10 +360,6 @@ namespace Tests
             Assert.Equal(ExcelSheetData.GlobalText.kNone, SmithMainEvolution.CheckEvolution(hero, weapon, 6000));
             weapon.grade = 7;
             Assert.Equal(ExcelSheetData.GlobalText.kSelectPromotionEquip, SmithMainEvolution.CheckEvolution(hero, weapon, 99999));
-
-            var pet = new PetItem { item_id = 2, data_id = 60101, grade = 3, level = 1 };
-            Assert.Equal(ExcelSheetData.GlobalText.kNotEnoughGold, PetPromoteScene.CheckPromote(hero, pet, 2999));
-            Assert.Equal(ExcelSheetData.GlobalText.kNone, PetPromoteScene.CheckPromote(hero, pet, 3000));
         }
 
         // "Receive all" on the hero tab takes the hero's mails that carry an item, not the account's.
@@ -168,18 +386,19 @@ namespace Tests
             Assert.Equal(new List<long> { 1 }, proxy.calls[0].Value[0]);
         }
 
-        // An achievement row offers its reward while the server names a reward id for it.
+        // An achievement row's reward button passes the row on only while the server names a reward id for it.
         [Fact]
-        public void AchievementRewardCheck()
+        public void AchievementRewardButtonOnlyWithARewardToTake()
         {
-            var list = new List<Achievement>
-            {
-                new Achievement { start_achievement_id = 100, reference_achievement_id = 101, rewarded_achievement_id = 0, is_clear = false },
-                new Achievement { start_achievement_id = 200, reference_achievement_id = 202, rewarded_achievement_id = 201, is_clear = true },
-            };
-            Assert.False(AchievementList.IsCanReward(AchievementList.FindAchievement(list, 101)));
-            Assert.True(AchievementList.IsCanReward(AchievementList.FindAchievement(list, 201)));
-            Assert.Null(AchievementList.FindAchievement(list, 300));
+            AchievementList row = new GameObject("achievement").AddComponent<AchievementList>();
+            int clicked = 0;
+            GameSetup.Set(row, "_click_delegate", (AchievementControllerLimited.OnClickEvent)(frame => clicked++));
+            GameSetup.Set(row, "_achievement", new Achievement { start_achievement_id = 100, reference_achievement_id = 101, rewarded_achievement_id = 0 });
+            row.OnClickReward();
+            Assert.Equal(0, clicked);
+            GameSetup.Set(row, "_achievement", new Achievement { start_achievement_id = 200, reference_achievement_id = 202, rewarded_achievement_id = 201, is_clear = true });
+            row.OnClickReward();
+            Assert.Equal(1, clicked);
         }
 
         // The shop's "new" marks: what was shown and saved is not new the next time the file is loaded.

@@ -6,59 +6,34 @@ using TorsaLio.UserData;
 namespace TorsaLio
 {
 	// 펫 아카데미 승급: 골드와 승급 재료로 펫 등급을 올린다. (item_pet_evolution)
-	public class PetPromoteScene : SmithSceneBase
+	public class PetPromoteScene : SmithEvolutionSceneBase
 	{
-		private PetItem _target_item;
-
-		// 승급할 수 있는지: 안 되면 이유, 되면 kNone
-		public static ExcelSheetData.GlobalText CheckPromote(UserData.Hero hero, PetItem target, uint have_gold)
+		protected override ExcelSheetData.GlobalText Check(ItemBase target)
 		{
-			if (target == null || target.IsCanEvolutionTarget() == false)
+			if (target == null || (target as PetItem).IsCanEvolutionTarget() == false)
 				return ExcelSheetData.GlobalText.kSelectPromotePet;
 
 			ExcelSheetData.item_pet_evolutionData evolution_data = Hub.data_mgr.GetPetEvolutionData(target.GetEvolutionTableID());
-			return CheckNeeds(hero, evolution_data.NeedsGold, have_gold, evolution_data.NeedsItemID, evolution_data.NeedsItemNum, ExcelSheetData.GlobalText.kEvolutionConditionMsg);
+			return CheckNeeds(_hero, evolution_data.NeedsGold, Hub.user.gold, evolution_data.NeedsItemID, evolution_data.NeedsItemNum, ExcelSheetData.GlobalText.kEvolutionConditionMsg);
+		}
+
+		protected override void GetNeeds(ItemBase target, out int[] need_item_id, out int[] need_item_num, out int need_gold)
+		{
+			ExcelSheetData.item_pet_evolutionData evolution_data = Hub.data_mgr.GetPetEvolutionData(target.GetEvolutionTableID());
+			need_item_id = evolution_data.NeedsItemID;
+			need_item_num = evolution_data.NeedsItemNum;
+			need_gold = evolution_data.NeedsGold;
 		}
 
 		public override void SmithSetting()
 		{
 			base.SmithSetting();
-
-			_item_bases.Clear();
-			AddItems(_item_bases, _hero.PetItemSort(_sorting_order, _sorting_type), item => item.IsCanEvolutionTarget());
-			SetGridItemList(ItemIconGuideType.PetPromote, OnClickGridItem);
-
-			SetEvolutionSelectItem(null);
-		}
-
-		public void SetEvolutionSelectItem(PetItem pet_item)
-		{
-			_target_item = pet_item;
-			SetEvolutionTarget(_target_item, OnClickTargetItem);
-			if (_target_item == null)
-				return;
-
-			ExcelSheetData.item_pet_evolutionData evolution_data = Hub.data_mgr.GetPetEvolutionData(_target_item.GetEvolutionTableID());
-			SetNeeds(evolution_data.NeedsItemID, evolution_data.NeedsItemNum, evolution_data.NeedsGold, CheckPromote(_hero, _target_item, Hub.user.gold));
-		}
-
-		private void OnClickGridItem(GridItem grid_item)
-		{
-			SetEvolutionSelectItem(grid_item.GetComponent<ItemIcon>().item as PetItem);
-		}
-
-		private void OnClickTargetItem(ItemIcon item_icon)
-		{
-			SetEvolutionSelectItem(null);
+			SetEvolutionList(_hero.PetItemSort(_sorting_order, _sorting_type), item => item.IsCanEvolutionTarget(), ItemIconGuideType.PetPromote);
 		}
 
 		public void OnClickRunPromote()
 		{
-			if (IsCheckPassed(CheckPromote(_hero, _target_item, Hub.user.gold)) == false)
-				return;
-
-			GeneralPopup.OpenUseGold(Hub.GetLang(ExcelSheetData.GlobalText.kPetPromote), Hub.GetLang(ExcelSheetData.GlobalText.kConfirm),
-				Hub.GetLang(ExcelSheetData.GlobalText.kCancel), RunPromote, null, Hub.data_mgr.GetPetEvolutionData(_target_item.GetEvolutionTableID()).NeedsGold);
+			OpenRunPopup(ExcelSheetData.GlobalText.kPetPromote, RunPromote);
 		}
 
 		private void RunPromote()

@@ -6,10 +6,8 @@ using TorsaLio.UserData;
 namespace TorsaLio
 {
 	// 대장간 장비 진화: 골드와 진화 재료로 장비 등급을 올린다. (item_equip_evolution)
-	public class SmithMainEvolution : SmithSceneBase
+	public class SmithMainEvolution : SmithEvolutionSceneBase
 	{
-		private EquipmentItem _target_item;
-
 		// 진화할 수 있는지: 안 되면 이유, 되면 kNone
 		public static ExcelSheetData.GlobalText CheckEvolution(UserData.Hero hero, EquipmentItem target, uint have_gold)
 		{
@@ -20,45 +18,28 @@ namespace TorsaLio
 			return CheckNeeds(hero, evolution_data.NeedsGold, have_gold, evolution_data.NeedsItemID, evolution_data.NeedsItemNum, ExcelSheetData.GlobalText.kRightEvolutionItemSelectMsg);
 		}
 
+		protected override ExcelSheetData.GlobalText Check(ItemBase target)
+		{
+			return CheckEvolution(_hero, target as EquipmentItem, Hub.user.gold);
+		}
+
+		protected override void GetNeeds(ItemBase target, out int[] need_item_id, out int[] need_item_num, out int need_gold)
+		{
+			ExcelSheetData.item_equip_evolutionData evolution_data = Hub.data_mgr.GetEquipEvolutionData(target.GetEvolutionTableID());
+			need_item_id = evolution_data.NeedsItemID;
+			need_item_num = evolution_data.NeedsItemNum;
+			need_gold = evolution_data.NeedsGold;
+		}
+
 		public override void SmithSetting()
 		{
 			base.SmithSetting();
-
-			_item_bases.Clear();
-			AddItems(_item_bases, _hero.ItemSort(_sorting_order, _sorting_type, false), item => item.IsCanEvolutionTarget());
-			SetGridItemList(ItemIconGuideType.SmithEvolution, OnClickGridItem);
-
-			SetEvolutionSelectItem(null);
-		}
-
-		public void SetEvolutionSelectItem(EquipmentItem equipment_item)
-		{
-			_target_item = equipment_item;
-			SetEvolutionTarget(_target_item, OnClickTargetItem);
-			if (_target_item == null)
-				return;
-
-			ExcelSheetData.item_equip_evolutionData evolution_data = Hub.data_mgr.GetEquipEvolutionData(_target_item.GetEvolutionTableID());
-			SetNeeds(evolution_data.NeedsItemID, evolution_data.NeedsItemNum, evolution_data.NeedsGold, CheckEvolution(_hero, _target_item, Hub.user.gold));
-		}
-
-		private void OnClickGridItem(GridItem grid_item)
-		{
-			SetEvolutionSelectItem(grid_item.GetComponent<ItemIcon>().item as EquipmentItem);
-		}
-
-		private void OnClickTargetItem(ItemIcon item_icon)
-		{
-			SetEvolutionSelectItem(null);
+			SetEvolutionList(_hero.ItemSort(_sorting_order, _sorting_type, false), item => item.IsCanEvolutionTarget(), ItemIconGuideType.SmithEvolution);
 		}
 
 		public void OnClickRunEvolution()
 		{
-			if (IsCheckPassed(CheckEvolution(_hero, _target_item, Hub.user.gold)) == false)
-				return;
-
-			GeneralPopup.OpenUseGold(Hub.GetLang(ExcelSheetData.GlobalText.kSelectPromoteItem), Hub.GetLang(ExcelSheetData.GlobalText.kConfirm),
-				Hub.GetLang(ExcelSheetData.GlobalText.kCancel), RunEvolution, null, Hub.data_mgr.GetEquipEvolutionData(_target_item.GetEvolutionTableID()).NeedsGold);
+			OpenRunPopup(ExcelSheetData.GlobalText.kSelectPromoteItem, RunEvolution);
 		}
 
 		private void RunEvolution()

@@ -226,29 +226,6 @@ namespace TorsaLio
 			}
 		}
 
-		// 진화/승급할 대상: 아이콘, 그리드 표시, 이름. 대상이 없으면 비우고 잠근다.
-		protected void SetEvolutionTarget(ItemBase target, ItemIcon.OnClickEvent on_click)
-		{
-			SetTargetIcon(target, on_click);
-			DestroyIcons(_need_item_icons);
-			SelectGridItems(target);
-			_select_guide_text.gameObject.SetActive(target == null);
-			_name_text.text = target != null ? target.GetName() : "";
-			if (target == null)
-			{
-				_cost_text.text = "0";
-				_under_btn_lock.SetActive(true);
-			}
-		}
-
-		// 필요한 재료와 골드: 안 되면 (check 가 kNone 이 아니면) 실행 버튼을 잠근다.
-		protected void SetNeeds(int[] need_item_id, int[] need_item_num, int need_gold, ExcelSheetData.GlobalText check)
-		{
-			AddNeedItemIcons(need_item_id, need_item_num);
-			SetCostText(_cost_text, need_gold, Hub.user.gold);
-			_under_btn_lock.SetActive(check != ExcelSheetData.GlobalText.kNone);
-		}
-
 		// 강화 정보: 이름, 레벨 (오르면 "Lv.a > Lv.b"), 경험치 (최대 레벨이면 MAX). name 이 null 이면 비운다.
 		protected void SetLevelExpText(string name, int before_level, int level, int exp, int next_exp)
 		{
@@ -277,6 +254,65 @@ namespace TorsaLio
 			Hub.user.SetUserInfo(msg.cmd_result.user, true);
 			_hero.ChangeInventory(msg.cmd_result.item_inventory);
 			return true;
+		}
+	}
+
+	// 진화/승급 씬 (장비 진화, 펫 승급): 진화할 수 있는 것 중 하나를 고르고, 그 등급 행의 재료와 골드로 등급을 올린다.
+	public abstract class SmithEvolutionSceneBase : SmithSceneBase
+	{
+		protected ItemBase _target_item;
+
+		// 대상의 행이 정하는 재료와 골드
+		protected abstract void GetNeeds(ItemBase target, out int[] need_item_id, out int[] need_item_num, out int need_gold);
+
+		// 할 수 있는지: 안 되면 이유, 되면 kNone
+		protected abstract ExcelSheetData.GlobalText Check(ItemBase target);
+
+		// 진화할 수 있는 것들을 목록에 (고른 것 없이)
+		protected void SetEvolutionList<T>(Dictionary<long, T> items, Predicate<T> can_evolve, ItemIconGuideType guide_mark_type) where T : ItemBase
+		{
+			_item_bases.Clear();
+			AddItems(_item_bases, items, can_evolve);
+			SetGridItemList(guide_mark_type, grid_item => SetEvolutionSelectItem(grid_item.GetComponent<ItemIcon>().item));
+
+			SetEvolutionSelectItem(null);
+		}
+
+		// 대상: 아이콘, 그리드 표시, 이름, 필요한 재료와 골드. 없거나 안 되면 실행 버튼을 잠근다.
+		public void SetEvolutionSelectItem(ItemBase item)
+		{
+			_target_item = item;
+			SetTargetIcon(item, item_icon => SetEvolutionSelectItem(null));
+			DestroyIcons(_need_item_icons);
+			SelectGridItems(item);
+			_select_guide_text.gameObject.SetActive(item == null);
+			_name_text.text = item != null ? item.GetName() : "";
+			if (item == null)
+			{
+				_cost_text.text = "0";
+				_under_btn_lock.SetActive(true);
+				return;
+			}
+
+			int[] need_item_id, need_item_num;
+			int need_gold;
+			GetNeeds(item, out need_item_id, out need_item_num, out need_gold);
+			AddNeedItemIcons(need_item_id, need_item_num);
+			SetCostText(_cost_text, need_gold, Hub.user.gold);
+			_under_btn_lock.SetActive(Check(item) != ExcelSheetData.GlobalText.kNone);
+		}
+
+		// 실행 버튼: 되면 골드를 보여주며 묻고 run
+		protected void OpenRunPopup(ExcelSheetData.GlobalText message, Action run)
+		{
+			if (IsCheckPassed(Check(_target_item)) == false)
+				return;
+
+			int[] need_item_id, need_item_num;
+			int need_gold;
+			GetNeeds(_target_item, out need_item_id, out need_item_num, out need_gold);
+			GeneralPopup.OpenUseGold(Hub.GetLang(message), Hub.GetLang(ExcelSheetData.GlobalText.kConfirm),
+				Hub.GetLang(ExcelSheetData.GlobalText.kCancel), run, null, need_gold);
 		}
 	}
 }
