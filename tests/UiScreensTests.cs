@@ -21,6 +21,14 @@ namespace Tests
         public class ProxyRecorder : DispatchProxy
         {
             public List<KeyValuePair<string, object[]>> calls = new List<KeyValuePair<string, object[]>>();
+            public KeyValuePair<string, object[]> last => calls[calls.Count - 1];
+
+            // the last call was this request with these values
+            public void Sent(string method, params object[] args)
+            {
+                Assert.Equal(method, last.Key);
+                Assert.Equal(args, last.Value);
+            }
 
             protected override object Invoke(MethodInfo method, object[] args)
             {
@@ -60,8 +68,9 @@ namespace Tests
 
         // Hero 1000 with preset 1 of 2 active, wearing helmet 1, legend weapon 2 and pet 20; legend weapon 3 is locked,
         // legend weapon 4 and helmet 5 are spare; consumables of grade 3 (20101 x3), 1 (20201) and 2 (20301); 1000 gold.
-        static TorsaLio.UserData.Hero WornLockedAndSpare()
+        static TorsaLio.UserData.Hero WornLockedAndSpare(out ProxyRecorder proxy)
         {
+            proxy = Game();
             EquipmentItem helmet = Item(1, 10000110, 1), weapon = Item(2, 10000530, 5);
             var pet = new PetItem { item_id = 20, data_id = 60101, grade = 3, level = 1, ability_item_data_id_list = new List<int>(), ability_item_grade_list = new List<int>() };
             var inventory = new ItemInventory
@@ -125,6 +134,16 @@ namespace Tests
             return scene;
         }
 
+        // A smith-type scene filled as the screen opens it, and the items its grid lists
+        static T Smith<T>() where T : SmithSceneBase
+        {
+            T scene = Scene<T>();
+            scene.SmithSetting();
+            return scene;
+        }
+
+        static List<ItemBase> Listed(SmithSceneBase scene) => Field<List<ItemBase>>(scene, "_item_bases");
+
         static object Part(GameObject parent, string name, Type type)
         {
             if (type == typeof(GameObject)) return Child(parent, name);
@@ -154,18 +173,16 @@ namespace Tests
         [Fact]
         public void InventoryListsWornItemsEquipsIntoTheActivePresetAndExpands()
         {
-            ProxyRecorder proxy = Game();
-            TorsaLio.UserData.Hero hero = WornLockedAndSpare();
-            EquipmentScene scene = Scene<EquipmentScene>();
-            scene.SmithSetting();
-            Assert.Equal(new long[] { 2, 3, 4 }, Ids(Field<List<ItemBase>>(scene, "_item_bases")).OrderBy(id => id));
+            TorsaLio.UserData.Hero hero = WornLockedAndSpare(out ProxyRecorder proxy);
+            EquipmentScene scene = Smith<EquipmentScene>();
+            Assert.Equal(new long[] { 2, 3, 4 }, Ids(Listed(scene)).OrderBy(id => id));
             scene.OnClickTab((int)ExcelSheetData.Category.kInvenUseitem);
-            Assert.Equal(new long[] { 50, 52, 51 }, Ids(Field<List<ItemBase>>(scene, "_item_bases")));
+            Assert.Equal(new long[] { 50, 52, 51 }, Ids(Listed(scene)));
 
             ItemIcon icon = new GameObject("icon").AddComponent<ItemIcon>();
             GameSetup.Set(icon, "_item", hero._item_inventory[4]);
             Call(scene, "OnEquipItem", icon);
-            Assert.Equal("EquipItems", proxy.calls[proxy.calls.Count - 1].Key);
+            proxy.Sent("EquipItems");
             Assert.Equal(1, hero._save_preset_idx);
             Assert.Equal(new long[] { 1, 4 }, hero._save_equipment_item_id_list.OrderBy(id => id));
             Assert.Equal(20, hero._save_pet_item_id);
@@ -177,8 +194,7 @@ namespace Tests
             popup.OnClickPlus();
             popup.OnValueChangedSlider();
             popup.OnClickOk();
-            Assert.Equal("ExpandInventorySlots", proxy.calls[proxy.calls.Count - 1].Key);
-            Assert.Equal(new object[] { 30210310, 2 }, proxy.calls[proxy.calls.Count - 1].Value);
+            proxy.Sent("ExpandInventorySlots", 30210310, 2);
             scene.ProcessReceivedMessage(Answer(RmiID.kExpandInventorySlots, new ResultMessage { item_inventory = new ItemInventory {
                 equipment_item_inventory = new EquipmentItemInventory { item_slot_size = 12, item_list = new List<EquipmentItem>(hero._item_inventory.Values) } } }));
             Assert.Equal(12, hero._item_inventory_size);
@@ -190,23 +206,18 @@ namespace Tests
         [Fact]
         public void SmithUpgradesTheWornWeaponAndShowsLegendTransTargetsAndMaterials()
         {
-            ProxyRecorder proxy = Game();
-            TorsaLio.UserData.Hero hero = WornLockedAndSpare();
+            TorsaLio.UserData.Hero hero = WornLockedAndSpare(out ProxyRecorder proxy);
             EquipmentItem worn = hero._item_inventory[2];
-            SmithMainUpgrade upgrade = Scene<SmithMainUpgrade>();
-            upgrade.SmithSetting();
-            Assert.Contains(worn, Field<List<ItemBase>>(upgrade, "_item_bases"));
+            SmithMainUpgrade upgrade = Smith<SmithMainUpgrade>();
+            Assert.Contains(worn, Listed(upgrade));
             // what picking the worn weapon and then the spare helmet sets, and the confirm popup's OK
             GameSetup.Set(upgrade, "_target_item", worn);
             GameSetup.Set(upgrade, "_material_items", new List<ItemBase> { hero._item_inventory[5] });
             Call(upgrade, "RunUpgrade");
-            Assert.Equal("UpgradeEquipmentItem", proxy.calls[proxy.calls.Count - 1].Key);
-            object[] sent = proxy.calls[proxy.calls.Count - 1].Value;
-            Assert.Equal(new object[] { 2L, new List<long> { 5 }, new List<int>(), new List<int>(), 1, 90, 900 }, sent);
+            proxy.Sent("UpgradeEquipmentItem", 2L, new List<long> { 5 }, new List<int>(), new List<int>(), 1, 90, 900);
 
-            SmithMainTrans trans = Scene<SmithMainTrans>();
-            trans.SmithSetting();
-            Assert.Equal(new long[] { 2, 3, 4 }, Ids(Field<List<ItemBase>>(trans, "_item_bases")).OrderBy(id => id));
+            SmithMainTrans trans = Smith<SmithMainTrans>();
+            Assert.Equal(new long[] { 2, 3, 4 }, Ids(Listed(trans)).OrderBy(id => id));
             Assert.Equal(1100, SmithMainTrans.GetTransCost(worn));
 
             Assert.True(SmithMainCustomize.IsCustomizeMaterial(worn, hero._item_inventory[4]));
@@ -219,17 +230,14 @@ namespace Tests
         [Fact]
         public void OrbCarvingMountsAnOrbOnTheWornWeapon()
         {
-            ProxyRecorder proxy = Game();
-            TorsaLio.UserData.Hero hero = WornLockedAndSpare();
+            TorsaLio.UserData.Hero hero = WornLockedAndSpare(out ProxyRecorder proxy);
             EquipmentItem worn = hero._item_inventory[2];
-            OrbCarvingScene scene = Scene<OrbCarvingScene>();
-            scene.SmithSetting();
-            Assert.Contains(worn, Field<List<ItemBase>>(scene, "_item_bases"));
+            OrbCarvingScene scene = Smith<OrbCarvingScene>();
+            Assert.Contains(worn, Listed(scene));
             GameSetup.Set(scene, "_target_item", worn);
             GameSetup.Set(scene, "_select_slot", 0);
             Call(scene, "RunMount", 50101);
-            Assert.Equal("MountOrb", proxy.calls[proxy.calls.Count - 1].Key);
-            Assert.Equal(new object[] { 2L, 0, 50101 }, proxy.calls[proxy.calls.Count - 1].Value);
+            proxy.Sent("MountOrb", 2L, 0, 50101);
             Assert.Equal(new[] { 900, 950, 1000, 1050 }, new[] { GradeValueType.kOrbMountGoldCost, GradeValueType.kOrbUnmountGoldCost,
                 GradeValueType.kOrbUnmountRubyCost, GradeValueType.kOrbUnmountPStoneCost }.Select(type => SmithSceneBase.GetGradeValue(type, worn)));
         }
@@ -239,8 +247,7 @@ namespace Tests
         [Fact]
         public void AlchemyCountsTheSpareLegendWeapon()
         {
-            Game();
-            TorsaLio.UserData.Hero hero = WornLockedAndSpare();
+            TorsaLio.UserData.Hero hero = WornLockedAndSpare(out _);
             Hub.user.pstone = 10;
             AlchemyEquipChangeScene scene = Scene<AlchemyEquipChangeScene>();
             Call(scene, "Start");
@@ -255,15 +262,12 @@ namespace Tests
         [Fact]
         public void PetPromoteSendsTheWornPet()
         {
-            ProxyRecorder proxy = Game();
-            TorsaLio.UserData.Hero hero = WornLockedAndSpare();
-            PetPromoteScene scene = Scene<PetPromoteScene>();
-            scene.SmithSetting();
-            Assert.Equal(new long[] { 20, 21 }, Ids(Field<List<ItemBase>>(scene, "_item_bases")).OrderBy(id => id));
+            TorsaLio.UserData.Hero hero = WornLockedAndSpare(out ProxyRecorder proxy);
+            PetPromoteScene scene = Smith<PetPromoteScene>();
+            Assert.Equal(new long[] { 20, 21 }, Ids(Listed(scene)).OrderBy(id => id));
             GameSetup.Set(scene, "_target_item", hero._pet_item_inventory[20]);
             Call(scene, "RunPromote");
-            Assert.Equal("PromotePetItem", proxy.calls[proxy.calls.Count - 1].Key);
-            Assert.Equal(new object[] { 20L }, proxy.calls[proxy.calls.Count - 1].Value);
+            proxy.Sent("PromotePetItem", 20L);
         }
 
         // Skills: with skill preset 1 active, equipping a skill writes preset 1; the page shows skills 1-10 of the class on two
@@ -271,8 +275,7 @@ namespace Tests
         [Fact]
         public void SkillsEquipIntoTheActivePresetAndABoughtModelIsOwned()
         {
-            ProxyRecorder proxy = Game();
-            TorsaLio.UserData.Hero hero = WornLockedAndSpare();
+            TorsaLio.UserData.Hero hero = WornLockedAndSpare(out ProxyRecorder proxy);
             hero.AddSkillInventory(new SkillInventory { skill_list = new List<Skill> { new Skill { data_id = 101 }, new Skill { data_id = 104 } }, active_preset_idx = 1,
                 skill_preset_list = new List<SkillPreset> { new SkillPreset { preset_idx = 0, skill_data_id_list = new List<int> { 101, 0 } },
                                                             new SkillPreset { preset_idx = 1, skill_data_id_list = new List<int> { 101, 0 } } } });
@@ -283,8 +286,7 @@ namespace Tests
             skill.skill_data_id = 104;
             GameSetup.Set(scene, "_select_skill_icon", skill);
             scene.OnClickEquipSlot(1);
-            Assert.Equal("EquipSkills", proxy.calls[proxy.calls.Count - 1].Key);
-            Assert.Equal(new object[] { 1, new List<int> { 101, 104 } }, proxy.calls[proxy.calls.Count - 1].Value);
+            proxy.Sent("EquipSkills", 1, new List<int> { 101, 104 });
             Assert.Equal(2, SkillEquipScene.GetPageCount(hero));
             Assert.Equal(110, Hub.data_mgr.GetHeroSkillDataList(hero._hero_data.Class)[9].ID);
 
@@ -301,8 +303,7 @@ namespace Tests
         [Fact]
         public void TownShopOpensOnItsFirstTabAndMailOpensFromItsAnswer()
         {
-            ProxyRecorder proxy = Game();
-            TorsaLio.UserData.Hero hero = WornLockedAndSpare();
+            TorsaLio.UserData.Hero hero = WornLockedAndSpare(out ProxyRecorder proxy);
             TownScene town = Scene<TownScene>(false);
             Assert.Contains("ShopPopup.Open", Record.Exception(() => town.OnClickShop()).ToString());
             ShopPopup shop = Scene<ShopPopup>();   // as ShopPopup.Open(0, null) leaves it
@@ -312,14 +313,14 @@ namespace Tests
             Assert.True(Field<GameObject[]>(shop, "_tab_active")[(int)ExcelSheetData.ShopTabType.kRuby].activeSelf);
 
             town.OnClickMail();
-            Assert.Equal("GetMailList", proxy.calls[proxy.calls.Count - 1].Key);
+            proxy.Sent("GetMailList");
             var mails = new List<Mail> { new Mail { mail_id = 1, hero_id = 7, reward = new Reward { data_id = 20101, num = 1 } } };
             Assert.Contains("MailPopup.Open", Record.Exception(() => town.ProcessReceivedMessage(Answer(RmiID.kGetMailList, new ResultMessage { mail_list = mails }))).ToString());
             Assert.Equal(1, hero._mail[0].mail_id);
         }
 
         // Selling the selected items: the check popup sums Sell * grade value * level value / 10 for equipment
-        // (100 * 10 * 5 / 10) and Sell times the count for consumables (10 * 3).
+        // (100 * 10 * 5 / 10) and Sell times the count for consumables (10 * 3), and alerts when a high grade is among them.
         [Fact]
         public void SellPriceSumOfSelectedItems()
         {
@@ -329,8 +330,9 @@ namespace Tests
             CheckSellPopup popup = go.AddComponent<CheckSellPopup>();
             foreach (string field in new[] { "_title_obj", "_info1_obj", "_item_info_obj", "_cost_obj", "_slider_obj", "_slider_cost_obj" })
                 GameSetup.Set(popup, field, Child(go, field));
-            foreach (string field in new[] { "_title", "_info1_text" })
-                GameSetup.Set(popup, field, Child(go, field).AddComponent<Text>());
+            Text info = Child(go, "_info1_text").AddComponent<Text>();
+            GameSetup.Set(popup, "_title", Child(go, "_title").AddComponent<Text>());
+            GameSetup.Set(popup, "_info1_text", info);
             Text cost = Child(go, "cost").AddComponent<Text>();
             GameSetup.Set(popup, "_cost_text", cost);
             var icons = new List<ItemIcon>();
@@ -343,6 +345,12 @@ namespace Tests
 
             Call(popup, "Setting", CheckSellPopup.PopupType.SellItemMultiple);
             Assert.Equal("530", cost.text);
+            Assert.DoesNotContain("<color=red>", info.text);
+
+            // a legend item among them adds the high-grade alert
+            GameSetup.Set(icons[0], "_item", new EquipmentItem { item_id = 4, data_id = 10000530, grade = 5, level = 1 });
+            Call(popup, "Setting", CheckSellPopup.PopupType.SellItemMultiple);
+            Assert.Contains("<color=red>", info.text);
         }
 
         // Evolution: the cost row is the one of the item's part and grade (ItemBase.GetEvolutionTableID: part * 10 + grade);
