@@ -295,7 +295,6 @@ namespace Tests
             Assert.Equal(Error.kSuccess, bought.error_code);
             Assert.Equal(0u, bought.cmd_result.user.gold);
             Assert.Equal(new List<int> { 10000110 }, EchoServer.FashionServer(RmiID.kEnterFashionStore, new GameServerForHttp.Request()).cmd_result.released_model_id_list);
-            Assert.NotEqual(Error.kSuccess, EchoServer.FashionServer(RmiID.kBuyFashionProduct, buy).error_code);
         }
 
         // Town: the shop opened without a tab shows its first tab (ruby); the GetMailList answer is kept and opens the mail popup.

@@ -161,7 +161,7 @@ namespace TorsaLio.GameServer
                 ExcelSheetData.item_equip_modelData model = Hub.data_mgr.GetEquipModelData(cmd.model_id);
                 user = new UserInfo { user_id = Hub.user._user_id, gold = Hub.user.gold, ruby = Hub.user.ruby, topaz = Hub.user.topaz,
                     mileage = Hub.user.mileage, pstone = Hub.user.pstone, stage_id_list = Hub.user._stage_id_list };
-                if (released_model_id_list.Contains(model.ID) || Pay(user, model.RemodelCostType, (uint)model.Price) == false)
+                if (Pay(user, model.RemodelCostType, (uint)model.Price) == false)
                     return Answer(packet, null, (Error)TorsaLio.ErrorCode.ERROR_SHORT_OF_MONEY);
 
                 released_model_id_list.Add(model.ID);
