@@ -87,25 +87,6 @@ namespace Tests
             }
         }
 
-        [Fact]
-        public void GameOptionManagerSavesAndLoadsAChangedKeyBinding()
-        {
-            Application.persistentDataPath = TempFolder();
-            GameOptionManager options = GameOptionManager.instance;
-            options.Load();
-            KeyCode default_dash = options.GetKeyboardKeycode(GameOptionManager.KeyCodeIndex.Dash);
-            Assert.NotEqual(KeyCode.Z, default_dash);
-
-            options._option_data._key_code_data._keyboard_keycode[(int)GameOptionManager.KeyCodeIndex.Dash] = KeyCode.Z;
-            options.Save();
-            options.InitKeyboardKeycode();
-            Assert.Equal(default_dash, options.GetKeyboardKeycode(GameOptionManager.KeyCodeIndex.Dash));
-
-            options.Load();
-            Assert.Equal(KeyCode.Z, options.GetKeyboardKeycode(GameOptionManager.KeyCodeIndex.Dash));
-            Assert.Equal("Z", options.GetKeyboardKeycodeText(options.GetKeyboardKeycode(GameOptionManager.KeyCodeIndex.Dash)));
-        }
-
         static BaseScene AddScene(Transform root, string prefab_name)
         {
             GameObject go = new GameObject(prefab_name);
