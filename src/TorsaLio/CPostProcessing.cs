@@ -11,13 +11,11 @@ namespace TorsaLio
         public float iDepth;
         public int iterations = 1;
 
-        private PostProcessing _effect;
         private Material _material;
         private bool _is_processed;
 
         public void InitPostProcessing(PostProcessing effect)
         {
-            _effect = effect;
             _material = new Material(Shader.Find("Hidden/" + effect.ToString().Substring(1)));
             _is_processed = false;
             Process();

@@ -13,7 +13,6 @@ namespace TorsaLio
         [SerializeField] private GameObject _enter_mark;           // 함께 입장
         [SerializeField] private GameObject _lock_object;          // 만들지 않은 영웅
 
-        private int _index;
         private int _data_id;
         private bool _is_selected_hero;
         private bool _is_hired;
@@ -21,7 +20,6 @@ namespace TorsaLio
 
         public void Set(int index, int data_id, bool is_selected_hero, bool is_hired, bool is_enter, string nickname, List<int> enter_hero_list)
         {
-            _index = index;
             _data_id = data_id;
             _is_selected_hero = is_selected_hero;
             _is_hired = is_hired;

@@ -27,11 +27,6 @@ namespace TorsaLio
         private Action<int> _click_delegate;
         private StageClearState _state = StageClearState.kLock;
 
-        public StageClearState state
-        {
-            get { return _state; }
-        }
-
         public static StageNode Create(int index, Action<int> click_delegate, bool is_boss)
         {
             GameObject obj = AssetBundleManager.Load(kBundlePath, is_boss ? kBossResourcePath : kResourcePath, false) as GameObject;

@@ -10,7 +10,6 @@ namespace TorsaLio
         public int _over_lap_code;
         public float _duration;
 
-        public int _caster_id;
         public StatType _stat_type = StatType.kNone;
         public float _stat_value;
         public int _condition = -1;     // UnusualCondition, -1: 없음

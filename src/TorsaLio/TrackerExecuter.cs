@@ -36,7 +36,7 @@ namespace TorsaLio
                 Hub.game_world.GetTargetEntities(entity_id, option.TargetType, out targets);
                 for (int j = 0; j < targets.Count; ++j)
                 {
-                    targets[j].tracker_executer.AddTracker(entity_id, option, 0.0f);
+                    targets[j].tracker_executer.AddTracker(option, 0.0f);
                 }
             }
         }
@@ -52,13 +52,13 @@ namespace TorsaLio
 
                 if (option.TargetType == TargetType.kSelf || option.TargetType == TargetType.kAlly || option.TargetType == TargetType.kZoneAlly)
                 {
-                    _owner.tracker_executer.AddTracker(entity_id, option, damage);
+                    _owner.tracker_executer.AddTracker(option, damage);
                 }
                 else
                 {
                     for (int j = 0; j < targets.Count; ++j)
                     {
-                        targets[j].tracker_executer.AddTracker(entity_id, option, damage);
+                        targets[j].tracker_executer.AddTracker(option, damage);
                     }
                 }
             }
@@ -84,7 +84,7 @@ namespace TorsaLio
                         continue;
 
                     debuffed.Add(targets[j].entity_id);
-                    targets[j].tracker_executer.AddTracker(entity_id, option, damage);
+                    targets[j].tracker_executer.AddTracker(option, damage);
                 }
             }
         }
@@ -94,14 +94,13 @@ namespace TorsaLio
             return option.Chance >= 100 || Random.Range(0, 100) < option.Chance;
         }
 
-        private void AddTracker(int caster_id, option_listData option, float damage)
+        private void AddTracker(option_listData option, float damage)
         {
             TrackerData tracker = new TrackerData();
             tracker._option_id = option.ID;
             tracker._option_data = option;
             tracker._over_lap_code = option.OverlapCode;
             tracker._duration = option.HoldingTime;
-            tracker._caster_id = caster_id;
 
             // 즉시 효과와 저항 판정
             if (!SpecialOption.GetOptionType(_owner.entity_id, tracker, damage))

@@ -25,8 +25,6 @@ namespace TorsaLio.UserData
         public GuildMember _my_guild_my_member_info;
         List<GuildMember> _my_guild_member_list = new List<GuildMember>();
         List<GuildAchievement> _guild_achievement_list = new List<GuildAchievement>();
-        long _guild_weekly_refresh_time;
-        List<Guild> _guild_list = new List<Guild>();
         public List<long> _applying_guild_id_list = new List<long>();
         public List<int> _guild_icon_list = new List<int>();
 
@@ -168,7 +166,6 @@ namespace TorsaLio.UserData
             SetMyGuildInfo(guild == null ? null : new GuildEmblem() { guild_id = guild.guild_id, icon = guild.icon, guild_name = guild.guild_name });
             SetMyGuildMember(guild_member_list);
             _guild_achievement_list = guild_achievement_list ?? new List<GuildAchievement>();
-            _guild_weekly_refresh_time = weekly_refresh_time;
         }
 
         // 길드 정보 (null 이면 길드 없음)
@@ -195,7 +192,6 @@ namespace TorsaLio.UserData
 
         public void SetGuildList(List<Guild> guild_list, List<long> applying_guild_id_list)
         {
-            _guild_list = guild_list ?? new List<Guild>();
             _applying_guild_id_list = applying_guild_id_list ?? new List<long>();
         }
 
