@@ -3,7 +3,6 @@ using TorsaLio.UserData;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using ExcelSheetData;
 
 namespace TorsaLio {
     [RequireComponent(typeof(InfiniteScroll))]

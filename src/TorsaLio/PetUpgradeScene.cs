@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
 using TorsaLio.UserData;
 
 namespace TorsaLio

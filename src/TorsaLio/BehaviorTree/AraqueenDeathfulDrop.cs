@@ -1,7 +1,6 @@
 using Spine;
 using DG.Tweening;
 
-using SkillStep = TorsaLio.SkillStep;
 
 namespace TorsaLio.BehaviorTree
 {

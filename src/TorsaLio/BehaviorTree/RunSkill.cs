@@ -2,7 +2,6 @@ using Spine;
 using DG.Tweening;
 using UnityEngine;
 
-using SkillStep = TorsaLio.SkillStep;
 
 namespace TorsaLio.BehaviorTree
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 using Nettention.Proud;
 using BMCommon;
 using ExcelSheetData;
