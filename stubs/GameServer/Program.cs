@@ -36,6 +36,8 @@ namespace GameServerStandIn
         public long selected_hero_id;
         public List<JObject> heroes = new List<JObject>();
         public JObject user;
+
+        public JObject SelectedHero() => heroes.FirstOrDefault(h => (long)h["hero_id"] == selected_hero_id);
     }
 
     // What a hero has played: story stages with their clear levels (5: open, not cleared), cleared abyss-break floors,
@@ -239,7 +241,7 @@ namespace GameServerStandIn
                 return ERROR_COMMAND_NOT_FOUND;
 
             result["user"] = account.user;
-            result["hero"] = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == account.selected_hero_id);
+            result["hero"] = account.SelectedHero();
             foreach (string name in _empty_lists)
                 result[name] = new JArray();
             return 0;
@@ -258,7 +260,7 @@ namespace GameServerStandIn
         // to the player's own).
         static int EnterRoomServer(string cmd, Account account, JObject result)
         {
-            JObject hero = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == account.selected_hero_id);
+            JObject hero = account.SelectedHero();
             if (hero == null)
                 return ERROR_USER_HAVE_NO_HERO;
 
@@ -273,7 +275,7 @@ namespace GameServerStandIn
                 result[name] = new JArray();
 
             List<JObject> opponents = _accounts.Values.Where(a => a != account)
-                .Select(a => a.heroes.FirstOrDefault(h => (long)h["hero_id"] == a.selected_hero_id)).Where(h => h != null)
+                .Select(a => a.SelectedHero()).Where(h => h != null)
                 .Select(BattleHero).ToList();
             if (cmd == "StartArena1vs1PvePractice")
                 result["battle_hero"] = opponents.FirstOrDefault() ?? BattleHero(hero);
@@ -389,7 +391,7 @@ namespace GameServerStandIn
             result["user"] = account.user;
             result["hero_list"] = HeroList(account);
 
-            JObject hero = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == account.selected_hero_id);
+            JObject hero = account.SelectedHero();
             if (hero == null)
                 return;
             result["hero"] = hero;
@@ -436,7 +438,7 @@ namespace GameServerStandIn
         // The selected hero's stage commands, answered with the account's state (State) and what the command adds.
         static int Play(Account account, string cmd, JObject data, JObject result)
         {
-            JObject hero = account.heroes.FirstOrDefault(h => (long)h["hero_id"] == account.selected_hero_id);
+            JObject hero = account.SelectedHero();
             if (hero == null)
                 return ERROR_USER_HAVE_NO_HERO;
             HeroProgress progress = Progress(hero);
@@ -479,8 +481,7 @@ namespace GameServerStandIn
             progress.playing_stage = stage_data_id;
             JArray battle_heroes = new JArray();
             foreach (JObject party_hero in _accounts.Values.SelectMany(a => a.heroes).Where(h => party.Contains((long)h["hero_id"])))
-                battle_heroes.Add(new JObject { ["hero_id"] = party_hero["hero_id"], ["hero_data_id"] = party_hero["data_id"],
-                    ["level"] = party_hero["level"], ["nickname"] = party_hero["nickname"] });
+                battle_heroes.Add(BattleHero(party_hero));
             result["battle_hero_list"] = battle_heroes;
             return 0;
         }
