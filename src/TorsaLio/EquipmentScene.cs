@@ -38,17 +38,7 @@ namespace TorsaLio
 			}
 			else if (category == ExcelSheetData.Category.kInvenUseitem)
 			{
-				var consumables = new List<KeyValuePair<long, ConsumableItem>>(hero._consumable_item_inventory);
-				switch (sorting_type)
-				{
-					case ItemSortingPopup.SortingType.Grade: consumables.Sort(new ConsumableItemSortUpCompareGrade()); break;
-					case ItemSortingPopup.SortingType.Type: consumables.Sort(new ConsumableItemSortUpCompareType()); break;
-					case ItemSortingPopup.SortingType.GetTime: consumables.Sort(new ConsumableItemSortUpCompareGetTime()); break;
-					default: consumables.Sort(new ConsumableItemSortUpCompareNormal()); break;
-				}
-				if (sorting_order == ItemSortingPopup.SortingOrder.DownOrder)
-					consumables.Reverse();
-				foreach (var pair in consumables)
+				foreach (var pair in hero.ConsumableItemSort(sorting_order, sorting_type))
 					list.Add(pair.Value);
 			}
 			else

@@ -380,6 +380,31 @@ namespace TorsaLio.UserData
             return ToDictionary(list);
         }
 
+        public Dictionary<long, ConsumableItem> ConsumableItemSort(ItemSortingPopup.SortingOrder sorting_order, ItemSortingPopup.SortingType sorting_type)
+        {
+            var list = new List<KeyValuePair<long, ConsumableItem>>(_consumable_item_inventory);
+            switch (sorting_type)
+            {
+                case ItemSortingPopup.SortingType.Grade:
+                    list.Sort(new ConsumableItemSortUpCompareGrade());
+                    break;
+                case ItemSortingPopup.SortingType.Type:
+                    list.Sort(new ConsumableItemSortUpCompareType());
+                    break;
+                case ItemSortingPopup.SortingType.GetTime:
+                    list.Sort(new ConsumableItemSortUpCompareGetTime());
+                    break;
+                default:
+                    list.Sort(new ConsumableItemSortUpCompareNormal());
+                    break;
+            }
+
+            if (sorting_order == ItemSortingPopup.SortingOrder.DownOrder)
+                list.Reverse();
+
+            return ToDictionary(list);
+        }
+
         static Dictionary<TKey, TValue> ToDictionary<TKey, TValue>(List<KeyValuePair<TKey, TValue>> list)
         {
             var dic = new Dictionary<TKey, TValue>();
