@@ -15,18 +15,15 @@ namespace Tests
     [Collection("PlayerLoop")]
     public class BattleControlTests
     {
-        // What Hub.Init sets up for battle, with the single effects, and the hero played.
+        // What Hub.Init sets up for battle (as BattleTests), with the single effects, and the hero played.
         static GameWorld World()
         {
-            Hub hub = GameSetup.StartHub();
-            new GameObject(HierarchyPath.kAnimationEventManager).AddComponent<AnimationEventManager>().Init();
-            GameSetup.Set(hub, "_animation_event_mgr", AnimationEventManager.instance);
-            GameSetup.Set(hub, "_single_effect_mgr", SingleEffectManager.instance);
+            GameWorld world = BattleTests.World();
+            GameSetup.Set(Hub.instance, "_single_effect_mgr", SingleEffectManager.instance);
             SingleEffectManager.instance.Init();
-            GameSetup.Set(hub, "_net_socket_client", hub.gameObject.AddComponent<TorsaLio.Network.NetSocketClient>());
             Hub.user._selected_hero = new Hero { _data_id = 1000, _level = 1, _nickname = "hero", _equip_skill_list = new[] { new Skill { data_id = 101 } } };
             Hub.user._selected_hero.RefreshStat();
-            return GameWorld.instance;
+            return world;
         }
 
         // The in-game scene opens: its first frame starts the stage (the hero at its spawn point).

@@ -138,7 +138,7 @@ namespace Tests
         static int[] DataIds(List<BaseEntity> entities) => entities.ConvertAll(e => e.data_id).ToArray();
 
         // What Hub.Init sets up for battle (world, animation event manager, user, room client), and the hero played.
-        static GameWorld World()
+        internal static GameWorld World()
         {
             Hub hub = GameSetup.StartHub();
             new GameObject(HierarchyPath.kAnimationEventManager).AddComponent<AnimationEventManager>().Init();
