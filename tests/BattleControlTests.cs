@@ -94,6 +94,14 @@ namespace Tests
                 _animation_curve_y = new[] { new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 1f)) } } };
             var resources = (Dictionary<string, Object>)typeof(ResourceManager).GetField("_cache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             for (int i = 0; i < 3; ++i) resources[ResourcePath.GetCurvePath(i)] = curve.gameObject;
+            // A stage left (as the pause exit releases the world) while the archer's arrow flies.
+            StartScene();
+            world.CreateEntity(EntityCategory.kMonster, 900102, 1001, new Vector2(5f, 0f), false, TorsaLio.BehaviorNodeType.kDefaultMonster);
+            var flying = (System.Collections.IList)typeof(SingleEffectManager).GetField("_used_single_effect", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SingleEffectManager.instance);
+            for (int i = 0; i < 150 && flying.Count == 0; ++i) PlayerLoop.RunFrame(0.02f);
+            Assert.NotEmpty(flying);
+            world.ReleaseAll();
+
             BaseEntity hero = StartScene();
             BaseEntity archer = world.CreateEntity(EntityCategory.kMonster, 900102, 1001, new Vector2(5f, 0f), false, TorsaLio.BehaviorNodeType.kDefaultMonster);
 

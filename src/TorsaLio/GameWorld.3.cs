@@ -293,6 +293,7 @@ namespace TorsaLio
             if (entity == null)
                 return;
 
+            SingleEffectManager.instance.Clear(entity_id);
             _entities.Remove(entity_id);
             if (_hero_entity == entity)
                 _hero_entity = null;
