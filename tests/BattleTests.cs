@@ -61,8 +61,8 @@ namespace Tests
 
         // Hub as Hub.Init leaves it for a stage against the stand-in server: logged in as user_name with heroes of the data
         // ids given (named after the user), the first chosen (its answer given to Hub.user.ChooseHero as the hero select scene
-        // does); under the scene root the in-game scene and the story lobby kept as their prefabs would open them.
-        // Returns the ids of the heroes.
+        // does); under the scene root the in-game scene and the story and abyss-break lobbies kept as their prefabs would open
+        // them. Returns the ids of the heroes.
         List<long> Login(string user_name, params int[] hero_data_ids)
         {
             Hub hub = GameSetup.StartHub();
@@ -88,6 +88,7 @@ namespace Tests
             }
             KeepScene<IngameScene>(AssetBundlePath.kInGame);
             KeepScene<BaseScene>(AssetBundlePath.kStory);
+            KeepScene<BaseScene>(AssetBundlePath.kAbyssBreak);
             PlayerLoop.RunFrame();
 
             Ask(() => client.EditorLogin(user_name));
@@ -250,7 +251,7 @@ namespace Tests
             Assert.Contains(monsters, m => m.entity_id == party[0]._target_entity_id);
         }
 
-        // Kills the started story stage's monsters; after the end delay the clear goes to the server as EndStoryStage.
+        // Kills the started stage's monsters; after the end delay the clear goes to the server as its mode's End*Stage.
         static void ClearStage(List<BaseEntity> monsters)
         {
             foreach (BaseEntity monster in monsters)
@@ -285,13 +286,16 @@ namespace Tests
             Assert.Equal(SceneIndex.kStory, Hub.scene_mgr._last_scene);
         }
 
-        // Mop-up of a stage cleared S, from its info screen: a clear ticket (given by the cheat items) is spent and the
-        // hero gets the S clear's exp without a fight (level 2 with 30 + 130: level 3 needs 150).
-        [Fact]
-        public void MopUpSpendsAClearTicketForTheStageClearExp()
+        // Mop-up of a story stage cleared S or a cleared abyss-break floor, from its info screen: a clear ticket (given by the
+        // cheat items) is spent and the hero gets the S clear's exp without a fight (story: level 2 with 30 + 130, level 3 needs
+        // 150; abyss floor 1001: 330 exp, level 3 with 80 + 330, level 4 needs 300).
+        [Theory]
+        [InlineData(GameMode.kStory, 3, 30 + 130 - 150)]
+        [InlineData(GameMode.kAbyssBreak, 4, 80 + 330 - 300)]
+        public void MopUpSpendsAClearTicketForTheStageClearExp(GameMode game_mode, int level, int exp)
         {
-            Login("mop_up", 1000);
-            StageInfoScene scene = OpenStageInfo(GameMode.kStory, 0);
+            Login("mop_up_" + (int)game_mode, 1000);
+            StageInfoScene scene = OpenStageInfo(game_mode, 0);
             GameObject mop_up_lock = (GameObject)GetField(scene, "_mop_up_lock_1");
             Assert.True(mop_up_lock.activeSelf);
             scene.OnClickMopup1();
@@ -301,12 +305,11 @@ namespace Tests
             PlayerLoop.RunFrame();
             Hub.user._selected_hero.ChangeInventory(Ask(() => Hub.game_proxy.CheatItems(eItemData.CLEAR_TICKET, 2, 1, 1)).item_inventory);
 
-            scene = OpenStageInfo(GameMode.kStory, 0);
+            scene = OpenStageInfo(game_mode, 0);
             Assert.False(((GameObject)GetField(scene, "_mop_up_lock_1")).activeSelf);
             scene.OnClickMopup1();
-            RunUntil(() => Hub.user._selected_hero._level == 3);
-            Assert.Equal(30 + 130 - 150, Hub.user._selected_hero._exp);
-            Assert.Equal(1, Hub.user._selected_hero.GetConsumableItemCount(eItemData.CLEAR_TICKET));
+            RunUntil(() => Hub.user._selected_hero.GetConsumableItemCount(eItemData.CLEAR_TICKET) == 1);
+            Assert.Equal(new[] { level, exp }, new[] { Hub.user._selected_hero._level, Hub.user._selected_hero._exp });
             Assert.Contains("UseClearTicket", _server.Log());
         }
 

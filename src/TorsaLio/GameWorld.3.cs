@@ -907,13 +907,14 @@ namespace TorsaLio
                     if ((int)msg.error_code != 0)
                         return false;
 
-                    // 답의 영웅(레벨, 경험치)과 스토리 스테이지 현황을 반영하고, 레벨이 오르면 레벨 업을 보인다.
+                    // 답의 영웅(레벨, 경험치)과 스토리 스테이지, 어비스 현황을 반영하고, 레벨이 오르면 레벨 업을 보인다.
                     if (msg.cmd_result != null)
                     {
                         UserData.Hero hero = Hub.user._selected_hero;
                         int last_level = hero._level;
                         hero.Init(msg.cmd_result.hero);
                         hero.ClearStoryStage(msg.cmd_result.story_stage_inventory);
+                        hero.SetAbyssBreakInventory(msg.cmd_result.abyss_break_inventory);
                         if (hero._level > last_level && Hub.in_game_hud != null)
                             Hub.in_game_hud.StartLevelUp(hero._level);
                     }

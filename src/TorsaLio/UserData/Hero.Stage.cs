@@ -147,7 +147,7 @@ namespace TorsaLio.UserData
             return _chapters[System.Math.Max(0, System.Math.Min(chapter_id, _chapters.Count - 1))];
         }
 
-        void SetAbyssBreakInventory(AbyssBreakStageInventory abyss_break_inven)
+        public void SetAbyssBreakInventory(AbyssBreakStageInventory abyss_break_inven)
         {
             if (abyss_break_inven == null || abyss_break_inven.abyss_break_list == null)
                 return;
