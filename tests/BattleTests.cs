@@ -229,22 +229,27 @@ namespace Tests
             Assert.Equal(new[] { 900101, 900102, 900103 }, DataIds(monsters));
         }
 
-        // Spirit island (its team scene is not in the source: the test sets the stage and sends the start as it would):
-        // the stage row's monsters, and the team's other hero fights beside the player on the
-        // friendly tree, finding a monster to attack.
+        // Spirit island: on its scene (island 1 chosen, as its click leaves it) the level of stage 5001, open in the hero's stage
+        // inventory as the mode's entry answer gives it; its team scene is not in the source: the test sends the start as it
+        // would. The stage row's monsters, and the team's other hero fights beside the player on the friendly tree.
         [Fact]
         public void SpiritIslandStageSpawnsItsMonstersAndTheTeamHeroFightsBeside()
         {
             List<long> heroes = Login("spirit", 1000, 2000);
-            Hub.user._selected_hero.SelectSpiritIslandStage(5001);
-            GameWorld.instance.SetStage(GameMode.kSpiritIsland, 5001);
-            Hub.game_proxy.StartSpiritIslandStage(5001, heroes);
+            KeepScene<BaseScene>(AssetBundlePath.kSpiritIslandStage);
+            SpiritIslandScene island = KeepScene<SpiritIslandScene>(AssetBundlePath.kSpiritIsland);
+            GameSetup.Set(island, "_select_stage_id", 1);
+            var open_stages = new List<SpiritIslandStage> { new SpiritIslandStage { data_id = 5001 } };
+            Hub.user._selected_hero.EnterSpiritIsland(0, 0, new SpiritIslandStageInventory { spirit_island_stage_list = open_stages });
+            island.OnClickLevel(0);
+            Hub.game_proxy.StartSpiritIslandStage(Hub.user._selected_hero._select_spirit_island_stage_id, heroes);
             RunUntil(() => Hub.scene_mgr.current_scene is IngameScene);
             PlayerLoop.RunFrame(0.02f);
 
             List<BaseEntity> monsters, party;
             GameWorld.instance.GetEntities(EntityCategory.kMonster, out monsters);
             GameWorld.instance.GetEntities(EntityCategory.kNpcPlayer, out party);
+            Assert.Equal(GameMode.kSpiritIsland, GameWorld.instance.game_mode);
             Assert.Equal(new[] { 900101, 900102, 900103 }, DataIds(monsters));
             Assert.Equal(new[] { 2000 }, DataIds(party));
             for (int i = 0; i < 5; ++i) PlayerLoop.RunFrame(0.02f);

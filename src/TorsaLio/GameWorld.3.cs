@@ -895,6 +895,9 @@ namespace TorsaLio
                     {
                         _multiplay_hero_list = new List<BattleHero>();
                     }
+                    // 정령의 섬은 정령의 섬 화면에서 고른 스테이지로 들어간다.
+                    if (msg.rmi_id == RmiID.kStartSpiritIslandStage)
+                        SetStage(GameMode.kSpiritIsland, Hub.user._selected_hero._select_spirit_island_stage_id);
                     ReleaseAll();
                     Hub.scene_mgr.ChangeScene(SceneIndex.kInGame);
                     return true;
