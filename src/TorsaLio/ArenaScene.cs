@@ -12,7 +12,6 @@ namespace TorsaLio
         [SerializeField] private Spine.Unity.SkeletonAnimation _hero_animation;
 
         private ArenaMatching1vs1Popup _matching_popup;
-        private int _score;
         private List<Arena1vs1WeeklyRanking> _weekly_ranking_list = new List<Arena1vs1WeeklyRanking>();
         private List<Arena1vs1HonorRanking> _honor_ranking_list = new List<Arena1vs1HonorRanking>();
         private long _ranking;
@@ -43,7 +42,7 @@ namespace TorsaLio
             Hub.net_socket_client.SetMode(NetMode.kArena);
             if (_matching_object != null)
                 _matching_object.SetActive(true);
-            _matching_popup = ArenaMatching1vs1Popup.Open(_score);
+            _matching_popup = ArenaMatching1vs1Popup.Open(Hub.user._selected_hero._arena_1vs1_weekly_rank_reward.score);
         }
 
         // 상대를 보여 주고, 팝업의 연출이 끝나면 아레나 서버로 (NextProcess)
@@ -135,8 +134,6 @@ namespace TorsaLio
                     return true;
                 case RmiID.kRequestArena1vs1WeeklyRanking:
                     _weekly_ranking_list = msg.cmd_result.arena_1vs1_weekly_ranking_list ?? new List<Arena1vs1WeeklyRanking>();
-                    if (msg.cmd_result.arena_1vs1_weekly_ranking_record != null)
-                        _score = msg.cmd_result.arena_1vs1_weekly_ranking_record.score;
                     return true;
                 case RmiID.kRequestArena1vs1HonorRanking:
                     _honor_ranking_list = msg.cmd_result.arena_1vs1_honor_ranking_list ?? new List<Arena1vs1HonorRanking>();

@@ -277,6 +277,8 @@ namespace GameServerStandIn
             List<JObject> opponents = _accounts.Values.Where(a => a != account)
                 .Select(a => a.SelectedHero()).Where(h => h != null)
                 .Select(BattleHero).ToList();
+            if (cmd == "EnterArena1vs1")
+                result["arena_1vs1_weekly_rank_reward"] = new JObject(); // no arena record is kept: unranked, score 0
             if (cmd == "StartArena1vs1PvePractice")
                 result["battle_hero"] = opponents.FirstOrDefault() ?? BattleHero(hero);
             if (cmd == "StartArena3vs3")
