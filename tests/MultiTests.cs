@@ -330,15 +330,29 @@ namespace Tests
             Assert.NotNull(d.net.lobby_client);
         }
 
-        // The arena main screen's 1vs1 button: its answer (EnterArena1vs1) gives the arena entry, then the arena scene opens.
-        ArenaScene ArenaScreen(Game game, string name, int data_id)
+        // The arena main screen's 1vs1 button (its answer gives the arena entry) or 3vs3 button, then the arena scene opens.
+        ArenaScene ArenaScreen(Game game, string name, int data_id, SceneIndex arena = SceneIndex.kArenaPVP)
         {
             LogIn(game, name, data_id);
-            ResponseMessage enter = Answer(game, () => Hub.game_proxy.EnterArena1vs1());
             ArenaMainScene main = OpenScene<ArenaMainScene>(game);
             main.enabled = false;
+            ResponseMessage enter = Answer(game, arena == SceneIndex.kArenaPVP ? main.Btn_1vs1 : main.Btn_3vs3);
             Run(game, () => main.ProcessReceivedMessage(enter));
+            Hub.scene_mgr._last_scene = arena; // the scene the answer changed to
             return OpenScene<ArenaScene>(game);
+        }
+
+        // The arena field the matching popup goes to after its VS animation, played until the enemy hero falls.
+        void WinArenaField(Game game, Action go_to_field)
+        {
+            Run(game, go_to_field);
+            Hub.scene_mgr._last_scene = SceneIndex.kInGame;
+            OpenScene<IngameScene>(game);
+            Pump(() => game.world.hero_entity != null);
+            Use(game);
+            BaseEntity enemy = Hub.game_world.CreateEntity(EntityCategory.kPlayerHostile, 2000, 1, new Vector2(2f, 0f), false, BehaviorNodeType.kIdle);
+            enemy.Damage(Hub.game_world.hero_entity, enemy.hp, 0f, false, BeHitState.kNone, 0f, 0f, 0f, null);
+            Pump(() => game.world.game_mode == GameMode.kTown); // the server's answer to the end took the player back to the lobby
         }
 
         [Fact]
@@ -375,11 +389,30 @@ namespace Tests
         public void ALonePlayerInTheArenaSceneGetsTheMatchingTimeout()
         {
             Game a = NewGame();
-            ArenaScreen(a, "alone", 1000);
+            ArenaScene scene = ArenaScreen(a, "alone", 1000);
             Pump(() => InLobby(a));
 
             Pump(() => a.net.net_state == NetState.kDisConnected);
             Assert.Null(a.net.lobby_client);
+
+            Run(a, () => scene.OnClickPractice());
+            Pump(() => a.world.enemy_hero_list.Count == 1);
+            WinArenaField(a, () => Hub.game_world.GoTo1vs1ArenaField());
+        }
+
+        [Fact]
+        public void TheArenaSceneOpenedFor3vs3DoesNotMatchAndItsMatchEndsAtTheServer()
+        {
+            Game a = NewGame(), b = NewGame();
+            LogIn(b, "arena_3vs3_b", 2000);
+            ArenaScene scene = ArenaScreen(a, "arena_3vs3_a", 1000, SceneIndex.kArena3vs3);
+            int frames = 0;
+            Pump(() => a.net.proudnet_client != null || ++frames > 10);
+            Assert.Null(a.net.proudnet_client); // no matching was started
+
+            Run(a, () => scene.OnClick3vs3());
+            Pump(() => a.world.enemy_hero_list.Count == 1);
+            WinArenaField(a, () => Hub.game_world.GoTo3vs3ArenaField());
         }
     }
 }

@@ -5,7 +5,7 @@ using TorsaLio.Network;
 
 namespace TorsaLio
 {
-    // 아레나 대전 장면: 열리면 1vs1 매칭을 시작한다. 봇 연습, 3vs3, 랭킹과 보상 창도 여기서 연다.
+    // 아레나 대전 장면: 1vs1 랭크 대전으로 열리면 (kArenaPVP) 매칭을 시작한다. 봇 연습, 3vs3, 랭킹과 보상 창도 여기서 연다.
     public class ArenaScene : BaseScene, GameServer.Stub
     {
         [SerializeField] private GameObject _matching_object;
@@ -21,7 +21,8 @@ namespace TorsaLio
         {
             Hub.game_world.OnRuntimeLoadedInScene(gameObject);
             Hub.game_proxy.AttachStub(this);
-            OnClickMatching();
+            if (Hub.scene_mgr._last_scene == SceneIndex.kArenaPVP)
+                OnClickMatching();
         }
 
         private void Update()
@@ -130,6 +131,7 @@ namespace TorsaLio
                 case RmiID.kStartArena3vs3:
                     Hub.game_world.enemy_hero_list.Clear();
                     Hub.game_world.enemy_hero_list.AddRange(msg.cmd_result.battle_hero_list);
+                    Hub.game_world._arena_stage_uid = msg.cmd_result.arena_stage_uid;
                     ArenaMatchingPopup.Open3vs3(GetTeamHelperList()).Arena3vs3Matching(msg.cmd_result.battle_hero_list);
                     return true;
                 case RmiID.kRequestArena1vs1WeeklyRanking:

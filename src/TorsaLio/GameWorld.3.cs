@@ -44,6 +44,7 @@ namespace TorsaLio
 
         private List<BattleHero> _multiplay_hero_list = new List<BattleHero>();
         private List<BattleHero> _enemy_hero_list = new List<BattleHero>();
+        public string _arena_stage_uid;
         public Dictionary<int, HeroSaveData> _friend_hero_save_data_dic = new Dictionary<int, HeroSaveData>();
         private List<int> _stage_monster_list = new List<int>();
         private List<string> _etc_bundle_list = new List<string>();
@@ -748,6 +749,12 @@ namespace TorsaLio
                 case GameMode.kRealTimePvP:
                     Hub.net_socket_client.arena_client.RequestEndArena(is_clear);
                     break;
+                case GameMode.kArenaAI:
+                    Hub.game_proxy.EndArena1vs1PvePractice();
+                    break;
+                case GameMode.kArena3vs3:
+                    Hub.game_proxy.EndArena3vs3(_arena_stage_uid, is_clear, _ingame_battle_count);
+                    break;
             }
         }
 
@@ -903,6 +910,8 @@ namespace TorsaLio
                 case RmiID.kEndSkyAltarStage:
                 case RmiID.kEndSpiritIslandStage:
                 case RmiID.kEndDungeonStage:
+                case RmiID.kEndArena1vs1PvePractice:
+                case RmiID.kEndArena3vs3:
                     if ((int)msg.error_code != 0)
                         return false;
 

@@ -12,6 +12,8 @@
 // abyss-break friend hero, the spirit island team's other heroes); its End gives a clear the reward row's exp for the grade
 // of its clear time (levels on hero_exp), keeps the story grade and opens the next stage or floor; UseClearTicket spends
 // clear tickets on a story stage cleared S or a cleared floor for the S exp each; CheatItems adds consumables.
+// StartArena1vs1PvePractice and StartArena3vs3 start an arena match that EndArena1vs1PvePractice and EndArena3vs3 (with the
+// start's arena_stage_uid) end.
 // The log tracer, save upload and analytics posts get "ok"; a trace is logged as "ClientTrace <log_type>".
 // With --maintenance SECONDS, CheckMaintenance reports maintenance with that time left and every other command answers
 // ERROR_IS_UNDER_MAINTENANCE. GET /log lists the commands received, one a line.
@@ -41,7 +43,7 @@ namespace GameServerStandIn
     }
 
     // What a hero has played: story stages with their clear levels (5: open, not cleared), cleared abyss-break floors,
-    // consumables by data id, and the stage it started and has not ended yet.
+    // consumables by data id, and the stage or arena match (with the 3vs3 one's uid) it started and has not ended yet.
     class HeroProgress
     {
         public JArray story_stage_list = new JArray();
@@ -49,6 +51,7 @@ namespace GameServerStandIn
         public Dictionary<int, int> consumables = new Dictionary<int, int>();
         public string playing_mode;
         public int playing_stage;
+        public string arena_stage_uid;
     }
 
     static class Program
@@ -217,6 +220,8 @@ namespace GameServerStandIn
                 case "EndStoryStage":
                 case "EndAbyssBreakStage":
                 case "EndSpiritIslandStage":
+                case "EndArena1vs1PvePractice":
+                case "EndArena3vs3":
                 case "UseClearTicket":
                 case "CheatItems":
                     return Play(account, cmd, data, result);
@@ -279,12 +284,14 @@ namespace GameServerStandIn
                 .Select(BattleHero).ToList();
             if (cmd == "EnterArena1vs1")
                 result["arena_1vs1_weekly_rank_reward"] = new JObject(); // no arena record is kept: unranked, score 0
+            if (cmd.StartsWith("Start"))
+                Progress(hero).playing_mode = cmd.Substring(5);
             if (cmd == "StartArena1vs1PvePractice")
                 result["battle_hero"] = opponents.FirstOrDefault() ?? BattleHero(hero);
             if (cmd == "StartArena3vs3")
             {
                 result["battle_hero_list"] = new JArray(opponents.Take(3));
-                result["arena_stage_uid"] = Guid.NewGuid().ToString("N");
+                result["arena_stage_uid"] = Progress(hero).arena_stage_uid = Guid.NewGuid().ToString("N");
             }
             return 0;
         }
@@ -445,7 +452,9 @@ namespace GameServerStandIn
                 return ERROR_USER_HAVE_NO_HERO;
             HeroProgress progress = Progress(hero);
             int error;
-            if (cmd.StartsWith("Start"))
+            if (cmd.StartsWith("EndArena"))
+                error = EndArena(progress, cmd, data);
+            else if (cmd.StartsWith("Start"))
                 error = StartStage(account, progress, cmd.Substring(5, cmd.Length - 10), data, result);
             else if (cmd.StartsWith("End"))
                 error = EndStage(hero, progress, cmd.Substring(3, cmd.Length - 8), data, result);
@@ -519,6 +528,15 @@ namespace GameServerStandIn
             result["stage_reward"] = new JObject { ["clear_reward_hero_exp"] = exp };
             result["abyss_break_inventory"] = new JObject { ["abyss_break_list"] = new JArray(
                 new JObject { ["chapter_data_id"] = 0, ["clear_stage_data_id_list"] = new JArray(progress.abyss_clear) }) };
+            return 0;
+        }
+
+        // End of the arena match the hero started (a 3vs3 one by the arena_stage_uid of its start).
+        static int EndArena(HeroProgress progress, string cmd, JObject data)
+        {
+            if (progress.playing_mode != cmd.Substring(3) || (cmd == "EndArena3vs3" && (string)data["arena_stage_uid"] != progress.arena_stage_uid))
+                return ERROR_ENDING_STAGE_ALREADY_ENDED;
+            progress.playing_mode = null;
             return 0;
         }
 
