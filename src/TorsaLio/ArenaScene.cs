@@ -5,14 +5,13 @@ using TorsaLio.Network;
 
 namespace TorsaLio
 {
-    // 아레나 대전 장면: 열리면 1vs1 매칭을 시작한다. 봇 연습, 3vs3, 랭킹과 보상 창도 여기서 연다.
+    // 아레나 대전 장면: 1vs1 랭크 대전으로 열리면 (kArenaPVP) 매칭을 시작한다. 봇 연습, 3vs3, 랭킹과 보상 창도 여기서 연다.
     public class ArenaScene : BaseScene, GameServer.Stub
     {
         [SerializeField] private GameObject _matching_object;
         [SerializeField] private Spine.Unity.SkeletonAnimation _hero_animation;
 
         private ArenaMatching1vs1Popup _matching_popup;
-        private int _score;
         private List<Arena1vs1WeeklyRanking> _weekly_ranking_list = new List<Arena1vs1WeeklyRanking>();
         private List<Arena1vs1HonorRanking> _honor_ranking_list = new List<Arena1vs1HonorRanking>();
         private long _ranking;
@@ -22,7 +21,8 @@ namespace TorsaLio
         {
             Hub.game_world.OnRuntimeLoadedInScene(gameObject);
             Hub.game_proxy.AttachStub(this);
-            OnClickMatching();
+            if (Hub.scene_mgr._last_scene == SceneIndex.kArenaPVP)
+                OnClickMatching();
         }
 
         private void Update()
@@ -43,7 +43,7 @@ namespace TorsaLio
             Hub.net_socket_client.SetMode(NetMode.kArena);
             if (_matching_object != null)
                 _matching_object.SetActive(true);
-            _matching_popup = ArenaMatching1vs1Popup.Open(_score);
+            _matching_popup = ArenaMatching1vs1Popup.Open(Hub.user._selected_hero._arena_1vs1_weekly_rank_reward.score);
         }
 
         // 상대를 보여 주고, 팝업의 연출이 끝나면 아레나 서버로 (NextProcess)
@@ -131,12 +131,11 @@ namespace TorsaLio
                 case RmiID.kStartArena3vs3:
                     Hub.game_world.enemy_hero_list.Clear();
                     Hub.game_world.enemy_hero_list.AddRange(msg.cmd_result.battle_hero_list);
+                    Hub.game_world._arena_stage_uid = msg.cmd_result.arena_stage_uid;
                     ArenaMatchingPopup.Open3vs3(GetTeamHelperList()).Arena3vs3Matching(msg.cmd_result.battle_hero_list);
                     return true;
                 case RmiID.kRequestArena1vs1WeeklyRanking:
                     _weekly_ranking_list = msg.cmd_result.arena_1vs1_weekly_ranking_list ?? new List<Arena1vs1WeeklyRanking>();
-                    if (msg.cmd_result.arena_1vs1_weekly_ranking_record != null)
-                        _score = msg.cmd_result.arena_1vs1_weekly_ranking_record.score;
                     return true;
                 case RmiID.kRequestArena1vs1HonorRanking:
                     _honor_ranking_list = msg.cmd_result.arena_1vs1_honor_ranking_list ?? new List<Arena1vs1HonorRanking>();
