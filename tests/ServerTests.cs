@@ -98,12 +98,13 @@ namespace Tests
         public void RequestTheEchoServerAnswersNeverReachesTheServer()
         {
             Answer(() => _client.EditorLogin("steam_d"));
+            Assert.Equal(7, Answer(() => _client.RequestRaidGroup(7)).cmd_result.raid_group.raid_data_id);
+            Assert.DoesNotContain("RequestRaidGroup", _server.Log());
+            // a cash order is the server's: the stand-in answers it unpaid
             ResponseMessage unpaid = Answer(() => _client.ReserveCashProduct(7, 1, 1f, 1f, 100, 1, 0, 0, 0, 1f));
             Assert.Equal(RmiID.kReserveCashProduct, unpaid.rmi_id);
             Assert.Equal((int)TorsaLio.ErrorCode.ERROR_NOT_CHARGED_STATE, (int)unpaid.error_code);
-            Assert.Equal(7, unpaid.cmd_result.echo_product_id);
-            Assert.DoesNotContain("ReserveCashProduct", _server.Log());
-            Assert.Contains("EditorLogin", _server.Log());
+            Assert.Contains("ReserveCashProduct", _server.Log());
         }
 
         [Fact]

@@ -212,21 +212,10 @@ namespace TorsaLio.GameServer
             return Answer(packet, new ResultMessage { skill_inventory = skill_inven });
         }
 
-        // 현금 결제는 스팀 상점에서 한다: 결제되지 않은 주문으로 답한다 (과금하지 않음).
+        // 현금 주문(예약과 받기)은 게임 서버가 답한다: 상점 요청 중 클라이언트 안에서 답하는 것은 없다.
         public static ResponseMessage StoreServer(RmiID rmi_id, GameServerForHttp.Request packet)
         {
-            if (rmi_id != RmiID.kReserveCashProduct && rmi_id != RmiID.kReceiveCashProduct)
-                return null;
-
-            GameServerForHttp.StoreCashCommand cmd = ReadCommand<GameServerForHttp.StoreCashCommand>(packet);
-            ResultMessage result = new ResultMessage();
-            result.echo_product_id = cmd.product_id;
-            result.order_id = cmd.order_id;
-            result.is_reminded = cmd.is_reminded;
-
-            ResponseMessage message = Answer(packet, result, (Error)TorsaLio.ErrorCode.ERROR_NOT_CHARGED_STATE);
-            message.error_msg = TorsaLio.ErrorCode.ERROR_NOT_CHARGED_STATE.ToString();
-            return message;
+            return null;
         }
 
         // 공격대/아케이드 방은 스팀 로비로 만든다: 요청한 그룹은 일정 없이 열려 있다.
