@@ -560,7 +560,7 @@ namespace GameServerStandIn
             return 0;
         }
 
-        // The cheat scene's items: what is neither equipment (item types 1-6) nor a pet (7) goes to the consumables.
+        // The cheat scene's items: consumables are kept; equipment (item types 1-6) and pets (7) are not (ERROR_COMMAND_NOT_FOUND).
         static int CheatItems(HeroProgress progress, JObject data)
         {
             foreach (JObject item in ((JArray)data["cheat_item_list"] ?? new JArray()).Children<JObject>())
@@ -569,8 +569,9 @@ namespace GameServerStandIn
                 string[] row = Row("item", data_id);
                 if (row == null)
                     return ERROR_INVALID_DESIGN_TABLE_DATA_ID;
-                if (int.Parse(row[5]) > 7)
-                    progress.consumables[data_id] = (progress.consumables.TryGetValue(data_id, out int number) ? number : 0) + ((int?)item["item_number"] ?? 0);
+                if (int.Parse(row[5]) <= 7)
+                    return ERROR_COMMAND_NOT_FOUND;
+                progress.consumables[data_id] = (progress.consumables.TryGetValue(data_id, out int number) ? number : 0) + ((int?)item["item_number"] ?? 0);
             }
             return 0;
         }
