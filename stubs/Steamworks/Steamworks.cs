@@ -1,8 +1,5 @@
 // Stand-in for Steamworks.NET (namespace Steamworks): the platform and sign-in service. No Steam client runs
-// here, so nobody is signed in unless a test signs someone in through SteamManager; the stats state and the
-// achievements are kept in memory; callbacks are queued and delivered by SteamAPI.RunCallbacks().
-using System;
-using System.Collections.Generic;
+// here, so nobody is signed in: no user id or name, no stats or achievements, and no callback ever comes.
 
 namespace Steamworks
 {
@@ -28,8 +25,6 @@ namespace Steamworks
     public struct CSteamID
     {
         public ulong m_SteamID;
-        public CSteamID(ulong ulSteamID) { m_SteamID = ulSteamID; }
-        public override string ToString() => m_SteamID.ToString();
     }
 
     public struct UserStatsReceived_t
@@ -47,61 +42,28 @@ namespace Steamworks
     {
     }
 
-    // A registered receiver of one kind of callback result; Create registers it.
+    // A receiver of one kind of callback result; with nobody signed in none is ever delivered to it.
     public sealed class Callback<T>
     {
         public delegate void DispatchDelegate(T param);
 
-        static readonly List<Callback<T>> _registered = new List<Callback<T>>();
-        readonly DispatchDelegate _func;
-
-        Callback(DispatchDelegate func) { _func = func; }
-
-        public static Callback<T> Create(DispatchDelegate func)
-        {
-            var callback = new Callback<T>(func);
-            _registered.Add(callback);
-            return callback;
-        }
-
-        internal static void Dispatch(T param)
-        {
-            foreach (Callback<T> callback in _registered.ToArray()) callback._func(param);
-        }
+        public static Callback<T> Create(DispatchDelegate func) => new Callback<T>();
     }
 
     public static class SteamAPI
     {
-        static readonly Queue<Action> _pending = new Queue<Action>();
-
-        internal static void Post<T>(T param) => _pending.Enqueue(() => Callback<T>.Dispatch(param));
-
-        // Delivers every callback result posted since the last call.
-        public static void RunCallbacks()
-        {
-            int count = _pending.Count;
-            for (int i = 0; i < count; i++) _pending.Dequeue()();
-        }
-    }
-
-    // The signed-in user's state as the client holds it; empty while nobody is signed in.
-    internal static class SteamClient
-    {
-        internal static bool signed_in;
-        internal static ulong steam_id;
-        internal static string persona_name = "";
-        internal static bool stats_received;
-        internal static readonly HashSet<string> achievements = new HashSet<string>();
+        // Delivers the callback results posted since the last call: none, as nobody is signed in.
+        public static void RunCallbacks() { }
     }
 
     public static class SteamUser
     {
-        public static CSteamID GetSteamID() => new CSteamID(SteamClient.signed_in ? SteamClient.steam_id : 0UL);
+        public static CSteamID GetSteamID() => default;
     }
 
     public static class SteamFriends
     {
-        public static string GetPersonaName() => SteamClient.signed_in ? SteamClient.persona_name : "";
+        public static string GetPersonaName() => "";
     }
 
     public static class SteamUtils
@@ -119,58 +81,28 @@ namespace Steamworks
         public static int GetDLCCount() => 0;
     }
 
+    // Nobody is signed in, so no stats are received: every call fails and reads nothing.
     public static class SteamUserStats
     {
-        static bool Ready => SteamClient.signed_in && SteamClient.stats_received;
-        static ulong GameId => (ulong)new CGameID(SteamUtils.GetAppID());
-
-        // Asks for the user's stats; the answer comes as UserStatsReceived_t on a later RunCallbacks.
-        public static bool RequestCurrentStats()
-        {
-            if (!SteamClient.signed_in) return false;
-            SteamClient.stats_received = true;
-            SteamAPI.Post(new UserStatsReceived_t
-            {
-                m_nGameID = GameId,
-                m_eResult = EResult.k_EResultOK,
-            });
-            return true;
-        }
+        public static bool RequestCurrentStats() => false;
 
         public static bool GetAchievement(string pchName, out bool pbAchieved)
         {
-            pbAchieved = Ready && SteamClient.achievements.Contains(pchName);
-            return Ready;
+            pbAchieved = false;
+            return false;
         }
 
-        // src never sets a stat (no SetStat call), so every stat of a received set reads 0.
         public static bool GetStat(string pchName, out int pData)
         {
             pData = 0;
-            return Ready;
+            return false;
         }
 
-        public static bool SetAchievement(string pchName)
-        {
-            if (!Ready) return false;
-            SteamClient.achievements.Add(pchName);
-            SteamAPI.Post(new UserAchievementStored_t());
-            return true;
-        }
+        public static bool SetAchievement(string pchName) => false;
 
-        public static bool StoreStats()
-        {
-            if (!Ready) return false;
-            SteamAPI.Post(new UserStatsStored_t { m_eResult = EResult.k_EResultOK });
-            return true;
-        }
+        public static bool StoreStats() => false;
 
-        public static bool ResetAllStats(bool bAchievementsToo)
-        {
-            if (!Ready) return false;
-            if (bAchievementsToo) SteamClient.achievements.Clear();
-            return true;
-        }
+        public static bool ResetAllStats(bool bAchievementsToo) => false;
 
         // Achievement icons come from the Steam client; none is loaded here (0 is "no image").
         public static int GetAchievementIcon(string pchName) => 0;
