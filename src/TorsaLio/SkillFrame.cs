@@ -4,6 +4,7 @@ using TorsaLio.GameServer;
 using TorsaLio.UserData;
 using UnityEngine;
 using UnityEngine.UI;
+using Hero = TorsaLio.UserData.Hero;
 
 namespace TorsaLio
 {
@@ -65,7 +66,7 @@ namespace TorsaLio
             _skill_icon_list.Clear();
 
             _skill_frame.SetActive(true);
-            UserData.Hero hero = Hub.user._selected_hero;
+            Hero hero = Hub.user._selected_hero;
 
             List<ExcelSheetData.hero_skillData> hero_skill_list = Hub.data_mgr.GetHeroSkillDataList(hero_data.Class);
 
