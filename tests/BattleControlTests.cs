@@ -51,36 +51,26 @@ namespace Tests
             GameSetup.Set(icon, "_skill", skill);
             GameSetup.Set(icon, "_slot", 0);
 
-            float mp = hero.mp;
             // The skill key of the first slot held for two frames, as the keyboard would (the stand-in Input's held keys).
-            GameSetup.Set(typeof(Input), "_held", new HashSet<KeyCode> { GameOptionManager.instance.GetKeyboardKeycode(GameOptionManager.KeyCodeIndex.Skill_1) });
-            PlayerLoop.RunFrame(0.02f);
-            PlayerLoop.RunFrame(0.02f);
-            GameSetup.Set(typeof(Input), "_held", new HashSet<KeyCode>());
-            PlayerLoop.RunFrame(0.02f);
-
-            Assert.Equal(mp - 20f, hero.mp);
-            Assert.NotEqual(SkillStep.kReady, skill._step);
-            Assert.Null(GameWorld.instance.active_skill_event);
-        }
-
-        // The skill's MP cost (its table row) against what the entity has left.
-        [Fact]
-        public void ActiveSkillIsRefusedWithoutEnoughMp()
-        {
-            GameWorld world = World();
-            BaseEntity hero = world.CreateEntity(EntityCategory.kHero, 1000, 1, Vector2.zero, true, TorsaLio.BehaviorNodeType.kHero);
-            SkillState skill = new SkillState();
-            skill.Init(Hub.data_mgr.GetSkillData(101));
-            Assert.Equal(20f, skill._mp_use);
+            void Press()
+            {
+                GameSetup.Set(typeof(Input), "_held", new HashSet<KeyCode> { GameOptionManager.instance.GetKeyboardKeycode(GameOptionManager.KeyCodeIndex.Skill_1) });
+                PlayerLoop.RunFrame(0.02f);
+                PlayerLoop.RunFrame(0.02f);
+                GameSetup.Set(typeof(Input), "_held", new HashSet<KeyCode>());
+                PlayerLoop.RunFrame(0.02f);
+            }
 
             hero.SetMp(19f);
-            hero.SetActiveSkill(skill);
-            Assert.Null(hero.activated_skill);
+            Press();
+            Assert.Equal(19f, hero.mp); // too little MP: refused
+            Assert.Equal(SkillStep.kReady, skill._step);
 
             hero.SetMp(20f);
-            hero.SetActiveSkill(skill);
-            Assert.Same(skill, hero.activated_skill);
+            Press();
+            Assert.Equal(0f, hero.mp);
+            Assert.NotEqual(SkillStep.kReady, skill._step);
+            Assert.Null(GameWorld.instance.active_skill_event);
         }
 
         [Fact]

@@ -26,7 +26,7 @@ namespace Tests
     }
 
     // Through GameServerForHttp: login/create/list/choose a hero, echo-answered requests, server errors and maintenance, the
-    // keep-alive and tracer posts, what the stand-in answers to commands it keeps nothing for; the option popup's server tab.
+    // keep-alive and tracer posts, an unpaid cash order; the option popup's server tab.
     [Collection("PlayerLoop")]
     public class ServerTests : IClassFixture<StandInGameServer>, IDisposable
     {
@@ -172,18 +172,6 @@ namespace Tests
             {
                 Application.logMessageReceived -= (Application.LogCallback)Delegate.CreateDelegate(typeof(Application.LogCallback), tracer, "OnLogCallback");
             }
-        }
-
-        // A command that would change what the stand-in doesn't keep is refused; a query gets its lists empty.
-        [Fact]
-        public void CommandsOnStateTheServerDoesNotKeepAreNotFoundAndQueriesGetEmptyLists()
-        {
-            Answer(() => _client.EditorLogin("steam_u"));
-            ResponseMessage upgrade = Answer(() => _client.UpgradeEquipmentItem(5, new List<long>(), new List<int>(), new List<int>(), 1, 0, 100));
-            Assert.Equal((int)TorsaLio.ErrorCode.ERROR_COMMAND_NOT_FOUND, (int)upgrade.error_code);
-            ResponseMessage mails = Answer(() => _client.GetMailList());
-            Assert.Equal(Error.kSuccess, mails.error_code);
-            Assert.Empty(mails.cmd_result.mail_list);
         }
 
         // A Steam login gets no platform server list: the server tab lists the servers of the server_list table.

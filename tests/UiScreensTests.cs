@@ -290,11 +290,20 @@ namespace Tests
             Assert.Equal(2, SkillEquipScene.GetPageCount(hero));
             Assert.Equal(110, Hub.data_mgr.GetHeroSkillDataList(hero._hero_data.Class)[9].ID);
 
-            var buy = new GameServerForHttp.Request { cmd = "BuyFashionProduct", cmd_data = new GameServerForHttp.FashionCommand { model_id = 10000110 } };
-            ResponseMessage bought = EchoServer.FashionServer(RmiID.kBuyFashionProduct, buy);
-            Assert.Equal(Error.kSuccess, bought.error_code);
-            Assert.Equal(0u, bought.cmd_result.user.gold);
-            Assert.Equal(new List<int> { 10000110 }, EchoServer.FashionServer(RmiID.kEnterFashionStore, new GameServerForHttp.Request()).cmd_result.released_model_id_list);
+            // The store on the game's client: the helmet model picked (its icon is a prefab), Buy, and the confirm popup's OK.
+            GameServerForHttp client = new GameObject("GameServer").AddComponent<GameServerForHttp>();
+            GameSetup.Set(Hub.instance, "_game_proxy", client);
+            GameSetup.Set(Hub.instance, "_net_loading", new GameObject("NetLoading"));
+            FashionStoreScene store = Scene<FashionStoreScene>();
+            PlayerLoop.RunFrame(); // Start registers the EchoServer's handlers and enters the store
+            GameSetup.Set(store, "_select_model", Hub.data_mgr.GetEquipModelData(10000110));
+            Assert.Contains("GeneralPopup.Open", Record.Exception(() => store.OnClickBuy()).ToString());
+            client.BuyFashionProduct(10000110);
+            PlayerLoop.RunFrame();
+            Assert.Equal(0u, Hub.user.gold);
+            client.EnterFashionStore(); // the store's refresh, after the toast (a prefab)
+            PlayerLoop.RunFrame();
+            Assert.Equal(new List<int> { 10000110 }, Field<List<int>>(store, "_released_model_id_list"));
         }
 
         // Town: the shop opened without a tab shows its first tab (ruby); the GetMailList answer is kept and opens the mail popup.
