@@ -15,7 +15,7 @@
 // The log tracer, save upload and analytics posts get "ok"; a trace is logged as "ClientTrace <log_type>".
 // With --maintenance SECONDS, CheckMaintenance reports maintenance with that time left and every other command answers
 // ERROR_IS_UNDER_MAINTENANCE. GET /log lists the commands received, one a line.
-// Usage: dotnet run -- --port 5080 [--maintenance SECONDS] [--data DIR]
+// Usage: dotnet run -- --port 5080 [--room HOST:PORT] [--maintenance SECONDS] [--data DIR]
 using System;
 using System.Collections.Generic;
 using System.IO;
