@@ -17,7 +17,7 @@
 // The log tracer, save upload and analytics posts get "ok"; a trace is logged as "ClientTrace <log_type>".
 // With --maintenance SECONDS, CheckMaintenance reports maintenance with that time left and every other command answers
 // ERROR_IS_UNDER_MAINTENANCE. GET /log lists the commands received, one a line.
-// Usage: dotnet run -- --port 5080 [--maintenance SECONDS] [--data DIR]
+// Usage: dotnet run -- --port 5080 [--room HOST:PORT] [--maintenance SECONDS] [--data DIR]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -580,7 +580,7 @@ namespace GameServerStandIn
             return 0;
         }
 
-        // The cheat scene's items: what is neither equipment (item types 1-6) nor a pet (7) goes to the consumables.
+        // The cheat scene's items: consumables are kept; equipment (item types 1-6) and pets (7) are not (ERROR_COMMAND_NOT_FOUND).
         static int CheatItems(HeroProgress progress, JObject data)
         {
             foreach (JObject item in ((JArray)data["cheat_item_list"] ?? new JArray()).Children<JObject>())
@@ -589,8 +589,9 @@ namespace GameServerStandIn
                 string[] row = Row("item", data_id);
                 if (row == null)
                     return ERROR_INVALID_DESIGN_TABLE_DATA_ID;
-                if (int.Parse(row[5]) > 7)
-                    progress.consumables[data_id] = (progress.consumables.TryGetValue(data_id, out int number) ? number : 0) + ((int?)item["item_number"] ?? 0);
+                if (int.Parse(row[5]) <= 7)
+                    return ERROR_COMMAND_NOT_FOUND;
+                progress.consumables[data_id] = (progress.consumables.TryGetValue(data_id, out int number) ? number : 0) + ((int?)item["item_number"] ?? 0);
             }
             return 0;
         }
