@@ -371,7 +371,7 @@ namespace GameServerStandIn
 
             account.selected_hero_id = hero_id;
             State(account, result);
-            result["abyss_break_inventory"] = new JObject { ["abyss_break_list"] = new JArray() };
+            result["abyss_break_inventory"] = AbyssBreakInventory(Progress(account.SelectedHero()));
             result["guild_emblem"] = null;
             result["global_switch"] = "";
             return 0;
@@ -526,10 +526,14 @@ namespace GameServerStandIn
             }
 
             result["stage_reward"] = new JObject { ["clear_reward_hero_exp"] = exp };
-            result["abyss_break_inventory"] = new JObject { ["abyss_break_list"] = new JArray(
-                new JObject { ["chapter_data_id"] = 0, ["clear_stage_data_id_list"] = new JArray(progress.abyss_clear) }) };
+            result["abyss_break_inventory"] = AbyssBreakInventory(progress);
             return 0;
         }
+
+        // The cleared abyss-break floors under their chapter (the floor row's ChapterID, column 6).
+        static JObject AbyssBreakInventory(HeroProgress progress) => new JObject { ["abyss_break_list"] = new JArray(
+            progress.abyss_clear.GroupBy(id => int.Parse(Row("stage_abyssbreak", id)[6])).Select(chapter =>
+                new JObject { ["chapter_data_id"] = chapter.Key, ["clear_stage_data_id_list"] = new JArray(chapter) })) };
 
         // End of the arena match the hero started (a 3vs3 one by the arena_stage_uid of its start).
         static int EndArena(HeroProgress progress, string cmd, JObject data)
