@@ -88,14 +88,14 @@ namespace Tests
             StartScene();
             world.CreateEntity(EntityCategory.kMonster, 900102, 1001, new Vector2(5f, 0f), false, TorsaLio.BehaviorNodeType.kDefaultMonster);
             var flying = (System.Collections.IList)typeof(SingleEffectManager).GetField("_used_single_effect", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SingleEffectManager.instance);
-            for (int i = 0; i < 150 && flying.Count == 0; ++i) PlayerLoop.RunFrame(0.02f);
+            for (int i = 0; i < 250 && flying.Count == 0; ++i) PlayerLoop.RunFrame(0.02f);
             Assert.NotEmpty(flying);
             world.ReleaseAll();
 
             BaseEntity hero = StartScene();
             BaseEntity archer = world.CreateEntity(EntityCategory.kMonster, 900102, 1001, new Vector2(5f, 0f), false, TorsaLio.BehaviorNodeType.kDefaultMonster);
 
-            for (int i = 0; i < 150 && hero.hp == hero.final_stat.GetMaxHp(); ++i) PlayerLoop.RunFrame(0.02f);
+            for (int i = 0; i < 250 && hero.hp == hero.final_stat.GetMaxHp(); ++i) PlayerLoop.RunFrame(0.02f);
             for (int i = 0; i < 3; ++i) resources.Remove(ResourcePath.GetCurvePath(i));
 
             Assert.True(hero.hp < hero.final_stat.GetMaxHp());

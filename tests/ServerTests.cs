@@ -136,6 +136,7 @@ namespace Tests
         {
             new GameObject("Calraro").AddComponent<CalraroPluginManager>();
             GameSetup.Set(Hub.instance, "_client_keep_alive", new GameObject("KeepAlive").AddComponent<ClientKeepAlive>());
+            PlayerLoop.RunFrame(); // the keep-alive has started, as the Hub's components have before a login (a fast answer runs no frame)
             var scene = new GameObject("login");
             scene.SetActive(false);
             GameSetup.Set(Hub.instance, "_net_socket_client", scene.AddComponent<TorsaLio.Network.NetSocketClient>());
