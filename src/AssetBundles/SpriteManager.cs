@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace AssetBundles
 {
@@ -41,16 +42,16 @@ namespace AssetBundles
                     SpriteMetaData data = new SpriteMetaData();
                     data._name = words[0];
                     float x;
-                    float.TryParse(words[1], out x);
+                    float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
                     float y;
-                    float.TryParse(words[2], out y);
+                    float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
                     float w;
-                    float.TryParse(words[3], out w);
+                    float.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out w);
                     float h;
-                    float.TryParse(words[4], out h);
+                    float.TryParse(words[4], NumberStyles.Float, CultureInfo.InvariantCulture, out h);
                     data._rect.Set(x, y, w, h);
-                    float.TryParse(words[6], out data._pivot.x);
-                    float.TryParse(words[7], out data._pivot.y);
+                    float.TryParse(words[6], NumberStyles.Float, CultureInfo.InvariantCulture, out data._pivot.x);
+                    float.TryParse(words[7], NumberStyles.Float, CultureInfo.InvariantCulture, out data._pivot.y);
                     Sprite sprite = Sprite.Create(tex, data._rect, data._pivot);
                     target_sprites.Add(data._name, sprite);
                 }
@@ -65,6 +66,7 @@ namespace AssetBundles
         public void UnLoad(string atlas_asset_name)
         {
             _dic_sprites[atlas_asset_name].Clear();
+            _dic_sprites.Remove(atlas_asset_name);
         }
 
         public void UnLoad()
