@@ -272,6 +272,10 @@ namespace AssetBundles
             foreach (string item in files)
             {
                 byte[] data = ReadByteArrayFromFile(item);
+                if (data == null)
+                {
+                    continue;
+                }
                 dicFiles.Add(Path.GetFileName(item), data);
             }
 
