@@ -16,13 +16,13 @@ namespace ExcelSheetData
             int idx = 0;
             var ret = new hero_growthData();
             ret.Position = (PositionType)int.Parse(parts[idx++]);
-            ret.Balance = float.Parse(parts[idx++]);
-            ret.HpMax = float.Parse(parts[idx++]);
-            ret.MpMax = float.Parse(parts[idx++]);
-            ret.Attack = float.Parse(parts[idx++]);
-            ret.Spell = float.Parse(parts[idx++]);
-            ret.AttackDefense = float.Parse(parts[idx++]);
-            ret.SpellDefense = float.Parse(parts[idx++]);
+            ret.Balance = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.HpMax = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.MpMax = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.Attack = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.Spell = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.AttackDefense = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.SpellDefense = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
             return ret;
 
         }
