@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using AssetBundles;
 using ExcelSheetData;
@@ -57,6 +58,29 @@ namespace Tests
             finally
             {
                 LanguageManager.instance.SetCurrentLanguage(LanguageType.kEng);
+                DataManager.instance.ClearDataAll();
+                DataManager.instance.LoadDataAll();
+            }
+        }
+
+        // The tables write decimals with a point; a device whose culture writes a comma (de-DE) reads the same values.
+        [Fact]
+        public void TablesReadTheSameUnderACommaDecimalCulture()
+        {
+            GameSetup.StartHub();
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(",", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
+                DataManager.instance.ClearDataAll();
+                DataManager.instance.LoadDataAll();
+                Assert.Equal(2.5f, DataManager.instance.GetMonsterData(900101).MoveSpeed);
+                Assert.Equal(0.25f, DataManager.instance.GetFormulaData(0).Static[2]);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
                 DataManager.instance.ClearDataAll();
                 DataManager.instance.LoadDataAll();
             }

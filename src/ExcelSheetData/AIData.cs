@@ -15,12 +15,12 @@ namespace ExcelSheetData
             int idx = 0;
             var ret = new AIData();
             ret.ID = int.Parse(parts[idx++]);
-            ret.RecognitionRange = float.Parse(parts[idx++]);
-            ret.HangAroundMin = float.Parse(parts[idx++]);
-            ret.HangAroundMax = float.Parse(parts[idx++]);
-            ret.IdleRate = float.Parse(parts[idx++]);
-            ret.IdleTimeMin = float.Parse(parts[idx++]);
-            ret.IdleTimeMax = float.Parse(parts[idx++]);
+            ret.RecognitionRange = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.HangAroundMin = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.HangAroundMax = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.IdleRate = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.IdleTimeMin = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.IdleTimeMax = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
             return ret;
         }
     }

@@ -14,14 +14,14 @@ namespace ExcelSheetData
             int idx = 0;
             var ret = new formula_dataData();
             ret.ID = int.Parse(parts[idx++]);
-            ret.Static[0] = float.Parse(parts[idx++]);
-            ret.Static[1] = float.Parse(parts[idx++]);
-            ret.Static[2] = float.Parse(parts[idx++]);
-            ret.Static[3] = float.Parse(parts[idx++]);
-            ret.ActorGrow = float.Parse(parts[idx++]);
-            ret.ReactorGrow = float.Parse(parts[idx++]);
-            ret.DefenseRateMin = float.Parse(parts[idx++]);
-            ret.DefenseRateMax = float.Parse(parts[idx++]);
+            ret.Static[0] = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.Static[1] = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.Static[2] = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.Static[3] = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.ActorGrow = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.ReactorGrow = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.DefenseRateMin = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.DefenseRateMax = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
             return ret;
         }
     }

@@ -54,9 +54,9 @@ namespace ExcelSheetData
             ret.AiType = int.Parse(parts[idx++]);
             ret.RecognitionAggro = int.Parse(parts[idx++]);
             ret.Shadow = (ShadowType)int.Parse(parts[idx++]);
-            ret.DamegeX = float.Parse(parts[idx++]);
-            ret.DamegeY = float.Parse(parts[idx++]);
-            ret.Balance = float.Parse(parts[idx++]);
+            ret.DamegeX = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.DamegeY = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.Balance = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
             ret.HpMax = int.Parse(parts[idx++]);
             ret.HpRegen = int.Parse(parts[idx++]);
             ret.MpMax = int.Parse(parts[idx++]);
@@ -66,9 +66,9 @@ namespace ExcelSheetData
             ret.Spell = int.Parse(parts[idx++]);
             ret.AttackDefense = int.Parse(parts[idx++]);
             ret.SpellDefense = int.Parse(parts[idx++]);
-            ret.CriticalRate = float.Parse(parts[idx++]);
-            ret.MoveSpeed = float.Parse(parts[idx++]);
-            ret.MaxAttackRate = float.Parse(parts[idx++]);
+            ret.CriticalRate = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.MoveSpeed = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.MaxAttackRate = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
             ret.AttackSkill[0] = int.Parse(parts[idx++]);
             ret.AttackSkill[1] = int.Parse(parts[idx++]);
             ret.AttackSkill[2] = int.Parse(parts[idx++]);

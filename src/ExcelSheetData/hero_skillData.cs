@@ -31,7 +31,7 @@ namespace ExcelSheetData
             ret.OpenLV = int.Parse(parts[idx++]);
             ret.SkillView = int.Parse(parts[idx++]);
             ret.Description = parts[idx++];
-            ret.Balance = float.Parse(parts[idx++]);
+            ret.Balance = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
             ret.Release = int.Parse(parts[idx++]);
             return ret;
 

@@ -37,8 +37,8 @@ namespace ExcelSheetData
 			load.Hot = int.Parse(parts[i++]);
 			load.Set = int.Parse(parts[i++]);
 			load.RemodelCostType = (CurrencyType)int.Parse(parts[i++]);
-			load.Price = float.Parse(parts[i++]);
-			load.Sale = float.Parse(parts[i++]);
+			load.Price = float.Parse(parts[i++], System.Globalization.CultureInfo.InvariantCulture);
+			load.Sale = float.Parse(parts[i++], System.Globalization.CultureInfo.InvariantCulture);
 			load.Open = int.Parse(parts[i++]);
 			load.Release = int.Parse(parts[i++]);
 			return load;

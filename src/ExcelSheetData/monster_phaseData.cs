@@ -21,7 +21,7 @@ namespace ExcelSheetData
             return new monster_phaseData()
             {
                 ID = int.Parse(parts[index++]),
-                NextPhase = { [0] = float.Parse(parts[index++]), [1] = float.Parse(parts[index++]), [2] = float.Parse(parts[index++]) },
+                NextPhase = { [0] = float.Parse(parts[index++], System.Globalization.CultureInfo.InvariantCulture), [1] = float.Parse(parts[index++], System.Globalization.CultureInfo.InvariantCulture), [2] = float.Parse(parts[index++], System.Globalization.CultureInfo.InvariantCulture) },
                 DestroyText = { [0] = int.Parse(parts[index++]), [1] = int.Parse(parts[index++]), [2] = int.Parse(parts[index++]) },
                 Phase1 = { [0] = int.Parse(parts[index++]), [1] = int.Parse(parts[index++]), [2] = int.Parse(parts[index++]), [3] = int.Parse(parts[index++]), [4] = int.Parse(parts[index++]), [5] = int.Parse(parts[index++]), [6] = int.Parse(parts[index++]), [7] = int.Parse(parts[index++]), [8] = int.Parse(parts[index++]), [9] = int.Parse(parts[index++]) },
                 Phase2 = { [0] = int.Parse(parts[index++]), [1] = int.Parse(parts[index++]), [2] = int.Parse(parts[index++]), [3] = int.Parse(parts[index++]), [4] = int.Parse(parts[index++]), [5] = int.Parse(parts[index++]), [6] = int.Parse(parts[index++]), [7] = int.Parse(parts[index++]), [8] = int.Parse(parts[index++]), [9] = int.Parse(parts[index++]) },

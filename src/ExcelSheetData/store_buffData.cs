@@ -20,8 +20,8 @@ namespace ExcelSheetData
             ret.Icon = parts[idx++];
             ret.Mode = parts[idx++];
             ret.BuffPeriod = int.Parse(parts[idx++]);
-            ret.ClearExp = float.Parse(parts[idx++]);
-            ret.ClearGold = float.Parse(parts[idx++]);
+            ret.ClearExp = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
+            ret.ClearGold = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
             ret.Description = parts[idx++];
             return ret;
         }
