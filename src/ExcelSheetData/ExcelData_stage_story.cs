@@ -43,7 +43,7 @@ namespace ExcelSheetData {
 			result.MonsterID[2] =  int.Parse (parts[pos++]);
 			result.MonsterID[3] =  int.Parse (parts[pos++]);
 			result.MonsterID[4] =  int.Parse (parts[pos++]);
-			result.StageLV =  float.Parse (parts[pos++]);
+			result.StageLV =  float.Parse (parts[pos++], System.Globalization.CultureInfo.InvariantCulture);
 			result.MonsterAI[0] =  int.Parse (parts[pos++]);
 			result.MonsterAI[1] =  int.Parse (parts[pos++]);
 			result.MonsterAI[2] =  int.Parse (parts[pos++]);
@@ -158,7 +158,7 @@ namespace ExcelSheetData {
 			result.MonsterID[2] =  int.Parse (parts[pos++]);
 			result.MonsterID[3] =  int.Parse (parts[pos++]);
 			result.MonsterID[4] =  int.Parse (parts[pos++]);
-			result.StageLV =  float.Parse (parts[pos++]);
+			result.StageLV =  float.Parse (parts[pos++], System.Globalization.CultureInfo.InvariantCulture);
 			result.MonsterAI[0] =  int.Parse (parts[pos++]);
 			result.MonsterAI[1] =  int.Parse (parts[pos++]);
 			result.MonsterAI[2] =  int.Parse (parts[pos++]);
@@ -233,7 +233,7 @@ namespace ExcelSheetData {
 			result.MonsterID[2] =  int.Parse (parts[pos++]);
 			result.MonsterID[3] =  int.Parse (parts[pos++]);
 			result.MonsterID[4] =  int.Parse (parts[pos++]);
-			result.StageLV =  float.Parse (parts[pos++]);
+			result.StageLV =  float.Parse (parts[pos++], System.Globalization.CultureInfo.InvariantCulture);
 			result.MonsterAI[0] =  int.Parse (parts[pos++]);
 			result.MonsterAI[1] =  int.Parse (parts[pos++]);
 			result.MonsterAI[2] =  int.Parse (parts[pos++]);
@@ -308,7 +308,7 @@ namespace ExcelSheetData {
 			result.MonsterID[2] =  int.Parse (parts[pos++]);
 			result.MonsterID[3] =  int.Parse (parts[pos++]);
 			result.MonsterID[4] =  int.Parse (parts[pos++]);
-			result.StageLV =  float.Parse (parts[pos++]);
+			result.StageLV =  float.Parse (parts[pos++], System.Globalization.CultureInfo.InvariantCulture);
 			result.MonsterAI[0] =  int.Parse (parts[pos++]);
 			result.MonsterAI[1] =  int.Parse (parts[pos++]);
 			result.MonsterAI[2] =  int.Parse (parts[pos++]);

@@ -48,7 +48,7 @@ namespace ExcelSheetData
             data.MonsterID[2] = int.Parse(parts[index++]);
             data.MonsterID[3] = int.Parse(parts[index++]);
             data.MonsterID[4] = int.Parse(parts[index++]);
-            data.StageLV = float.Parse(parts[index++]);
+            data.StageLV = float.Parse(parts[index++], System.Globalization.CultureInfo.InvariantCulture);
             data.MonsterAI[0] = int.Parse(parts[index++]);
             data.MonsterAI[1] = int.Parse(parts[index++]);
             data.MonsterAI[2] = int.Parse(parts[index++]);
