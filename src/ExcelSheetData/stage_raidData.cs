@@ -136,7 +136,7 @@ public class stage_raidData
         Data.MonsterID[2] = int.Parse(parts[idx++]);
         Data.MonsterID[3] = int.Parse(parts[idx++]);
         Data.MonsterID[4] = int.Parse(parts[idx++]);
-        Data.StageLV = float.Parse(parts[idx++]);
+        Data.StageLV = float.Parse(parts[idx++], System.Globalization.CultureInfo.InvariantCulture);
         Data.ChallengeLV = int.Parse(parts[idx++]);
         Data.MonsterAI[0] = int.Parse(parts[idx++]);
         Data.MonsterAI[1] = int.Parse(parts[idx++]);
