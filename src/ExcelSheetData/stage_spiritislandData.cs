@@ -46,7 +46,7 @@ namespace ExcelSheetData
             data.MonsterID[2] = int.Parse(parts[i++]);
             data.MonsterID[3] = int.Parse(parts[i++]);
             data.MonsterID[4] = int.Parse(parts[i++]);
-            data.StageLV = float.Parse(parts[i++]);
+            data.StageLV = float.Parse(parts[i++], System.Globalization.CultureInfo.InvariantCulture);
             data.MonsterAI[0] = int.Parse(parts[i++]);
             data.MonsterAI[1] = int.Parse(parts[i++]);
             data.MonsterAI[2] = int.Parse(parts[i++]);
