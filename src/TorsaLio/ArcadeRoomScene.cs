@@ -246,7 +246,7 @@ namespace TorsaLio
             GeneralPopup.Open(Hub.GetLang(ExcelSheetData.GlobalText.kConfirmSendRaidInviteGuild), Hub.GetLang(ExcelSheetData.GlobalText.kConfirm), Hub.GetLang(ExcelSheetData.GlobalText.kCancel), () =>
             {
                 _invite_guild_chat_cooltime = 0.0f;
-                PelneRelChatting.instance.GuildAnnounceRaidRoomNumberMessage(Hub.user._selected_hero._raid_stage_id, _room_number_name.text);
+                PelneRelChatting.instance.GuildAnnounceArcadeRoomNumberMessage(Hub.user._selected_hero._arcade_stage_id, _room_number_name.text);
             });
         }
 
