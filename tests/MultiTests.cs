@@ -330,6 +330,20 @@ namespace Tests
             Assert.NotNull(d.net.lobby_client);
         }
 
+        // An arcade whose group (as the server lists it) starts only tomorrow: its quick start enters no room.
+        [Fact]
+        public void AnArcadeBeforeItsPlannedStartEntersNoRoom()
+        {
+            Game e = NewGame();
+            ArcadeScene scene = ArcadeScreen(e, "arcade_e", 1000);
+            int arcade_id = Hub.data_mgr.GetArcadeStageData(Hub.data_mgr.GetArcadeListData().Keys.Min()).ArcadeID;
+            e.user._selected_hero.EnterArcadeStage(null, new List<ArcadeGroup> { new ArcadeGroup { arcade_data_id = arcade_id,
+                arcade_plan_start_time = DateTimeOffset.UtcNow.AddDays(1).ToUnixTimeSeconds() } });
+
+            Run(e, () => scene.OnClickArcadeRoom());
+            Assert.Null(e.net.proudnet_client); // no connection was started
+        }
+
         // The arena main screen's 1vs1 button (its answer gives the arena entry) or 3vs3 button, then the arena scene opens.
         ArenaScene ArenaScreen(Game game, string name, int data_id, SceneIndex arena = SceneIndex.kArenaPVP)
         {

@@ -302,7 +302,7 @@ namespace TorsaLio
                 GameServer.ArcadeGroup select_arcade_info = new ArcadeGroup();
                 for (int i = 0; i < Hub.user._selected_hero._arcade_group_list.Count; ++i)
                 {
-                    if (i == _select_arcade_group)
+                    if (Hub.user._selected_hero._arcade_group_list[i].arcade_data_id == _select_arcade_group)
                     {
                         select_arcade_info = Hub.user._selected_hero._arcade_group_list[i];
                     }
