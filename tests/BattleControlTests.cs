@@ -131,6 +131,33 @@ namespace Tests
             Assert.True(goblin.position.x < stopped_at); // chasing again
         }
 
+        // A node left running when a tick ends on a shorter path (a higher-priority child succeeded) is closed, so it opens again.
+        [Fact]
+        public void NodeLeftRunningByAShorterTickOpensAgainWhenRunNext()
+        {
+            var tree = new TorsaLio.BehaviorTree.BehaviorTree(null);
+            var first = new Leaf { _result = TorsaLio.BehaviorTree.NodeStates.kFailure };
+            var second = new Leaf { _result = TorsaLio.BehaviorTree.NodeStates.kRunning };
+            var selector = new TorsaLio.BehaviorTree.Selector();
+            selector.AddNode(first);
+            selector.AddNode(second);
+            tree.AddNode(selector);
+            tree.Tick();
+            first._result = TorsaLio.BehaviorTree.NodeStates.kSuccess;
+            tree.Tick();
+            first._result = TorsaLio.BehaviorTree.NodeStates.kFailure;
+            tree.Tick();
+            Assert.Equal(2, second._opens);
+        }
+
+        class Leaf : TorsaLio.BehaviorTree.BaseNode
+        {
+            public TorsaLio.BehaviorTree.NodeStates _result;
+            public int _opens;
+            public override void Open(TorsaLio.BehaviorTree.BehaviorTree tree) { ++_opens; }
+            public override TorsaLio.BehaviorTree.NodeStates Tick(TorsaLio.BehaviorTree.BehaviorTree tree) { return _result; }
+        }
+
         [Fact]
         public void CameraFollowsTheHeroInsideTheStagesScrollArea()
         {

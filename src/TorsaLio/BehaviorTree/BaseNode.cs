@@ -102,7 +102,8 @@ namespace TorsaLio.BehaviorTree
             BaseNode node = BehaviorNodeManager.GetNode(node_type);
             if (_root.Count >= index)
             {
-                _root.RemoveAt(index);
+                if (index < _root.Count)
+                    _root.RemoveAt(index);
                 _root.Insert(index, node);
             }
         }
@@ -311,7 +312,7 @@ namespace TorsaLio.BehaviorTree
             ClearMessage();
 
             // diff closes
-            int index = 1000;
+            int index = Math.Min(_last_open_nodes.Count, _curr_open_nodes.Count);
 
             for (int i = 0; i < Math.Min(_last_open_nodes.Count, _curr_open_nodes.Count); ++i)
             {
