@@ -60,6 +60,11 @@ namespace TorsaLio
                 return;
             }
 
+            if (broadcast == null)
+            {
+                return;
+            }
+
             string message = _message_queue.Dequeue();
             broadcast.GetComponentInChildren<Text>(true).text = message;
             _show_end_time = Time.time + kShowTime;
