@@ -335,7 +335,7 @@ namespace Tests
             float stunned_attack = 100f;
             Calculater.CalculateDamage(hero, monster, ExcelSheetData.SkillType.kNone, 0, ref stunned_attack, ref spell, ref critical);
 
-            Assert.Equal(attack * 4f, stunned_attack, 3);
+            Assert.Equal(attack * 2f, stunned_attack, 3);
         }
     }
 }

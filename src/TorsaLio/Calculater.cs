@@ -150,9 +150,9 @@ namespace TorsaLio
                 , _min_damage_percent_revision);
 
             physics_attack_power *= attack_damage_percent_revision;
-            physics_attack_power = physics_attack_power * (1.0f - ((physics_defense_revise + _damage_revision_1) / (physics_defense_revise + _damage_revision_2)) + _damage_revision_3) * attack_damage_percent_revision;
+            physics_attack_power = physics_attack_power * (1.0f - ((physics_defense_revise + _damage_revision_1) / (physics_defense_revise + _damage_revision_2)) + _damage_revision_3);
             magic_attack_power *= spell_damage_percent_revision;
-            magic_attack_power = magic_attack_power * (1.0f - ((magic_defense_revise + _damage_revision_1) / (magic_defense_revise + _damage_revision_2)) + _damage_revision_3) * spell_damage_percent_revision;
+            magic_attack_power = magic_attack_power * (1.0f - ((magic_defense_revise + _damage_revision_1) / (magic_defense_revise + _damage_revision_2)) + _damage_revision_3);
 
             if(attacker.category == EntityCategory.kHero || attacker.category == EntityCategory.kFriendly || attacker.category == EntityCategory.kPlayerFriendly || attacker.category == EntityCategory.kNpcPlayer)
             {//몬스터인 경우
