@@ -14,12 +14,12 @@ namespace TorsaLio
 
             public int GetLastWorldStage()
             {
-                for(int i = 0; i < _stage_state.Count; i++)
+                for(int i = 0; i < _stage_state[Hub.user._selected_hero._playing_difficulty_level].Count; i++)
                 {
                     if (_stage_state[Hub.user._selected_hero._playing_difficulty_level][i] == StageClearState.kOpen)
                         return i;
                 }
-                return _stage_state.Count - 1;
+                return _stage_state[Hub.user._selected_hero._playing_difficulty_level].Count - 1;
             }
 
             public void Set_Stage_State(GameServer.StoryStage storystage, int playing_difficulty_level)
