@@ -119,7 +119,7 @@ namespace TorsaLio
 		{
             for (Int32 i = 0; i < _control_struct.Length; ++i)
             {
-                _control_struct[i]._skill_boss_transform.gameObject.SetActive(is_active);
+                _control_struct[i]._skill_transform[4].parent.gameObject.SetActive(is_active);
                 if (_control_struct[i]._skill_key_name_obj[4] != null)
                 {
                     _control_struct[i]._skill_key_name_obj[4].SetActive(is_active);
