@@ -366,7 +366,8 @@ namespace TorsaLio
             for (int i = 0; i < _unity_animation.Length; ++i)
             {
                 _duration = Mathf.Max(_duration, _unity_animation[i].clip.length);
-                _loop |= _unity_animation[i].isPlaying;
+                _loop |= (_unity_animation[i].clip.wrapMode == WrapMode.Loop) ||
+                    ((_unity_animation[i].clip.wrapMode == WrapMode.Default) && (_unity_animation[i].wrapMode == WrapMode.Loop));
                 _unity_animation[i].Play();
             }
 

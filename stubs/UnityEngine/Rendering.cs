@@ -124,15 +124,19 @@ namespace UnityEngine
         public static void DrawIcon(Vector3 center, string name) { }
     }
 
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+
     public class AnimationClip : Object
     {
         public float length { get; set; }
+        public WrapMode wrapMode { get; set; }
     }
 
     // The legacy Animation component: records what is played; a clip ends at once (no clips are loaded).
     public class Animation : Behaviour
     {
         public AnimationClip clip { get; set; }
+        public WrapMode wrapMode { get; set; }
         public string clipPlaying { get; private set; }
         public bool isPlaying => false;
         public bool Play() => true;
