@@ -35,8 +35,8 @@ namespace TorsaLio
             {
                 EquipmentItem temp = (EquipmentItem)MemberwiseClone();
 
-                temp.random_option_id_list = new List<int>();
-                for (int i = 0; i < random_option_id_list.Count; i++)
+                temp.random_option_id_list = random_option_id_list == null ? null : new List<int>();
+                for (int i = 0; random_option_id_list != null && i < random_option_id_list.Count; i++)
                     temp.random_option_id_list.Add(random_option_id_list[i]);
 
                 if (orb_list != null)
@@ -381,7 +381,7 @@ namespace TorsaLio
                 //2. [아이템 전투력] = [아이템 전투력] + [옵션 1] 전투력
                 //3. [아이템 전투력] = [아이템 전투력] + [옵션 2] 전투력
                 //4. [아이템 전투력] = [아이템 전투력] + [옵션 3] 전투력
-                for (int i = 0; i < random_option_id_list.Count; i++)
+                for (int i = 0; random_option_id_list != null && i < random_option_id_list.Count; i++)
                 {
                     if (random_option_id_list[i] > 0)
                     {

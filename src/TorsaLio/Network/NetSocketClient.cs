@@ -896,7 +896,7 @@ namespace TorsaLio.Network
                     item_info_dto._data_id = equip.data_id;
                     item_info_dto._level = equip.level;
                     item_info_dto._grade = equip.grade;
-                    for (int i = 0; i < equip.random_option_id_list.Count; ++i)
+                    for (int i = 0; equip.random_option_id_list != null && i < equip.random_option_id_list.Count; ++i)
                     {
                         if (0 <= equip.random_option_id_list[i])
                         {
