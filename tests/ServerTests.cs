@@ -1,8 +1,11 @@
 // The game-server chain: GameServerForHttp posting to the stand-in game server (stubs/GameServer) on 127.0.0.1.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
 using System.Net.Http;
 using System.Threading;
+using System.Threading.Tasks;
 using TorsaLio;
 using TorsaLio.CalraroPlugin;
 using TorsaLio.GameServer;
@@ -172,6 +175,38 @@ namespace Tests
             finally
             {
                 Application.logMessageReceived -= (Application.LogCallback)Delegate.CreateDelegate(typeof(Application.LogCallback), tracer, "OnLogCallback");
+            }
+        }
+
+        // A slow answer's retry sends the awaited command again, not one that a screen called meanwhile (Send refused it).
+        [Fact]
+        public void ARetrySendsTheAwaitedCommandAgain()
+        {
+            var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var silent = new HttpListener(); // takes the posts and answers none
+            silent.Prefixes.Add(url + "/");
+            silent.Start();
+            try
+            {
+                Hub.instance.SelectServer = new ServerList { id = "-1", addr = url };
+                _client.SetHttpRetryOption(1, 1);
+                _client.GetAccountInfo();
+                _client.CheckMaintenance();
+                for (int i = 0; i < 2; ++i)
+                {
+                    Task<HttpListenerContext> post = silent.GetContextAsync();
+                    for (int frame = 0; frame < 1000 && !post.Wait(5); ++frame)
+                        PlayerLoop.RunFrame();
+                    Assert.True(post.IsCompleted, "no post");
+                    Assert.Contains("\"RequestUserInfo\"", new StreamReader(post.Result.Request.InputStream).ReadToEnd());
+                }
+            }
+            finally
+            {
+                silent.Close();
             }
         }
 

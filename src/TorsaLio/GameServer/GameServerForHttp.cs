@@ -751,7 +751,23 @@ public class GameServerForHttp : MonoBehaviour, Proxy
             _request.hero_id = 0;
 
         _send_count = 0;
-        StartCoroutine(WebSendEx(rmi_id, _request));
+        StartCoroutine(WebSendEx(rmi_id, CopyRequest(_request)));
+    }
+
+    private Request CopyRequest(Request src)
+    {
+        Request dst = new Request();
+        dst.session_key = src.session_key;
+        dst.cmd = src.cmd;
+        dst.cmd_seq = src.cmd_seq;
+        dst.server_id = src.server_id;
+        dst.account_id = src.account_id;
+        dst.user_id = src.user_id;
+        dst.hero_id = src.hero_id;
+        dst.send_time = src.send_time;
+        dst.cmd_data = src.cmd_data;
+        dst.global_switch = src.global_switch;
+        return dst;
     }
 
     private IEnumerator WebSendEx(RmiID rmi_id, Request packet)
@@ -786,7 +802,7 @@ public class GameServerForHttp : MonoBehaviour, Proxy
                 {
                     if (_send_count < _retry_count)
                     {
-                        StartCoroutine(WebSendEx(rmi_id, _request));
+                        StartCoroutine(WebSendEx(rmi_id, packet));
                         over_time = true;
                         _send_count++;
                     }
@@ -832,7 +848,7 @@ public class GameServerForHttp : MonoBehaviour, Proxy
             {
                 if (_send_count < _retry_count)
                 {
-                    StartCoroutine(WebSendEx(rmi_id, _request));
+                    StartCoroutine(WebSendEx(rmi_id, packet));
                     over_time = true;
                     _send_count++;
                 }
