@@ -480,7 +480,14 @@ namespace TorsaLio
 				if (_timer <= 0f)
 				{
 					_timer = 0f;
-					RunCancle();
+					if (_is_escape_ok_apply)
+					{
+						RunOk();
+					}
+					else
+					{
+						RunCancle();
+					}
 				}
 				_time_text.text = ((int)_timer).ToString();
 			}
