@@ -75,7 +75,7 @@ namespace TorsaLio
 			_guild_member_number.text = string.Format("{0}/{1}", guild_info.member_number, Hub.data_mgr.GetGuildGlobalData().GuildMemberMax);
 			_guild_score.text = string.Format("{0}", guild_info.score);
 			if (guild_info.notice.Length > 0) {
-				_guild_notice.text = guild_info.description;
+				_guild_notice.text = guild_info.notice;
 			}
 			else {
 				_guild_notice.text = ("");
