@@ -58,6 +58,7 @@ namespace TorsaLio
 			_hud_object_pool[HudType.kCombo].Enqueue(GetHudObject(HudType.kCombo));
 			_hud_object_pool[HudType.kGoRight].Enqueue(GetHudObject(HudType.kGoRight));
 			_hud_object_pool[HudType.kGoLeft].Enqueue(GetHudObject(HudType.kGoLeft));
+			_running_huds.Clear();
 		}
 
 		public void Release() {
