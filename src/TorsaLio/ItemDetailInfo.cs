@@ -116,7 +116,7 @@ namespace TorsaLio
 
             this.gameObject.SetActive(true);
 
-            this.ApplyUI();
+            this.ApplyUI(equip_item_list);
             
             this._is_escape_close_apply = true;
             EscapeManager.instance.Push(EscapeClose);
