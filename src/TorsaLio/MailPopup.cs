@@ -310,9 +310,9 @@ namespace TorsaLio
                     int message_mail = 0;
                     for (int i = 0; i < Hub.user._selected_hero._mail.Count; i++)
                     {
-                        if (msg.cmd_result.mail_list[i].hero_id >= 0)
+                        if (Hub.user._selected_hero._mail[i].hero_id >= 0)
                             hero_mail++;
-                        else if (msg.cmd_result.mail_list[i].hero_id == -1)
+                        else if (Hub.user._selected_hero._mail[i].hero_id == -1)
                             user_mail++;
                     }
                     message_mail = Hub.user._selected_hero._message_mail.Count;
