@@ -173,6 +173,10 @@ namespace TorsaLio
 							pstone_reward_dic.Add(reward_list[i].data_id, reward_list[i]);
 						}
 					}
+					else
+					{
+						reward_list2.Add(reward_list[i]);
+					}
 				}
 				else if (reward_list[i].reward_type == 4)
 				{
