@@ -1318,7 +1318,10 @@ namespace TorsaLio.Network
             } 
             else
             {
-                _recent_unreliable_ping_ms = _proudnet_client.GetRecentUnreliablePingMs(HostID.HostID_Server);
+                if (_proudnet_client != null)
+                {
+                    _recent_unreliable_ping_ms = _proudnet_client.GetRecentUnreliablePingMs(HostID.HostID_Server);
+                }
 
                 _net_peer_info = null;
             }
@@ -1442,9 +1445,10 @@ namespace TorsaLio.Network
 
         public void SendReadyArcadeGame()
         {
-            if (_raid_client != null)
+            RaidClient client = GetRaidClient();
+            if (client != null)
             {
-                _raid_client.SendReadyGame();
+                client.SendReadyGame();
             }
         }
 
