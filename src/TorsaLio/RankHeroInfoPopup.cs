@@ -307,7 +307,7 @@ namespace TorsaLio
         }
 
         if(my_member_info.hero_id ==  guild_member_info.hero_id) {
-          _btn_leave.SetActive(false);
+          _btn_leave.SetActive(true);
         } else {
           ExcelSheetData.guild_memberData my_member_data = Hub.data_mgr.GetGuildMemberData((int)my_member_info.guild_class);
           if(my_member_data.PromotionLevel >= 0) {
