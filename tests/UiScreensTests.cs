@@ -474,5 +474,30 @@ namespace Tests
             node.OnClick();
             Assert.Equal(0, clicked);
         }
+
+        // Auto-repeat battle: stopping it (its confirm's OK) takes only its own escape entry off the stack, and backing out of
+        // the start popup and then keeping it ("cancel" on the stop confirm) starts no countdown.
+        [Fact]
+        public void RepeatBattleStopKeepsTheEscapeStackAndBackOnTheStartPopupStartsNothing()
+        {
+            WornLockedAndSpare(out _);
+            EscapeManager.instance.Push(null);   // the screen under the popup
+            int entries = EscapeManager.instance.Count(), starts = 0;
+            RepeatBattlePopup popup = Scene<RepeatBattlePopup>();
+            GameSetup.Set(popup, "_click_start", (Action)(() => starts++));
+            Call(popup, "PlayingSetting");
+            Assert.Contains("GeneralPopup.Open", Record.Exception(() => popup.OnClickRepeatPlayingCancel()).ToString());
+            Call(popup, "RepeatBattleCancel");
+            PlayerLoop.RunFrame();
+            Assert.Equal(entries, EscapeManager.instance.Count());
+
+            popup = Scene<RepeatBattlePopup>();
+            GameSetup.Set(popup, "_click_start", (Action)(() => starts++));
+            Call(popup, "Setting", 5);
+            Assert.Contains("GeneralPopup.Open", Record.Exception(() => EscapeManager.instance.Run()).ToString());
+            Call(popup, "RepeatBattleClose");
+            for (int i = 0; i < 6; i++) PlayerLoop.RunFrame(1f);
+            Assert.Equal(0, starts);
+        }
     }
 }

@@ -75,6 +75,7 @@ namespace TorsaLio
 			if (_is_escape_close_apply)
 			{
 				EscapeManager.instance.Pop();
+				_is_escape_close_apply = false;
 			}
 			GeneralPopup.Open(Hub.GetLang(GlobalText.kConfirmStopAutoplay), Hub.GetLang(GlobalText.kConfirm), Hub.GetLang(GlobalText.kCancel), RepeatBattleCancel, RepeatBattleClose, 0f);
 			_reset_flag = false;
@@ -82,7 +83,7 @@ namespace TorsaLio
 
 		private void RepeatBattleClose()
 		{
-			_reset_flag = true;
+			_reset_flag = _playing_object.activeSelf;
 			_is_escape_close_apply = true;
 			_escape_manager.Push(EscapeClose);
 		}
