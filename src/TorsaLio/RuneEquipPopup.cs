@@ -121,7 +121,7 @@ namespace TorsaLio
 			_skill_name.color = UserData.ItemBase.GetColor(skill_data.ItemGrade);
 			_skill_desc.text = skill_data.Description;
 
-			_skill_unequip_cost_frame.SetActive(false);
+			_skill_unequip_cost_frame.SetActive(true);
 
 			_popup_title.text = Hub.GetLang(GlobalText.kUnEquipRune);
 			_skill_unequip_cost_title.text = string.Format("{0} {1}", Hub.GetLang(GlobalText.kUnEquip), Hub.GetLang(GlobalText.kCost));
