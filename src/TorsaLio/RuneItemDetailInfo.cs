@@ -52,6 +52,8 @@ namespace TorsaLio
             ExcelSheetData.itemData data = Hub.data_mgr.GetItemData(_item_icon.rune_id);
             UserData.Hero selected_hero = Hub.user._selected_hero;
 
+            if (_popup_icon != null)
+                Destroy(_popup_icon.gameObject);
             _popup_icon = RuneIcon.Create(_icon_transform, _item_icon.rune_id);
             _grade_text.text = UserData.ItemBase.GetGradeText(data.ItemGrade);
             _name_text.text = data.Name;
