@@ -14,6 +14,9 @@ namespace TorsaLio
         [SerializeField]
         bool _auto_start;
 
+        bool _has_origin_pos;
+        Vector3 _origin_pos;
+
         private void Start()
         {
             if (_auto_start)
@@ -38,6 +41,13 @@ namespace TorsaLio
 
             RectTransform container_rect_tr = gameObject.GetComponent<RectTransform>();
             RectTransform rect_tr = _text.rectTransform;
+            rect_tr.DOKill();
+            if (!_has_origin_pos)
+            {
+                _origin_pos = rect_tr.localPosition;
+                _has_origin_pos = true;
+            }
+            rect_tr.localPosition = _origin_pos;
             float container_rect_x = container_rect_tr.rect.size.x;
             float rect_x = rect_tr.rect.size.x;
 

@@ -67,6 +67,14 @@ namespace DG.Tweening
             if (_speed_based) _duration = _duration > 0f ? distance / _duration : 0f;
         }
 
+        // Kills every live tween of the target; returns how many.
+        internal static int KillTarget(object target, bool complete)
+        {
+            Tweener[] of_target = _live.FindAll(t => !t._killed && t._target == target).ToArray();
+            foreach (Tweener t in of_target) t.Kill(complete);
+            return of_target.Length;
+        }
+
         bool TargetGone => _target is Object o ? !o : _target == null;
 
         void Advance(float dt)
@@ -109,6 +117,8 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        public static int DOKill(this Component target, bool complete = false) => Tweener.KillTarget(target, complete);
+
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
             return new Tweener(target, duration, (out float distance) =>
