@@ -94,11 +94,12 @@ namespace TorsaLio
                 }
             }
 
-            if (_server_list_info == null || _server_list_info.serverlist == null || _server_list_info.serverlist.Count == 0)
+            ServerListInfo server_list_info = GetServerList();
+            if (server_list_info.serverlist == null || server_list_info.serverlist.Count == 0)
             {
                 return null;
             }
-            return _server_list_info.serverlist[0];
+            return server_list_info.serverlist[0];
         }
 
         public string GetServerName(string server_id)
