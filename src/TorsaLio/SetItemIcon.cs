@@ -80,6 +80,7 @@ namespace TorsaLio
             ItemBase item = new ItemBase();
             item.item_id = 0;
             item.data_id = data_id;
+            icon.Init(data_id);
             icon._collider_click.SetActive(false);
             icon._collider_tooltip.SetActive(true);
 
