@@ -120,7 +120,7 @@ namespace TorsaLio
                                 Hub.animation_event_mgr.PlayAnimationSingleEvent(data._entity_id, skill_data.ActionEffect, data._transform.position, data._skill, data._dir, entity.position.y);
 
                                 // 自分の身体からはダメージを与えない
-                                if (target != null && entities.Contains(target))
+                                if (target != null && entities != null && entities.Contains(target))
                                     entities.Remove(target);
 
                                 // 配列がある場合
