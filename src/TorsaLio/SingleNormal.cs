@@ -9,7 +9,7 @@ namespace TorsaLio
 			var caster_entity = Hub.game_world.FindEntity( data._entity_id );
 
 			ExcelSheetData.skill_animationData animation_data;
-			animation_data = Hub.data_mgr.GetSkillAnimationData( data._skill._skill_data.ID, caster_entity.skin );
+			animation_data = Hub.data_mgr.GetSkillAnimationData( data._skill._skill_data.ID, caster_entity != null ? caster_entity.skin : default );
 
 			if ( caster_entity != null )
 			{
