@@ -36,6 +36,10 @@ namespace TorsaLio
 			}
 
 			ExcelSheetData.skill_animationData animation;
+			if ( caster_entity == null )
+			{
+				return;
+			}
 			animation = Hub.data_mgr.GetSkillAnimationData( data._skill_id, caster_entity.skin );
 
 			AnimationEventData ani_event_data = AnimationEventManager.instance.GetAnimationEventData( animation.ProjectileEffectAni );
@@ -80,6 +84,10 @@ namespace TorsaLio
 			if ( data._collision != null )
 			{
 				var caster_entity = Hub.game_world.FindEntity( data._entity_id );
+				if ( caster_entity == null )
+				{
+					return change;
+				}
 				var collision_rect = data._collision.GetRect( data._transform.position, data._dir );
 
 				List<BaseEntity> entitys;
@@ -148,6 +156,10 @@ namespace TorsaLio
 			}
 
 			var caster_entity = Hub.game_world.FindEntity( data._entity_id );
+			if ( caster_entity == null )
+			{
+				return;
+			}
 
 			ExcelSheetData.skill_animationData animation_data;
 			animation_data = Hub.data_mgr.GetSkillAnimationData( data._skill_id, caster_entity.skin );
