@@ -32,6 +32,7 @@ namespace TorsaLio
 		bool _pass;
 
 		Transform _transform;
+		MaterialPropertyBlock _property_block;
 
 		public bool dissolve { get { return _dissolve; } }
 		public Color multiply_color { set { _multiply_color = value; } }
@@ -114,12 +115,15 @@ namespace TorsaLio
 					}
 				}
 
-				var mats = this.trans.GetComponent<Renderer>().sharedMaterials;
-				for ( int i = 0; i < mats.Length; i++ )
+				var skeleton_renderer = this.trans.GetComponent<Renderer>();
+				if ( this._property_block == null )
 				{
-					mats[ i ].SetColor( "_Color", this._multiply_color );
-					mats[ i ].SetFloat( "_Transparency", this._transparency );
+					this._property_block = new MaterialPropertyBlock();
 				}
+				skeleton_renderer.GetPropertyBlock( this._property_block );
+				this._property_block.SetColor( "_Color", this._multiply_color );
+				this._property_block.SetFloat( "_Transparency", this._transparency );
+				skeleton_renderer.SetPropertyBlock( this._property_block );
 
 				Dissolve();
 

@@ -64,6 +64,14 @@ namespace UnityEngine
         public void SetTextureOffset(string n, Vector2 offset) => _props[n + "_ST"] = offset;
     }
 
+    // Per-renderer property values laid over the shared materials, by name.
+    public sealed class MaterialPropertyBlock
+    {
+        internal readonly Dictionary<string, object> _props = new Dictionary<string, object>();
+        public void SetFloat(string n, float v) => _props[n] = v;
+        public void SetColor(string n, Color v) => _props[n] = v;
+    }
+
     public class Renderer : Component
     {
         public Material material { get; set; } = new Material((Shader)null);
@@ -72,6 +80,9 @@ namespace UnityEngine
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         public int sortingLayerID { get; set; }
+        readonly Dictionary<string, object> _block_props = new Dictionary<string, object>();
+        public void GetPropertyBlock(MaterialPropertyBlock block) { block._props.Clear(); foreach (var p in _block_props) block._props[p.Key] = p.Value; }
+        public void SetPropertyBlock(MaterialPropertyBlock block) { _block_props.Clear(); foreach (var p in block._props) _block_props[p.Key] = p.Value; }
     }
 
     public class MeshRenderer : Renderer { }
