@@ -37,6 +37,10 @@ namespace TorsaLio
             {
                 if (rune_data_id_list.Count <= index)
                 {
+                    while (rune_data_id_list.Count < index)
+                    {
+                        rune_data_id_list.Add(-1);
+                    }
                     rune_data_id_list.Add(iteminfo.data_id);
                     return;
                 }
@@ -46,7 +50,7 @@ namespace TorsaLio
 
             public void DeleteRune(int index)
             {
-                rune_data_id_list.RemoveAt(index);
+                rune_data_id_list[index] = -1;
             }
         }
 
