@@ -592,6 +592,7 @@ namespace TorsaLio {
                     Hub.game_world.GetEntities(EntityCategory.kMonster, out targets);
                     int create_count = 20;
                     create_count -= targets.Count;
+                    targets = null;
                     create_count = Mathf.Clamp(create_count, 0, 5);
 
                     float scrap_half_height = skill_rect.height * 0.5f;
@@ -697,6 +698,7 @@ namespace TorsaLio {
                     Hub.game_world.GetEntities(EntityCategory.kMonster, out targets);
                     int create_count = 20;
                     create_count -= targets.Count;
+                    targets = null;
                     create_count = Mathf.Clamp(create_count, 0, 5);
 
                     float scrap_half_height = skill_rect.height * 0.5f;
