@@ -111,7 +111,7 @@ namespace TorsaLio
                             }
                         }
 
-                        _skill_icon_list[skill_icon_frame_id].lock_view = false;
+                        _skill_icon_list[_skill_icon_list.Count - 1].lock_view = false;
                     }
                     else
                     {
@@ -144,7 +144,7 @@ namespace TorsaLio
                             }
                         }
 
-                        _skill_icon_list[skill_icon_frame_id].lock_view = true;
+                        _skill_icon_list[_skill_icon_list.Count - 1].lock_view = true;
                     }
                 }
 
