@@ -131,6 +131,21 @@ namespace Tests
             Assert.True(goblin.position.x < stopped_at); // chasing again
         }
 
+        // A cooltime option for slot 5 (receive target 6) lengthens that slot's cooldown once, whatever other skills are held.
+        [Fact]
+        public void CooltimeOptionForSlotFiveLengthensItOnce()
+        {
+            BaseEntity hero = World().CreateEntity(EntityCategory.kHero, 1000, 1, Vector2.zero, true, TorsaLio.BehaviorNodeType.kHero);
+            hero.SetSkill(0, 101);
+            hero.SetSkill(5, 101);
+            option_listData cooltime = new option_listData { ID = 9906, ReceiveTarget = 6, OptionType = 1130, OptionTypeParam = new[] { 1f, 0f } };
+            var options = (Dictionary<int, option_listData>)typeof(DataManager).GetField("_option_list_data", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Hub.data_mgr);
+            options[cooltime.ID] = cooltime;
+            SpecialOption.GetOptionType(hero.entity_id, hero.final_stat, cooltime.ID, out _, out _, out _, out _);
+            options.Remove(cooltime.ID);
+            Assert.Equal(1f, hero.skills[5]._cool_time);
+        }
+
         // A node left running when a tick ends on a shorter path (a higher-priority child succeeded) is closed, so it opens again.
         [Fact]
         public void NodeLeftRunningByAShorterTickOpensAgainWhenRunNext()

@@ -160,7 +160,7 @@ namespace TorsaLio
                             {
                                 if (receiveTarget == 6)
                                 {
-                                    if (baseEntity.skills[5]._skill_data != null)
+                                    if (i == 5 && baseEntity.skills[5]._skill_data != null)
                                     {
                                         baseEntity.skills[5].CoolingTimeControl(optionListData.OptionTypeParam[0]);
                                     }
@@ -368,7 +368,7 @@ namespace TorsaLio
                             return false;
                         }
                         int num2 = (int)(optionListData.OptionTypeParam[0] - 1f);
-                        if (baseEntity.final_stat.Get((StatType)(17 + num2)) + baseEntity.final_stat.Get(StatType.kAllResist) >= 1f)
+                        if (baseEntity != null && baseEntity.final_stat.Get((StatType)(17 + num2)) + baseEntity.final_stat.Get(StatType.kAllResist) >= 1f)
                         {
                             return false;
                         }
@@ -414,7 +414,7 @@ namespace TorsaLio
                                 {
                                     if (receiveTarget == 6)
                                     {
-                                        if (baseEntity.skills[5]._skill_data != null)
+                                        if (i == 5 && baseEntity.skills[5]._skill_data != null)
                                         {
                                             baseEntity.skills[5].CoolingTimeControl(optionListData.OptionTypeParam[0]);
                                         }
