@@ -89,6 +89,7 @@ namespace TorsaLio
                 skeleton_graphic.AnimationState.SetAnimation(0, illust, false);
             }
             spine_obj.transform.SetParent(talk_popup._npc_ani[talk_popup._dir].transform, false);
+            talk_popup._spine_obj[talk_popup._dir] = spine_obj;
 
             talk_popup._text_id = text_id;
             string[] stext = talk_popup.ApplyCustomTag(Hub.data_mgr.GetScenarioText(text_id)).Split(new string[] { "@\n" }, System.StringSplitOptions.RemoveEmptyEntries);
@@ -96,7 +97,7 @@ namespace TorsaLio
             {
                 talk_popup._talk_text.text = stext[0];
             }
-            else
+            else if (stext.Length > 1)
             {
                 talk_popup.SetNameText(stext[0]);
                 talk_popup._talk_text.text = stext[1];
@@ -115,6 +116,10 @@ namespace TorsaLio
             _npc_obj[1 - _dir].SetActive(false);
 
             string bundle_name = GetBundleName(illust);
+            if (_spine_obj[_dir] != null)
+            {
+                Destroy(_spine_obj[_dir]);
+            }
             GameObject spine_obj = AssetBundleManager.Load(bundle_name, bundle_name) as GameObject;
             SkeletonGraphic skeleton_graphic = spine_obj.GetComponent<SkeletonGraphic>();
             if (skeleton_graphic != null)
@@ -122,6 +127,8 @@ namespace TorsaLio
                 skeleton_graphic.AnimationState.SetAnimation(0, illust, false);
             }
             spine_obj.transform.SetParent(_npc_ani[_dir].transform, false);
+            _spine_obj[_dir] = spine_obj;
+            _bundle_name[_dir] = bundle_name;
 
             _text_id = text_id;
             string[] stext = ApplyCustomTag(Hub.data_mgr.GetScenarioText(text_id)).Split(new string[] { "@\n" }, System.StringSplitOptions.RemoveEmptyEntries);
@@ -129,7 +136,7 @@ namespace TorsaLio
             {
                 _talk_text.text = stext[0];
             }
-            else
+            else if (stext.Length > 1)
             {
                 SetNameText(stext[0]);
                 _talk_text.text = stext[1];
