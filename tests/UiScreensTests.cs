@@ -240,6 +240,15 @@ namespace Tests
             proxy.Sent("MountOrb", 2L, 0, 50101);
             Assert.Equal(new[] { 900, 950, 1000, 1050 }, new[] { GradeValueType.kOrbMountGoldCost, GradeValueType.kOrbUnmountGoldCost,
                 GradeValueType.kOrbUnmountRubyCost, GradeValueType.kOrbUnmountPStoneCost }.Select(type => SmithSceneBase.GetGradeValue(type, worn)));
+
+            // stones bought through the shortage notice while an orb popup stays open (its Init found none) count at OK
+            Hub.user.pstone = 1050;
+            int oks = 0;
+            OrbSocketOpenPopup socket = Scene<OrbSocketOpenPopup>();
+            GameSetup.Set(socket, "_use_pstone_count", 1050);
+            GameSetup.Set(socket, "_click_ok", (Action)(() => oks++));
+            socket.OnClickOk();
+            Assert.Equal(1, oks);
         }
 
         // Alchemy: of the three legend weapons only the spare one is an equip-change material (worn and locked are not), so the

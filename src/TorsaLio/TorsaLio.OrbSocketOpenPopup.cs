@@ -80,6 +80,7 @@ namespace TorsaLio
 				return;
 			}
 			// パワーストーンが足りているか
+			_have_pstone_count = Hub.user.pstone;
 			if (_use_pstone_count > _have_pstone_count) {
 				NoticePopup.OpenShortageMode(NoticePopup.ShortageMode.Pstone_Short, ShortPopup);
 				return;
