@@ -249,6 +249,11 @@ namespace Tests
             GameSetup.Set(socket, "_click_ok", (Action)(() => oks++));
             socket.OnClickOk();
             Assert.Equal(1, oks);
+            OrbUnmountPopup unmount = Scene<OrbUnmountPopup>();
+            GameSetup.Set(unmount, "_use_pstone_count", 1050);
+            GameSetup.Set(unmount, "_click_ok", (Action)(() => oks++));
+            unmount.OnClickOk();
+            Assert.Equal(2, oks);
         }
 
         // Alchemy: of the three legend weapons only the spare one is an equip-change material (worn and locked are not), so the

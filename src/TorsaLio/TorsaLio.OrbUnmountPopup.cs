@@ -112,6 +112,7 @@ namespace TorsaLio
 				}
 			}
 			// パワーストーンが足りているか
+			_have_pstone_count = Hub.user.pstone;
 			if (_use_pstone_count > _have_pstone_count) {
 				NoticePopup.OpenShortageMode(NoticePopup.ShortageMode.Pstone_Short, ShortPopupPstone);
 				return;
