@@ -67,11 +67,15 @@ namespace TorsaLio
 
                 // TorsaLio Hub 에서 생성한 충돌체 모두를 체크.
                 _hit_all = Physics2D.RaycastAll(_cursor.position - _cursor.forward * (_dist * 0.5f), _cursor.forward * _dist);
-                if (_hit)
+                foreach (var hit in _hit_all)
                 {
-                    if (_hit.transform != null)
+                    _hit = hit;
+                    if (_hit)
                     {
-                        ExecuteEvents.Execute(_hit.transform.gameObject, pointer, ExecuteEvents.pointerClickHandler);
+                        if (_hit.transform != null)
+                        {
+                            ExecuteEvents.Execute(_hit.transform.gameObject, pointer, ExecuteEvents.pointerClickHandler);
+                        }
                     }
                 }
             }
