@@ -468,7 +468,7 @@ namespace TorsaLio
                     _final_stat.Add(type, diff);
                 }
             }
-            _applied_add_stat.CopyTo(_add_stat);
+            _applied_add_stat.CopyFrom(_add_stat);
             _add_stat.Init();
         }
 

@@ -649,7 +649,7 @@ namespace TorsaLio
             {
                 BaseEntity entity = CreateEntity(EntityCategory.kHero, hero._data_id, hero._level, GetSpawnPoint(kHeroSpawnPoint), true, BehaviorNodeType.kHero);
                 entity.nick_name = hero._nickname;
-                entity.final_stat.CopyTo(hero._base_stat);
+                entity.final_stat.CopyFrom(hero._base_stat);
                 entity.SetHp(entity.final_stat.GetMaxHp());
                 entity.SetMp(entity.final_stat.GetMaxMp());
                 for (int i = 0; i < hero._equip_skill_list.Length && i < BaseEntity.kDefaultSkillSlot; ++i)

@@ -26,7 +26,7 @@ namespace TorsaLio
                 data._process_timer = data._skill._skill_data.ObjectTime;
                 data._per_second = 1.0f;
                 data._entity_category = boss_entity.category;
-                data._stat.CopyTo(boss_entity.final_stat);
+                data._stat.CopyFrom(boss_entity.final_stat);
                 data._position = boss_entity.position;
                 ExcelSheetData.monster_monorithData monster_monorith_data = Hub.data_mgr.GetMonsterMonorithData(boss_entity.data_id);
                 ExcelSheetData.skill_animationData skill_data = Hub.data_mgr.GetSkillAnimationData(data._skill_id, boss_entity.skin);

@@ -32,7 +32,7 @@ namespace TorsaLio
 				data._stand_y = caster_entity.position.y;
 
 				data._entity_category = caster_entity.category;
-				data._stat.CopyTo( caster_entity.final_stat );
+				data._stat.CopyFrom( caster_entity.final_stat );
 			}
 
 			ExcelSheetData.skill_animationData animation;

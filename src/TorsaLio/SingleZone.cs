@@ -19,7 +19,7 @@ namespace TorsaLio
 				data._per_second = 1;
 
 				data._entity_category = entity.category;
-				data._stat.CopyTo( entity.final_stat );
+				data._stat.CopyFrom( entity.final_stat );
 
 				data._stand_y = data._position.y;
 				data._height = data._skill._skill_data.Ydepth;

@@ -61,7 +61,7 @@ namespace TorsaLio
             _values[(int)type] *= value;
         }
 
-        public void CopyTo(Stat stat)
+        public void CopyFrom(Stat stat)
         {
             Array.Copy(stat._values, _values, _values.Length);
         }
