@@ -90,7 +90,7 @@ namespace TorsaLio.UserData
                 if (story_stage.clear_level_list == null)
                     continue;
 
-                for (int level = 0; level < story_stage.clear_level_list.Count && level < 4; ++level)
+                for (int level = 0; level < story_stage.clear_level_list.Count && level < (int)LevelOfDifficulty.Length; ++level)
                 {
                     stage_story_stage_difficulty_level_data stage_data = Hub.data_mgr.GetStoryStageData(story_stage.data_id, level);
                     if (stage_data != null && stage_data.ChapterID >= 0 && stage_data.ChapterID < _chapters.Count)
@@ -110,7 +110,7 @@ namespace TorsaLio.UserData
                 chapter._chapter_data = chapter_data;
                 chapter._s_clear_count = new List<int>() { 0, 0, 0, 0 };
                 chapter._stage_state = new List<List<StageClearState>>();
-                for (int level = 0; level < 4; ++level)
+                for (int level = 0; level < (int)LevelOfDifficulty.Length; ++level)
                 {
                     var states = new List<StageClearState>();
                     for (int i = 0; i < chapter_data.StageID.Length; ++i)

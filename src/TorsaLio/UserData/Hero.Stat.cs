@@ -124,10 +124,10 @@ namespace TorsaLio.UserData
             if (_equip_items.TryGetValue(item_data.ItemType, out equip_item) && equip_item is EquipmentItem)
             {
                 EquipmentItem equipment = (EquipmentItem)equip_item;
-                equip_value = GetItemStatValue(equipment, equipment.grade, equipment.level, 6, type);
+                equip_value = GetItemStatValue(equipment, equipment.grade, equipment.level, (int)GradeValueType.kEquipmentStatValue, type);
             }
 
-            return equip_value - GetItemStatValue(item, item.grade, level, 6, type);
+            return equip_value - GetItemStatValue(item, item.grade, level, (int)GradeValueType.kEquipmentStatValue, type);
         }
 
         public float PetItemCompare(PetItem item, int level, StatType type)
@@ -137,10 +137,10 @@ namespace TorsaLio.UserData
             if (_equip_items.TryGetValue(ExcelSheetData.ItemType.kPet, out equip_item) && equip_item is PetItem)
             {
                 PetItem pet = (PetItem)equip_item;
-                equip_value = GetItemStatValue(pet, pet.grade, pet.level, 7, type);
+                equip_value = GetItemStatValue(pet, pet.grade, pet.level, (int)GradeValueType.kPetStatValue, type);
             }
 
-            return equip_value - GetItemStatValue(item, item.grade, level, 7, type);
+            return equip_value - GetItemStatValue(item, item.grade, level, (int)GradeValueType.kPetStatValue, type);
         }
     }
 }
