@@ -123,7 +123,7 @@ namespace TorsaLio
 			if (ApplyResult(msg) == false)
 				return true;
 
-			ItemBase result_item = _is_pet_tab ? (ItemBase)msg.cmd_result.pet_item : msg.cmd_result.equipment_item;
+			ItemBase result_item = _is_pet_tab ? msg.cmd_result.pet_item : msg.cmd_result.equipment_item;
 			AlchemyResultSetOptionPopup.Open(result_item, msg.rmi_id == GameServer.RmiID.kTransformSetOption);
 			ChangeTab(_is_pet_tab);
 			SetSelectItem(result_item);

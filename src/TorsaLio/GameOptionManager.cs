@@ -249,7 +249,7 @@ namespace TorsaLio
             }
             if (keycode >= KeyCode.Alpha0 && keycode <= KeyCode.Alpha9)
             {
-                return ((int)(keycode - KeyCode.Alpha0)).ToString();
+                return (keycode - KeyCode.Alpha0).ToString();
             }
             return keycode.ToString();
         }

@@ -100,7 +100,7 @@ namespace TorsaLio
 
             ClearItem();
 
-            ItemGradeType filter_grade = (ItemGradeType)(ItemGradeType.kNormal + ItemDisassembleFilterData.Instance._data._filter_grade_index);
+            ItemGradeType filter_grade = ItemGradeType.kNormal + ItemDisassembleFilterData.Instance._data._filter_grade_index;
 
             Dictionary<long, EquipmentItem>.Enumerator gg = Hub.user._selected_hero._item_inventory.GetEnumerator();
             while (gg.MoveNext() == true)

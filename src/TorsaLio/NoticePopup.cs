@@ -85,7 +85,7 @@ namespace TorsaLio
             _cancel_btn_obj.SetActive(has_cancel);
 
             _is_escape_apply = true;
-            EscapeManager.instance.Push(has_cancel ? (Action)EscapeCancel : EscapeOk);
+            EscapeManager.instance.Push(has_cancel ? EscapeCancel : EscapeOk);
         }
 
         public void OnClickOk()
