@@ -9,8 +9,8 @@ namespace TorsaLio
 	{
 		public List<string> GetBundleList(SceneIndex loading_scene_index)
 		{
-			List<string> src = new List<string>();
-			int[] array = null;
+			List<string> bundle_list = new List<string>();
+			int[] stage_monster_ids = null;
 			switch (loading_scene_index)
 			{
 			case SceneIndex.kTown:
@@ -18,199 +18,178 @@ namespace TorsaLio
 			case SceneIndex.kRaidRoom:
 			case SceneIndex.kArcadeRoom:
 			{
-				AddStringList(src, AssetBundlePath.GetStagePrefabBundlePath());
+				AddStringList(bundle_list, AssetBundlePath.GetStagePrefabBundlePath());
 				switch (_game_mode)
 				{
 				case GameMode.kTown:
-					AddStringList(src, AssetBundlePath.GetTownBundlePath());
+					AddStringList(bundle_list, AssetBundlePath.GetTownBundlePath());
 					break;
 				case GameMode.kStory:
 				{
 					stage_story_stage_difficulty_level_data storyStageData = Hub.data_mgr.GetStoryStageData(_stage_data_id, Hub.user._selected_hero._playing_difficulty_level);
-					array = storyStageData.MonsterID;
-					AddStringList(src, storyStageData.BundleName[_stage_idx]);
+					stage_monster_ids = storyStageData.MonsterID;
+					AddStringList(bundle_list, storyStageData.BundleName[_stage_idx]);
 					if (!string.IsNullOrEmpty(storyStageData.BundleName[_stage_idx + 1]))
 					{
-						AddStringList(src, storyStageData.BundleName[_stage_idx + 1]);
+						AddStringList(bundle_list, storyStageData.BundleName[_stage_idx + 1]);
 					}
 					break;
 				}
 				case GameMode.kAbyssBreak:
 				{
 					stage_abyssbreak_difficulty_level_data abyssBreakData = Hub.data_mgr.GetAbyssBreakData(_stage_data_id, Hub.user._selected_hero._playing_difficulty_level);
-					array = abyssBreakData.MonsterID;
-					AddStringList(src, abyssBreakData.BundleName[_stage_idx]);
+					stage_monster_ids = abyssBreakData.MonsterID;
+					AddStringList(bundle_list, abyssBreakData.BundleName[_stage_idx]);
 					break;
 				}
 				case GameMode.kSpiritIsland:
 				{
 					ExcelSheetData.stage_spiritislandData spiritIslandData = Hub.data_mgr.GetSpiritIslandData(_stage_data_id);
-					array = spiritIslandData.MonsterID;
-					AddStringList(src, spiritIslandData.BundleName[_stage_idx]);
+					stage_monster_ids = spiritIslandData.MonsterID;
+					AddStringList(bundle_list, spiritIslandData.BundleName[_stage_idx]);
 					break;
 				}
 				case GameMode.kSkyAltar:
 				{
 					ExcelSheetData.stage_skyaltarData skyAltarData = Hub.data_mgr.GetSkyAltarData(_stage_data_id);
-					array = skyAltarData.MonsterID;
-					AddStringList(src, skyAltarData.BundleName[_stage_idx]);
+					stage_monster_ids = skyAltarData.MonsterID;
+					AddStringList(bundle_list, skyAltarData.BundleName[_stage_idx]);
 					break;
 				}
 				case GameMode.kDungeon:
 				{
 					ExcelSheetData.stage_dungeonData dungeonStageData = Hub.data_mgr.GetDungeonStageData(_stage_data_id);
-					array = dungeonStageData.MonsterID;
-					AddStringList(src, dungeonStageData.BundleName[_stage_idx]);
+					stage_monster_ids = dungeonStageData.MonsterID;
+					AddStringList(bundle_list, dungeonStageData.BundleName[_stage_idx]);
 					break;
 				}
 				case GameMode.kRaidRoom:
-					AddStringList(src, AssetBundlePath.GetRaidLobbyBundlePath());
+					AddStringList(bundle_list, AssetBundlePath.GetRaidLobbyBundlePath());
 					break;
 				case GameMode.kRaid:
 				{
 					ExcelSheetData.stage_raidData raidStageData = Hub.data_mgr.GetRaidStageData(_stage_data_id);
-					array = raidStageData.MonsterID;
-					AddStringList(src, raidStageData.BundleName[_stage_idx]);
+					stage_monster_ids = raidStageData.MonsterID;
+					AddStringList(bundle_list, raidStageData.BundleName[_stage_idx]);
 					break;
 				}
 				case GameMode.kArenaAI:
 				{
 					ExcelSheetData.stage_arenaData arenaData = Hub.data_mgr.GetArenaData(_stage_data_id);
-					AddStringList(src, arenaData.BundleName[_stage_idx]);
+					AddStringList(bundle_list, arenaData.BundleName[_stage_idx]);
 					break;
 				}
 				case GameMode.kArena3vs3:
 				{
 					ExcelSheetData.stage_arenaData arenaData3vs3 = Hub.data_mgr.GetArenaData(_stage_data_id);
-					AddStringList(src, arenaData3vs3.BundleName[_stage_idx]);
+					AddStringList(bundle_list, arenaData3vs3.BundleName[_stage_idx]);
 					break;
 				}
 				case GameMode.kRealTimePvP:
 				{
 					ExcelSheetData.stage_arenaData arenaData2 = Hub.data_mgr.GetArenaData(_stage_data_id);
-					AddStringList(src, arenaData2.BundleName[_stage_idx]);
+					AddStringList(bundle_list, arenaData2.BundleName[_stage_idx]);
 					break;
 				}
 				case GameMode.kBattleField:
 				{
-					string item = "m8_battlefield_01";
-					AddStringList(src, item);
+					AddStringList(bundle_list, "m8_battlefield_01");
 					break;
 				}
 				case GameMode.kArcadeRoom:
-					AddStringList(src, AssetBundlePath.GetArcadeLobbyBundlePath());
+					AddStringList(bundle_list, AssetBundlePath.GetArcadeLobbyBundlePath());
 					break;
 				case GameMode.kArcade:
 				{
 					ExcelSheetData.stage_arcadeData stageArcadeStageData = Hub.data_mgr.GetStageArcadeStageData(_stage_data_id);
-					array = stageArcadeStageData.MonsterID;
-					AddStringList(src, stageArcadeStageData.BundleName[_stage_idx]);
+					stage_monster_ids = stageArcadeStageData.MonsterID;
+					AddStringList(bundle_list, stageArcadeStageData.BundleName[_stage_idx]);
 					break;
 				}
 				}
 				if (_game_mode == GameMode.kAbyssBreak)
 				{
-					List<TorsaLio.GameServer.BattleHero> multiplay_hero_list = _multiplay_hero_list;
-					for (int j = 0; j < multiplay_hero_list.Count; j++)
+					for (int i = 0; i < _multiplay_hero_list.Count; i++)
 					{
-						List<string> bundleList = GetBundleList(multiplay_hero_list[j]);
-						AddListToList(bundleList, src);
+						AddListToList(GetBundleList(_multiplay_hero_list[i]), bundle_list);
 					}
 				}
 				else if (_game_mode == GameMode.kDungeon)
 				{
-					List<TorsaLio.GameServer.BattleHero> multiplay_hero_list2 = _multiplay_hero_list;
-					for (int k = 0; k < multiplay_hero_list2.Count; k++)
+					for (int i = 0; i < _multiplay_hero_list.Count; i++)
 					{
-						List<string> bundleList2 = GetBundleList(multiplay_hero_list2[k]);
-						AddListToList(bundleList2, src);
+						AddListToList(GetBundleList(_multiplay_hero_list[i]), bundle_list);
 					}
 				}
 				else if (_game_mode == GameMode.kSpiritIsland)
 				{
-					List<TorsaLio.GameServer.BattleHero> multiplay_hero_list3 = _multiplay_hero_list;
-					for (int l = 0; l < multiplay_hero_list3.Count; l++)
+					for (int i = 0; i < _multiplay_hero_list.Count; i++)
 					{
-						List<string> bundleList3 = GetBundleList(multiplay_hero_list3[l]);
-						AddListToList(bundleList3, src);
+						AddListToList(GetBundleList(_multiplay_hero_list[i]), bundle_list);
 					}
 				}
 				else if (_game_mode == GameMode.kRaid)
 				{
-					foreach (KeyValuePair<int, TorsaLio.GameServer.HeroSaveData> item2 in _friend_hero_save_data_dic)
+					foreach (KeyValuePair<int, TorsaLio.GameServer.HeroSaveData> friend in _friend_hero_save_data_dic)
 					{
-						TorsaLio.GameServer.HeroSaveData value = item2.Value;
-						List<string> bundleList4 = GetBundleList(value);
-						AddListToList(bundleList4, src);
+						AddListToList(GetBundleList(friend.Value), bundle_list);
 					}
 				}
 				else if (_game_mode == GameMode.kArcade)
 				{
-					List<string> loading_bundle_list = Hub.net_socket_client.arcade_client.loading_bundle_list;
-					AddListToList(loading_bundle_list, src);
+					AddListToList(Hub.net_socket_client.arcade_client.loading_bundle_list, bundle_list);
 				}
 				else if (_game_mode == GameMode.kArenaAI)
 				{
-					List<string> bundleList5 = GetBundleList(enemy_hero_list[0]);
-					AddListToList(bundleList5, src);
+					AddListToList(GetBundleList(enemy_hero_list[0]), bundle_list);
 				}
 				else if (_game_mode == GameMode.kArena3vs3)
 				{
-					List<TorsaLio.GameServer.BattleHero> multiplay_hero_list4 = _multiplay_hero_list;
-					for (int m = 0; m < multiplay_hero_list4.Count; m++)
+					for (int i = 0; i < _multiplay_hero_list.Count; i++)
 					{
-						List<string> bundleList6 = GetBundleList(multiplay_hero_list4[m]);
-						AddListToList(bundleList6, src);
+						AddListToList(GetBundleList(_multiplay_hero_list[i]), bundle_list);
 					}
-					List<TorsaLio.GameServer.BattleHero> enemy_hero_list = _enemy_hero_list;
-					for (int n = 0; n < enemy_hero_list.Count; n++)
+					for (int i = 0; i < _enemy_hero_list.Count; i++)
 					{
-						List<string> bundleList7 = GetBundleList(enemy_hero_list[n]);
-						AddListToList(bundleList7, src);
+						AddListToList(GetBundleList(_enemy_hero_list[i]), bundle_list);
 					}
 				}
 				else if (_game_mode == GameMode.kRealTimePvP)
 				{
-					List<string> bundleList8 = GetBundleList(Hub.net_socket_client.matching_info_dto);
-					AddListToList(bundleList8, src);
+					AddListToList(GetBundleList(Hub.net_socket_client.matching_info_dto), bundle_list);
 				}
-				List<string> heroBundleList = GetHeroBundleList();
-				AddListToList(heroBundleList, src);
-				if (array != null)
+				AddListToList(GetHeroBundleList(), bundle_list);
+				if (stage_monster_ids != null)
 				{
-					for (int num = 0; num < array.Length; num++)
+					for (int i = 0; i < stage_monster_ids.Length; i++)
 					{
-						if (array[num] > 0)
+						if (stage_monster_ids[i] > 0)
 						{
-							List<string> bundleList9 = GetBundleList(array[num]);
-							AddListToList(bundleList9, src);
+							AddListToList(GetBundleList(stage_monster_ids[i]), bundle_list);
 						}
 					}
 				}
-				for (int num2 = 0; num2 < _stage_monster_list.Count; num2++)
+				for (int i = 0; i < _stage_monster_list.Count; i++)
 				{
-					List<string> bundleList10 = GetBundleList(_stage_monster_list[num2]);
-					AddListToList(bundleList10, src);
+					AddListToList(GetBundleList(_stage_monster_list[i]), bundle_list);
 				}
-				AddListToList(_etc_bundle_list, src);
-				AddStringList(src, AssetBundlePath.GetMapObjectItemPath(MapObjectItem.kGold));
-				AddStringList(src, AssetBundlePath.GetMapObjectItemPath(MapObjectItem.kHammer));
-				AddStringList(src, AssetBundlePath.GetMapObjectItemPath(MapObjectItem.kPotion));
-				AddStringList(src, AssetBundlePath.GetMapObjectItemPath(MapObjectItem.kBossPiece));
-				for (int num3 = 1; num3 < ConditionAnimation._name.Length; num3++)
+				AddListToList(_etc_bundle_list, bundle_list);
+				AddStringList(bundle_list, AssetBundlePath.GetMapObjectItemPath(MapObjectItem.kGold));
+				AddStringList(bundle_list, AssetBundlePath.GetMapObjectItemPath(MapObjectItem.kHammer));
+				AddStringList(bundle_list, AssetBundlePath.GetMapObjectItemPath(MapObjectItem.kPotion));
+				AddStringList(bundle_list, AssetBundlePath.GetMapObjectItemPath(MapObjectItem.kBossPiece));
+				for (int i = 1; i < ConditionAnimation._name.Length; i++)
 				{
-					List<string> bundleInfo = Hub.animation_event_mgr.GetBundleInfo(ConditionAnimation._name[num3]);
-					AddListToList(bundleInfo, src);
+					AddListToList(Hub.animation_event_mgr.GetBundleInfo(ConditionAnimation._name[i]), bundle_list);
 				}
-				for (int num4 = 0; num4 <= 5; num4++)
+				for (int i = 0; i <= 5; i++)
 				{
-					List<string> bundleInfo2 = Hub.animation_event_mgr.GetBundleInfo("ef_dust_0" + (num4 + 1).ToString());
-					AddListToList(bundleInfo2, src);
+					AddListToList(Hub.animation_event_mgr.GetBundleInfo(Const.kDust + (i + 1).ToString()), bundle_list);
 				}
-				return src;
+				return bundle_list;
 			}
 			default:
-				return src;
+				return bundle_list;
 			}
 		}
 	}
