@@ -25,6 +25,8 @@ public class GameServerForHttp : MonoBehaviour, Proxy
         public long send_time;
         public object cmd_data;
         public string global_switch;
+
+        public Request Copy() { return (Request)MemberwiseClone(); }
     }
 
     class VersionInfoCommand
@@ -751,23 +753,7 @@ public class GameServerForHttp : MonoBehaviour, Proxy
             _request.hero_id = 0;
 
         _send_count = 0;
-        StartCoroutine(WebSendEx(rmi_id, CopyRequest(_request)));
-    }
-
-    private Request CopyRequest(Request src)
-    {
-        Request dst = new Request();
-        dst.session_key = src.session_key;
-        dst.cmd = src.cmd;
-        dst.cmd_seq = src.cmd_seq;
-        dst.server_id = src.server_id;
-        dst.account_id = src.account_id;
-        dst.user_id = src.user_id;
-        dst.hero_id = src.hero_id;
-        dst.send_time = src.send_time;
-        dst.cmd_data = src.cmd_data;
-        dst.global_switch = src.global_switch;
-        return dst;
+        StartCoroutine(WebSendEx(rmi_id, _request.Copy()));
     }
 
     private IEnumerator WebSendEx(RmiID rmi_id, Request packet)
