@@ -70,9 +70,9 @@ namespace DG.Tweening
         // Kills every live tween of the target; returns how many.
         internal static int KillTarget(object target, bool complete)
         {
-            Tweener[] of_target = _live.FindAll(t => !t._killed && t._target == target).ToArray();
+            List<Tweener> of_target = _live.FindAll(t => !t._killed && t._target == target);
             foreach (Tweener t in of_target) t.Kill(complete);
-            return of_target.Length;
+            return of_target.Count;
         }
 
         bool TargetGone => _target is Object o ? !o : _target == null;
