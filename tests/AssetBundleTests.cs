@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -57,10 +56,7 @@ namespace Tests
             var cdn = new Dictionary<string, byte[]> {
                 ["/soft/Windows/version.dat"] = Encoding.UTF8.GetBytes("2||table_data_kor||0||" + zip.Length + "\n"),
                 ["/soft/Windows/table_data_kor"] = zip.ToArray() };
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-            probe.Stop();
+            string url = "http://127.0.0.1:" + GameSetup.FreePort() + "/";
             var listener = new HttpListener();
             listener.Prefixes.Add(url);
             listener.Start();

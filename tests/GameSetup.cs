@@ -16,6 +16,16 @@ namespace Tests
     // as the player sets it, so the shipped data is found where the game looks for it.
     static class GameSetup
     {
+        // A port on 127.0.0.1 that nothing listens on now.
+        public static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
         public static readonly string Repo = FindRepo();
 
         static string FindRepo()
@@ -64,10 +74,7 @@ namespace Tests
         // args: the program's command line, {0} the port; greeting: how its first line starts once it listens
         public StandInServer(string name, string args, string greeting)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            Port = GameSetup.FreePort();
 
             string dll = Path.Combine(GameSetup.Repo, "stubs", name, "bin", "Debug", "net10.0", name + ".dll");
             _process = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" " + string.Format(args, Port)) { RedirectStandardOutput = true });

@@ -182,10 +182,7 @@ namespace Tests
         [Fact]
         public void ARetrySendsTheAwaitedCommandAgain()
         {
-            var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            string url = "http://127.0.0.1:" + GameSetup.FreePort();
             var silent = new HttpListener(); // takes the posts and answers none
             silent.Prefixes.Add(url + "/");
             silent.Start();
