@@ -175,8 +175,8 @@ namespace TorsaLio
 
             if (is_fadingin == true)
             {
-                _fadeout_start_time = GetFadeInValue() * _fadeout_total_time;
-                InitFadeOutVariable();
+                _fadeout_start_time = (1.0f - GetFadeInValue()) * _fadeout_total_time;
+                InitFadeInVariable();
             }
         }
 
@@ -188,7 +188,7 @@ namespace TorsaLio
             if (is_fadingout == true)
             {
                 _fadein_start_time = GetFadeOutValue() * _fadein_total_time;
-                InitFadeInVariable();
+                InitFadeOutVariable();
             }
         }
 
