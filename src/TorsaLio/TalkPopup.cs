@@ -274,10 +274,8 @@ namespace TorsaLio
                 _utweem_text.stringValue = "";
             }
             _period_obj.SetActive(false);
-            if (_utweem_text.onComplete == null)
-            {
-                _utweem_text.onComplete.AddListener(OnCompleteTyping);
-            }
+            _utweem_text.onComplete.RemoveListener(OnCompleteTyping);
+            _utweem_text.onComplete.AddListener(OnCompleteTyping);
             _utweem_text.Play(false);
         }
 

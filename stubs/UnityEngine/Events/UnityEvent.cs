@@ -14,6 +14,7 @@ namespace UnityEngine.Events
         readonly List<Delegate> _calls = new List<Delegate>();
 
         protected void AddCall(Delegate call) { if (call != null) _calls.Add(call); }
+        protected void RemoveCall(Delegate call) => _calls.Remove(call);
         // A listener added or cleared while the event runs takes effect from the next Invoke, as in Unity.
         protected Delegate[] Calls() => _calls.ToArray();
 
@@ -24,6 +25,7 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => AddCall(call);
+        public void RemoveListener(UnityAction call) => RemoveCall(call);
         public void Invoke() { foreach (Delegate d in Calls()) ((UnityAction)d)(); }
     }
 }
