@@ -173,11 +173,9 @@ namespace Tests
             public override TorsaLio.BehaviorTree.NodeStates Tick(TorsaLio.BehaviorTree.BehaviorTree tree) { return _result; }
         }
 
-        [Fact]
-        public void CameraFollowsTheHeroInsideTheStagesScrollArea()
+        // The stage scene's camera, with its fade sprite.
+        static GameObject StageCamera()
         {
-            World();
-            // The stage scene's camera (with its fade sprite) and scroll area: x 0..40, y -5..5.
             GameObject camera = new GameObject("Main Camera");
             camera.AddComponent<Camera>();
             camera.transform.position = new Vector3(0f, 0f, -50f);
@@ -186,6 +184,15 @@ namespace Tests
             fade.AddComponent<SpriteRenderer>();
             fade.AddComponent<FadeInOut>();
             camera.AddComponent<CameraHandler>();
+            return camera;
+        }
+
+        [Fact]
+        public void CameraFollowsTheHeroInsideTheStagesScrollArea()
+        {
+            World();
+            // The stage's camera and scroll area: x 0..40, y -5..5.
+            GameObject camera = StageCamera();
             GameObject area = new GameObject("scroll_area");
             area.SetActive(false);
             area.transform.position = new Vector3(20f, 0f, 0f);
@@ -201,6 +208,22 @@ namespace Tests
             for (int i = 0; i < 100; ++i) PlayerLoop.RunFrame(0.02f);
             float half_width = camera.GetComponent<Camera>().orthographicSize * Screen.width / Screen.height;
             Assert.Equal(half_width, camera.transform.position.x, 2); // the left edge of the area, not past it
+        }
+
+        // A count shake shakes the camera that many turns (a turn is 2 pi / shake_speed 50, 0.126 s), then puts its view back.
+        [Fact]
+        public void CountShakeShakesTheCameraThatManyTurns()
+        {
+            World();
+            Camera camera = StageCamera().GetComponent<Camera>();
+            PlayerLoop.RunFrame(0.02f);
+            float still = camera.worldToCameraMatrix[0, 3];
+
+            camera.GetComponent<CameraHandler>().StartCountShake(4);
+            for (int i = 0; i < 20; ++i) PlayerLoop.RunFrame(0.02f);
+            Assert.NotEqual(still, camera.worldToCameraMatrix[0, 3]); // in its third turn
+            for (int i = 0; i < 20; ++i) PlayerLoop.RunFrame(0.02f);
+            Assert.Equal(still, camera.worldToCameraMatrix[0, 3]);
         }
     }
 }

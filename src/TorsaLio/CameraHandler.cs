@@ -361,7 +361,7 @@ namespace TorsaLio
         public void StartCountShake(int count)
         {
             _shake_kind = ShakeKind.kCount;
-            _current_shakes = count;
+            number_of_shakes = count;
             StartShake();
         }
 
